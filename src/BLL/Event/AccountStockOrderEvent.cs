@@ -1,0 +1,10 @@
+namespace BLL.Event
+{
+    using BLL.Common;
+    using PickGold.Message;
+
+    /// <summary>
+    /// Same shape as the sale order callback; edata is untyped and receivers must cast it.
+    /// </summary>
+    public delegate void AccountStockOrderCallback(EventType etype, string target, object edata);
+}

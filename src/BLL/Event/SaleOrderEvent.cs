@@ -1,0 +1,10 @@
+namespace BLL.Event
+{
+    using BLL.Common;
+    using PickGold.Message;
+
+    /// <summary>
+    /// The target string goes with the change kind; edata is untyped.
+    /// </summary>
+    public delegate void SaleOrderCallback(EventType etype, string target, object edata);
+}

@@ -1,0 +1,7 @@
+namespace BLL.Event
+{
+    /// <summary>
+    /// The data is untyped; its shape depends on the change kind.
+    /// </summary>
+    public delegate void SysSaleOrderValueEventCallBack(EventType type, object data);
+}

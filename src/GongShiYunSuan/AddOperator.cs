@@ -1,0 +1,32 @@
+using System;
+
+namespace GongShiYunSuan
+{
+    /// <summary>
+    /// +运算符
+    /// </summary>
+    public class AddOperator : AndOperator
+    {
+        /// <summary>
+        /// 构造函数
+        /// </summary>
+        /// <param name="left">左侧表达式</param>
+        /// <param name="right">右侧表达式</param>
+        public AddOperator(ObjectExpression left, ObjectExpression right)
+            : base(left, right)
+        {
+        }
+
+
+        /// <summary>
+        /// + 运算符
+        /// </summary>
+        public override object Evaluate(IYunSuanDataRead read)
+        {
+            return (Convert.ToDecimal(this.Left.Evaluate(read)) +
+                Convert.ToDecimal(this.Right.Evaluate(read)));
+        }
+
+
+    }
+}
