@@ -60,7 +60,15 @@ namespace GongShiYunSuan
         }
         public static bool YuanSuanBool(string expression, IYunSuanDataRead reader)
         {
-            throw new Exception("该方法没有实现");
+            object r = new Parser().Parse(expression).Evaluate(reader);
+            try
+            {
+                return Convert.ToBoolean(r);
+            }
+            catch
+            {
+                throw new Exception("不是逻辑运算值");
+            }
         }
         public static decimal YuanSuanDecimal(string expression, IYunSuanDataRead reader)
         {
