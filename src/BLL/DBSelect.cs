@@ -67,7 +67,7 @@ namespace BLL
             return SqlStr;
         }
 
-		public static SqlDataReader SeletTable(string strTablename,string[]ArrContent,ArrayList ArrCondition)
+		public static IDataReader SeletTable(string strTablename,string[]ArrContent,ArrayList ArrCondition)
 		{
 			string strcontent = "";
 			string strCondition = "";
@@ -316,7 +316,7 @@ namespace BLL
         }
 
 
-        public static SqlDataReader SeletTable(string[] strTablename, string[] ArrContent, ArrayList ArrCondition,string strOrder,bool bOrder)
+        public static IDataReader SeletTable(string[] strTablename, string[] ArrContent, ArrayList ArrCondition,string strOrder,bool bOrder)
         {
             string strcontent = "";
             string strtable = "";
@@ -567,7 +567,7 @@ namespace BLL
 
             return CBase.myDataSet(SqlStr);
         }
-        public static SqlDataReader SeletMutSDR(string[] strTablename, string[] ArrContent, ArrayList ArrCondition, string strOrder, bool bOrder)
+        public static IDataReader SeletMutSDR(string[] strTablename, string[] ArrContent, ArrayList ArrCondition, string strOrder, bool bOrder)
         {
             string strcontent = "";
             string strtable = "";
@@ -813,7 +813,7 @@ namespace BLL
             return CBase.myDataTable(SqlStr);
         }
 
-        public static SqlDataReader SeletSqlDataReader(string[] strTablename, string[] ArrContent, ArrayList ArrCondition, string strOrder, bool bOrder)
+        public static IDataReader SeletSqlDataReader(string[] strTablename, string[] ArrContent, ArrayList ArrCondition, string strOrder, bool bOrder)
         {
             string strcontent = "";
             string strtable = "";

@@ -193,7 +193,7 @@ namespace GatherBLL
         /// <summary>
         /// 获取病人总费用
         /// </summary>
-        public SqlDataReader GetPatFee(string PatientID, string AdmissionID, string HospitalID)
+        public IDataReader GetPatFee(string PatientID, string AdmissionID, string HospitalID)
         {
             string strSQL = "";
             // Totals only cost lines that are not yet invoiced (InvoiceNo is null), one row per
@@ -210,7 +210,7 @@ namespace GatherBLL
                     "                    and billdate>= PL.StartDate and (PL.StartDate <= BillDate And isnull(PL.StopDate,'2099-01-01')>BillDate) and PL.HospitalID='" + SqlText(HospitalID) + "' \r\n" +
                     "                    where PCD.PatientID='" + SqlText(PatientID) + "' and PCD.AdmissionID='" + SqlText(AdmissionID) + "' and PCD.InvoiceNo is null and PCD.HospitalID='"+SqlText(HospitalID)+"' group by InpInvoicClass ";
 
-            SqlDataReader dr=null;
+            IDataReader dr=null;
             try
             {
                 // The reader is returned open and is never closed here. The caller must read it

@@ -5,8 +5,6 @@ using System.Data;
 using System.Data.SqlClient;
 using System.Security;
 
-using GatherModel;
-using GatherDAL;
 
 namespace GatherBLL
 {

@@ -1,9 +1,7 @@
-using Common;
 using System;
 using System.Text;
 using System.Data;
 using log4net;
-using GatherDAL;
 
 namespace GatherBLL
 {

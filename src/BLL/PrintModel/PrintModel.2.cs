@@ -1,10 +1,6 @@
 using System;
 using System.Data;
-using Common;
-using Common.DataBase;
-using Common.Xml;
 using System.Collections;
-using DBHelp;
 using DAL;
 
 namespace BLL.PrintModel

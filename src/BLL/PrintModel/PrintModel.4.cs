@@ -1,5 +1,4 @@
 using System;
-using DAL.DBManager;
 using System.Data.SqlClient;
 
 namespace BLL.PrintModel

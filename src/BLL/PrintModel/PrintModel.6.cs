@@ -7,7 +7,7 @@ namespace BLL.PrintModel
     /// <summary>
     /// 该业务逻辑类主要实现单据的打印
     /// </summary>
-    public class PrintModel
+    public partial class PrintModel
     {
         /// <summary>
         /// 主表XML

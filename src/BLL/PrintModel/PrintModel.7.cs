@@ -9,7 +9,7 @@ namespace BLL.PrintModel
     /// <summary>
     /// DataGOP 的摘要说明。
     /// </summary>
-    public class PrintModel
+    public partial class PrintModel
     {
         /// <summary>
         /// 获取摆药DataGOP数据
@@ -552,17 +552,6 @@ namespace BLL.PrintModel
             XmlData += "</Root>\\r\\n";
 
             return XmlData;
-        }
-
-        /// <summary>
-        /// 转义SQL字符串中的单引号
-        /// </summary>
-        private static string SqlText(string value)
-        {
-            // This doubles every single quote, so O'Neil becomes O''Neil inside a quoted SQL
-            // literal. Null is returned as null, and string concatenation then inserts nothing,
-            // which yields an empty quoted literal ''.
-            return value == null ? null : value.Replace("'", "''");
         }
     }
 }

@@ -1,6 +1,6 @@
 namespace BLL.PrintModel
 {
-    public class PrintModel
+    public partial class PrintModel
     {
         public static string GetXmlInventory()
         {

@@ -39,7 +39,7 @@ namespace BLL.PrintModel
         }
         public static string GetPrtMPathByName(string PMType, string PMName, string FeeType, string HospitalID)
         {
-            SqlDataReader sdr = null;
+            IDataReader sdr = null;
             string path = "";
             // prtModelName is matched with LIKE '%name%', so any template whose name contains
             // PMName matches. Only the first row read is used, and with no ORDER BY the server
@@ -74,7 +74,7 @@ namespace BLL.PrintModel
         }
         public static string GetPrtMPathByNameFlag(string PMType, string PMName, string FeeType, string HospitalID)
         {
-            SqlDataReader sdr = null;
+            IDataReader sdr = null;
             string path = "";
             // This is the same two-step lookup as GetPrtMPathByName, but it selects templates
             // whose Flag is not 1. Rows whose Flag is NULL fail the <> test and never match either
@@ -105,7 +105,7 @@ namespace BLL.PrintModel
         }
         public static string GetPrtMPath(string PMType, string FeeType, string hospitalID)
         {
-            SqlDataReader sdr = null;
+            IDataReader sdr = null;
             string path = "";
             // The first query needs an exact match on the fee type and only looks at active
             // (Flag='1') templates for this hospital.

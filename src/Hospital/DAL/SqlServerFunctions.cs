@@ -1,0 +1,104 @@
+using System;
+using System.Globalization;
+using Mono.Data.Sqlite;
+
+namespace DAL
+{
+    /// <summary>
+    /// The SQL Server functions that the HIS SQL calls and SQLite lacks, registered on every connection.
+    /// Dates are held as text 'yyyy-MM-dd HH:mm:ss'.
+    /// </summary>
+    internal static class SqlServerFunctions
+    {
+        internal static void Register()
+        {
+            SqliteFunction.RegisterFunction(typeof(GetDate));
+            SqliteFunction.RegisterFunction(typeof(Len));
+            SqliteFunction.RegisterFunction(typeof(CharIndex));
+            SqliteFunction.RegisterFunction(typeof(DateDiff));
+            SqliteFunction.RegisterFunction(typeof(ConvertTo));
+        }
+
+        private static bool IsNullValue(object value)
+        {
+            return value == null || value is DBNull;
+        }
+
+        private static DateTime ToDate(object value)
+        {
+            return Convert.ToDateTime(value, CultureInfo.InvariantCulture);
+        }
+
+        [SqliteFunction(Name = "getdate", Arguments = 0, FuncType = FunctionType.Scalar)]
+        private class GetDate : SqliteFunction
+        {
+            public override object Invoke(object[] args)
+            {
+                return DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture);
+            }
+        }
+
+        /// <summary>len(s): length without trailing blanks</summary>
+        [SqliteFunction(Name = "len", Arguments = 1, FuncType = FunctionType.Scalar)]
+        private class Len : SqliteFunction
+        {
+            public override object Invoke(object[] args)
+            {
+                return IsNullValue(args[0]) ? (object)DBNull.Value : Convert.ToString(args[0], CultureInfo.InvariantCulture).TrimEnd(' ').Length;
+            }
+        }
+
+        /// <summary>charindex(find, s): 1-based position of find in s, 0 when absent</summary>
+        [SqliteFunction(Name = "charindex", Arguments = 2, FuncType = FunctionType.Scalar)]
+        private class CharIndex : SqliteFunction
+        {
+            public override object Invoke(object[] args)
+            {
+                if (IsNullValue(args[0]) || IsNullValue(args[1])) return DBNull.Value;
+                return Convert.ToString(args[1], CultureInfo.InvariantCulture).IndexOf(Convert.ToString(args[0], CultureInfo.InvariantCulture), StringComparison.OrdinalIgnoreCase) + 1;
+            }
+        }
+
+        /// <summary>datediff(part, start, end): number of part boundaries crossed from start to end</summary>
+        [SqliteFunction(Name = "datediff", Arguments = 3, FuncType = FunctionType.Scalar)]
+        private class DateDiff : SqliteFunction
+        {
+            public override object Invoke(object[] args)
+            {
+                if (IsNullValue(args[1]) || IsNullValue(args[2])) return DBNull.Value;
+                DateTime start = ToDate(args[1]), end = ToDate(args[2]);
+                switch (Convert.ToString(args[0]).ToLowerInvariant())
+                {
+                    case "yy": case "yyyy": case "year":
+                        return end.Year - start.Year;
+                    case "mm": case "m": case "month":
+                        return (end.Year - start.Year) * 12 + end.Month - start.Month;
+                    case "dd": case "d": case "day":
+                        return (int)(end.Date - start.Date).TotalDays;
+                    default:
+                        throw new ArgumentException("datediff: unsupported datepart " + args[0]);
+                }
+            }
+        }
+
+        /// <summary>convert('varchar(n)', value, style): a date as text in style 120/20 (yyyy-MM-dd HH:mm:ss) or 23 (yyyy-MM-dd), cut to n</summary>
+        [SqliteFunction(Name = "convert", Arguments = 3, FuncType = FunctionType.Scalar)]
+        private class ConvertTo : SqliteFunction
+        {
+            public override object Invoke(object[] args)
+            {
+                if (IsNullValue(args[1])) return DBNull.Value;
+                string text = Convert.ToString(args[1], CultureInfo.InvariantCulture);
+                int style = Convert.ToInt32(args[2]);
+                if (style == 120 || style == 20)
+                    text = ToDate(args[1]).ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture);
+                else if (style == 23)
+                    text = ToDate(args[1]).ToString("yyyy-MM-dd", CultureInfo.InvariantCulture);
+                string type = Convert.ToString(args[0]);
+                int open = type.IndexOf('(');
+                int length = open < 0 ? 30 : int.Parse(type.Substring(open + 1, type.Length - open - 2));
+                return text.Length > length ? text.Substring(0, length) : text;
+            }
+        }
+    }
+}
