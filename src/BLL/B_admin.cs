@@ -19,7 +19,7 @@ namespace BLL
         }
         public void UpdateadminEmail(string adminEmail, string id) 
 		{
-			da.Update("update [T_admin] set adminEmail='"+Esc(adminEmail)+"' where [id]="+Id(id),1);
+			da.Update("update [T_admin] set adminEmail='"+Esc(adminEmail)+"' where [adminID]="+Id(id),1);
 			}
 
         public Model.T_admin login(string name) 

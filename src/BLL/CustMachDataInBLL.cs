@@ -188,7 +188,7 @@ namespace BLL
 
             try
             {
-                SqlDataReader reader = DBUtility.SqlHelper.ExecuteReader(CommandType.Text, sql, keyParam);
+                IDataReader reader = DBUtility.SqlHelper.ExecuteReader(CommandType.Text, sql, keyParam);
 
                 while (reader.Read())
                 {
@@ -237,7 +237,7 @@ namespace BLL
 
             try
             {
-                SqlDataReader reader = DBUtility.SqlHelper.ExecuteReader(CommandType.Text, sql, keyParam);
+                IDataReader reader = DBUtility.SqlHelper.ExecuteReader(CommandType.Text, sql, keyParam);
 
                 while (reader.Read())
                 {
@@ -281,7 +281,7 @@ namespace BLL
 
             try
             {
-                SqlDataReader reader = DBUtility.SqlHelper.ExecuteReader(CommandType.Text, sql, keyParam);
+                IDataReader reader = DBUtility.SqlHelper.ExecuteReader(CommandType.Text, sql, keyParam);
 
                 while (reader.Read())
                 {
@@ -363,7 +363,7 @@ namespace BLL
             param[0].Value = CustomName;
 
             // If reading throws, the reader is never closed.
-            SqlDataReader reader = DBUtility.SqlHelper.ExecuteReader(CommandType.Text, sql, param);
+            IDataReader reader = DBUtility.SqlHelper.ExecuteReader(CommandType.Text, sql, param);
 
             while (reader.Read())
             {

@@ -11,7 +11,7 @@ namespace BLL
             string systemPath = "";
 
             Assembly objExcutingAssembly = Assembly.GetExecutingAssembly();
-            systemPath = objExcutingAssembly.Location.Substring(0, objExcutingAssembly.Location.LastIndexOf(@"\") + 1);
+            systemPath = objExcutingAssembly.Location.Substring(0, objExcutingAssembly.Location.LastIndexOf(Path.DirectorySeparatorChar) + 1);
 
             // Appends to performanceLog.txt in the assembly folder, one separator-headed block per
             // call.

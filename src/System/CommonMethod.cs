@@ -104,8 +104,8 @@ namespace System
             string systemPath = "";
 
             Assembly objExcutingAssembly = Assembly.GetExecutingAssembly();
-            // Keeps the trailing backslash, so callers can append a file name directly.
-            systemPath = objExcutingAssembly.Location.Substring(0, objExcutingAssembly.Location.LastIndexOf(@"\") + 1);
+            // Keeps the trailing separator, so callers can append a file name directly.
+            systemPath = objExcutingAssembly.Location.Substring(0, objExcutingAssembly.Location.LastIndexOf(System.IO.Path.DirectorySeparatorChar) + 1);
            
             return systemPath;
         }

@@ -12,7 +12,7 @@ namespace System
             string systemPath = "";
             
             Assembly objExcutingAssembly = Assembly.GetExecutingAssembly();
-            systemPath = objExcutingAssembly.Location.Substring(0, objExcutingAssembly.Location.LastIndexOf(@"\") + 1);
+            systemPath = objExcutingAssembly.Location.Substring(0, objExcutingAssembly.Location.LastIndexOf(Path.DirectorySeparatorChar) + 1);
             // Appends to log.txt beside the executing assembly, creating it if absent. Each call
             // opens and closes the file, so concurrent callers may collide.
             StreamWriter sw = new StreamWriter(systemPath + "log.txt", true);

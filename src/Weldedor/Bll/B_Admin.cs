@@ -40,7 +40,7 @@ namespace Weldedor.Bll
             oldpwd = Common.Strings.Strings.GetStrByMd5Base64(oldpwd.Replace("'", ""));
             Newpwd = Common.Strings.Strings.GetStrByMd5Base64(Newpwd.Replace("'", ""));
             AdminName = AdminName.Replace("'", "");
-            AdminName = AdminName + "' and  Password='" + oldpwd + "'";
+            AdminName = AdminName + "' and  Password='" + oldpwd;
             return da.UpdatePwd(Newpwd, AdminName);
         }
         /// <summary>
