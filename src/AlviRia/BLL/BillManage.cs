@@ -623,7 +623,7 @@ namespace AlviRia.BLL
                 try
                 {
                     SDD.BILL_INCOME_PAYOUTDS(DeptCode, SDate, EDate, System.Convert.ToDecimal(1),
-                        ref da, ref ds);
+                        out da, out ds);
                 }
                 catch (System.Exception E)
                 {
@@ -636,7 +636,7 @@ namespace AlviRia.BLL
             {
                 //获得所有父单位的转帐金额
                 SDD.BILL_INCOME_PAYOUTDS(DeptCode, SDate, EDate, System.Convert.ToDecimal(1),
-                    ref da, ref ds);
+                    out da, out ds);
             }
             catch (System.Exception E)
             {

@@ -176,7 +176,7 @@ namespace AlviRia.BLL
 				{
 				// Bank account rows are read by position: 0 is the department code, 1 the bank, 2
 				// the account, and 3 the code of the department it settles with.
-				SDD.RPT_DEPTCOUNTDS(EMPInfo.DPTCODE,out BanlanceMonthtb,out tdsBankAcc);
+				SDD.RPT_DEPTCOUNTDS(EMPInfo.DPTCODE,ref BanlanceMonthtb,ref tdsBankAcc);
 				SDD.RPT_EMPBILLOUTDS(EmpCode,SDate,EDate,out BalanceMonth,out tds);
 				}
 				catch (Exception e)

@@ -151,7 +151,7 @@ namespace AlviRia.BLL
 			DataSet DayStatDS=new DataSet();
 			// The tree is built per employee, so only departments that EmpCode may see are
 			// reported.
-			DptTree=(Microsoft.Web.UI.WebControls.TreeView)tr.FillRptTree(EmpCode,DptTree);
+			tr.FillRptTree(EmpCode,DptTree);
 			node=tr.FindInTreeView(DeptCode,DptTree);
 			if(node.Nodes.Count==0)
 			{

@@ -281,12 +281,12 @@ namespace AlviRia.BLL
 				{
 					// The 1 argument and MyResult are passed straight through; only the rows of
 					// MyDs are used.
-					SDD.BILL_INCOME_PAYOUTDS(DeptCode,SDate,EDate,1,ref MyResult,ref MyDs);
+					SDD.BILL_INCOME_PAYOUTDS(DeptCode,SDate,EDate,1,out MyResult,out MyDs);
 					FillPayoutDS(MyDs);
 				}
 				else//找到的节点不是末级节点、找其下属部门的相关信息
 				{
-					SDD.BILL_INCOME_PAYOUTDS(DeptCode,SDate,EDate,1,ref MyResult,ref MyDs);//用于查找本部门的信息	
+					SDD.BILL_INCOME_PAYOUTDS(DeptCode,SDate,EDate,1,out MyResult,out MyDs);//用于查找本部门的信息	
 					FillPayoutDS(MyDs);
 					foreach(TreeNode item in dptTreeNode.Nodes)//Nodeitem为编辑树的下一级节点
 					{
