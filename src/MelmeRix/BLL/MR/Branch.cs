@@ -1,7 +1,7 @@
 using System.Data;
 using System.Collections.Generic;
 using MelmeRix.Model.MR;
-using System.Data.SqlClient;
+using System.Data.Common;
 namespace MelmeRix.BLL.MR
 {
 	/// <summary>
@@ -61,7 +61,7 @@ namespace MelmeRix.BLL.MR
 		/// <summary>
 		/// 获得公司信息表读取器
 		/// </summary>
-		public SqlDataReader GetListDataReader()
+		public DbDataReader GetListDataReader()
 		{
 			// The reader is returned open, so the caller must close it.
 			return dal.GetListDataReader();

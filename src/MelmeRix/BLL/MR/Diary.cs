@@ -59,7 +59,7 @@ namespace MelmeRix.BLL.MR
 		/// <summary>
 		/// 根据EmpID和DiaryID获得记录
 		/// </summary>
-		public System.Data.SqlClient.SqlDataReader GetReaderByEmpIDAndDiaryID(string empID,string diaryID)
+		public System.Data.Common.DbDataReader GetReaderByEmpIDAndDiaryID(string empID,string diaryID)
 		{
 			// Both IDs are strings and are passed on without parsing.
 			return dal.GetReaderByEmpIDAndDiaryID(empID,diaryID);

@@ -51,7 +51,7 @@ namespace MelmeRix.BLL.MR
 		/// <summary>
 		/// 根据学历ID获取学历信息数据读取器
 		/// </summary>
-		public System.Data.SqlClient.SqlDataReader GetReaderByEduCatID(int eduCatID)
+		public System.Data.Common.DbDataReader GetReaderByEduCatID(int eduCatID)
 		{
 			// The reader is returned open, so the caller must close it.
 			return dal.GetReaderByEduCatID(eduCatID);

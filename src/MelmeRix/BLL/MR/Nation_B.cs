@@ -59,7 +59,7 @@ namespace MelmeRix.BLL.MR
 		/// <summary>
 		/// 根据民族ID获取民族字典数据读取器
 		/// </summary>
-		public System.Data.SqlClient.SqlDataReader GetReaderByNationID(int NationID)
+		public System.Data.Common.DbDataReader GetReaderByNationID(int NationID)
 		{
 			// The reader is returned open, so the caller must close it.
 			return dal.GetReaderByNationID(NationID);

@@ -60,7 +60,7 @@ namespace MelmeRix.BLL.MR
 		/// <summary>
 		/// 根据政见ID获取政见信息字典数据读取器
 		/// </summary>
-		public System.Data.SqlClient.SqlDataReader GetReaderByPartyID(int PartyID)
+		public System.Data.Common.DbDataReader GetReaderByPartyID(int PartyID)
 		{
 			// The reader is returned open, so the caller must close it.
 			return dal.GetReaderByPartyID(PartyID);

@@ -59,7 +59,7 @@ namespace MelmeRix.BLL.MR
 		/// <summary>
 		/// 根据职称ID获取职称信息字典数据读取器
 		/// </summary>
-		public System.Data.SqlClient.SqlDataReader GetReaderByPositionID(int PositionID)
+		public System.Data.Common.DbDataReader GetReaderByPositionID(int PositionID)
 		{
 			// The reader is returned open, so the caller must close it.
 			return dal.GetReaderByPositionID(PositionID);

@@ -61,7 +61,7 @@ namespace MelmeRix.BLL.MR
 		/// <summary>
 		/// 根据性别ID获取性别字典数据
 		/// </summary>
-		public System.Data.SqlClient.SqlDataReader GetReaderBySexID(int SexID)
+		public System.Data.Common.DbDataReader GetReaderBySexID(int SexID)
 		{
 			// The reader is returned open, so the caller must close it.
 			return dal.GetReaderBySexID(SexID);

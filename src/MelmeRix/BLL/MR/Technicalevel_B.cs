@@ -60,7 +60,7 @@ namespace MelmeRix.BLL.MR
 		/// <summary>
 		/// 根据职称ID获取职称字典数据读取器
 		/// </summary>
-		public System.Data.SqlClient.SqlDataReader GetReaderByTechnicalLevelID(int TechnicalLevelID)
+		public System.Data.Common.DbDataReader GetReaderByTechnicalLevelID(int TechnicalLevelID)
 		{
 			// The reader is returned open, so the caller must close it.
 			return dal.GetReaderByTechnicalLevelID(TechnicalLevelID);

@@ -59,7 +59,7 @@ namespace MelmeRix.BLL.MR
 		/// <summary>
 		/// 根据婚姻ID获取婚姻信息字典数据读取器
 		/// </summary>
-		public System.Data.SqlClient.SqlDataReader GetReaderByWedlockID(int WedlockID)
+		public System.Data.Common.DbDataReader GetReaderByWedlockID(int WedlockID)
 		{
 			// The reader is returned open, so the caller must close it.
 			return dal.GetReaderByWedlockID(WedlockID);
