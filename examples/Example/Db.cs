@@ -1,6 +1,7 @@
 using System;
 using System.Configuration;
 using System.IO;
+using System.Reflection;
 using Mono.Data.Sqlite;
 
 namespace Example
@@ -55,7 +56,7 @@ namespace Example
             cfg.AppSettings.Settings.Remove(key);
             cfg.AppSettings.Settings.Add(key, value);
             cfg.Save(ConfigurationSaveMode.Modified);
-            ConfigurationManager.RefreshSection("appSettings");
+            Refresh("appSettings");
         }
 
         /// <summary>Sets a connectionStrings entry of the running program's config, as its config file would.</summary>
@@ -65,7 +66,7 @@ namespace Example
             cfg.ConnectionStrings.ConnectionStrings.Remove(name);
             cfg.ConnectionStrings.ConnectionStrings.Add(new ConnectionStringSettings(name, value));
             cfg.Save(ConfigurationSaveMode.Modified);
-            ConfigurationManager.RefreshSection("connectionStrings");
+            Refresh("connectionStrings");
         }
 
         /// <summary>Runs one statement with positional parameters (@p0, @p1...) on a database file.</summary>
@@ -93,6 +94,15 @@ namespace Example
                     return scalar ? cmd.ExecuteScalar() : cmd.ExecuteNonQuery();
                 }
             }
+        }
+
+        // Mono's RefreshSection keeps the configuration it has read: drop it so that the file is read again.
+        private static void Refresh(string section)
+        {
+            ConfigurationManager.RefreshSection(section);
+            object system = typeof(ConfigurationManager).GetField("configSystem", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            FieldInfo cached = system.GetType().GetField("cfg", BindingFlags.NonPublic | BindingFlags.Instance);
+            if (cached != null) cached.SetValue(system, null);
         }
 
         private static Configuration OpenConfig()
