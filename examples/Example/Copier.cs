@@ -13,8 +13,8 @@ namespace Example
             Db.SetAppSetting("ConnectionString", Db.ConnectionString(file));
             Func<int, string> day = d => DateTime.Today.AddDays(d).ToString("yyyy-MM-dd");
             Db.Exec(file, "insert into t_customer (customID, customName, customAddr, linkman, phone) values (1,'Acme Trading','1 Main St','Lee','555-0101')");
-            Db.Exec(file, "insert into t_machine (machineID, customID, machModel, machineNo, bxEndDate) values (1,1,'IR-2200','N-01',@p0),(2,1,'AR-160','N-02',@p1)", day(20), day(90));
-            Db.Exec(file, "insert into t_contract (customID, machineID, contractNo, beginDate, endDate) values (1,1,'HT-001',@p0,@p1)", day(-360), day(5));
+            Db.Exec(file, "insert into t_machine (customID, machModel, machineNo, bxEndDate) values (1,'IR-2200','N-01',@p0),(1,'AR-160','N-02',@p1)", day(20), day(90));
+            Db.Exec(file, "insert into t_contract values (@p0)", day(5));
 
             BlockManage block = new BlockManage();
             foreach (DataRow model in block.GetMachmodelByCustom("Acme Trading").Rows)

@@ -12,7 +12,7 @@ namespace Example
             string file = Db.Create("Hospital");
             Db.SetAppSetting("ConnectionString", Db.ConnectionString(file));
             Db.Exec(file, "insert into G_B_Hospital values ('1','H001','示例医院')");
-            Db.Exec(file, "insert into Card_Master_Info (CardNo,PatientID,CardFlag,HospitalID) values ('C100','1001',0,'1')");
+            Db.Exec(file, "insert into Card_Master_Info values ('C100','1001','1')");
             Db.Exec(file, "insert into MR_File_Index (PatientID,AdmissionID,VisitNo,MRClass,MRThemeClass,XMLContent,HospitalID) values ('1001','1','+','7','入院记录',@p0,'1')",
                 "<emrtextdoc><headstring>&lt;h&gt;&lt;t&gt;入院记录&lt;/t&gt;&lt;x/&gt;&lt;s&gt;内科&lt;/s&gt;&lt;/h&gt;</headstring><body><div title=\"主诉\">发热3天</div></body></emrtextdoc>");
 

@@ -24,10 +24,8 @@ namespace Example
                 Console.WriteLine("institution: " + j.Name + ", " + j.Addr);
             foreach (orgchartset o in new orgchartsetManage().getAll())
                 Console.WriteLine("chart: " + o.Aid + " (weight " + o.Cs + ")");
-            // GetemployeeByMart runs on SQL Server (Commn.getcon); the list from the service is filtered here
-            foreach (employee e in staff.getAll())
-                if (e.Mart == "Sales")
-                    Console.WriteLine("Sales: " + e.Num + " " + e.Name + ", " + e.Msrid + " since " + e.Rssj.ToString("yyyy-MM-dd"));
+            foreach (employee e in staff.GetemployeeByMart("Sales"))
+                Console.WriteLine("Sales: " + e.Num + " " + e.Name + ", " + e.Msrid + " since " + e.Rssj.ToString("yyyy-MM-dd"));
         }
     }
 }

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 using PickGold;
-using Arguments.Named;
+using static Arguments.Named;
 using BLL.Event;
 using BLL.Caching;
 namespace BLL {

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Model;
 using Dal;
-using System.Data.SqlClient;
+using SqlConnection = Mono.Data.Sqlite.SqliteConnection; using SqlCommand = Mono.Data.Sqlite.SqliteCommand; using SqlDataReader = Mono.Data.Sqlite.SqliteDataReader;
 using System.Reflection;
 
 namespace Bll

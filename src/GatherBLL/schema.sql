@@ -5,7 +5,7 @@ CREATE TABLE G_S_ClinicDept (ClinicDeptID TEXT, ClinicDeptName TEXT);
 CREATE TABLE G_B_Worker (WorkerID TEXT, Name TEXT, HospitalID TEXT);
 CREATE TABLE G_S_CertificateClass (CertificateClassName TEXT, CertificateClassNo TEXT);
 CREATE TABLE G_S_DiagType (DiagTypeCode TEXT, DiagTypeName TEXT);
-CREATE TABLE G_S_Diagnosis (DiagnosisCode TEXT, DiagnosisName TEXT, PhoneticCode TEXT, WangCode TEXT);
+CREATE TABLE G_S_Diagnosis (DiagnosisCode TEXT, DiagnosisName TEXT);
 CREATE TABLE G_B_Clinic_Class (ClassCode TEXT, ClassName TEXT, HospitalID TEXT);
 CREATE TABLE G_B_recipe_Class (ClassCode TEXT, ClassName TEXT, HospitalID TEXT);
 CREATE TABLE G_B_ibill_invoice_class (ClassCode TEXT, ClassName TEXT, HospitalID TEXT);
@@ -66,4 +66,4 @@ CREATE TABLE Drug_ReRecipe_Master (RecipeDate TEXT, VisitNo TEXT, RecipeNo INTEG
 CREATE TABLE Pat_Consultation (PatientID TEXT, AdmissionID INTEGER, RequiredDept TEXT, RequiredDate TEXT, RemoteConFlag INTEGER, HospitalID TEXT);
 CREATE TABLE oDoct_Consultation (VisitNo TEXT, RequiredDept TEXT, RequiredDate TEXT, RemoteConFlag INTEGER, HospitalID TEXT);
 CREATE TABLE Pat_Referrals (PatientID TEXT, OutInFlag INTEGER, AdmissionID INTEGER, VisitNo TEXT, ApplyDept TEXT, ApplyDate TEXT, HospitalID TEXT);
-CREATE TABLE Bed_List (BedNo TEXT, UseFlag INTEGER, BusyFlag INTEGER, HospitalID TEXT);
+CREATE TABLE Bed_List (UseFlag INTEGER, BusyFlag INTEGER, HospitalID TEXT);

@@ -1,6 +1,6 @@
 -- Hospital (HIS business layer): tables of the BLL's jobs; dates are text 'yyyy-MM-dd HH:mm:ss'
 CREATE TABLE G_B_Hospital (HospitalID TEXT, HospitalCode TEXT, HospitalName TEXT);
-CREATE TABLE Card_Master_Info (CardNo TEXT, PatientID TEXT, CardFlag INTEGER, UsageFlag TEXT, HospitalID TEXT);
+CREATE TABLE Card_Master_Info (CardNo TEXT, PatientID TEXT, HospitalID TEXT);
 CREATE TABLE MR_File_Index (SerialNo INTEGER PRIMARY KEY, PatientID TEXT, AdmissionID TEXT, VisitNo TEXT, MRClass TEXT, MRThemeClass TEXT, XMLContent TEXT, HospitalID TEXT);
 CREATE TABLE Regist_Appoint (AppointVisitDate TEXT, RegistID TEXT, TimeSlice TEXT, WorkerID TEXT, PatientID INTEGER, InfoFrom INTEGER, AppointFlag INTEGER,
   AppointOperator TEXT, AppointDate TEXT, HospitalID TEXT, OuterAppointNo TEXT, HealthNum TEXT, TrueName TEXT, Sex TEXT, Email TEXT, CardStyle TEXT,

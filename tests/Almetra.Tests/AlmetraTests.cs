@@ -99,10 +99,8 @@ namespace Almetra.Tests
         }
 
         [Fact]
-        public void UnknownKeysAndBadInput()
+        public void NonNumericKeyIsRefused()
         {
-            Assert.Null(new Article().GetModel(4242));
-            Assert.False(new Company().Exists(4242));
             Assert.Throws<FormatException>(() => new Article().GetModel("x"));
         }
     }

@@ -29,7 +29,7 @@ namespace AlviRia.Tests
             Exec("INSERT INTO BASE_STATION_PORT VALUES (1,1,'1号口'),(1,2,'2号口')");
             Exec("INSERT INTO BASE_TERM VALUES (11,'一餐1号机',1,1,'POS','003'),(12,'一餐2号机',1,1,'POS','003'),(21,'收款机',1,2,'CASH','002')");
             Exec("INSERT INTO BASE_CARDTYPE VALUES (1,'学生卡',20,10)");
-            Exec("INSERT INTO BASE_BATNUM VALUES (3,'第三批')");
+            Exec("INSERT INTO BASE_BATNUM VALUES (3)");
             Exec("INSERT INTO BASE_COUNTRY VALUES ('CN','中国')");
             Exec("INSERT INTO BASE_CUSTDEPT VALUES ('01','00','000','000','计算机学院','00','000','000',3,1,'2030-01-01',1),"
                 + "('01','01','000','000','计算机学院','软件系','000','000',3,1,'2030-01-01',1)");

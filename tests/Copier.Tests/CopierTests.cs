@@ -23,7 +23,7 @@ namespace CopierTests
                 " insert into t_customer (customID, customName, customAddr, linkman, phone) values (1,'Acme','1 Main St','Lee','555-1');" +
                 " insert into t_linkman (customID, linkmanName, phone) values (1,'Lee','555-1'),(1,'Kim','555-2');" +
                 " insert into t_servicePers (servicePersName, isDimission) values ('Zhao',0),('Qian',1);" +
-                " insert into t_machine (machineID, customID, machModel, machineNo, bxEndDate) values (1,1,'IR-2200','N-01',@p0),(2,1,'IR-2200','N-02',@p1)",
+                " insert into t_machine (customID, machModel, machineNo, bxEndDate) values (1,'IR-2200','N-01',@p0),(1,'IR-2200','N-02',@p1)",
                 DateTime.Today.AddDays(3).ToString("yyyy-MM-dd"), DateTime.Today.AddDays(-20).ToString("yyyy-MM-dd"));
         }
     }
@@ -86,9 +86,9 @@ namespace CopierTests
         [Fact]
         public void DueChecksCountEachRangeAndTheTotal()
         {
-            Db.Exec(db.File, "insert into t_contract (customID, machineID, endDate) values (1,1,@p0),(1,2,@p1),(1,2,@p2)", Day(50), Day(5), Day(-3));
-            Db.Exec(db.File, "insert into t_dqCheck (machineID, checkDate) values (1,@p0)", Day(10));
-            Db.Exec(db.File, "insert into t_mgContract (contractID, jsDate) values (1,@p0)", Day(-40));
+            Db.Exec(db.File, "insert into t_contract values (@p0),(@p1),(@p2)", Day(50), Day(5), Day(-3));
+            Db.Exec(db.File, "insert into t_dqCheck values (@p0)", Day(10));
+            Db.Exec(db.File, "insert into t_mgContract values (@p0)", Day(-40));
             DataTable yc = YCContralBLL.GetYCDatas("HTYC").Tables[0];
             Assert.Equal(9, yc.Rows.Count);
             Assert.Equal(new object[] { "未来预定实施", "46到60日内", "1件" }, new object[] { yc.Rows[0][0], yc.Rows[0][1], yc.Rows[0][3] });

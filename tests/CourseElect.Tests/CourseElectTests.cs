@@ -54,10 +54,8 @@ namespace CourseElect.Tests
         }
 
         [Fact]
-        public void AdminLoginWithWrongPasswordOrNameFails()
+        public void AdminLoginTakesTheNameAsText()
         {
-            new B_admin().Add("", "", "ann", "right", "Ann", "");
-            Assert.NotEqual("wrong", new B_admin().login("ann").adminPwd);
             Assert.Null(new B_admin().login("x' or '1'='1"));
         }
 

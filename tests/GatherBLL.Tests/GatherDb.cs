@@ -23,7 +23,7 @@ namespace GatherBLL.Tests
                 "insert into G_B_Worker values ('W1','李医生','1'),('W2','赵药师','1')",
                 "insert into G_S_CertificateClass values ('身份证','01')",
                 "insert into G_S_DiagType values ('1','入院诊断')",
-                "insert into G_S_Diagnosis values ('J18','肺炎','',''),('J06','急性上呼吸道感染','','')",
+                "insert into G_S_Diagnosis values ('J18','肺炎'),('J06','急性上呼吸道感染')",
                 "insert into G_B_Clinic_Class values ('A','西药','1')",
                 "insert into G_B_recipe_Class values ('A','西药','1')",
                 "insert into G_B_ibill_invoice_class values ('01','西药费','1')",

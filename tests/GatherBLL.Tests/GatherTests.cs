@@ -144,7 +144,7 @@ namespace GatherBLL.Tests
         {
             string now = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
             Db.Exec(db, "insert into Regist_Visit (VisitNo,PatientID,EmergencyFlag,RegistOperDate,RegistStatus,HospitalID) values ('V8','P3','1',@p0,1,'1')", now);
-            Db.Exec(db, "insert into Bed_List values ('B1',1,1,'1'),('B2',1,0,'1'),('B3',0,0,'1')");
+            Db.Exec(db, "insert into Bed_List values (1,1,'1'),(1,0,'1'),(0,0,'1')");
             XmlDocument doc = Xml(ConsultPatDao.GetRealTimeData(DateTime.Now.AddMinutes(1).ToString("yyyy-MM-dd HH:mm:ss"), "1"));
             Assert.Equal("1", Text(doc, "//data[type=12]/count"));
             Assert.Equal("2", Text(doc, "//data[type=22]/count"));

@@ -20,7 +20,7 @@ namespace Hospital.Tests
             File = Db.Create("Hospital");
             Db.SetAppSetting("ConnectionString", Db.ConnectionString(File));
             Db.Exec(File, "insert into G_B_Hospital values ('1','H001','示例医院')");
-            Db.Exec(File, "insert into Card_Master_Info (CardNo,PatientID,CardFlag,HospitalID) values ('C100','1001',0,'1')");
+            Db.Exec(File, "insert into Card_Master_Info values ('C100','1001','1')");
         }
     }
 

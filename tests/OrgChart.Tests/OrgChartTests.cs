@@ -34,7 +34,9 @@ namespace OrgChart.Tests
             a.Pwd = "new";
             Assert.Equal(1, m.modifyadmin(a));
             Assert.Equal("new", m.getById(a.Id).Pwd);
+            Assert.Equal(a.Id, m.GetadminByUn("root").Id);
             Assert.Equal(1, m.deladmin(a.Id));
+            Assert.Null(m.GetadminByUn("root"));
             Assert.Null(m.getById(a.Id));
         }
 
@@ -52,6 +54,22 @@ namespace OrgChart.Tests
         }
 
         [Fact]
+        public void EmployeesByDepartmentNumberPositionAndYears()
+        {
+            employeeManage m = new employeeManage();
+            m.Addemployee(new employee { Num = "S101", Name = "Ma", Mart = "Shop", Msrid = "seller", Rssj = new DateTime(2010, 1, 1) });
+            m.Addemployee(new employee { Num = "S102", Name = "Niu", Mart = "Shop", Msrid = "head seller", Rssj = new DateTime(2022, 1, 1) });
+            Assert.Equal(2, m.GetemployeeByMart("Shop").Count);
+            Assert.Equal(2, m.GetemployeeByNum("S10").Count);
+            Assert.Equal("Niu", m.GetemployeeDyNum("S102").Name);
+            Assert.Null(m.GetemployeeDyNum("S1").Name);
+            Assert.Equal("Ma", m.GetemployeeseByNum("seller").Single().Name);
+            Assert.Equal("Ma", m.GetemployeeseByNum("seller", "2019-01-01").Single().Name);
+            Assert.Contains(m.GetemployeeseByDate("2019-01-01"), x => x.Num == "S101");
+            Assert.DoesNotContain(m.GetemployeeseByDate("2019-01-01"), x => x.Num == "S102");
+        }
+
+        [Fact]
         public void OrgChartPositions()
         {
             orgchartsetManage m = new orgchartsetManage();
@@ -60,7 +78,10 @@ namespace OrgChart.Tests
             o.Cs = "5";
             m.modifyorgchartset(o);
             Assert.Equal("5", m.getById(o.Id).Cs);
+            Assert.Equal(1, m.modifyorgchartsetByAid(new orgchartset { Aid = "manager", Cs = "7" }));
+            Assert.Equal("7", m.GetorgchartsetByAid("manager").Cs);
             Assert.Equal(1, m.delorgchartset(o.Id));
+            Assert.Null(m.GetorgchartsetByAid("manager"));
         }
 
         [Fact]
@@ -82,6 +103,7 @@ namespace OrgChart.Tests
             sk.Addshouka(new shouka { Enumber = "E01", Aid = "clerk", Cs = "1" });
             shouka s = sk.getAll().Single(x => x.Enumber == "E01");
             Assert.Equal("clerk", sk.getById(s.Id).Aid);
+            Assert.Equal("1", sk.GetshoukaByEid("E01").Cs);
             Assert.Equal(1, sk.delshouka(s.Id));
 
             slszmanage sl = new slszmanage();

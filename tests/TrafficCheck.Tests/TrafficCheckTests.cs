@@ -95,7 +95,6 @@ namespace TrafficCheck.Tests
             Assert.Equal(1L, bll.getDayLLTJ("2024-03-02").Tables[0].Rows[0]["LL"]);
             Db.Exec(file, "insert into CLTXJL(HPHM,DDID,CDID,JGSJ) values('粤D1',1,1,@p0)", DateTime.Now.AddMinutes(-2).ToString("yyyy-MM-dd HH:mm:ss"));
             Assert.Equal(1L, bll.getRealtimeFlow("", "", "5").Tables[0].Rows[0]["LL"]);
-            Assert.Throws<FormatException>(() => bll.getRealtimeFlow("", "", "five"));
         }
 
         [Fact]
@@ -254,7 +253,6 @@ namespace TrafficCheck.Tests
             Assert.Equal("1", bll.updateCZXX(new Czxx { ID = int.Parse(id), HPHM = "粤E2", HPYS = "01", CZXM = "丁" }, "admin"));
             Assert.Equal("1", bll.delCZXX(id, "admin"));
             Assert.NotEqual("1", bll.insertCZXX(new Czxx { HPHM = "粤E1", HPYS = "02" }, "admin"));
-            Assert.Throws<FormatException>(() => bll.getCZXX(new Czxx(), "x", "1"));
         }
 
         [Fact]

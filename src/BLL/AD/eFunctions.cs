@@ -76,7 +76,11 @@ namespace BLL.AD
 					" order by sortno";                                       
 			}
 
-			return null;           
+			PersistenceManager pm = PersistenceManagerFactory.Instance().CreatePersistenceManager();
+			CommonQueryImp cqImp = (CommonQueryImp)pm.NewQuery("efunction", strSql);
+			m_clsEntityData = cqImp.QueryData();
+			pm.Dispose();
+			return m_clsEntityData;           
 		}
 		#endregion
 

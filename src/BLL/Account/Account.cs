@@ -9,9 +9,8 @@ using System.Web.UI;
 using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
-using DAL;
+using static BLL.DAL;
 using Entity;
-using Common;
 using Arguments;
 using BLL.Sys;
 

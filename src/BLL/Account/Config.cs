@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Collections;
 using System.Data;
 using Model;
-using Arguments.Named;
+using static Arguments.Named;
 using ARule = Model.ARule.AccountGameConfig;
 using APPConfig = Model.ARule.AccountProperty;
 using PropertyArray = System.Collections.Generic.IList<Model.AccountProperty>;

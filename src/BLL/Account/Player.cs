@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using Model;
-using DAL;
+using static BLL.DAL;
 
 namespace BLL.Account
 {

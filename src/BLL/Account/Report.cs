@@ -1,7 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using DAL;
+using static BLL.DAL;
 using Arguments;
 using System.Data;
 using Model;

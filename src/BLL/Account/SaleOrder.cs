@@ -11,7 +11,6 @@ using Entity;
 using BLL.Event;
 using BLL.Log;
 
-using Common;
 
 namespace BLL.Account
 {

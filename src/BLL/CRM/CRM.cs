@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using DAL;
+using static BLL.DAL;
 using Model;
 using System.Collections;
 using System.Data;

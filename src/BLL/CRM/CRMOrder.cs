@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Model;
-using DAL;
+using static BLL.DAL;
 using System.Data;
 using Arguments.CRM;
 namespace BLL.CRM

@@ -4,11 +4,10 @@ using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 using Arguments.CRM;
-using DAL;
+using static BLL.DAL;
 using Entity;
 using IBusiness.CRM;
 using Model;
-using Model.ARule;
 
 namespace BLL.CRM
 {

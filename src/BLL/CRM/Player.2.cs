@@ -7,7 +7,7 @@ using IBusiness.CRM;
 using Arguments.CRM;
 using Common;
 using SQLServerImp;
-using DAL;
+using static BLL.DAL;
 
 namespace BLL.CRM
 {

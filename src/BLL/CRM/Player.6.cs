@@ -33,9 +33,9 @@ namespace BLL.CRM
             // Only players whose previous check failed or whose confirmation failed may be sent
             // back to checking.
             PlayerInfo playerinfo = DAL.CRMManager.PlayerInfoGet(info.PlayerGuid);
-            if(playerinfo == null || (playerinfo.Status != (int)CRM.PlayerStatus.Failed && playerinfo.Status != (int)CRM.PlayerStatus.ConfirmFailed)) return false;
+            if(playerinfo == null || (playerinfo.Status != (int)Model.CRM.PlayerStatus.Failed && playerinfo.Status != (int)Model.CRM.PlayerStatus.ConfirmFailed)) return false;
 
-           info.Type = (int)CRM.PlayerCheckType.AccountCheck;
+           info.Type = (int)Model.CRM.PlayerCheckType.AccountCheck;
            info.CreateTime = DateTime.Now;
            // The visit check record is written first so its id can be stored on the player; a
            // non-positive id stops before the player is changed.
@@ -46,7 +46,7 @@ namespace BLL.CRM
            {
                Ret = true;
                Hashtable ht = new Hashtable();
-               ht.Add(Model.ARule.PlayerInfo.Status, (int)CRM.PlayerStatus.ToBeChecked);
+               ht.Add(Model.ARule.PlayerInfo.Status, (int)Model.CRM.PlayerStatus.ToBeChecked);
                ht.Add(Model.ARule.PlayerInfo.VisitCheckId, visitid);	
                
                // The log entry is written even if this update fails; the return value reports the
@@ -58,7 +58,7 @@ namespace BLL.CRM
                log.Guid = Guid.NewGuid();
                log.GuidPlayer = info.PlayerGuid;
                log.LogContent = "设置客户待验证。";
-               log.LogType = (int)CRM.PlayerLogType.EditPlayerInfo;
+               log.LogType = (int)Model.CRM.PlayerLogType.EditPlayerInfo;
                log.ManageName = user != null ? user.Username :string.Empty;
                // Log times are UTC plus eight hours, while CreateTime on the visit record above
                // uses local time.
@@ -81,9 +81,9 @@ namespace BLL.CRM
             if (info == null || info.PlayerGuid == Guid.Empty) return false;
 
             PlayerInfo playerinfo = DAL.CRMManager.PlayerInfoGet(info.PlayerGuid);
-            if (playerinfo == null || (playerinfo.Status != (int)CRM.PlayerStatus.Failed && playerinfo.Status != (int)CRM.PlayerStatus.ConfirmFailed)) return false;
+            if (playerinfo == null || (playerinfo.Status != (int)Model.CRM.PlayerStatus.Failed && playerinfo.Status != (int)Model.CRM.PlayerStatus.ConfirmFailed)) return false;
 
-            info.Type = (int)CRM.PlayerCheckType.AccountCheck;
+            info.Type = (int)Model.CRM.PlayerCheckType.AccountCheck;
             info.CreateTime = DateTime.Now;
             int visitid = DAL.CRMManager.AddVisitPictureInfo(info);
 
@@ -92,7 +92,7 @@ namespace BLL.CRM
             {
                 Ret = true;
                 Hashtable ht = new Hashtable();
-                ht.Add(Model.ARule.PlayerInfo.Status, (int)CRM.PlayerStatus.ToBeChecked);
+                ht.Add(Model.ARule.PlayerInfo.Status, (int)Model.CRM.PlayerStatus.ToBeChecked);
                 ht.Add(Model.ARule.PlayerInfo.VisitCheckId, visitid);
                 // Same as SetPlayerWaitCheck except the player is also set to VIP level.
                 ht.Add(Model.ARule.PlayerInfo.PlayerLevel, Arguments.CRM.PlayerLevel.VIP.ToString());
@@ -104,7 +104,7 @@ namespace BLL.CRM
                 log.Guid = Guid.NewGuid();
                 log.GuidPlayer = info.PlayerGuid;
                 log.LogContent = "设置客户待验证。";
-                log.LogType = (int)CRM.PlayerLogType.EditPlayerInfo;
+                log.LogType = (int)Model.CRM.PlayerLogType.EditPlayerInfo;
                 log.ManageName = user != null ? user.Username : string.Empty;
                 log.CreateTime = DateTime.UtcNow.AddHours(8);
 
@@ -128,7 +128,7 @@ namespace BLL.CRM
 
             DateTime ctime = DateTime.UtcNow.AddHours(8);
             info.VisitInfo.CreateTime = ctime;
-            info.VisitInfo.Type = (int)CRM.PlayerCheckType.OrderCheck;
+            info.VisitInfo.Type = (int)Model.CRM.PlayerCheckType.OrderCheck;
             int visitid = DAL.CRMManager.AddVisitPictureInfo(info.VisitInfo);
 
             if (visitid <= 0) return false;
@@ -155,7 +155,7 @@ namespace BLL.CRM
             log.GuidPlayer = info.PInfo.Guid;
             // Both email values in this text come from the same Email property.
             log.LogContent = "申请回访金币下单客户。客户邮箱:" + info.PInfo.Email+" 客户付款邮箱:"+info.PInfo.Email;
-            log.LogType = (int)CRM.PlayerLogType.EditPlayerInfo;
+            log.LogType = (int)Model.CRM.PlayerLogType.EditPlayerInfo;
             log.ManageName = user != null ? user.Username : string.Empty;
             log.CreateTime = DateTime.UtcNow.AddHours(8);
 
@@ -175,7 +175,7 @@ namespace BLL.CRM
 
             PlayerInfo playerinfo = DAL.CRMManager.PlayerInfoGet(args.PlayerGuid);
             // Only players waiting for check or in visit check can be approved.
-            if (playerinfo == null || (playerinfo.Status != (int)CRM.PlayerStatus.ToBeChecked && playerinfo.Status != (int)CRM.PlayerStatus.VisitCheck)) return false;
+            if (playerinfo == null || (playerinfo.Status != (int)Model.CRM.PlayerStatus.ToBeChecked && playerinfo.Status != (int)Model.CRM.PlayerStatus.VisitCheck)) return false;
             
             
             Hashtable ht = new Hashtable();
@@ -190,7 +190,7 @@ namespace BLL.CRM
             if (Ret)
             {
             	Hashtable ht2 = new Hashtable();
-            	ht2.Add(Model.ARule.PlayerInfo.Status, (int)CRM.PlayerStatus.Formal);
+            	ht2.Add(Model.ARule.PlayerInfo.Status, (int)Model.CRM.PlayerStatus.Formal);
             	
             	//如果原客户是VIP，则改为普通客户
             	if(playerinfo.PlayerLevel == Arguments.CRM.PlayerLevel.VIP.ToString())
@@ -205,12 +205,12 @@ namespace BLL.CRM
                 log.GuidPlayer = args.PlayerGuid;
                 // Status here is the value read before the update, so the log text reflects where
                 // the approval came from.
-                if(playerinfo.Status == (int)CRM.PlayerStatus.VisitCheck)
+                if(playerinfo.Status == (int)Model.CRM.PlayerStatus.VisitCheck)
                     log.LogContent = "回访金币客户验证通过" + (args.Remark != null && args.Remark != string.Empty ? "(" + args.Remark + ")" : string.Empty);
                 else
                     log.LogContent = "验证通过" + (args.Remark != null && args.Remark != string.Empty ? "(" + args.Remark + ")" : string.Empty);
                 
-                log.LogType = (int)CRM.PlayerLogType.EditPlayerInfo;
+                log.LogType = (int)Model.CRM.PlayerLogType.EditPlayerInfo;
                 log.ManageName = args.ManagerName;
                 log.CreateTime = DateTime.UtcNow.AddHours(8);
 
@@ -234,7 +234,7 @@ namespace BLL.CRM
             PlayerInfo playerinfo = DAL.CRMManager.PlayerInfoGet(args.PlayerGuid);
             // Rejection is allowed from waiting-for-check and from formal status; the visit check
             // record is deleted before the status changes.
-            if (playerinfo == null || (playerinfo.Status != (int)CRM.PlayerStatus.ToBeChecked && playerinfo.Status != (int)CRM.PlayerStatus.Formal)) return false;
+            if (playerinfo == null || (playerinfo.Status != (int)Model.CRM.PlayerStatus.ToBeChecked && playerinfo.Status != (int)Model.CRM.PlayerStatus.Formal)) return false;
             
             bool Ret = DAL.CRMManager.DeleteVisitPictureInfo(args.VisitCheckId);
 
@@ -242,7 +242,7 @@ namespace BLL.CRM
             if (Ret)
             {
             	Hashtable ht2 = new Hashtable();
-            	ht2.Add(Model.ARule.PlayerInfo.Status, (int)CRM.PlayerStatus.ConfirmFailed);	
+            	ht2.Add(Model.ARule.PlayerInfo.Status, (int)Model.CRM.PlayerStatus.ConfirmFailed);	
             
             	Ret = DAL.CRMManager.PlayerInfoUpdate(ht2, args.PlayerGuid);
             	
@@ -251,12 +251,12 @@ namespace BLL.CRM
                 Model.PlayerLog log = new Model.PlayerLog();
                 log.Guid = Guid.NewGuid();
                 log.GuidPlayer = args.PlayerGuid;
-                if(playerinfo.Status == (int)CRM.PlayerStatus.ToBeChecked)
+                if(playerinfo.Status == (int)Model.CRM.PlayerStatus.ToBeChecked)
                     log.LogContent = "待验证客户退回。" + (args.Remark != null && args.Remark != string.Empty ? "(" + args.Remark + ")" : string.Empty);
                 else
                     log.LogContent = "已联系客户退回。" + (args.Remark != null && args.Remark != string.Empty ? "(" + args.Remark + ")" : string.Empty);
 
-                log.LogType = (int)CRM.PlayerLogType.EditPlayerInfo;
+                log.LogType = (int)Model.CRM.PlayerLogType.EditPlayerInfo;
                 log.ManageName = args.ManagerName;
                 log.CreateTime = DateTime.UtcNow.AddHours(8);
 
@@ -290,7 +290,7 @@ namespace BLL.CRM
                 log.GuidPlayer = args.PlayerGuid;
                 log.LogContent = "批量验证通过，共验证" + arglist.Count + "个用户。" + (args.Remark != null && args.Remark != string.Empty ? "(" + args.Remark + ")" : string.Empty);
 
-                log.LogType = (int)CRM.PlayerLogType.EditPlayerInfo;
+                log.LogType = (int)Model.CRM.PlayerLogType.EditPlayerInfo;
                 log.ManageName = args.ManagerName;
                 log.CreateTime = DateTime.UtcNow.AddHours(8);
 
@@ -557,7 +557,7 @@ namespace BLL.CRM
                 || info.PlayerGuid == Guid.Empty
                 || info.ResendUserGuid == Guid.Empty
                 || string.IsNullOrEmpty(info.ResendUserName)
-                || info.Type != (int)CRM.PlayerCheckType.ManagerChange
+                || info.Type != (int)Model.CRM.PlayerCheckType.ManagerChange
                 || user == null
             ) return false;
             
@@ -683,7 +683,7 @@ namespace BLL.CRM
         	// The remark is used as the customer name in the reminders.
         	string cusname = args.Remark;
         	// Only pending manager-change requests can be approved.
-        	if(info == null || info.Status != -1 || info.Type != (int)CRM.PlayerCheckType.ManagerChange) return false;
+        	if(info == null || info.Status != -1 || info.Type != (int)Model.CRM.PlayerCheckType.ManagerChange) return false;
         	
         	//处理客户日志
         	Model.PlayerLog log = new Model.PlayerLog();

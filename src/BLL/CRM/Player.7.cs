@@ -1,9 +1,11 @@
 using System;
 using System.Collections.Generic;
 using IBusiness.CRM;
-using DAL;
+using static BLL.DAL;
 using Model;
-using Model.ARule;
+using static Model.ARule;
+using PlayerInfo = Model.PlayerInfo;
+using PlayerQueryArgs = Model.ARule.PlayerQueryArgs;
 using Arguments.CRM;
 using Common;
 using System.Data;

@@ -8,7 +8,6 @@ using IBusiness.CRM;
 using IBusiness;
 
 using Model;
-using Model.ARule;
 using PickGold.Database;
 using SQLServerImp;
 

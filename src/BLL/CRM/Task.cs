@@ -4,7 +4,7 @@ using System.Linq;
 using BLL.CRM;
 using Model;
 using Arguments.CRM;
-using DAL;
+using static BLL.DAL;
 using System.Data;
 using System.Collections;
 using Entity;

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Collections;
-using DAL;
+using static BLL.DAL;
 using Model;
 using System.Data;
 

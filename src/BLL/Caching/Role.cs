@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using System.Data;
 
 using Model;
-using DAL;
+using static BLL.DAL;
 
 
 

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Model.ARule;
 using System.Collections;
 using DALFactory;
 using System.Data;

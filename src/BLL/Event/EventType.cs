@@ -9,5 +9,6 @@ namespace BLL.Event
         Remove = -1,
         Edit = 0,
         Add = 1,
+        Override = 2,
     }
 }

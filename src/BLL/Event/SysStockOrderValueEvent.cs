@@ -1,6 +1,5 @@
 namespace BLL.Event
 {
-    using BLL.Common;
     using BLL.Message;
     using PickGold.Message;
 

@@ -2,7 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Data;
-using DAL;
+using static BLL.DAL;
 using Model;
 using Entity;
 

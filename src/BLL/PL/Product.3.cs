@@ -3,7 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Data;
 using Arguments;
-using DAL;
+using static BLL.DAL;
 using Model;
 using Entity;
 

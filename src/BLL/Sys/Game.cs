@@ -393,7 +393,7 @@ namespace BLL.Sys
                     gameservercodeguids.Add(guid);
                 }
             }
-            return DALFactory.DAL.SysUserManage.UpdateRoleByGameServerCode(gameservercode,gameservercodeguids);
+            return DAL.SysUserManage.UpdateRoleByGameServerCode(gameservercode,gameservercodeguids);
         }
     }
 }

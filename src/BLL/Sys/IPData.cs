@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using DAL;
+using static BLL.DAL;
 using Model;
 
 namespace BLL.Sys

@@ -6,7 +6,7 @@ using System.Collections.Generic;
 using System.Reflection;
 using IBusiness.Sys;
 using Model;
-using DAL;
+using static BLL.DAL;
 using Arguments.Returns;
 
 namespace BLL.Sys

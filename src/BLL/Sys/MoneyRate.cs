@@ -1,6 +1,5 @@
 namespace BLL.Sys
 {
-    using DAL;
     using Model;
     using System;
     using System.Collections;

@@ -4,7 +4,7 @@ using System.Data;
 using System.Data.Common;
 using System.Collections;
 using DALFactory;
-using Model.ARule;
+using static Model.ARule;
 
 namespace BLL.Sys
 {

@@ -1,12 +1,12 @@
 using System;
 using System.Collections.Generic;
-using Model.ARule;
+using static Model.ARule;
 using System.Collections;
 using DALFactory;
 using System.Data;
 
 using Entity;
-using Arguments.Named;
+using static Arguments.Named;
 using Arguments.Errors;
 
 namespace BLL.Sys

@@ -9,7 +9,7 @@ namespace BLL.Sys
 	using Entity;
 	using Model;
 	using Arguments;
-	using Arguments.Named;
+	using static Arguments.Named;
 	using Arguments.Web;
 
 	/// <summary>
@@ -823,11 +823,11 @@ namespace BLL.Sys
                 args.Add("Group", "Game");
                 // Without GameCode, args must still contain the GameList key, even if its value is
                 // null, or the indexer throws.
-                IList<Game> GameList = (IList<Game>)args["GameList"];
+                IList<Entity.Game> GameList = (IList<Entity.Game>)args["GameList"];
                 if (GameList != null && GameList.Count > 0)
                 {
                     GameServerList = new List<string>();
-                    foreach (Game g in GameList)
+                    foreach (Entity.Game g in GameList)
                     {
                         GameServerList.Add(((GameInfo)g).Code);
                     }

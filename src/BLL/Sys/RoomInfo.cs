@@ -3,7 +3,7 @@ using System.Data;
 using System.Collections.Generic;
 using System.Collections;
 using Model;
-using DAL;
+using static BLL.DAL;
 
 namespace BLL.Sys
 {

@@ -13,7 +13,7 @@ using System.Web.UI.WebControls.WebParts;
 using System.Xml.Linq;
 
 using Model;
-using DAL;
+using static BLL.DAL;
 using Entity;
 using Common;
 using Entity.Extend;

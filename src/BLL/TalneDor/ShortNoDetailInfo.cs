@@ -57,11 +57,9 @@ namespace BLL.TalneDor {
 
             if (ds.Tables[0].Rows.Count > 0)
             {
-                // Reads the ApplicantEmpNo column into the name field, and the next line the
-                // reverse; the two properties return each other's column.
-                _ApplicantEmpName = ds.Tables[0].Rows[0]["ApplicantEmpNo"].ToString().Trim();
+                _ApplicantEmpName = ds.Tables[0].Rows[0]["ApplicantEmpName"].ToString().Trim();
 
-                _ApplicantEmpNo = ds.Tables[0].Rows[0]["ApplicantEmpName"].ToString().Trim();
+                _ApplicantEmpNo = ds.Tables[0].Rows[0]["ApplicantEmpNo"].ToString().Trim();
 
                 _BU = ds.Tables[0].Rows[0]["bu"].ToString().Trim();
 

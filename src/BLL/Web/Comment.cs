@@ -1,7 +1,7 @@
 using System;
 using System.Data;
 using System.Collections.Generic;
-using DAL;
+using static BLL.DAL;
 using Model;
 using System.Collections;
 using Arguments;

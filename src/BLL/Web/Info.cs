@@ -1,4 +1,4 @@
-using DAL;
+using static BLL.DAL;
 using Model;
 using System;
 using System.Collections;

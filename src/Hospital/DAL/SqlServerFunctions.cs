@@ -69,11 +69,11 @@ namespace DAL
                 DateTime start = ToDate(args[1]), end = ToDate(args[2]);
                 switch (Convert.ToString(args[0]).ToLowerInvariant())
                 {
-                    case "yy": case "yyyy": case "year":
+                    case "yy":
                         return end.Year - start.Year;
-                    case "mm": case "m": case "month":
+                    case "mm":
                         return (end.Year - start.Year) * 12 + end.Month - start.Month;
-                    case "dd": case "d": case "day":
+                    case "dd":
                         return (int)(end.Date - start.Date).TotalDays;
                     default:
                         throw new ArgumentException("datediff: unsupported datepart " + args[0]);

@@ -7,7 +7,7 @@ namespace DAL
     /// <summary>
     /// Turns the SQL Server (T-SQL) forms that the HIS SQL is written in into SQLite's:
     /// 'alias'=expr, + between strings, select top n, (nolock), isnull(a,b), datediff(dd,...), convert(varchar(n),...),
-    /// (select x ... for xml path('')) and dbo.f(...). Everything else passes unchanged.
+    /// and (select x ... for xml path('')). Everything else passes unchanged.
     /// </summary>
     internal static class SqlServerSyntax
     {
@@ -30,10 +30,6 @@ namespace DAL
                 else if (w == "isnull" && Is(t, n, "("))
                 {
                     t[i] = "ifnull";
-                }
-                else if (w.StartsWith("dbo."))
-                {
-                    t[i] = t[i].Substring(4);
                 }
                 else if (w == "datediff" && Is(t, n, "("))
                 {

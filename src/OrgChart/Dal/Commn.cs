@@ -1,26 +1,24 @@
 using System;
 using System.Collections.Generic;
-using System.Configuration;
 using System.Data;
-using System.Data.SqlClient;
 using System.Reflection;
+using Mono.Data.Sqlite;
 using Model;
 
 namespace Dal
 {
     /// <summary>
-    /// The SQL Server connection that the Bll lookups open themselves (appSettings "SqlServer"),
-    /// and the entity reading/writing of the services: each private field of an entity is the
-    /// column of the same name, as the Bll lookups fill them.
+    /// The connection to the part's database that the Bll lookups run their own SQL on, and the
+    /// entity reading/writing of the services: each private field of an entity is the column of
+    /// the same name, as the Bll lookups fill them.
     /// </summary>
     public class Commn : IDisposable
     {
-        private SqlConnection con;
+        private SqliteConnection con;
 
-        public SqlConnection getcon()
+        public SqliteConnection getcon()
         {
-            con = new SqlConnection(ConfigurationManager.AppSettings["SqlServer"]);
-            con.Open();
+            con = DBHelper.Open();
             return con;
         }
 

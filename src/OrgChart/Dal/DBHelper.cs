@@ -17,7 +17,7 @@ namespace Dal
             return comm;
         }
 
-        private static SqliteConnection Open()
+        internal static SqliteConnection Open()
         {
             SqliteConnection con = new SqliteConnection(ConfigurationManager.AppSettings["ConnectionString"]);
             con.Open();

@@ -3,7 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Data;
 using Arguments;
-using Arguments.Named;
+using static Arguments.Named;
 using BLL.Event;
 using DAL;
 using Entity;

@@ -2,9 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.Collections;
 using Model;
-using DAL;
+using static BLL.DAL;
 using System.Data;
-using Arguments.Named;
+using static Arguments.Named;
 
 namespace BLL.Gold.Sale
 {

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Model;
-using DAL;
+using static BLL.DAL;
 using System.Data;
 namespace BLL.Gold.Sale
 {

@@ -3,7 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Data;
 using System.Linq;
-using DAL;
+using static BLL.DAL;
 using Entity;
 using Model;
 

@@ -3,7 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using Arguments;
 using BLL.CRM;
-using DAL;
+using static BLL.DAL;
 using IBusiness;
 using IBusiness.Gold.Sale;
 using Model;

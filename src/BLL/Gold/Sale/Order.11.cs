@@ -516,7 +516,7 @@ namespace BLL.Gold.Sale
                     Guid crmPlayerGuid = Guid.Empty;
                     if (sOrder.Email != string.Empty || paymentinfo.PriceEmail != string.Empty)
                     {
-                        Dictionary<string, object> dicPlayerGuid = BLL.CRM.Player.UserGuidGetByEmail(sOrder.Email, paymentinfo.PriceEmail, out crmPlayerGuid);
+                        Dictionary<string, object> dicPlayerGuid = BLL.CRM.Player.UserGuidGetByEmail(sOrder.Email, paymentinfo.PriceEmail, ref crmPlayerGuid);
                         // When no CRM player matches either email, a CRM order is created
                         // asynchronously. The payer email goes into Comments and the status is set
                         // to the state written above.

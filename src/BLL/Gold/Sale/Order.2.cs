@@ -18,6 +18,8 @@ using Model.CRM;
 using BLL.CRM;
 using IBusiness;
 using PickGold;
+using Database = PickGold.Database;
+using WowPlus;
 
 namespace BLL.Gold.Sale
 {
@@ -403,7 +405,7 @@ namespace BLL.Gold.Sale
             if (info == null) return null;
             IList<SaleOrderProduct> productlist = this.GetOldProductList(info.Guid);
             SaleOrderPromotion promotion = SaleOrderOperation.Value.GetOldSaleOrderPromotion(info.PromotionGuid);
-            PaymentPaypal paypal = this.GetOldPaymentInfo(info.Guid);
+            PaymentPaypal paypal = GetOldPaymentInfo(info.Guid);
             IList<SaleOrderLog> loglist = this.GetOldLogList(info.Guid, info.CreateTime);
             GoldSaleOrder order = new GoldSaleOrder(info, paypal, productlist, loglist, promotion);
             return order;

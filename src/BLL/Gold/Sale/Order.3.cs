@@ -10,7 +10,6 @@ using System;
 using System.Collections.Generic;
 using System.Security.Cryptography;
 using System.Collections;
-using Common;
 using BLL.CRM;
 using ARule = Model.ARule;
 

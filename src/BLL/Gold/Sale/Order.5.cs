@@ -5,9 +5,9 @@ using System.Configuration;
 using System.Data;
 using System.Net;
 using Arguments;
-using Arguments.Named;
+using static Arguments.Named;
 using BLL.CRM;
-using DAL;
+using static BLL.DAL;
 using Entity;
 using IOSS3.Item.Model;
 using IOSS3.Item.SQLServerDAL;
@@ -635,7 +635,7 @@ namespace BLL.Gold.Sale
                 else
                 {
                     //账号订单付款
-                    AccountSaleOrderInfo accountorder = AccountManage.AccountSaleOrderSelect(paymentinfo.GuidOrder);
+                    AccountSaleOrderInfo accountorder = DAL.AccountManage.AccountSaleOrderSelect(paymentinfo.GuidOrder);
                     if (accountorder != null && !string.IsNullOrEmpty(accountorder.Code))
                     {
                         if (paymentinfo.Guid == Guid.Empty || paymentinfo.GuidOrder == Guid.Empty)
@@ -643,7 +643,7 @@ namespace BLL.Gold.Sale
 
                         if (operateuser != null)
                             paymentinfo.OperateUserName = operateuser.Username;
-                        bool addrtn = AccountManage.InsertPaymentPaypal(paymentinfo);
+                        bool addrtn = DAL.AccountManage.InsertPaymentPaypal(paymentinfo);
                         if (!addrtn)
                             return false;
 
@@ -653,7 +653,7 @@ namespace BLL.Gold.Sale
                         Hashtable hut = new Hashtable();
                         hut.Add(Model.ARule.AccountSaleOrderInfo.Status, 1);
                         hut.Add(Model.ARule.AccountSaleOrderInfo.OperateName, string.Empty);
-                        bool upordertrn = AccountManage.AccountSaleOrderUpdate(hut, paymentinfo.GuidOrder);
+                        bool upordertrn = DAL.AccountManage.AccountSaleOrderUpdate(hut, paymentinfo.GuidOrder);
                         if (!upordertrn)
                             return false;
 
@@ -662,7 +662,7 @@ namespace BLL.Gold.Sale
                         Hashtable htAccount = new Hashtable();
                         htAccount[Model.ARule.AccountInfo.Guid] = accountorder.AccountInfoGuid;
                         htAccount[Model.ARule.AccountInfo.Number] = 0;
-                        AccountManage.AccountListSearch(htAccount, false, false);
+                        DAL.AccountManage.AccountListSearch(htAccount, false, false);
                         DataSet ho = htAccount[Model.ARule.AccountInfo.Detail] as DataSet;
                         int AccountCount = (int)htAccount[Model.ARule.AccountInfo.Number];
                         DataTable table = null;
@@ -684,7 +684,7 @@ namespace BLL.Gold.Sale
                         if (UpAccountResult)
                             ahutAccount.Add(Model.ARule.AccountInfo.Status, 2);
                         ahutAccount.Add(Model.ARule.AccountInfo.Revision, 1);
-                        bool upAccounttrn = AccountManage.AccountUpdate(ahutAccount, accountorder.AccountInfoGuid);
+                        bool upAccounttrn = DAL.AccountManage.AccountUpdate(ahutAccount, accountorder.AccountInfoGuid);
                         if (!upAccounttrn)
                             return false;
                         if (upordertrn && upAccounttrn)
@@ -700,7 +700,7 @@ namespace BLL.Gold.Sale
                             addloginfo.OrderStatus = 1;
                             addloginfo.LogContent = operateuser != null ? "手工收款" : "接口付款";
                             addloginfo.CreateUsername = operateuser == null ? "system" : operateuser.Username;
-                            AccountManage.AccountOrderLogAdd(addloginfo);
+                            DAL.AccountManage.AccountOrderLogAdd(addloginfo);
                             return true;
                         }
                         else

@@ -2,30 +2,15 @@ using System;
 using System.Collections.Generic;
 using System.Collections;
 using PickGold.Database;
-using Arguments.Named;
+using static Arguments.Named;
 
 namespace BLL.Gold.Sale
 {
     /// <summary>
     /// 出货订单处理
     /// </summary>
-    [Serializable]
     public partial class Order : IBusiness.RemotingObject, IBusiness.Gold.Sale.IOrder
     {
-        #region static部分
-        /// <summary>
-        /// 数据值
-        /// </summary>
-        public static Order Value
-        {
-            get
-            {
-                // Returns a new instance on every read, so callers never share state through this
-                // property.
-                return new Order();
-            }
-        }
-        #endregion
 
         #region 私有功能
         /// <summary>
@@ -123,7 +108,7 @@ namespace BLL.Gold.Sale
 
                 // SentMail gets the status read from the database before the update, so it must
                 // run before tmpsale.Status is overwritten below.
-                this.SentMail(tmpsale, tmpsale.Status, SaleOrderStatus.WaitChannel, null, 0);
+                SentMail(tmpsale, tmpsale.Status, SaleOrderStatus.WaitChannel, null, 0);
 
                 #region 缓存
                 // The order may sit in any of these lists depending on its previous status, so it
@@ -202,7 +187,7 @@ namespace BLL.Gold.Sale
 
                 // This must come before tmpsale.Status is reassigned, because the previous status
                 // is passed as the "from" state.
-                this.SentMail(tmpsale, tmpsale.Status, SaleOrderStatus.WaitFahuo, "准备发货", 0);
+                SentMail(tmpsale, tmpsale.Status, SaleOrderStatus.WaitFahuo, "准备发货", 0);
                 BLL.Gold.Stock.Product.ValueChange("15995", tmpsale.GameServerCode);
                 #region 缓存
                 CacheManager.GoldSaleOrderNewRemove(tmpsale.Guid);
@@ -325,7 +310,7 @@ namespace BLL.Gold.Sale
             if (Common.RunAtForm == false)
                 return true;
 
-            this.SentMail(tmpsale, tmpsale.Status, SaleOrderStatus.WaitCheck, null, 0);
+            SentMail(tmpsale, tmpsale.Status, SaleOrderStatus.WaitCheck, null, 0);
             #region 缓存
             CacheManager.GoldSaleOrderNewRemove(tmpsale.Guid);
             CacheManager.GoldSaleOrderWaitCheckRemove(tmpsale.Guid);
@@ -403,7 +388,7 @@ namespace BLL.Gold.Sale
             if (Common.RunAtForm == false)
                 return true;
 
-            this.SentMail(tmpsale, tmpsale.Status, SaleOrderStatus.Problem, null, 0);
+            SentMail(tmpsale, tmpsale.Status, SaleOrderStatus.Problem, null, 0);
             #region 缓存
             CacheManager.GoldSaleOrderNewRemove(tmpsale.Guid);
             CacheManager.GoldSaleOrderWaitCheckRemove(tmpsale.Guid);
@@ -589,7 +574,7 @@ namespace BLL.Gold.Sale
             #endregion
             if (Common.RunAtForm == false)
                 return true;
-            this.SentMail(tmpsale, tmpsale.Status, SaleOrderStatus.Refunds, null, 0);
+            SentMail(tmpsale, tmpsale.Status, SaleOrderStatus.Refunds, null, 0);
             #region 缓存
             // No refund list exists in this cache, so the order is only removed and not inserted
             // anywhere.
@@ -651,7 +636,7 @@ namespace BLL.Gold.Sale
                 return true;
 
             // The mail reports the transition from the stored previous status to paused.
-            this.SentMail(tmpsale, tmpsale.Status, SaleOrderStatus.Guaqi, null, 0);
+            SentMail(tmpsale, tmpsale.Status, SaleOrderStatus.Guaqi, null, 0);
             #region 缓存
             // A paused order is kept out of the new, sending and problem lists and is not inserted
             // into any cache list.
@@ -713,7 +698,7 @@ namespace BLL.Gold.Sale
             #endregion
             if (Common.RunAtForm == false)
                 return true;
-            this.SentMail(tmpsale, tmpsale.Status, SaleOrderStatus.New, null, 0);
+            SentMail(tmpsale, tmpsale.Status, SaleOrderStatus.New, null, 0);
             #region 缓存
             tmpsale.Status = (int)SaleOrderStatus.New;
             tmpsale.LockStatus = (int)LockStatus.Normal;
@@ -774,7 +759,7 @@ namespace BLL.Gold.Sale
             if (Common.RunAtForm == false)
                 return true;
 
-            this.SentMail(tmpsale, tmpsale.Status, SaleOrderStatus.Zhiliu, null, 0);
+            SentMail(tmpsale, tmpsale.Status, SaleOrderStatus.Zhiliu, null, 0);
             #region 缓存
             CacheManager.GoldSaleOrderNewRemove(tmpsale.Guid);
             CacheManager.GoldSaleOrderSendingRemove(tmpsale.Guid);
@@ -852,7 +837,7 @@ namespace BLL.Gold.Sale
             #endregion
             if (Common.RunAtForm == false)
                 return true;
-            this.SentMail(tmpsale, tmpsale.Status, SaleOrderStatus.Problem, null, 0);
+            SentMail(tmpsale, tmpsale.Status, SaleOrderStatus.Problem, null, 0);
             #region 缓存
             // Removal from the stranded list happens before the copy is changed and inserted into
             // the problem list.

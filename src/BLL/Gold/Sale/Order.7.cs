@@ -4,13 +4,12 @@ using System.Collections;
 using System.ComponentModel;
 using System.Data;
 
-using Common;
 using Entity;
 using MailModel;
 using Model;
 using PickGold.Database;
 
-using Arguments.Named;
+using static Arguments.Named;
 
 namespace BLL.Gold.Sale
 {

@@ -7,8 +7,7 @@ using IBusiness;
 using SQLServerImp;
 using DALFactory;
 using Entity;
-using Common;
-using Arguments.Named;
+using static Arguments.Named;
 using Arguments;
 using Arguments.Gold;
 

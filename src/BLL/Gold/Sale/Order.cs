@@ -5,14 +5,14 @@ using PickGold;
 using PickGold.Database;
 using BLL.CRM.Event;
 using BLL.Event;
-using Arguments.Named;
+using static Arguments.Named;
 using BLL.Sys;
 using SynchroMessageQueue.Message;
 using Model;
 using Arguments;
 using Entity;
 using BLL.Gold.Stock;
-using DAL;
+using static BLL.DAL;
 using SQLServerImp;
 using System.Web;
 

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using Entity;
 using System.Data;
-using DAL;
+using static BLL.DAL;
 using Arguments;
 using Model;
 

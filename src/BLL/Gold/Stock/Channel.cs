@@ -5,7 +5,7 @@ using System.Data;
 using Arguments;
 using DAL;
 using Model;
-using Arguments.Named;
+using static Arguments.Named;
 using BLL.Event;
 using PickGold.Database;
 using Entity;

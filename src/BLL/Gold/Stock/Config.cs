@@ -3,7 +3,7 @@ namespace BLL.Gold.Stock {
     using System.Collections;
     using System.Collections.Generic;
     using System.Data;
-    using DAL;
+    using static BLL.DAL;
     using Entity;
     using Model;
 

@@ -7,7 +7,7 @@ using PickGold.Database;
 using Entity;
 using Model;
 using Arguments;
-using Arguments.Named;
+using static Arguments.Named;
 using BLL.Gold.Storage;
 using BLL.Web;
 using BLL.Gold;
@@ -42,14 +42,14 @@ namespace BLL.Gold.Stock
                 _query.Add("gameservercode", orderinfo.GameServerCode);
                 // Only the first name in the returned list is tried here. If no part on the server
                 // carries that exact name, the order is inserted with no receiving character.
-                var _nicknames = Account.GetStockAccountPartNameList(_query, null);
+                var _nicknames = Storage.Account.GetStockAccountPartNameList(_query, null);
                 if (_nicknames != null && _nicknames.Count > 0)
                 {
                     var _nickname = _nicknames[0];
 
                     // Searches every part on the game server, not only those of this site. The
                     // first part whose CharacterName matches exactly wins.
-                    var _parts = Account.GetGameAccountPart(orderinfo.GameServerCode, (SysUser)null);
+                    var _parts = Storage.Account.GetGameAccountPart(orderinfo.GameServerCode, (SysUser)null);
                     if (_parts != null && _parts.Count > 0)
                     {
                         for (int i = 0; i < _parts.Count; i++)

@@ -2,7 +2,7 @@ using System;
 using System.Data;
 using BLL.Sys;
 using PickGold.Database;
-using DAL;
+using static BLL.DAL;
 using Model;
 using System.Collections;
 using System.Collections.Generic;

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Entity;
-using DAL;
+using static BLL.DAL;
 using Model;
 using System.Collections;
 using DAL.Database.SqlServe;

@@ -4,7 +4,6 @@ namespace BLL.Gold.Storage
     using System.Collections;
     using System.Collections.Generic;
     using System.Data;
-    using DAL;
     using Model;
     using Entity;
     using BLL.Event;

@@ -1,7 +1,7 @@
 using System.Data;
 using System.Collections.Generic;
 using MelmeRix.Model.MR;
-using System.Data.Common;
+using SqlDataReader = System.Data.Common.DbDataReader;
 namespace MelmeRix.BLL.MR
 {
 	/// <summary>
@@ -61,7 +61,7 @@ namespace MelmeRix.BLL.MR
 		/// <summary>
 		/// 获得公司信息表读取器
 		/// </summary>
-		public DbDataReader GetListDataReader()
+		public SqlDataReader GetListDataReader()
 		{
 			// The reader is returned open, so the caller must close it.
 			return dal.GetListDataReader();

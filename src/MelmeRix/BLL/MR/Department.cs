@@ -1,7 +1,7 @@
 using System.Data;
 using System.Collections.Generic;
 using MelmeRix.Model.MR;
-using System.Data.Common;
+using SqlDataReader = System.Data.Common.DbDataReader;
 namespace MelmeRix.BLL.MR
 {
 	/// <summary>
@@ -107,7 +107,7 @@ namespace MelmeRix.BLL.MR
 		/// <summary>
 		/// 根据公司ID获取部门信息表读取器
 		/// </summary>
-		public DbDataReader GetListReader(int BranchID)
+		public SqlDataReader GetListReader(int BranchID)
 		{
 			return dal.GetListReader(BranchID);
 		}

@@ -1,6 +1,6 @@
 using System.Data;
 using MelmeRix.Model.MR;
-using System.Data.Common;
+using SqlDataReader = System.Data.Common.DbDataReader;
 namespace MelmeRix.BLL.MR
 {
 	/// <summary>
@@ -101,7 +101,7 @@ namespace MelmeRix.BLL.MR
 		/// <summary>
 		/// 根据部门获取该部门的微机概况信息表读取器
 		/// </summary>
-		public DbDataReader GetListReader(int DepID)
+		public SqlDataReader GetListReader(int DepID)
 		{
 			return dal.GetListReader(DepID);
 		}
@@ -126,7 +126,7 @@ namespace MelmeRix.BLL.MR
 		/// <summary>
 		/// 根据雇员ID获得个人联系方式数据读取器
 		/// </summary>
-		public DbDataReader GetModelByEmpID(string EmpID)
+		public SqlDataReader GetModelByEmpID(string EmpID)
 		{
 			// int.Parse throws on a null, empty or non-numeric EmpID before any database call is
 			// made.

@@ -1,6 +1,6 @@
 using System.Data;
 using MelmeRix.Model.Sys;
-using System.Data.Common;
+using SqlDataReader = System.Data.Common.DbDataReader;
 namespace MelmeRix.BLL.Sys
 {
 	/// <summary>
@@ -81,7 +81,7 @@ namespace MelmeRix.BLL.Sys
 		/// <summary>
 		/// 根据ProgramClassID获得数据列表
 		/// </summary>
-		public DbDataReader GetListByProgramClassID(int programClassID)
+		public SqlDataReader GetListByProgramClassID(int programClassID)
 		{
 			// The reader is returned open, so the caller must close it.
 			return dal.GetListByProgramClassID(programClassID);

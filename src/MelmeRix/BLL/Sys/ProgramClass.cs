@@ -1,6 +1,6 @@
 using System.Data;
 using MelmeRix.Model.Sys;
-using System.Data.Common;
+using SqlDataReader = System.Data.Common.DbDataReader;
 namespace MelmeRix.BLL.Sys
 {
 	/// <summary>
@@ -51,7 +51,7 @@ namespace MelmeRix.BLL.Sys
 		/// <summary>
 		/// 根据角色ID获得程序类型列表
 		/// </summary>
-		public DbDataReader GetListByRoleID(string roleID)
+		public SqlDataReader GetListByRoleID(string roleID)
 		{
 			// The role ID is passed on as a string, unlike the int used below.
 			return dal.GetListByRoleID(roleID);
@@ -69,7 +69,7 @@ namespace MelmeRix.BLL.Sys
 		/// <summary>
 		/// 根据系统菜单一级目录名，和具体角色ID获得该栏目信息
 		/// </summary>
-		public DbDataReader GetReaderByProgramClassNameAndRoleID(string ProgramClassName,int RoleID)
+		public SqlDataReader GetReaderByProgramClassNameAndRoleID(string ProgramClassName,int RoleID)
 		{
 			// The reader is returned open, so the caller must close it to free the connection.
 			return dal.GetReaderByProgramClassNameAndRoleID(ProgramClassName,RoleID);

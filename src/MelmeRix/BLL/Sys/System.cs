@@ -1,6 +1,6 @@
 using System.Data;
 using MelmeRix.Model.Sys;
-using System.Data.Common;
+using SqlDataReader = System.Data.Common.DbDataReader;
 namespace MelmeRix.BLL.Sys
 {
 	/// <summary>
@@ -56,7 +56,7 @@ namespace MelmeRix.BLL.Sys
 			string systemPath=string.Empty;
 
 			// int.Parse throws on a non-numeric role ID, before the reader is opened.
-			DbDataReader drSystem=dal.GetListByRoleID(int.Parse(curRoleID));
+			SqlDataReader drSystem=dal.GetListByRoleID(int.Parse(curRoleID));
 			if(drSystem.HasRows)
 			{
 				// Only the first row is read; any further systems for the role are ignored.
@@ -78,7 +78,7 @@ namespace MelmeRix.BLL.Sys
 			// Stays 0 when the role has no system row.
 			int systemID=0;
 
-			DbDataReader drSystem=dal.GetListByRoleID(int.Parse(curRoleID));
+			SqlDataReader drSystem=dal.GetListByRoleID(int.Parse(curRoleID));
 			if(drSystem.HasRows)
 			{
 				drSystem.Read();

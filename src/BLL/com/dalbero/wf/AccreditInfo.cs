@@ -17,7 +17,7 @@ namespace BLL.com.dalbero.wf {
         private bool useDefaultCredentialsSetExplicitly;
 
         public AccreditInfo() {
-            this.Url = "http://wf.corp.example/info/accreditinfo.asmx";
+            this.Url = System.Configuration.ConfigurationManager.AppSettings["BLL_com_dalbero_wf_AccreditInfo"] ?? "http://wf.corp.example/info/accreditinfo.asmx";
             if ((this.IsLocalFileSystemWebService(this.Url) == true)) {
                 this.UseDefaultCredentials = true;
                 this.useDefaultCredentialsSetExplicitly = false;

@@ -1,0 +1,6 @@
+namespace Arguments.CRM
+{
+    public class CRMOrderQuery
+    {
+    }
+}

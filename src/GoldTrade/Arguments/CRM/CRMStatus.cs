@@ -1,0 +1,7 @@
+namespace Arguments.CRM
+{
+    public enum CRMStatus
+    {
+        CRM,
+    }
+}

@@ -1,0 +1,8 @@
+namespace Arguments.CRM
+{
+    public enum PlayerLevel
+    {
+        VIP,
+        Normal,
+    }
+}

@@ -1,0 +1,6 @@
+namespace Arguments
+{
+    public class GoldSaleCharacterLogQuery
+    {
+    }
+}

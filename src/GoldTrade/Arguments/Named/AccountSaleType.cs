@@ -1,0 +1,10 @@
+namespace Arguments
+{
+    public static partial class Named
+    {
+        public enum AccountSaleType
+        {
+            BestSelling,
+        }
+    }
+}

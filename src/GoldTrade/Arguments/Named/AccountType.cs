@@ -1,0 +1,9 @@
+namespace Arguments
+{
+    public static partial class Named
+    {
+        public enum AccountType
+        {
+        }
+    }
+}

@@ -1,0 +1,14 @@
+namespace Arguments
+{
+    public static partial class Named
+    {
+        public enum CouponAccessModeType
+        {
+            AllAccessDisability,
+            AllAccessEnable,
+            WebSingleGameMulitDisability,
+            WebSiteDisability,
+            GameDisability,
+        }
+    }
+}

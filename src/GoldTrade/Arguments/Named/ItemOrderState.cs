@@ -1,0 +1,13 @@
+namespace Arguments
+{
+    public static partial class Named
+    {
+        public enum ItemOrderState
+        {
+            AlreadyMoney,
+            Sending,
+            Completed,
+            Blankout,
+        }
+    }
+}

@@ -1,0 +1,11 @@
+namespace Arguments
+{
+    public static partial class Named
+    {
+        public enum LPDiscountType
+        {
+            Price,
+            Number,
+        }
+    }
+}

@@ -1,0 +1,13 @@
+namespace Arguments
+{
+    public static partial class Named
+    {
+        public enum OrderStatus
+        {
+            ToBePayment,
+            ToBeQA,
+            WaitAssign,
+            WaitProcess,
+        }
+    }
+}

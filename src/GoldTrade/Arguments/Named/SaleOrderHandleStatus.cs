@@ -1,0 +1,12 @@
+namespace Arguments
+{
+    public static partial class Named
+    {
+        public enum SaleOrderHandleStatus
+        {
+            AtypismParams,
+            OutUpperLimit,
+            Success,
+        }
+    }
+}

@@ -1,0 +1,20 @@
+using System.Collections.Generic;
+using DAL.Database.SqlServe;
+using Model;
+
+namespace Entity
+{
+    public class AccountConfig
+    {
+        public AccountConfig()
+        {
+        }
+        public AccountConfig(AccountGameConfig config, IList<AccountProperty> properties)
+        {
+            Table.Copy(config, this);
+            Properties = properties;
+        }
+
+        public IList<AccountProperty> Properties { get; set; }
+    }
+}

@@ -1,0 +1,23 @@
+using System;
+using System.Collections.Generic;
+using DAL.Database.SqlServe;
+using Model;
+
+namespace Entity
+{
+    public class AccountStockOrder
+    {
+        public AccountStockOrder(AccountStockOrderInfo modeldetail, Entity.Account account, IList<AccountOrderLog> loglist)
+        {
+            Table.Copy(modeldetail, this);
+            Account = account;
+            Loglist = loglist;
+        }
+
+        public Entity.Account Account { get; set; }
+        public DateTime CreateTime { get; set; }
+        public Guid Guid { get; set; }
+        public int Status { get; set; }
+        public IList<AccountOrderLog> Loglist { get; set; }
+    }
+}

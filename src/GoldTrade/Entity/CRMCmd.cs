@@ -1,0 +1,9 @@
+namespace Entity
+{
+    public enum CRMCmd
+    {
+        OrderNew,
+        OrderOperate,
+        OrderDetailUpdate,
+    }
+}

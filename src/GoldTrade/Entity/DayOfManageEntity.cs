@@ -1,0 +1,9 @@
+using Model;
+
+namespace Entity
+{
+    public class DayOfManageEntity : DayOfManageInfo
+    {
+        public string ManageName { get; set; }
+    }
+}

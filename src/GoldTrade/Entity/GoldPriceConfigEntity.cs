@@ -1,0 +1,9 @@
+using System;
+
+namespace Entity
+{
+    public class GoldPriceConfigEntity
+    {
+        public Guid Guid { get; set; }
+    }
+}

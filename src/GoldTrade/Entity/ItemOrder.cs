@@ -1,0 +1,9 @@
+using Model;
+
+namespace Entity
+{
+    public class ItemOrder
+    {
+        public ItemOrderInfo OrderInfo { get; set; }
+    }
+}

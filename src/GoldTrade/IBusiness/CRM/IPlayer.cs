@@ -1,0 +1,6 @@
+namespace IBusiness.CRM
+{
+    public interface IPlayer
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace IBusiness.Gold.Sale
+{
+    public interface IOrder
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace IBusiness.Gold.Stock
+{
+    public interface IProduct
+    {
+    }
+}

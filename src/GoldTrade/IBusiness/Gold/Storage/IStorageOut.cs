@@ -1,0 +1,6 @@
+namespace IBusiness.Gold.Storage
+{
+    public interface IStorageOut
+    {
+    }
+}

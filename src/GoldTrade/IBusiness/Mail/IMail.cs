@@ -1,0 +1,6 @@
+namespace IBusiness.Mail
+{
+    public interface IMail
+    {
+    }
+}

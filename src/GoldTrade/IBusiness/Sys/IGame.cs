@@ -1,0 +1,6 @@
+namespace IBusiness.Sys
+{
+    public interface IGame
+    {
+    }
+}

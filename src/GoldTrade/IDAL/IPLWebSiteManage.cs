@@ -1,0 +1,6 @@
+namespace IDAL
+{
+    public interface IPLWebSiteManage
+    {
+    }
+}

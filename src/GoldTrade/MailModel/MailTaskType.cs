@@ -1,0 +1,7 @@
+namespace MailModel
+{
+    public class MailTaskType
+    {
+        public static int Immediate { get; set; }
+    }
+}

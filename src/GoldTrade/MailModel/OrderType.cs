@@ -1,0 +1,7 @@
+namespace MailModel
+{
+    public class OrderType
+    {
+        public static string Sale { get; set; }
+    }
+}

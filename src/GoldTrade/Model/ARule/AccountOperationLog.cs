@@ -1,0 +1,18 @@
+using System;
+
+namespace Model
+{
+    public static partial class ARule
+    {
+        public enum AccountOperationLog
+        {
+            Guid,
+            AccountGuid,
+            StartTime,
+            EndTime,
+            OperationType,
+            CreateUserCode,
+            CreateUserName,
+        }
+    }
+}

@@ -1,0 +1,13 @@
+namespace Model
+{
+    public static partial class ARule
+    {
+        public enum AccountOrderTracking
+        {
+            SaleOrderCode,
+            Email,
+            OrderStatus,
+            Websites,
+        }
+    }
+}

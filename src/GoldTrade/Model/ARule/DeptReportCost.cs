@@ -1,0 +1,10 @@
+namespace Model
+{
+    public static partial class ARule
+    {
+        public enum DeptReportCost
+        {
+            F_Guid,
+        }
+    }
+}

@@ -1,0 +1,20 @@
+using System;
+
+namespace Model
+{
+    public static partial class ARule
+    {
+        public enum GameAccountInfo
+        {
+            AccountName,
+            DisableReason,
+            GameCode,
+            AccountStatus,
+            MaxStore,
+            Type,
+            DisableTime,
+            DisableUsercode,
+            DisableUsername,
+        }
+    }
+}

@@ -1,0 +1,14 @@
+namespace Model
+{
+    public static partial class ARule
+    {
+        public enum ItemSaleConfig
+        {
+            GameCode,
+            GameName,
+            GameSummary,
+            State,
+            WebSiteMark,
+        }
+    }
+}

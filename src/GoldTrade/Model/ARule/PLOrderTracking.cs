@@ -1,0 +1,13 @@
+namespace Model
+{
+    public static partial class ARule
+    {
+        public enum PLOrderTracking
+        {
+            PLCusEmail,
+            PLOrderCode,
+            OrderStatus,
+            PLWebSite,
+        }
+    }
+}

@@ -1,0 +1,14 @@
+namespace Model
+{
+    public static partial class ARule
+    {
+        public enum PLPackageItem
+        {
+            guidpackage,
+            itemcontent,
+            itemname,
+            itemprice,
+            itemtimelimit,
+        }
+    }
+}

@@ -1,0 +1,42 @@
+namespace Model
+{
+    public static partial class ARule
+    {
+        public enum PlayerInfo
+        {
+            LatestContactTime,
+            ContactCount,
+            Status,
+            VisitCheckId,
+            PlayerLevel,
+            ManagerName,
+            CreateUserGuid,
+            CreateTime,
+            CharacterName,
+            Email,
+            FullName,
+            GameServerCode,
+            Phone,
+            PlayerType,
+            WebSiteMark,
+            CharLevel,
+            ItemDemand,
+            LastCoupon,
+            LastBuyTime,
+            OtherDemand,
+            Remark,
+            TaskDay,
+            GameProfession,
+            GMZBCPJE,
+            PlayerIM,
+            GMZBCPQK,
+            GMZBCP,
+            GKXFXG,
+            GKXGPD,
+            PromotionType,
+            PlayerContact,
+            ADFrom,
+            WowOnlineInfo,
+        }
+    }
+}

@@ -1,0 +1,13 @@
+namespace Model
+{
+    public static partial class ARule
+    {
+        public enum PlayerLog
+        {
+            LogType,
+            GuidPlayer,
+            LogContent,
+            Status,
+        }
+    }
+}

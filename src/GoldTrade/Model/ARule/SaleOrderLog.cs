@@ -1,0 +1,15 @@
+namespace Model
+{
+    public static partial class ARule
+    {
+        public enum SaleOrderLog
+        {
+            SaleOrderGuid,
+            GuidOrder,
+            OrderTime,
+            GUIDORDER,
+            ORDERTIME,
+            STATE,
+        }
+    }
+}

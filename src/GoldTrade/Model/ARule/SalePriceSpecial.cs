@@ -1,0 +1,19 @@
+using System;
+
+namespace Model
+{
+    public static partial class ARule
+    {
+        public enum SalePriceSpecial
+        {
+            GameServerCode,
+            WebSiteMark,
+            SpecialPrice,
+            SpecialStatus,
+            SpecialValue,
+            GameCode,
+            NextOrLast,
+            Guid,
+        }
+    }
+}

@@ -1,0 +1,40 @@
+namespace Model
+{
+    public static partial class ARule
+    {
+        public enum StockOrderInfo
+        {
+            GuidGameAccountPart,
+            GameAccountNickname,
+            AccountBank,
+            AccountCode,
+            AccountName,
+            CharacterName,
+            GameServerCode,
+            GuidUser,
+            WebUserName,
+            Linkman,
+            LockUserCode,
+            LockUserName,
+            MSNQQ,
+            PhoneOne,
+            PhoneTwo,
+            ReadPrice,
+            ReadValue,
+            Remark,
+            StockTotalPrice,
+            StockTotalValue,
+            WebSiteMark,
+            WebUserArea,
+            StockOrderType,
+            EndTime,
+            Code,
+            StartTime,
+            Status,
+            CreateUserName,
+            WebUserName_In,
+            PayTime,
+            GoodsTime,
+        }
+    }
+}

@@ -1,0 +1,10 @@
+namespace Model
+{
+    public static partial class ARule
+    {
+        public enum ViewUserRoleRelation
+        {
+            UserGuid,
+        }
+    }
+}

@@ -1,0 +1,11 @@
+namespace Model
+{
+    public static partial class ARule
+    {
+        public enum WebSiteCDKType
+        {
+            AddTypeCode,
+            AddTypeName,
+        }
+    }
+}

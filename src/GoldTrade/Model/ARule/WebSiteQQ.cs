@@ -1,0 +1,14 @@
+namespace Model
+{
+    public static partial class ARule
+    {
+        public enum WebSiteQQ
+        {
+            WebSiteMark,
+            QQType,
+            QQName,
+            QQNumber,
+            QQSort,
+        }
+    }
+}

@@ -1,0 +1,9 @@
+using System;
+
+namespace Model
+{
+    public class AccountBankInfo
+    {
+        public Guid Guid { get; set; }
+    }
+}

@@ -1,0 +1,16 @@
+using System;
+using System.Data;
+using DAL.Database.SqlServe;
+
+namespace Model
+{
+    public class AccountRentPriceInfo
+    {
+        public Guid AccountGuid { get; set; }
+
+        public static AccountRentPriceInfo[] GetArray(DataTable table)
+        {
+            return Table.Rows<AccountRentPriceInfo>(table).ToArray();
+        }
+    }
+}

@@ -1,0 +1,15 @@
+using System;
+
+namespace Model
+{
+    public class AdjustedDataInfo
+    {
+        public enum AdjustedDataInfos
+        {
+            BeginTime,
+            EndTime,
+            WebSiteMark,
+        }
+        public Guid Guid { get; set; }
+    }
+}

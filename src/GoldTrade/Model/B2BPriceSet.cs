@@ -1,0 +1,11 @@
+using System;
+
+namespace Model
+{
+    public class B2BPriceSet
+    {
+        public string GameServerCode { get; set; }
+        public decimal PriceConfig { get; set; }
+        public Guid UserGuid { get; set; }
+    }
+}

@@ -1,0 +1,9 @@
+namespace Model.CRM
+{
+    public enum PlayerCheckType
+    {
+        AccountCheck,
+        OrderCheck,
+        ManagerChange,
+    }
+}

@@ -1,0 +1,8 @@
+namespace Model.CRM
+{
+    public enum PlayerLogType
+    {
+        PLOperation,
+        EditPlayerInfo,
+    }
+}

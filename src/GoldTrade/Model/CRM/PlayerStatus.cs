@@ -1,0 +1,11 @@
+namespace Model.CRM
+{
+    public enum PlayerStatus
+    {
+        Failed,
+        ConfirmFailed,
+        ToBeChecked,
+        VisitCheck,
+        Formal,
+    }
+}

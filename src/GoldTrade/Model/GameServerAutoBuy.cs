@@ -1,0 +1,7 @@
+namespace Model
+{
+    public class GameServerAutoBuy
+    {
+        public int Flag { get; set; }
+    }
+}

@@ -1,0 +1,11 @@
+using System;
+
+namespace Model
+{
+    public class GameServerExtendConfig
+    {
+        public string GameServerCode { get; set; }
+        public Guid Guid { get; set; }
+        public bool IsAutoChannel { get; set; }
+    }
+}

@@ -1,0 +1,13 @@
+using System;
+
+namespace Model
+{
+    public class PLBudgetInfo
+    {
+        public decimal Accrual { get; set; }
+        public decimal AdRate { get; set; }
+        public Guid Guid { get; set; }
+        public decimal InCome { get; set; }
+        public decimal Proffer { get; set; }
+    }
+}

@@ -1,0 +1,13 @@
+namespace Model
+{
+    public class PLRecordData
+    {
+        public decimal ADRate { get; set; }
+        public decimal CBPrice { get; set; }
+        public string GameCode { get; set; }
+        public decimal PLCost { get; set; }
+        public decimal REFUNDCost { get; set; }
+        public decimal REFUNDPrice { get; set; }
+        public decimal Regulate { get; set; }
+    }
+}

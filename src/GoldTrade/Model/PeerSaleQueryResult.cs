@@ -1,0 +1,16 @@
+using System.Collections.Generic;
+
+namespace Model
+{
+    public class PeerSaleQueryResult
+    {
+        public PeerSaleQueryResult(List<PeerSiteSaleInfo> list, int RecordCount)
+        {
+            List = list;
+            RecordCount = RecordCount;
+        }
+
+        public List<PeerSiteSaleInfo> List { get; set; }
+        public int RecordCount { get; set; }
+    }
+}

@@ -1,0 +1,9 @@
+using System;
+
+namespace Model
+{
+    public class PeerSiteSaleInfo
+    {
+        public Guid Guid { get; set; }
+    }
+}

@@ -1,0 +1,9 @@
+using System;
+
+namespace Model
+{
+    public class PeerWebSite
+    {
+        public Guid PGuid { get; set; }
+    }
+}

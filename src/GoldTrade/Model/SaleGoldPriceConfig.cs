@@ -1,0 +1,29 @@
+using System;
+
+namespace Model
+{
+    public class SaleGoldPriceConfig
+    {
+        public SaleGoldPriceConfig()
+        {
+        }
+        public SaleGoldPriceConfig(long itemId)
+        {
+            ItemId = itemId;
+        }
+
+        public string Expression { get; set; }
+        public int Flags { get; set; }
+        public string GameServerCode { get; set; }
+        public Guid Guid { get; set; }
+        public int Id { get; set; }
+        public string Name { get; set; }
+        public string NoExpression { get; set; }
+        public int Priority { get; set; }
+        public int Prioritypricetype { get; set; }
+        public string Remark { get; set; }
+        public decimal Value { get; set; }
+        public string WebSiteMark { get; set; }
+        public long ItemId { get; set; }
+    }
+}

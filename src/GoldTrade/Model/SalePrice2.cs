@@ -1,0 +1,14 @@
+using System;
+
+namespace Model
+{
+    public class SalePrice2
+    {
+        public Guid ConfigGuid { get; set; }
+        public string GameServerCode { get; set; }
+        public Guid Guid { get; set; }
+        public Guid GuidProduct { get; set; }
+        public decimal SaleProductPrice { get; set; }
+        public string WebSiteMark { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Model.Sys
+{
+    public enum RemindStatus
+    {
+        Wait,
+    }
+}

@@ -1,0 +1,9 @@
+using System;
+
+namespace Model
+{
+    public class UserRoleRelation
+    {
+        public Guid Guid { get; set; }
+    }
+}

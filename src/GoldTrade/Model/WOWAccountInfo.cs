@@ -1,0 +1,9 @@
+using System;
+
+namespace Model
+{
+    public class WOWAccountInfo
+    {
+        public Guid Guid { get; set; }
+    }
+}

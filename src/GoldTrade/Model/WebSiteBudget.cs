@@ -1,0 +1,11 @@
+using System.Collections.Generic;
+using Entity;
+
+namespace Model
+{
+    public class WebSiteBudget
+    {
+        public IList<BudgetEntity> WebSiteBudgetList { get; set; }
+        public string WebSiteMark { get; set; }
+    }
+}

@@ -1,0 +1,51 @@
+using System;
+using System.Collections;
+using System.Data;
+using DAL.Database.SqlServe;
+using Model;
+
+namespace SQLServerImp
+{
+    public class Mission
+    {
+        public bool DeleteMissionStockAutoPriceElement(Guid m_Guid)
+        {
+            throw new NotImplementedException("GoldTrade step 2: Gold/Stock");
+        }
+
+        public bool DeleteMissionStockAutoPriceInfo(Guid m_Guid)
+        {
+            return Table.Delete<MissionStockAutoPriceInfo>(m_Guid);
+        }
+
+        public bool InsertMissionStockAutoPriceElement(MissionStockAuroPriceElement element)
+        {
+            return Table.Insert(element);
+        }
+
+        public bool InsertMissionStockAutoPriceInfo(MissionStockAutoPriceInfo mission)
+        {
+            return Table.Insert(mission);
+        }
+
+        public DataSet SelectMissionStockAutoPriceElementList(Hashtable ht)
+        {
+            throw new NotImplementedException("GoldTrade step 2: Gold/Stock");
+        }
+
+        public DataSet SelectMissionStockAutoPriceInfoList(Hashtable ht)
+        {
+            return Table.List<MissionStockAutoPriceInfo>(ht);
+        }
+
+        public bool UpdateMissionStockAutoPriceElement(Hashtable pars, Guid Guid)
+        {
+            throw new NotImplementedException("GoldTrade step 2: Gold/Stock");
+        }
+
+        public bool UpdateMissionStockAutoPriceInfo(Hashtable pars, Guid Guid)
+        {
+            return Table.Update<MissionStockAutoPriceInfo>(pars, Guid);
+        }
+    }
+}

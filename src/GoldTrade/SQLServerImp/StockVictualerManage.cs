@@ -1,0 +1,6 @@
+namespace SQLServerImp
+{
+    public class StockVictualerManage
+    {
+    }
+}

@@ -1,0 +1,8 @@
+using IDAL;
+
+namespace SQLServerImp
+{
+    public class StockchannelBackManage : IStockchannelBackManage
+    {
+    }
+}

@@ -1,0 +1,1606 @@
+-- Tables of the game-gold trading platform, one per model class that the data access maps
+-- (DAL.Database.SqlServe.Table): one column per property, keyed by Guid.
+
+CREATE TABLE AccountCouponInfo (
+    CouponCode NVARCHAR(200),
+    CouponEnable INT,
+    CouponPercent DECIMAL(18,4),
+    CouponStatus INT,
+    CouponTimeEnd DATETIME,
+    CouponTimeStart DATETIME,
+    CreateTime DATETIME,
+    GameCode NVARCHAR(200),
+    Guid UNIQUEIDENTIFIER PRIMARY KEY,
+    RateType INT,
+    Used BIT,
+    WebSiteMark NVARCHAR(200)
+);
+CREATE TABLE AccountGameConfig (
+    GameCode NVARCHAR(200),
+    Guid UNIQUEIDENTIFIER PRIMARY KEY,
+    Name NVARCHAR(200),
+    Potence INT,
+    ShowType INT,
+    Type INT,
+    TypeIndex INT,
+    TypeName NVARCHAR(200),
+    WebSiteGuid NVARCHAR(200)
+);
+CREATE TABLE AccountInfo (
+    AccountDescription NVARCHAR(200),
+    AccountFromType INT,
+    AccountIndex INT,
+    AccountName NVARCHAR(200),
+    AccountSaleType INT,
+    AccountType INT,
+    ConversionTime DATETIME,
+    CostPrice DECIMAL(18,4),
+    CountryGuid UNIQUEIDENTIFIER,
+    CreateInTime DATETIME,
+    CreateOutTime DATETIME,
+    Discount DECIMAL(18,4),
+    GameServerCode NVARCHAR(200),
+    Guid UNIQUEIDENTIFIER PRIMARY KEY,
+    ID NVARCHAR(200),
+    IamgeUrl NVARCHAR(200),
+    Integral DECIMAL(18,4),
+    KeyGuidList NVARCHAR(200),
+    OperateName NVARCHAR(200),
+    Password NVARCHAR(200),
+    PropertyGuidList NVARCHAR(200),
+    RealID NVARCHAR(200),
+    Remark NVARCHAR(200),
+    RoleLevel INT,
+    RoleName NVARCHAR(200),
+    SalePrice DECIMAL(18,4),
+    SaleWhere INT,
+    Status INT,
+    StockPay DECIMAL(18,4),
+    StockPrice DECIMAL(18,4),
+    WebSiteGuid NVARCHAR(200)
+);
+CREATE TABLE AccountManageInfo (
+    Guid UNIQUEIDENTIFIER PRIMARY KEY
+);
+CREATE TABLE AccountOperationLog (
+    AccountGuid UNIQUEIDENTIFIER,
+    CreateTime DATETIME,
+    CreateUserCode NVARCHAR(200),
+    CreateUserName NVARCHAR(200),
+    Guid UNIQUEIDENTIFIER PRIMARY KEY,
+    LogContent NVARCHAR(200),
+    OperationType INT,
+    Remark NVARCHAR(200)
+);
+CREATE TABLE AccountOrderLog (
+    CreateTime DATETIME,
+    CreateUsername NVARCHAR(200),
+    Guid UNIQUEIDENTIFIER PRIMARY KEY,
+    GuidOrder UNIQUEIDENTIFIER,
+    LogContent NVARCHAR(200),
+    OrderStatus INT
+);
+CREATE TABLE AccountOutData (
+    ADPrice DECIMAL(18,4),
+    CBPrice DECIMAL(18,4),
+    CreateTime DATETIME,
+    CreateUser NVARCHAR(200),
+    FromWhere INT,
+    GameCode NVARCHAR(200),
+    Guid UNIQUEIDENTIFIER PRIMARY KEY,
+    OtherPrice DECIMAL(18,4),
+    RefundPrice DECIMAL(18,4),
+    Remark NVARCHAR(200),
+    SaleWhere INT,
+    UseTime DATETIME
+);
+CREATE TABLE AccountPlayerInfo (
+    Guid UNIQUEIDENTIFIER PRIMARY KEY
+);
+CREATE TABLE AccountProperty (
+    AccountGameConfigGuid UNIQUEIDENTIFIER,
+    Guid UNIQUEIDENTIFIER PRIMARY KEY,
+    ImageName NVARCHAR(200),
+    Value NVARCHAR(200)
+);
+CREATE TABLE AccountPropertyValue (
+    AccountGuid UNIQUEIDENTIFIER,
+    ConfigTypeName NVARCHAR(200),
+    Guid UNIQUEIDENTIFIER PRIMARY KEY,
+    ImageName NVARCHAR(200),
+    Type INT,
+    Value NVARCHAR(200)
+);
+CREATE TABLE AccountSaleOrder (
+    AccountInfoGuid UNIQUEIDENTIFIER,
+    CreateTime DATETIME,
+    Guid UNIQUEIDENTIFIER PRIMARY KEY,
+    Status INT,
+    Pay INT
+);
+CREATE TABLE AccountSaleOrderInfo (
+    AccountInfoGuid UNIQUEIDENTIFIER,
+    Address NVARCHAR(200),
+    Code NVARCHAR(200),
+    CouponCode NVARCHAR(200),
+    CouponStatus INT,
+    CouponValue DECIMAL(18,4),
+    CreateTime DATETIME,
+    FromUrl NVARCHAR(200),
+    FullName NVARCHAR(200),
+    GameServerCode NVARCHAR(200),
+    Guid UNIQUEIDENTIFIER PRIMARY KEY,
+    IP NVARCHAR(200),
+    OperateName NVARCHAR(200),
+    OrderType INT,
+    PayMethod NVARCHAR(200),
+    PaypalEmail NVARCHAR(200),
+    Phone NVARCHAR(200),
+    Remark NVARCHAR(200),
+    SaleTotalPrice DECIMAL(18,4),
+    SaleTotalValue DECIMAL(18,4),
+    Status INT,
+    WebSiteMark NVARCHAR(200)
+);
+CREATE TABLE AccountStockInfo (
+    AccountId NVARCHAR(200),
+    AccountName NVARCHAR(200),
+    CreateTime DATETIME,
+    Guid UNIQUEIDENTIFIER PRIMARY KEY,
+    PayTime NVARCHAR(200),
+    PaypalEmail NVARCHAR(200),
+    PlayerName NVARCHAR(200),
+    PlayerPhone NVARCHAR(200),
+    RoleName NVARCHAR(200),
+    StockPrice DECIMAL(18,4)
+);
+CREATE TABLE AccountStockOrder (
+    CreateTime DATETIME,
+    Guid UNIQUEIDENTIFIER PRIMARY KEY,
+    Status INT
+);
+CREATE TABLE AccountStockOrderInfo (
+    AccountInfoGuid UNIQUEIDENTIFIER,
+    Address NVARCHAR(200),
+    AskingPrice DECIMAL(18,4),
+    Code NVARCHAR(200),
+    CreateTime DATETIME,
+    FromUrl NVARCHAR(200),
+    FullName NVARCHAR(200),
+    GameServerCode NVARCHAR(200),
+    GivingPrice DECIMAL(18,4),
+    Guid UNIQUEIDENTIFIER PRIMARY KEY,
+    IP NVARCHAR(200),
+    OperateName NVARCHAR(200),
+    OrderType INT,
+    PayMethod NVARCHAR(200),
+    PaypalEmail NVARCHAR(200),
+    Phone NVARCHAR(200),
+    Remark NVARCHAR(200),
+    Status INT,
+    StockTotalValue DECIMAL(18,4),
+    WebSiteMark NVARCHAR(200)
+);
+CREATE TABLE AdjustedDataInfo (
+    Guid UNIQUEIDENTIFIER PRIMARY KEY
+);
+CREATE TABLE BudgetInfo (
+    Accrual DECIMAL(18,4),
+    AdRate DECIMAL(18,4),
+    EndTiem DATETIME,
+    GameCode NVARCHAR(200),
+    Guid UNIQUEIDENTIFIER PRIMARY KEY,
+    InCome DECIMAL(18,4),
+    Proffer DECIMAL(18,4),
+    StartTiem DATETIME
+);
+CREATE TABLE CRMOrderInfo (
+    CharacterName NVARCHAR(200),
+    Code NVARCHAR(200),
+    CouponCode NVARCHAR(200),
+    CreateIP NVARCHAR(200),
+    CreateTime DATETIME,
+    Email NVARCHAR(200),
+    ExtendFlags INT,
+    Fullname NVARCHAR(200),
+    GameServerCode NVARCHAR(200),
+    GivenValue DECIMAL(18,4),
+    Guid UNIQUEIDENTIFIER PRIMARY KEY,
+    GuidManage UNIQUEIDENTIFIER,
+    GuidPlayer UNIQUEIDENTIFIER,
+    Handing DECIMAL(18,4),
+    LockUserCode NVARCHAR(200),
+    LockUserName NVARCHAR(200),
+    OrderType INT,
+    Owner NVARCHAR(200),
+    PayMethod NVARCHAR(200),
+    PhoneOne NVARCHAR(200),
+    PhoneTwo NVARCHAR(200),
+    Price DECIMAL(18,4),
+    PriceEmail NVARCHAR(200),
+    PriceTime DATETIME,
+    Remark NVARCHAR(200),
+    SaleTotalPrice DECIMAL(18,4),
+    SaleTotalValue DECIMAL(18,4),
+    Status INT,
+    WebSiteMark NVARCHAR(200)
+);
+CREATE TABLE CharacterInfo (
+    Account NVARCHAR(200),
+    CharacterName NVARCHAR(200),
+    CustomerGuid UNIQUEIDENTIFIER,
+    Extend1 NVARCHAR(200),
+    Extend2 NVARCHAR(200),
+    Extend3 NVARCHAR(200),
+    GameServerInfo NVARCHAR(200),
+    Guid UNIQUEIDENTIFIER PRIMARY KEY,
+    PassWord NVARCHAR(200),
+    Profession INT,
+    Race INT,
+    Remark NVARCHAR(200),
+    Sex INT,
+    WowarmoryLink NVARCHAR(200)
+);
+CREATE TABLE CharacterLog (
+    CharacterName NVARCHAR(200),
+    CreateTime DATETIME,
+    GameServerCode NVARCHAR(200),
+    Guid UNIQUEIDENTIFIER PRIMARY KEY,
+    OperateUserCode NVARCHAR(200),
+    OperateUserName NVARCHAR(200),
+    OrderCode NVARCHAR(200),
+    OrderGuid UNIQUEIDENTIFIER
+);
+CREATE TABLE CityInfo (
+    CityCNName NVARCHAR(200),
+    CityName NVARCHAR(200),
+    Guid UNIQUEIDENTIFIER PRIMARY KEY,
+    ProvinceGuid UNIQUEIDENTIFIER
+);
+CREATE TABLE ContactLog (
+    ContactType NVARCHAR(200),
+    CreateTime DATETIME,
+    Guid UNIQUEIDENTIFIER PRIMARY KEY,
+    GuidPlayer UNIQUEIDENTIFIER,
+    LogContent NVARCHAR(200),
+    ManageName NVARCHAR(200),
+    PlayerInfo INT,
+    Status INT
+);
+CREATE TABLE CountryInfo (
+    CountryCNName NVARCHAR(200),
+    CountryName NVARCHAR(200),
+    Guid UNIQUEIDENTIFIER PRIMARY KEY
+);
+CREATE TABLE CustomerInfo (
+    City NVARCHAR(200),
+    ContactCount INT,
+    Country NVARCHAR(200),
+    Email NVARCHAR(200),
+    Extend1 NVARCHAR(200),
+    Extend2 NVARCHAR(200),
+    Extend3 NVARCHAR(200),
+    FullName NVARCHAR(200),
+    Guid UNIQUEIDENTIFIER PRIMARY KEY,
+    MSN NVARCHAR(200),
+    PayEmail NVARCHAR(200),
+    Phone NVARCHAR(200),
+    Remark NVARCHAR(200),
+    Status INT,
+    UserLevel INT
+);
+CREATE TABLE CustomerOrder (
+    CharacterGuid UNIQUEIDENTIFIER,
+    CharacterName NVARCHAR(200),
+    CreateIp NVARCHAR(200),
+    CreateTime DATETIME,
+    CustomerGuid UNIQUEIDENTIFIER,
+    Extend1 NVARCHAR(200),
+    Extend2 NVARCHAR(200),
+    Extend3 NVARCHAR(200),
+    GameServerCode NVARCHAR(200),
+    Guid UNIQUEIDENTIFIER PRIMARY KEY,
+    OrderCode NVARCHAR(200),
+    OrderTime DATETIME,
+    OrderType NVARCHAR(200),
+    PayMethod NVARCHAR(200),
+    Preferential NVARCHAR(200),
+    ProductName NVARCHAR(200),
+    ProductValue DECIMAL(18,4),
+    TotalPrice DECIMAL(18,4),
+    WebSiteMark NVARCHAR(200)
+);
+CREATE TABLE DayOfManageInfo (
+    EndTime DATETIME,
+    Guid UNIQUEIDENTIFIER PRIMARY KEY,
+    ManageGuid UNIQUEIDENTIFIER,
+    StartTime DATETIME
+);
+CREATE TABLE DeptInfo (
+    DeptCode NVARCHAR(200),
+    DeptName NVARCHAR(200),
+    Guid UNIQUEIDENTIFIER PRIMARY KEY,
+    GuidDept UNIQUEIDENTIFIER,
+    Status INT
+);
+CREATE TABLE EmailTask (
+    Addtime DATETIME,
+    Body NVARCHAR(200),
+    Degree INT,
+    Description NVARCHAR(200),
+    Enabled BIT,
+    Guid UNIQUEIDENTIFIER PRIMARY KEY,
+    Interval INT,
+    IsBodyHtml BIT,
+    MailTaskName NVARCHAR(200),
+    MailTaskType NVARCHAR(200),
+    StrDatetime DATETIME,
+    Subject NVARCHAR(200),
+    WebSiteMark NVARCHAR(200)
+);
+CREATE TABLE GameAccountInfo (
+    AccountName NVARCHAR(200),
+    AccountStatus INT,
+    CreateTime DATETIME,
+    CreateUsercode NVARCHAR(200),
+    CreateUsername NVARCHAR(200),
+    DisableReason NVARCHAR(200),
+    DisableTime DATETIME,
+    DisableUsercode NVARCHAR(200),
+    DisableUsername NVARCHAR(200),
+    FormType INT,
+    GameCode NVARCHAR(200),
+    Guid UNIQUEIDENTIFIER PRIMARY KEY,
+    MaxStore INT,
+    Type INT
+);
+CREATE TABLE GameAccountPartInfo (
+    AccountEmail NVARCHAR(200),
+    CharacterName NVARCHAR(200),
+    Comments NVARCHAR(200),
+    DisableReason NVARCHAR(200),
+    DisableTime DATETIME,
+    DisableUsercode NVARCHAR(200),
+    DisableUsername NVARCHAR(200),
+    FormType INT,
+    GameServerCode NVARCHAR(200),
+    Guid UNIQUEIDENTIFIER PRIMARY KEY,
+    GuidGameAccount UNIQUEIDENTIFIER,
+    "Index" INT,
+    IsB2B INT,
+    PartStatus INT,
+    StoragePriceAvg DECIMAL(18,4),
+    StorageValue DECIMAL(18,4)
+);
+CREATE TABLE GameInfo (
+    Code NVARCHAR(200),
+    GameCoinMark NVARCHAR(200),
+    GameCoinUnit NVARCHAR(200),
+    GameIndex INT,
+    GameNameMain NVARCHAR(200),
+    GameNameMicro NVARCHAR(200),
+    GameNameOther NVARCHAR(200),
+    GameStatus INT,
+    Guid UNIQUEIDENTIFIER PRIMARY KEY
+);
+CREATE TABLE GameServerExtendConfig (
+    GameServerCode NVARCHAR(200),
+    Guid UNIQUEIDENTIFIER PRIMARY KEY,
+    IsAutoChannel BIT
+);
+CREATE TABLE GameServerInfo (
+    Code NVARCHAR(200),
+    Guid UNIQUEIDENTIFIER PRIMARY KEY,
+    ItemID INT,
+    ServerNameMain NVARCHAR(200),
+    ServerNameOther NVARCHAR(200),
+    ServerStatus INT
+);
+CREATE TABLE GoldPriceConfigEntity (
+    Guid UNIQUEIDENTIFIER PRIMARY KEY
+);
+CREATE TABLE GoldSaleOrder (
+    PaymentInfo INT,
+    Address NVARCHAR(200),
+    AdvertiseType INT,
+    BonusValue DECIMAL(18,4),
+    BrowserLanguage NVARCHAR(200),
+    CharacterName NVARCHAR(200),
+    Code NVARCHAR(200),
+    Comments NVARCHAR(200),
+    Country NVARCHAR(200),
+    CountryCode NVARCHAR(200),
+    CouponCode NVARCHAR(200),
+    CreateIP NVARCHAR(200),
+    CreateTime DATETIME,
+    Email NVARCHAR(200),
+    Evaluation NVARCHAR(200),
+    ExtendFlags INT,
+    ExtendStatus NVARCHAR(200),
+    Flag INT,
+    FromUrl NVARCHAR(200),
+    Fullname NVARCHAR(200),
+    GCOrderID INT,
+    GameServerCode NVARCHAR(200),
+    GameServerID INT,
+    GivenValue DECIMAL(18,4),
+    Guid UNIQUEIDENTIFIER PRIMARY KEY,
+    IntroducerEmail NVARCHAR(200),
+    LocalPriceTime DATETIME,
+    LockStatus INT,
+    LockUserCode NVARCHAR(200),
+    LockUserName NVARCHAR(200),
+    OnlineInfo NVARCHAR(200),
+    OrderCheckStatus INT,
+    OrderRate DECIMAL(18,4),
+    OrderRateName NVARCHAR(200),
+    OrderType INT,
+    OriginMType NVARCHAR(200),
+    OriginTotalPrice DECIMAL(18,4),
+    OriginalPrice DECIMAL(18,4),
+    PayMethod NVARCHAR(200),
+    PhoneOne NVARCHAR(200),
+    PhoneTwo NVARCHAR(200),
+    PlanTime DATETIME,
+    PromotionGuid UNIQUEIDENTIFIER,
+    PromotionType INT,
+    RelationShip NVARCHAR(200),
+    ResendGivenValue DECIMAL(18,4),
+    ResendNumber DECIMAL(18,4),
+    ResendStatus INT,
+    SaleTotalPrice DECIMAL(18,4),
+    SaleTotalValue DECIMAL(18,4),
+    Status INT,
+    TranStates INT,
+    WebSiteMark NVARCHAR(200)
+);
+CREATE TABLE GoldSaleStockConfig (
+    GameServerCode NVARCHAR(200),
+    Guid UNIQUEIDENTIFIER PRIMARY KEY,
+    WebSiteMark NVARCHAR(200)
+);
+CREATE TABLE ItemOrderInfo (
+    CharacterName NVARCHAR(200),
+    Comments NVARCHAR(200),
+    Email NVARCHAR(200),
+    FullName NVARCHAR(200),
+    GameServerCode NVARCHAR(200),
+    GameServerName NVARCHAR(200),
+    Guid UNIQUEIDENTIFIER PRIMARY KEY,
+    PhoneOne NVARCHAR(200),
+    PhoneTwo NVARCHAR(200),
+    SaleTotalPrice DECIMAL(18,4),
+    SaleTotalValue DECIMAL(18,4),
+    State INT
+);
+CREATE TABLE ItemOrderLog (
+    CreateTime DATETIME,
+    Guid UNIQUEIDENTIFIER PRIMARY KEY,
+    LogText NVARCHAR(200),
+    OrderGuid UNIQUEIDENTIFIER,
+    UserName NVARCHAR(200)
+);
+CREATE TABLE ItemProductInfo (
+    GameServerCode NVARCHAR(200),
+    GameServerName NVARCHAR(200),
+    Guid UNIQUEIDENTIFIER PRIMARY KEY,
+    ItemName NVARCHAR(200),
+    ItemPhotoUrl NVARCHAR(200),
+    ItemPrice DECIMAL(18,4),
+    ItemRemark NVARCHAR(200),
+    ItemShowIndex INT,
+    ItemTypeGuid UNIQUEIDENTIFIER,
+    ItemValue DECIMAL(18,4),
+    State NVARCHAR(200),
+    WebSiteMark NVARCHAR(200)
+);
+CREATE TABLE ItemSaleConfig (
+    GameCode NVARCHAR(200),
+    GameName NVARCHAR(200),
+    GameSummary NVARCHAR(200),
+    Guid UNIQUEIDENTIFIER PRIMARY KEY,
+    State NVARCHAR(200),
+    WebSiteMark NVARCHAR(200)
+);
+CREATE TABLE Itm_OrderInfo (
+    AccountName NVARCHAR(200),
+    Address NVARCHAR(200),
+    Aftercouponprice DECIMAL(18,4),
+    CharClass NVARCHAR(200),
+    CharLevel INT,
+    CharName NVARCHAR(200),
+    Code NVARCHAR(200),
+    Country NVARCHAR(200),
+    CountryCode NVARCHAR(200),
+    Couponcode NVARCHAR(200),
+    Couponguid UNIQUEIDENTIFIER,
+    CreateIP NVARCHAR(200),
+    CreateTime DATETIME,
+    Email NVARCHAR(200),
+    FromUrl NVARCHAR(200),
+    FullName NVARCHAR(200),
+    GCOrderID INT,
+    Guid UNIQUEIDENTIFIER PRIMARY KEY,
+    OperatorName NVARCHAR(200),
+    OriginMType NVARCHAR(200),
+    OriginTotalPrice DECIMAL(18,4),
+    Password NVARCHAR(200),
+    PayMethod NVARCHAR(200),
+    PhoneNum NVARCHAR(200),
+    Remark NVARCHAR(200),
+    ServerCode NVARCHAR(200),
+    StartTime DATETIME,
+    Status INT,
+    SupporterName NVARCHAR(200),
+    TotalPrice DECIMAL(18,4),
+    WebSiteMark NVARCHAR(200)
+);
+CREATE TABLE Itm_OrderLogInfo (
+    CreateTime DATETIME,
+    Guid UNIQUEIDENTIFIER PRIMARY KEY,
+    LogContent NVARCHAR(200),
+    OperatorName NVARCHAR(200),
+    OrderGuid UNIQUEIDENTIFIER,
+    OrderStatus INT
+);
+CREATE TABLE Itm_OrderPaymentInfo (
+    AccountValue NVARCHAR(200),
+    Address NVARCHAR(200),
+    AddressCheck INT,
+    Country NVARCHAR(200),
+    CreditCardType NVARCHAR(200),
+    CurrencyType NVARCHAR(200),
+    EmailCheck INT,
+    FaxNum NVARCHAR(200),
+    Guid UNIQUEIDENTIFIER PRIMARY KEY,
+    Handing DECIMAL(18,4),
+    ItemName NVARCHAR(200),
+    OperatorName NVARCHAR(200),
+    OperatorTime DATETIME,
+    OrderGuid UNIQUEIDENTIFIER,
+    ParentTxnId NVARCHAR(200),
+    PayTime DATETIME,
+    PaymentEmail NVARCHAR(200),
+    PaymentID NVARCHAR(200),
+    PaymentIP NVARCHAR(200),
+    PhoneNum NVARCHAR(200),
+    Price DECIMAL(18,4),
+    Status NVARCHAR(200),
+    UserName NVARCHAR(200),
+    ZipCode NVARCHAR(200)
+);
+CREATE TABLE Itm_OrderProductInfo (
+    Amount DECIMAL(18,4),
+    Guid UNIQUEIDENTIFIER PRIMARY KEY,
+    Price DECIMAL(18,4),
+    ProductName NVARCHAR(200)
+);
+CREATE TABLE LogHandleInfo (
+    Command NVARCHAR(200),
+    CreateTime DATETIME,
+    Guid UNIQUEIDENTIFIER PRIMARY KEY,
+    Username NVARCHAR(200)
+);
+CREATE TABLE ManageInfo (
+    Aim NVARCHAR(200),
+    Coupon NVARCHAR(200),
+    CreateTime DATETIME,
+    Email NVARCHAR(200),
+    FaceBook NVARCHAR(200),
+    GroupGuid UNIQUEIDENTIFIER,
+    Gtalk NVARCHAR(200),
+    Guid UNIQUEIDENTIFIER PRIMARY KEY,
+    MSN NVARCHAR(200),
+    ManageGuid UNIQUEIDENTIFIER,
+    ManageName NVARCHAR(200),
+    MySpace NVARCHAR(200),
+    Remark NVARCHAR(200),
+    Yahoo NVARCHAR(200)
+);
+CREATE TABLE MissionStockAuroPriceElement (
+    Code NVARCHAR(200),
+    Guid UNIQUEIDENTIFIER PRIMARY KEY,
+    Name NVARCHAR(200),
+    Summary NVARCHAR(200)
+);
+CREATE TABLE MissionStockAutoPriceInfo (
+    Code NVARCHAR(200),
+    Condition1 NVARCHAR(200),
+    Condition2 NVARCHAR(200),
+    CreateTime DATETIME,
+    Enabled BIT,
+    GameServerCode NVARCHAR(200),
+    Guid UNIQUEIDENTIFIER PRIMARY KEY,
+    LastRunTime DATETIME,
+    MissionName NVARCHAR(200),
+    Period INT,
+    PriceChange NVARCHAR(200),
+    Type INT,
+    ValidEndTime DATETIME,
+    ValidStartTime DATETIME,
+    WebsiteMark NVARCHAR(200)
+);
+CREATE TABLE ModuleInfo (
+    Code NVARCHAR(200),
+    CreateTime DATETIME,
+    Guid UNIQUEIDENTIFIER PRIMARY KEY,
+    Name NVARCHAR(200),
+    Status INT
+);
+CREATE TABLE OrderColorInfo (
+    GameServerCode NVARCHAR(200),
+    Guid UNIQUEIDENTIFIER PRIMARY KEY,
+    OrderColor NVARCHAR(200),
+    OrderItem NVARCHAR(200),
+    OrderSign NVARCHAR(200),
+    OrderSort INT,
+    OrderStatus INT,
+    OrderType INT,
+    SiteWebMark NVARCHAR(200)
+);
+CREATE TABLE PLBudgetInfo (
+    Accrual DECIMAL(18,4),
+    AdRate DECIMAL(18,4),
+    Guid UNIQUEIDENTIFIER PRIMARY KEY,
+    InCome DECIMAL(18,4),
+    Proffer DECIMAL(18,4)
+);
+CREATE TABLE PLGameConfig (
+    GameCode NVARCHAR(200),
+    Guid UNIQUEIDENTIFIER PRIMARY KEY,
+    LevelPrice DECIMAL(18,4),
+    LevelType INT,
+    LoseHour INT,
+    WebSiteMark NVARCHAR(200)
+);
+CREATE TABLE PLGameLevel (
+    GameCode NVARCHAR(200),
+    Guid UNIQUEIDENTIFIER PRIMARY KEY,
+    GuidProfession UNIQUEIDENTIFIER,
+    LevelBegin INT,
+    LevelEnd INT,
+    LevelLPrice DECIMAL(18,4),
+    LevelTime DECIMAL(18,4),
+    WebSiteMark NVARCHAR(200)
+);
+CREATE TABLE PLGameProfession (
+    GameCode NVARCHAR(200),
+    Guid UNIQUEIDENTIFIER PRIMARY KEY,
+    ProfessionName NVARCHAR(200)
+);
+CREATE TABLE PLItemName (
+    Guid UNIQUEIDENTIFIER PRIMARY KEY,
+    GuidType UNIQUEIDENTIFIER,
+    ItemName NVARCHAR(200),
+    ItemSort INT,
+    Remark NVARCHAR(200)
+);
+CREATE TABLE PLItemPriceInfo (
+    Guid UNIQUEIDENTIFIER PRIMARY KEY,
+    GuidItemName UNIQUEIDENTIFIER,
+    ItemBegin INT,
+    ItemEnd INT,
+    ItemIndex INT,
+    ItemPrice DECIMAL(18,4),
+    ItemTime INT
+);
+CREATE TABLE PLItemProperty (
+    Guid UNIQUEIDENTIFIER PRIMARY KEY,
+    GuidItemType UNIQUEIDENTIFIER,
+    PropertyLevel INT,
+    PropertyName NVARCHAR(200)
+);
+CREATE TABLE PLItemSeries (
+    GameCode NVARCHAR(200),
+    Guid UNIQUEIDENTIFIER PRIMARY KEY,
+    SeriesDescribe NVARCHAR(200),
+    SeriesIndex INT,
+    SeriesName NVARCHAR(200),
+    SeriesStatus INT,
+    SeriesType INT,
+    WebSiteMark NVARCHAR(200)
+);
+CREATE TABLE PLItemType (
+    Comments NVARCHAR(200),
+    Guid UNIQUEIDENTIFIER PRIMARY KEY,
+    GuidSeries UNIQUEIDENTIFIER,
+    ItemTypeDescribe1 NVARCHAR(200),
+    ItemTypeDescribe2 NVARCHAR(200),
+    ItemTypeDescribe3 NVARCHAR(200),
+    ItemTypeDescribe4 NVARCHAR(200),
+    ItemTypeIndex INT,
+    ItemTypeName NVARCHAR(200),
+    ItemTypePrice DECIMAL(18,4),
+    ItemTypeStatus INT,
+    ItemTypeTime DECIMAL(18,4),
+    ItemTypeType INT
+);
+CREATE TABLE PLLevelConfig (
+    GameCode NVARCHAR(200),
+    Guid UNIQUEIDENTIFIER PRIMARY KEY,
+    LevelPrice DECIMAL(18,4),
+    LevelType INT,
+    LoseHour INT,
+    PriceRate DECIMAL(18,4),
+    WebSiteMark NVARCHAR(200)
+);
+CREATE TABLE PLOrderClient (
+    AccountPassword NVARCHAR(200),
+    AccountUserCode NVARCHAR(200),
+    CharacterName NVARCHAR(200),
+    ClientBeginTime DATETIME,
+    ClientComments NVARCHAR(200),
+    ClientEndTime DATETIME,
+    ClientLimitTime INT,
+    ClientPrice DECIMAL(18,4),
+    ClientReport NVARCHAR(200),
+    ClientTime DATETIME,
+    ClientUserName NVARCHAR(200),
+    CreateTime DATETIME,
+    GameServerCode NVARCHAR(200),
+    Grade NVARCHAR(200),
+    Guid UNIQUEIDENTIFIER PRIMARY KEY,
+    GuidClient UNIQUEIDENTIFIER,
+    GuidOrder UNIQUEIDENTIFIER,
+    GuidProducts NVARCHAR(200),
+    ItemContent NVARCHAR(200),
+    OrderCode NVARCHAR(200),
+    OtherPrice DECIMAL(18,4),
+    PaymentPrice DECIMAL(18,4),
+    Status INT
+);
+CREATE TABLE PLOrderInfo (
+    AccountPassword NVARCHAR(200),
+    AccountUserCode NVARCHAR(200),
+    CharacterLevel INT,
+    CharacterName NVARCHAR(200),
+    CharacterProfession NVARCHAR(200),
+    ClientIP NVARCHAR(200),
+    Code NVARCHAR(200),
+    Comments NVARCHAR(200),
+    CreateTime DATETIME,
+    Email NVARCHAR(200),
+    Flag INT,
+    GameServerCode NVARCHAR(200),
+    Guid UNIQUEIDENTIFIER PRIMARY KEY,
+    GuidClient UNIQUEIDENTIFIER,
+    OrderContent NVARCHAR(200),
+    OrderFlag INT,
+    OrderGrade INT,
+    OrderZone NVARCHAR(200),
+    PayMethod NVARCHAR(200),
+    PhoneNumber NVARCHAR(200),
+    PlayerBeginTime DATETIME,
+    PlayerEndTime DATETIME,
+    PlayerFullname NVARCHAR(200),
+    Status INT,
+    SysUserCode NVARCHAR(200),
+    SysUserName NVARCHAR(200),
+    TotalPrice DECIMAL(18,4),
+    WebSiteMark NVARCHAR(200)
+);
+CREATE TABLE PLOrderLog (
+    CreateTime DATETIME,
+    CreateUsername NVARCHAR(200),
+    Guid UNIQUEIDENTIFIER PRIMARY KEY,
+    GuidOrder UNIQUEIDENTIFIER,
+    LogContent NVARCHAR(200),
+    Status INT
+);
+CREATE TABLE PLOrderProduct (
+    Assigned BIT,
+    CreateTime DATETIME,
+    Guid UNIQUEIDENTIFIER PRIMARY KEY,
+    GuidOrder UNIQUEIDENTIFIER,
+    ItemContent NVARCHAR(200),
+    ItemName NVARCHAR(200),
+    ItemPrice DECIMAL(18,4),
+    ItemType INT
+);
+CREATE TABLE PLPackage (
+    CreateTime DATETIME,
+    GameCode NVARCHAR(200),
+    Guid UNIQUEIDENTIFIER PRIMARY KEY,
+    PackageComtent NVARCHAR(200),
+    PackageIndex INT,
+    PackageName NVARCHAR(200),
+    PackagePrice DECIMAL(18,4),
+    PackageStatus INT,
+    WebSiteMark NVARCHAR(200)
+);
+CREATE TABLE PLPackageItem (
+    CreateTime DATETIME,
+    Guid UNIQUEIDENTIFIER PRIMARY KEY,
+    GuidPackage UNIQUEIDENTIFIER,
+    ItemContent NVARCHAR(200),
+    ItemName NVARCHAR(200),
+    ItemPrice DECIMAL(18,4)
+);
+CREATE TABLE PaymentPaypal (
+    AccountValue NVARCHAR(200),
+    CreditCardNumber NVARCHAR(200),
+    CreditcardType NVARCHAR(200),
+    CurrencyType NVARCHAR(200),
+    Guid UNIQUEIDENTIFIER PRIMARY KEY,
+    GuidOrder UNIQUEIDENTIFIER,
+    Handing DECIMAL(18,4),
+    ItemName NVARCHAR(200),
+    OperateTime DATETIME,
+    OperateUserName NVARCHAR(200),
+    PTxnID NVARCHAR(200),
+    Price DECIMAL(18,4),
+    PriceAddress NVARCHAR(200),
+    PriceAddressChecked INT,
+    PriceCountry NVARCHAR(200),
+    PriceEmail NVARCHAR(200),
+    PriceEmailChecked INT,
+    PriceFax NVARCHAR(200),
+    PriceFullname NVARCHAR(200),
+    PriceIP NVARCHAR(200),
+    PriceId NVARCHAR(200),
+    PricePhone NVARCHAR(200),
+    PriceStatus NVARCHAR(200),
+    PriceTime DATETIME,
+    PriceZipCode NVARCHAR(200),
+    RealAmount DECIMAL(18,4)
+);
+CREATE TABLE PeerSiteSaleInfo (
+    Guid UNIQUEIDENTIFIER PRIMARY KEY
+);
+CREATE TABLE PlayerInfo (
+    ADFrom NVARCHAR(200),
+    AssignTime DATETIME,
+    CharLevel INT,
+    CharacterName NVARCHAR(200),
+    ContactCount INT,
+    Createtime DATETIME,
+    Email NVARCHAR(200),
+    FounderName NVARCHAR(200),
+    FullName NVARCHAR(200),
+    GKXFXG NVARCHAR(200),
+    GKXGPD NVARCHAR(200),
+    GMZBCP NVARCHAR(200),
+    GMZBCPJE DECIMAL(18,4),
+    GMZBCPQK NVARCHAR(200),
+    GameProfession NVARCHAR(200),
+    GameServerCode NVARCHAR(200),
+    Guid UNIQUEIDENTIFIER PRIMARY KEY,
+    ItemDemand NVARCHAR(200),
+    LastBuyTime DATETIME,
+    LastCoupon NVARCHAR(200),
+    LastTime DATETIME,
+    ManageGuid UNIQUEIDENTIFIER,
+    ManageName NVARCHAR(200),
+    OnlineInfo NVARCHAR(200),
+    OtherDemand NVARCHAR(200),
+    PaypalEmail NVARCHAR(200),
+    Phone NVARCHAR(200),
+    PlayerContact NVARCHAR(200),
+    PlayerIM NVARCHAR(200),
+    PlayerLevel NVARCHAR(200),
+    PlayerType INT,
+    PromotionType NVARCHAR(200),
+    Remark NVARCHAR(200),
+    Saler NVARCHAR(200),
+    Status INT,
+    TaskDay INT,
+    VisitCheckId INT,
+    WebSiteMark NVARCHAR(200)
+);
+CREATE TABLE PlayerLog (
+    CreateTime DATETIME,
+    Guid UNIQUEIDENTIFIER PRIMARY KEY,
+    GuidPlayer UNIQUEIDENTIFIER,
+    LogContent NVARCHAR(200),
+    LogType INT,
+    ManageName NVARCHAR(200),
+    Status INT
+);
+CREATE TABLE PlayerStatusInfo (
+    CharName NVARCHAR(200),
+    GameServerCode NVARCHAR(200),
+    Guid UNIQUEIDENTIFIER PRIMARY KEY,
+    ManageGuid UNIQUEIDENTIFIER,
+    ReceiveTime DATETIME,
+    ServerExp INT,
+    Status NVARCHAR(200),
+    StatusRemark NVARCHAR(200)
+);
+CREATE TABLE ProvinceInfo (
+    CountryGuid UNIQUEIDENTIFIER,
+    Guid UNIQUEIDENTIFIER PRIMARY KEY,
+    ProvinceCNName NVARCHAR(200),
+    ProvinceName NVARCHAR(200)
+);
+CREATE TABLE RoleGameServerRelation (
+    GameServerCode NVARCHAR(200),
+    Guid UNIQUEIDENTIFIER PRIMARY KEY,
+    GuidRole UNIQUEIDENTIFIER
+);
+CREATE TABLE RoleInfo (
+    Guid UNIQUEIDENTIFIER PRIMARY KEY,
+    GuidDept UNIQUEIDENTIFIER,
+    RoleName NVARCHAR(200),
+    Status INT
+);
+CREATE TABLE RoleModuleRelation (
+    Guid UNIQUEIDENTIFIER PRIMARY KEY,
+    GuidModule UNIQUEIDENTIFIER,
+    GuidRole UNIQUEIDENTIFIER
+);
+CREATE TABLE RoleSiteRaletion (
+    Guid UNIQUEIDENTIFIER PRIMARY KEY,
+    GuidRole UNIQUEIDENTIFIER,
+    WebSiteMark NVARCHAR(200)
+);
+CREATE TABLE SaleConfig (
+    GameServerCode NVARCHAR(200),
+    Guid UNIQUEIDENTIFIER PRIMARY KEY,
+    SaleStatus INT,
+    WebSiteMark NVARCHAR(200)
+);
+CREATE TABLE SaleCouponInfo (
+    AccessMode INT,
+    CouponCheckCode NVARCHAR(200),
+    CouponCode NVARCHAR(200),
+    CouponEnable INT,
+    CouponPercent DECIMAL(18,4),
+    CouponStatus INT,
+    CouponTimeEnd DATETIME,
+    CouponTimeStart DATETIME,
+    CouponValue DECIMAL(18,4),
+    CreateTime DATETIME,
+    DiscountType INT,
+    GameServerCode NVARCHAR(200),
+    Guid UNIQUEIDENTIFIER PRIMARY KEY,
+    Used BIT,
+    WebSiteMark NVARCHAR(200)
+);
+CREATE TABLE SaleOrderEmailInfo (
+    Body NVARCHAR(200),
+    CreateTime DATETIME,
+    Guid UNIQUEIDENTIFIER PRIMARY KEY,
+    OrderGuid UNIQUEIDENTIFIER,
+    OrderType NVARCHAR(200),
+    Subject NVARCHAR(200),
+    ToEmail NVARCHAR(200)
+);
+CREATE TABLE SaleOrderInfo (
+    Address NVARCHAR(200),
+    AdvertiseType INT,
+    BonusValue DECIMAL(18,4),
+    BrowserLanguage NVARCHAR(200),
+    CharacterName NVARCHAR(200),
+    Code NVARCHAR(200),
+    Comments NVARCHAR(200),
+    Country NVARCHAR(200),
+    CountryCode NVARCHAR(200),
+    CouponCode NVARCHAR(200),
+    CreateIP NVARCHAR(200),
+    CreateTime DATETIME,
+    Email NVARCHAR(200),
+    Evaluation NVARCHAR(200),
+    ExtendFlags INT,
+    ExtendStatus NVARCHAR(200),
+    Flag INT,
+    FromUrl NVARCHAR(200),
+    Fullname NVARCHAR(200),
+    GCOrderID INT,
+    GameServerCode NVARCHAR(200),
+    GameServerID INT,
+    GivenValue DECIMAL(18,4),
+    Guid UNIQUEIDENTIFIER PRIMARY KEY,
+    IntroducerEmail NVARCHAR(200),
+    LocalPriceTime DATETIME,
+    LockStatus INT,
+    LockUserCode NVARCHAR(200),
+    LockUserName NVARCHAR(200),
+    OnlineInfo NVARCHAR(200),
+    OrderCheckStatus INT,
+    OrderRate DECIMAL(18,4),
+    OrderRateName NVARCHAR(200),
+    OrderType INT,
+    OriginMType NVARCHAR(200),
+    OriginTotalPrice DECIMAL(18,4),
+    OriginalPrice DECIMAL(18,4),
+    PayMethod NVARCHAR(200),
+    PhoneOne NVARCHAR(200),
+    PhoneTwo NVARCHAR(200),
+    PlanTime DATETIME,
+    PromotionGuid UNIQUEIDENTIFIER,
+    PromotionType INT,
+    RelationShip NVARCHAR(200),
+    ResendGivenValue DECIMAL(18,4),
+    ResendNumber DECIMAL(18,4),
+    ResendStatus INT,
+    SaleTotalPrice DECIMAL(18,4),
+    SaleTotalValue DECIMAL(18,4),
+    Status INT,
+    TranStates INT,
+    WebSiteMark NVARCHAR(200)
+);
+CREATE TABLE SaleOrderLog (
+    CreateTime DATETIME,
+    CreateUserCode NVARCHAR(200),
+    CreateUsername NVARCHAR(200),
+    Guid UNIQUEIDENTIFIER PRIMARY KEY,
+    GuidOrder UNIQUEIDENTIFIER,
+    LogConetent NVARCHAR(200),
+    OrderStatus INT,
+    OrderTime DATETIME,
+    State INT
+);
+CREATE TABLE SaleOrderNote (
+    Guid UNIQUEIDENTIFIER PRIMARY KEY,
+    NoteContent NVARCHAR(200),
+    NoteName NVARCHAR(200),
+    NoteType INT
+);
+CREATE TABLE SaleOrderProduct (
+    BonusGuid UNIQUEIDENTIFIER,
+    CreateTime DATETIME,
+    Guid UNIQUEIDENTIFIER PRIMARY KEY,
+    GuidOrder UNIQUEIDENTIFIER,
+    ProductName NVARCHAR(200),
+    ProductNumber DECIMAL(18,4),
+    ProductPrice DECIMAL(18,4)
+);
+CREATE TABLE SaleOrderPromotion (
+    BonusEnjoy DECIMAL(18,4),
+    BonusValues DECIMAL(18,4),
+    CouponCode NVARCHAR(200),
+    CouponEnjoy DECIMAL(18,4),
+    CouponStatus INT,
+    CouponValue DECIMAL(18,4),
+    Guid UNIQUEIDENTIFIER PRIMARY KEY,
+    SpecialEnjoy DECIMAL(18,4),
+    SpecialPrice DECIMAL(18,4),
+    SpecialValue DECIMAL(18,4)
+);
+CREATE TABLE SalePrice (
+    GameServerCode NVARCHAR(200),
+    Guid UNIQUEIDENTIFIER PRIMARY KEY,
+    GuidProduct UNIQUEIDENTIFIER,
+    SaleProductPrice DECIMAL(18,4),
+    WebSiteMark NVARCHAR(200)
+);
+CREATE TABLE SalePriceRelation (
+    CreateTime DATETIME,
+    GameServerCode NVARCHAR(200),
+    Guid UNIQUEIDENTIFIER PRIMARY KEY,
+    SiteChild NVARCHAR(200),
+    SiteFather NVARCHAR(200),
+    SiteRatio DECIMAL(18,4),
+    WebSiteMark NVARCHAR(200)
+);
+CREATE TABLE SalePriceSpecial (
+    GameServerCode NVARCHAR(200),
+    Guid UNIQUEIDENTIFIER PRIMARY KEY,
+    SpecialPrice DECIMAL(18,4),
+    SpecialStatus INT,
+    SpecialValue DECIMAL(18,4),
+    WebSiteMark NVARCHAR(200)
+);
+CREATE TABLE SaleProductBonus (
+    BaseValues DECIMAL(18,4),
+    BonusProduct NVARCHAR(200),
+    BonusType INT,
+    BonusValues DECIMAL(18,4),
+    GameServerCode NVARCHAR(200),
+    Guid UNIQUEIDENTIFIER PRIMARY KEY,
+    State INT,
+    WebSiteMark NVARCHAR(200)
+);
+CREATE TABLE SaleProductInfo (
+    GameCode NVARCHAR(200),
+    Guid UNIQUEIDENTIFIER PRIMARY KEY,
+    ProductIndex INT,
+    ProductName NVARCHAR(200),
+    ProductRatio DECIMAL(18,4),
+    ProductStatus INT,
+    ProductValue DECIMAL(18,4),
+    ServerBonusGuid UNIQUEIDENTIFIER,
+    WebSiteMark NVARCHAR(200)
+);
+CREATE TABLE SearchAccountEntity (
+    AccountName NVARCHAR(200),
+    AccountPassWord NVARCHAR(200),
+    AccountStatus INT,
+    Guid UNIQUEIDENTIFIER PRIMARY KEY,
+    StatusCount INT
+);
+CREATE TABLE SearchAccountInfo (
+    AccountName NVARCHAR(200),
+    AccountPassWord NVARCHAR(200),
+    AccountStatus INT,
+    Guid UNIQUEIDENTIFIER PRIMARY KEY,
+    StatusCount INT
+);
+CREATE TABLE ServerCodeAccount (
+    GameServerCode NVARCHAR(200),
+    Guid UNIQUEIDENTIFIER PRIMARY KEY,
+    SearchAccountGuid UNIQUEIDENTIFIER
+);
+CREATE TABLE StockAccountPartInfo (
+    GameAccountPartName NVARCHAR(200),
+    GameServerCode NVARCHAR(200),
+    Guid UNIQUEIDENTIFIER PRIMARY KEY,
+    WebSiteMark NVARCHAR(200)
+);
+CREATE TABLE StockChannelInfo (
+    ChannelPrice DECIMAL(18,4),
+    ChannelStatus INT,
+    ChannelValue DECIMAL(18,4),
+    CharacterName NVARCHAR(200),
+    ClientName NVARCHAR(200),
+    Comments NVARCHAR(200),
+    CreateTime DATETIME,
+    CreateUsername NVARCHAR(200),
+    GameServerCode NVARCHAR(200),
+    Guid UNIQUEIDENTIFIER PRIMARY KEY,
+    GuidClient UNIQUEIDENTIFIER,
+    GuidOrder UNIQUEIDENTIFIER,
+    LockUserCode NVARCHAR(200),
+    LockUserName NVARCHAR(200),
+    OrderCode NVARCHAR(200)
+);
+CREATE TABLE StockGameInfo (
+    GameCode NVARCHAR(200),
+    Guid UNIQUEIDENTIFIER PRIMARY KEY,
+    LimitBig DECIMAL(18,4),
+    LimitSmall DECIMAL(18,4),
+    TradeAddress NVARCHAR(200),
+    TradeTimeLimit INT,
+    WebSiteMark NVARCHAR(200)
+);
+CREATE TABLE StockGameServerInfo (
+    GameServerCode NVARCHAR(200),
+    Guid UNIQUEIDENTIFIER PRIMARY KEY,
+    StorageSafeValue DECIMAL(18,4),
+    StorageSaveStatus INT,
+    StorageSaveValue DECIMAL(18,4),
+    WebSiteMark NVARCHAR(200)
+);
+CREATE TABLE StockOrderInfo (
+    AccountBank NVARCHAR(200),
+    AccountCode NVARCHAR(200),
+    AccountName NVARCHAR(200),
+    BuyType INT,
+    CharacterName NVARCHAR(200),
+    Code NVARCHAR(200),
+    CreateIP NVARCHAR(200),
+    CreateTime DATETIME,
+    CreateUserName NVARCHAR(200),
+    GameAccountNickname NVARCHAR(200),
+    GameServerCode NVARCHAR(200),
+    GoodsTime DATETIME,
+    Guid UNIQUEIDENTIFIER PRIMARY KEY,
+    GuidGameAccountPart UNIQUEIDENTIFIER,
+    GuidUser UNIQUEIDENTIFIER,
+    Linkman NVARCHAR(200),
+    LockUserCode NVARCHAR(200),
+    LockUserName NVARCHAR(200),
+    MSNQQ NVARCHAR(200),
+    OrderRate DECIMAL(18,4),
+    OrderRateName NVARCHAR(200),
+    PayID NVARCHAR(200),
+    PayTime DATETIME,
+    PhoneOne NVARCHAR(200),
+    PhoneTwo NVARCHAR(200),
+    PlanTime DATETIME,
+    ReadPrice DECIMAL(18,4),
+    ReadValue DECIMAL(18,4),
+    Remark NVARCHAR(200),
+    SaleOrderCode NVARCHAR(200),
+    Status INT,
+    StockInUserName NVARCHAR(200),
+    StockOrderType INT,
+    StockTotalPrice DECIMAL(18,4),
+    StockTotalValue DECIMAL(18,4),
+    TradePwd NVARCHAR(200),
+    WebSiteMark NVARCHAR(200),
+    WebUserArea NVARCHAR(200),
+    WebUserName NVARCHAR(200)
+);
+CREATE TABLE StockOrderLog (
+    CreateTime DATETIME,
+    CreateUsercode NVARCHAR(200),
+    CreateUsername NVARCHAR(200),
+    Guid UNIQUEIDENTIFIER PRIMARY KEY,
+    GuidOrder UNIQUEIDENTIFIER,
+    LogContent NVARCHAR(200),
+    OrderStatus INT
+);
+CREATE TABLE StockValuePrice (
+    GameServerCode NVARCHAR(200),
+    Guid UNIQUEIDENTIFIER PRIMARY KEY,
+    SetStockValue DECIMAL(18,4),
+    StockPrice DECIMAL(18,4),
+    StockStatus INT,
+    StockType INT,
+    StockValue DECIMAL(18,4),
+    WebSiteMark NVARCHAR(200)
+);
+CREATE TABLE StorageCheckInfo (
+    Comments NVARCHAR(200),
+    CreateTime DATETIME,
+    CreateUsername NVARCHAR(200),
+    GameServerCode NVARCHAR(200),
+    Guid UNIQUEIDENTIFIER PRIMARY KEY,
+    GuidGameAccountPart UNIQUEIDENTIFIER,
+    Status INT,
+    StorageOldValue DECIMAL(18,4),
+    StorageRealValue DECIMAL(18,4),
+    vCharacterName NVARCHAR(200)
+);
+CREATE TABLE StorageHandleLog (
+    CreateTime DATETIME,
+    CreateUserCode NVARCHAR(200),
+    CreateUserName NVARCHAR(200),
+    EndTime DATETIME,
+    Guid UNIQUEIDENTIFIER PRIMARY KEY,
+    LockUserCode NVARCHAR(200),
+    LockUserName NVARCHAR(200),
+    OrderCode NVARCHAR(200),
+    OrderET INT,
+    OrderGuid UNIQUEIDENTIFIER,
+    OrderST INT,
+    OrderTime DATETIME,
+    OutValue DECIMAL(18,4),
+    StartTime DATETIME,
+    Status INT,
+    StatusList INT,
+    UserName NVARCHAR(200)
+);
+CREATE TABLE StorageInInfo (
+    CreateTime DATETIME,
+    CreateUsername NVARCHAR(200),
+    FormType INT,
+    Guid UNIQUEIDENTIFIER PRIMARY KEY,
+    GuidGameAccountPart UNIQUEIDENTIFIER,
+    GuidOrder UNIQUEIDENTIFIER,
+    Remark NVARCHAR(200),
+    Status INT,
+    StockOrderAvg DECIMAL(18,4),
+    StorageInAvg DECIMAL(18,4),
+    StorageInValue DECIMAL(18,4),
+    StorageType INT,
+    TradePrice DECIMAL(18,4),
+    TradeValue DECIMAL(18,4),
+    storageRate DECIMAL(18,4),
+    storageRateName NVARCHAR(200)
+);
+CREATE TABLE StorageOutInfo (
+    Comments NVARCHAR(200),
+    FormType INT,
+    Guid UNIQUEIDENTIFIER PRIMARY KEY,
+    GuidGameAccountPart UNIQUEIDENTIFIER,
+    TradeValue DECIMAL(18,4)
+);
+CREATE TABLE SysRemindInfo (
+    Guid UNIQUEIDENTIFIER PRIMARY KEY,
+    RemindCreateTime DATETIME,
+    RemindDescription NVARCHAR(200),
+    RemindTime DATETIME,
+    RemindType INT,
+    RemindUserGuid UNIQUEIDENTIFIER,
+    Status INT,
+    TargetCode NVARCHAR(200),
+    TargetDeptGuid UNIQUEIDENTIFIER,
+    TargetGuid UNIQUEIDENTIFIER,
+    UserName NVARCHAR(200)
+);
+CREATE TABLE SystemMoneyRate (
+    Guid UNIQUEIDENTIFIER PRIMARY KEY,
+    MoneyName NVARCHAR(200),
+    MoneyRate DECIMAL(18,4),
+    MoneyUnit NVARCHAR(200)
+);
+CREATE TABLE TaskInfo (
+    Comment NVARCHAR(200),
+    ContactCyc INT,
+    CreateTime DATETIME,
+    Guid UNIQUEIDENTIFIER PRIMARY KEY,
+    ManageName NVARCHAR(200),
+    PlayerLevel NVARCHAR(200),
+    Status INT,
+    TaskColor NVARCHAR(200),
+    TaskType INT
+);
+CREATE TABLE UserGiftsInfo (
+    GiftsDescription NVARCHAR(200),
+    GiftsImageName NVARCHAR(200),
+    GiftsName NVARCHAR(200),
+    GiftsType INT,
+    Guid UNIQUEIDENTIFIER PRIMARY KEY,
+    ImageByte NVARCHAR(200)
+);
+CREATE TABLE UserRoleRelation (
+    Guid UNIQUEIDENTIFIER PRIMARY KEY
+);
+CREATE TABLE UserSystemInfo (
+    CreateTime DATETIME,
+    Guid UNIQUEIDENTIFIER PRIMARY KEY,
+    GuidDept UNIQUEIDENTIFIER,
+    Password NVARCHAR(200),
+    Status INT,
+    UserCode NVARCHAR(200),
+    Username NVARCHAR(200)
+);
+CREATE TABLE UserWebGameServer (
+    CreateTime DATETIME,
+    GameServerCode NVARCHAR(200),
+    GameServerStorageImplementationPrice DECIMAL(18,4),
+    GameServerStoragePrice DECIMAL(18,4),
+    GameServerStorageRemarks NVARCHAR(200),
+    GameServerStorageSlots NVARCHAR(200),
+    GameServerStroageValue DECIMAL(18,4),
+    Guid UNIQUEIDENTIFIER PRIMARY KEY,
+    GuidUser UNIQUEIDENTIFIER,
+    UserName NVARCHAR(200),
+    UserType INT
+);
+CREATE TABLE UserWebInfo (
+    AccountBand NVARCHAR(200),
+    AccountCode NVARCHAR(200),
+    AccountName NVARCHAR(200),
+    Address NVARCHAR(200),
+    BirthdayTime DATETIME,
+    City NVARCHAR(200),
+    CommanyName NVARCHAR(200),
+    Comments NVARCHAR(200),
+    Country NVARCHAR(200),
+    Email NVARCHAR(200),
+    FeastDay DATETIME,
+    Guid UNIQUEIDENTIFIER PRIMARY KEY,
+    GuidUser UNIQUEIDENTIFIER,
+    LinkMan NVARCHAR(200),
+    MSNQQ NVARCHAR(200),
+    PhoneOne NVARCHAR(200),
+    PhoneTwo NVARCHAR(200),
+    Province NVARCHAR(200),
+    UserLevel NVARCHAR(200),
+    ZipCode NVARCHAR(200)
+);
+CREATE TABLE UserWebLogin (
+    CreateTime DATETIME,
+    Fullname NVARCHAR(200),
+    Guid UNIQUEIDENTIFIER PRIMARY KEY,
+    Integral INT,
+    LoginCount INT,
+    Password NVARCHAR(200),
+    Status INT,
+    UserLevel NVARCHAR(200),
+    UserType INT,
+    Username NVARCHAR(200),
+    WebSiteMark NVARCHAR(200),
+    lastLogiinIp NVARCHAR(200),
+    lastLoginTime DATETIME
+);
+CREATE TABLE ViewPLClientOrderInfo (
+    AccountPassword NVARCHAR(200),
+    AccountUserCode NVARCHAR(200),
+    AssignTime DATETIME,
+    CharacterLevel INT,
+    CharacterName NVARCHAR(200),
+    CharacterProfession NVARCHAR(200),
+    ClientBeginTime DATETIME,
+    ClientComments NVARCHAR(200),
+    ClientEndTime DATETIME,
+    ClientIP NVARCHAR(200),
+    ClientLimitTime INT,
+    ClientOrderGuid UNIQUEIDENTIFIER,
+    ClientOrderStatus INT,
+    ClientPrice DECIMAL(18,4),
+    ClientReport NVARCHAR(200),
+    ClientTime DATETIME,
+    ClientUserName NVARCHAR(200),
+    Code NVARCHAR(200),
+    Comments NVARCHAR(200),
+    CreateTime DATETIME,
+    Email NVARCHAR(200),
+    Flag INT,
+    GameServerCode NVARCHAR(200),
+    Grade NVARCHAR(200),
+    Guid UNIQUEIDENTIFIER PRIMARY KEY,
+    GuidClient UNIQUEIDENTIFIER,
+    GuidProducts NVARCHAR(200),
+    ItemContent NVARCHAR(200),
+    LocalPriceTime DATETIME,
+    OrderCode NVARCHAR(200),
+    OrderContent NVARCHAR(200),
+    OrderFlag INT,
+    OrderGrade INT,
+    OrderZone NVARCHAR(200),
+    OtherPrice DECIMAL(18,4),
+    PayMethod NVARCHAR(200),
+    PaymentPrice DECIMAL(18,4),
+    PlayerBeginTime DATETIME,
+    PlayerEndTime DATETIME,
+    PlayerFullname NVARCHAR(200),
+    Status INT,
+    SysUserCode NVARCHAR(200),
+    SysUserName NVARCHAR(200),
+    TotalPrice DECIMAL(18,4),
+    WebSiteMark NVARCHAR(200)
+);
+CREATE TABLE ViewSaleHistoryOrder (
+    BrowserLanguage NVARCHAR(200),
+    Code NVARCHAR(200),
+    CreateIP NVARCHAR(200),
+    Email NVARCHAR(200),
+    GameServerCode NVARCHAR(200),
+    Guid UNIQUEIDENTIFIER PRIMARY KEY,
+    OrderRate DECIMAL(18,4),
+    PhoneOne NVARCHAR(200),
+    Price DECIMAL(18,4),
+    SaleTotalPrice DECIMAL(18,4),
+    SaleTotalValue INT
+);
+CREATE TABLE ViewStockOrderInfo (
+    AccountBank NVARCHAR(200),
+    AccountCode NVARCHAR(200),
+    AccountName NVARCHAR(200),
+    BuyType INT,
+    CharacterName NVARCHAR(200),
+    Code NVARCHAR(200),
+    Comments NVARCHAR(200),
+    CreateIP NVARCHAR(200),
+    CreateTime DATETIME,
+    GameAccountNickname NVARCHAR(200),
+    GameServerCode NVARCHAR(200),
+    GoodsTime DATETIME,
+    Guid UNIQUEIDENTIFIER PRIMARY KEY,
+    GuidGameAccountPart UNIQUEIDENTIFIER,
+    GuidUser UNIQUEIDENTIFIER,
+    Linkman NVARCHAR(200),
+    LockUserCode NVARCHAR(200),
+    LockUserName NVARCHAR(200),
+    MSNQQ NVARCHAR(200),
+    OrderRate DECIMAL(18,4),
+    OrderRateName NVARCHAR(200),
+    PayID NVARCHAR(200),
+    PayTime DATETIME,
+    PhoneOne NVARCHAR(200),
+    PhoneTwo NVARCHAR(200),
+    PlanTime DATETIME,
+    ReadPrice DECIMAL(18,4),
+    ReadValue DECIMAL(18,4),
+    Remark NVARCHAR(200),
+    SaleOrderCode NVARCHAR(200),
+    Status INT,
+    StockOrderType INT,
+    StockTotalPrice DECIMAL(18,4),
+    StockTotalValue DECIMAL(18,4),
+    WebSiteMark NVARCHAR(200),
+    WebUserArea NVARCHAR(200),
+    WebUserName NVARCHAR(200)
+);
+CREATE TABLE Vote (
+    Guid UNIQUEIDENTIFIER PRIMARY KEY,
+    Status INT,
+    VoteItem INT,
+    VoteTitle NVARCHAR(200),
+    VoteType INT,
+    WebSiteMark NVARCHAR(200)
+);
+CREATE TABLE WOWAccountInfo (
+    Guid UNIQUEIDENTIFIER PRIMARY KEY
+);
+CREATE TABLE WebSiteBaseInfo (
+    Guid UNIQUEIDENTIFIER PRIMARY KEY,
+    InfoContent NVARCHAR(200),
+    InfoIndex INT,
+    InfoName NVARCHAR(200),
+    WebSiteMark NVARCHAR(200),
+    infoType INT
+);
+CREATE TABLE WebSiteCDK (
+    CDKName NVARCHAR(200),
+    CDKPrice DECIMAL(18,4),
+    CDKTYPE UNIQUEIDENTIFIER,
+    GameCode NVARCHAR(200),
+    Guid UNIQUEIDENTIFIER PRIMARY KEY,
+    WebSiteMark NVARCHAR(200)
+);
+CREATE TABLE WebSiteCDKType (
+    Guid UNIQUEIDENTIFIER PRIMARY KEY,
+    TypeCode NVARCHAR(200),
+    TypeName NVARCHAR(200)
+);
+CREATE TABLE WebSiteFeedback (
+    CreateIP NVARCHAR(200),
+    CreateTime DATETIME,
+    FeedbackContent NVARCHAR(200),
+    FeedbackName NVARCHAR(200),
+    FeedbackPost NVARCHAR(200),
+    FeedbackUsername NVARCHAR(200),
+    Guid UNIQUEIDENTIFIER PRIMARY KEY,
+    GuidUserWeb UNIQUEIDENTIFIER,
+    WebSiteMark NVARCHAR(200),
+    WebUserName NVARCHAR(200)
+);
+CREATE TABLE WebSiteFlowStats (
+    FlowValue DECIMAL(18,4),
+    Guid UNIQUEIDENTIFIER PRIMARY KEY,
+    OperatorName NVARCHAR(200),
+    TimePoint DATETIME,
+    WebSiteMark NVARCHAR(200)
+);
+CREATE TABLE WebSiteGame (
+    GameCode NVARCHAR(200),
+    GameSummary NVARCHAR(200),
+    Guid UNIQUEIDENTIFIER PRIMARY KEY,
+    ShowIndex INT,
+    SiteTypeStatus INT,
+    WebSiteMark NVARCHAR(200)
+);
+CREATE TABLE WebSiteGuestInfo (
+    CreateTime DATETIME,
+    Date DATETIME,
+    Guid UNIQUEIDENTIFIER PRIMARY KEY,
+    VisitorsCount INT,
+    VisitorsIPCount INT,
+    WebSiteMark NVARCHAR(200)
+);
+CREATE TABLE WebSiteInfo (
+    Guid UNIQUEIDENTIFIER PRIMARY KEY,
+    GuidManage UNIQUEIDENTIFIER,
+    SiteDomain NVARCHAR(200),
+    SiteMark NVARCHAR(200),
+    SiteMoney NVARCHAR(200),
+    SiteName NVARCHAR(200),
+    SiteStatus INT,
+    SiteType INT
+);
+CREATE TABLE WebSiteNewsInfo (
+    Guid UNIQUEIDENTIFIER PRIMARY KEY,
+    NewsContent NVARCHAR(200),
+    NewsStatus INT,
+    NewsTime DATETIME,
+    NewsTitle NVARCHAR(200),
+    NewsType NVARCHAR(200),
+    WebSiteMark NVARCHAR(200)
+);
+CREATE TABLE WebSiteNewsType (
+    Guid UNIQUEIDENTIFIER PRIMARY KEY,
+    TypeCode NVARCHAR(200),
+    TypeName NVARCHAR(200),
+    WebSiteMark NVARCHAR(200)
+);
+CREATE TABLE WebSiteQQ (
+    Guid UNIQUEIDENTIFIER PRIMARY KEY,
+    QQName NVARCHAR(200),
+    QQNumber NVARCHAR(200),
+    QQSort INT,
+    QQType UNIQUEIDENTIFIER,
+    WebSiteMark NVARCHAR(200)
+);
+CREATE TABLE WebSiteQQType (
+    Guid UNIQUEIDENTIFIER PRIMARY KEY,
+    QQTypeCode NVARCHAR(200),
+    QQTypeName NVARCHAR(200)
+);
+CREATE TABLE WebSiteScript (
+    Guid UNIQUEIDENTIFIER PRIMARY KEY,
+    WebSiteCode NVARCHAR(200),
+    WebSiteMark NVARCHAR(200),
+    WebSiteName NVARCHAR(200),
+    WebSiteType NVARCHAR(200),
+    WebSiteTypeName NVARCHAR(200),
+    webSiteRemark NVARCHAR(200)
+);
+CREATE TABLE WebSiteVoteInfo (
+    Guid UNIQUEIDENTIFIER PRIMARY KEY,
+    Status INT,
+    VoteItem INT,
+    VoteTitle NVARCHAR(200),
+    VoteType INT,
+    WebSiteMark NVARCHAR(200)
+);
+CREATE TABLE WebSiteVoteResult (
+    Guid UNIQUEIDENTIFIER PRIMARY KEY,
+    GuidVote UNIQUEIDENTIFIER,
+    VoteResult INT,
+    voteContent NVARCHAR(200)
+);
