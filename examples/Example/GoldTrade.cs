@@ -14,7 +14,7 @@ namespace Example
             Db.SetConnectionString("PickGold", Db.ConnectionString(file));
             SysUser user = new SysUser(new UserSystemInfo { Username = "kefu01" });
 
-            TaskInfo task = new TaskInfo { Guid = Guid.NewGuid(), Comment = "call VIP players", PlayerLevel = "VIP", ContactCyc = 7, TaskType = 1, TaskColor = "red" };
+            TaskInfo task = new TaskInfo { Guid = Guid.NewGuid(), Comment = "call VIP players", PlayerLevel = "VIP", ContactCyc = 7, TaskType = 1, TaskColor = "16711680" };
             Console.WriteLine("Task.Add: " + Task.Add(task, user));
             Console.WriteLine("Task.Update: " + Task.Update(new TaskInfo { Guid = task.Guid, Comment = "call VIP players weekly", PlayerLevel = string.Empty, TaskColor = string.Empty }, user));
 

@@ -1604,3 +1604,25 @@ CREATE TABLE WebSiteVoteResult (
     VoteResult INT,
     voteContent NVARCHAR(200)
 );
+-- CRM
+CREATE TABLE ManageGroup (
+    Guid UNIQUEIDENTIFIER PRIMARY KEY,
+    GroupName NVARCHAR(200)
+);
+CREATE TABLE VisitCheckInfo (
+    Pid INT PRIMARY KEY,
+    Checked INT,
+    CheckerName NVARCHAR(200),
+    CreateTime DATETIME,
+    CurrentUserGuid UNIQUEIDENTIFIER,
+    ManagerName NVARCHAR(200),
+    OperatorName NVARCHAR(200),
+    PassedTime DATETIME,
+    Picture BLOB,
+    PlayerGuid UNIQUEIDENTIFIER,
+    ResendUserGuid UNIQUEIDENTIFIER,
+    ResendUserName NVARCHAR(200),
+    Status INT,
+    Summary NVARCHAR(200),
+    Type INT
+);

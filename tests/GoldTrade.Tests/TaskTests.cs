@@ -1,4 +1,6 @@
 using System;
+using System.Linq;
+using Arguments.CRM;
 using BLL.CRM;
 using Entity;
 using Example;
@@ -25,7 +27,7 @@ namespace GoldTrade.Tests
         [Fact]
         public void AddStoresThePlanAndLogsIt()
         {
-            TaskInfo info = new TaskInfo { Guid = Guid.NewGuid(), Comment = "call back", PlayerLevel = "VIP", TaskType = 1, TaskColor = "red" };
+            TaskInfo info = new TaskInfo { Guid = Guid.NewGuid(), Comment = "call back", PlayerLevel = "VIP", TaskType = 1, TaskColor = "16711680" };
             Assert.True(Task.Add(info, User()));
 
             TaskInfo stored = Task.TaskGet(info.Guid);
@@ -37,14 +39,28 @@ namespace GoldTrade.Tests
         [Fact]
         public void UpdateChangesOnlyTheGivenFields()
         {
-            TaskInfo info = new TaskInfo { Guid = Guid.NewGuid(), Comment = "first", PlayerLevel = "1", TaskType = 2, TaskColor = "blue" };
+            TaskInfo info = new TaskInfo { Guid = Guid.NewGuid(), Comment = "first", PlayerLevel = "1", TaskType = 2, TaskColor = "255" };
             Task.Add(info, User());
 
             Assert.True(Task.Update(new TaskInfo { Guid = info.Guid, Comment = "second", PlayerLevel = string.Empty, TaskColor = string.Empty }, User()));
             TaskInfo stored = Task.TaskGet(info.Guid);
             Assert.Equal("second", stored.Comment);
-            Assert.Equal("blue", stored.TaskColor);
+            Assert.Equal("255", stored.TaskColor);
             Assert.Equal(2, stored.TaskType);
+        }
+
+        [Fact]
+        public void ListFiltersByCreationTimeAndColorsMapLevels()
+        {
+            string level = Guid.NewGuid().ToString("N");
+            TaskInfo info = new TaskInfo { Guid = Guid.NewGuid(), Comment = "weekly", PlayerLevel = level, TaskType = 1, TaskColor = "65280", Status = 1 };
+            Task.Add(info, User());
+
+            Assert.Equal(info.Guid, Task.TaskListGet(new TaskQuery { PlayerLevel = level, StartTime = DateTime.Today.AddDays(-1), EndTime = DateTime.Today.AddDays(2) }).Single().Guid);
+            Assert.Null(Task.TaskListGet(new TaskQuery { PlayerLevel = level, StartTime = DateTime.Today.AddDays(2), EndTime = DateTime.Today.AddDays(3) }));
+            Assert.Equal(65280, Task.ColorGet()[level]);
+            Assert.True(Task.Delete(info.Guid, User()));
+            Assert.Null(Task.TaskGet(info.Guid));
         }
 
         [Fact]

@@ -1,6 +1,10 @@
+using System;
+
 namespace Arguments
 {
     public class AccountServerQuery
     {
+        public string GameServerCode { get; set; }
+        public Guid SearchAccountGuid { get; set; }
     }
 }

@@ -1,6 +1,10 @@
+using System;
+
 namespace Model
 {
     public class ManageGroup
     {
+        public string GroupName { get; set; }
+        public Guid Guid { get; set; }
     }
 }

@@ -2,8 +2,12 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Data;
+using System.Drawing.Imaging;
+using System.IO;
+using System.Linq;
 using Arguments;
 using Arguments.CRM;
+using DAL.Database;
 using DAL.Database.SqlServe;
 using Entity;
 using Model;
@@ -14,54 +18,159 @@ namespace SQLServerImp
     {
         public static readonly CRMManage Value = new CRMManage();
 
+        /// <summary>
+        /// Sale orders with the payment e-mail of each (column priceEmail).
+        /// </summary>
+        private const string Orders = "SELECT s.*, (SELECT PriceEmail FROM PaymentPaypal WHERE GuidOrder = s.Guid LIMIT 1) AS priceEmail FROM SaleOrderInfo s";
+
+        private const string Paid = " FROM SaleOrderInfo s JOIN PaymentPaypal pp ON pp.GuidOrder = s.Guid";
+
+        /// <summary>
+        /// The orders of a manager are those of the players he manages.
+        /// </summary>
+        private const string OfManager = "s.Email IN (SELECT Email FROM PlayerInfo WHERE ManageGuid = {0})";
+
+        private const string DaysOff = "SELECT d.*, m.ManageName FROM DayOfManageInfo d LEFT JOIN ManageInfo m ON m.ManageGuid = d.ManageGuid";
+
+        /// <summary>
+        /// Names of the callers' rules (Model.ARule) for columns that the tables name otherwise.
+        /// </summary>
+        private static readonly Dictionary<string, string> PlayerColumns = new Dictionary<string, string>
+        {
+            { "LatestContactTime", "LastTime" }, { "ManagerName", "ManageName" }, { "CreateUserGuid", "ManageGuid" }, { "WowOnlineInfo", "OnlineInfo" }
+        };
+
+        private static readonly Dictionary<string, string> VisitColumns = new Dictionary<string, string> { { "CheckIime", "PassedTime" } };
+
+        /// <summary>
+        /// An empty text matches no row.
+        /// </summary>
+        private static string Given(string text)
+        {
+            return string.IsNullOrEmpty(text) ? null : text;
+        }
+
+        /// <summary>
+        /// The manager of the first player that the term finds.
+        /// </summary>
+        private static ManageInfo Manager(string player, params object[] values)
+        {
+            DataTable manager = new CRMSql().Where("(" + player + ")", values).Query("SELECT m.* FROM ManageInfo m JOIN PlayerInfo p ON p.ManageGuid = m.ManageGuid", "LIMIT 1").Tables[0];
+            return manager.Rows.Count == 0 ? null : Table.Fill(new ManageInfo(), manager.Rows[0]);
+        }
+
+        private static CRMSql ManagerOrders(DateTime start, DateTime end, Guid manager, string coupon)
+        {
+            CRMSql q = new CRMSql().Where("s.CreateTime BETWEEN {0} AND {1}", start, end).Where(OfManager, manager);
+            if (!string.IsNullOrEmpty(coupon)) q.Where("s.CouponCode = {0}", coupon);
+            return q;
+        }
+
+        /// <summary>
+        /// Live (not deleted) log entries of a player; log type 0 means any type.
+        /// </summary>
+        private static CRMSql Logs(Guid player, int type)
+        {
+            CRMSql q = new CRMSql().Where("GuidPlayer = {0}", player).Where("Status <> 0");
+            return type == 0 ? q : q.Where("LogType = {0}", type);
+        }
+
+        /// <summary>
+        /// The player search: site and server lists come as quoted SQL literals, the time ranges
+        /// bound the creation, visit, assignment and last-buy times.
+        /// </summary>
+        private static CRMSql Players(Dictionary<ARule.PlayerQueryArgs, object> args)
+        {
+            CRMSql q = new CRMSql();
+            foreach (KeyValuePair<ARule.PlayerQueryArgs, object> e in args)
+                switch (e.Key)
+                {
+                    case ARule.PlayerQueryArgs.StartTime: q.Where("Createtime >= {0}", e.Value); break;
+                    case ARule.PlayerQueryArgs.EndTime: q.Where("Createtime <= {0}", e.Value); break;
+                    case ARule.PlayerQueryArgs.V_StartTime: q.Where("LastTime >= {0}", e.Value); break;
+                    case ARule.PlayerQueryArgs.V_EndTime: q.Where("LastTime <= {0}", e.Value); break;
+                    case ARule.PlayerQueryArgs.AssignStart: q.Where("AssignTime >= {0}", e.Value); break;
+                    case ARule.PlayerQueryArgs.AssignEnd: q.Where("AssignTime <= {0}", e.Value); break;
+                    case ARule.PlayerQueryArgs.OrderStartTime:
+                    case ARule.PlayerQueryArgs.OrderFromTime: q.Where("LastBuyTime >= {0}", e.Value); break;
+                    case ARule.PlayerQueryArgs.OrderEndTime: q.Where("LastBuyTime <= {0}", e.Value); break;
+                    case ARule.PlayerQueryArgs.WebSiteMark: q.In("WebSiteMark", CRMSql.Literals(e.Value)); break;
+                    case ARule.PlayerQueryArgs.ServerDivison:
+                    case ARule.PlayerQueryArgs.GameServerCode: q.In("GameServerCode", CRMSql.Literals(e.Value)); break;
+                    case ARule.PlayerQueryArgs.Coupon: q.Where("LastCoupon = {0}", e.Value); break;
+                    case ARule.PlayerQueryArgs.OrderGuid: q.Where("Guid IN (SELECT GuidPlayer FROM CRMOrderInfo WHERE Guid = {0})", e.Value); break;
+                    default: q.Where("[" + e.Key + "] = {0}", e.Value); break;
+                }
+            return q;
+        }
+
         public int AddVisitPictureInfo(VisitCheckInfo info)
         {
-            throw new NotImplementedException("GoldTrade step 2: CRM");
+            info.Pid = Convert.ToInt32(Connection.Scalar("SELECT IFNULL(MAX(Pid), 0) + 1 FROM VisitCheckInfo"));
+            if (!Table.Insert(info)) return 0;
+            if (info.Picture != null)
+            {
+                MemoryStream picture = new MemoryStream();
+                info.Picture.Save(picture, ImageFormat.Png);
+                Connection.Execute("UPDATE VisitCheckInfo SET Picture = @p0 WHERE Pid = @p1", picture.ToArray(), info.Pid);
+            }
+            return info.Pid;
         }
 
         public bool AssignPlayer(List<Guid> PlayerGuidList, Guid OperatorGuid, string OperatorName)
         {
-            throw new NotImplementedException("GoldTrade step 2: CRM");
+            Hashtable manager = new Hashtable { { "ManageGuid", OperatorGuid }, { "ManageName", OperatorName }, { "AssignTime", DateTime.Now } };
+            return new CRMSql().In("Guid", PlayerGuidList).Update("PlayerInfo", manager) > 0;
         }
 
         public bool BatchSetPlayerCheckSuccess(IList<PlayerCheckArgs> arglist)
         {
-            throw new NotImplementedException("GoldTrade step 2: CRM");
+            bool done = true;
+            foreach (PlayerCheckArgs args in arglist)
+                done &= UpdateVisitPictureInfo(new Hashtable { { "Checked", 1 }, { "CheckerName", args.ManagerName }, { "PassedTime", DateTime.Now } }, args.VisitCheckId)
+                    && PlayerInfoUpdate(new Hashtable { { "Status", Model.CRM.PlayerStatus.Formal } }, args.PlayerGuid);
+            return done;
         }
 
         public ManageInfo CRMManageGet(PlayerQueryArgs query)
         {
-            throw new NotImplementedException("GoldTrade step 2: CRM");
+            return Manager("p.Email = {0} OR p.PaypalEmail = {1} OR p.Guid IN (SELECT GuidPlayer FROM CRMOrderInfo WHERE Guid = {2})", Given(query.Email), Given(query.PaypalEmail), query.OrderGuid);
         }
 
         public DataSet CRMPlayerInfoStat(Dictionary<string, object> args)
         {
-            throw new NotImplementedException("GoldTrade step 2: CRM");
+            return CRMSql.Report(args, "c", "c.GuidManage = {0}").Query("SELECT c.GameServerCode AS gscode, COUNT(*) AS ordercount, SUM(c.SaleTotalValue) AS totalvalue, SUM(c.SaleTotalPrice) AS totalprice FROM CRMOrderInfo c", "GROUP BY c.GameServerCode ORDER BY c.GameServerCode");
         }
 
         public DataSet CRMSaleGoldAnalyse(DateTime StartTime, DateTime EndTime, string Email, string CouponCode)
         {
-            throw new NotImplementedException("GoldTrade step 2: CRM");
+            CRMSql q = new CRMSql().Where("s.CreateTime BETWEEN {0} AND {1}", StartTime, EndTime);
+            if (!string.IsNullOrEmpty(Email)) q.Where("s.Email = {0}", Email);
+            if (!string.IsNullOrEmpty(CouponCode)) q.Where("s.CouponCode = {0}", CouponCode);
+            return q.Query(Orders, "ORDER BY s.CreateTime");
         }
 
         public DataSet CRMSaleGoldAnalyse(Dictionary<string, object> dic)
         {
-            throw new NotImplementedException("GoldTrade step 2: CRM");
+            DataTable count = Connection.Query("SELECT COUNT(*) AS Players FROM PlayerInfo p JOIN SaleOrderInfo s ON s.Email = p.Email WHERE s.Guid = @p0", dic["orderguid"]).Tables[0];
+            return CRMSql.Set(CRMSql.Retype(count, "Players", typeof(int)));
         }
 
         public DataSet CRMSaleOrderQuery(Dictionary<string, object> condition)
         {
-            throw new NotImplementedException("GoldTrade step 2: CRM");
+            return CRMSql.Report(condition, "s", OfManager).Where("s.Email IN (SELECT Email FROM PlayerInfo)").Query(Orders, "ORDER BY s.CreateTime");
         }
 
         public DataSet CRMSaleOrderStatQuery(Dictionary<string, object> condition)
         {
-            throw new NotImplementedException("GoldTrade step 2: CRM");
+            DataTable orders = CRMSql.Report(condition, "s", OfManager).Where("s.Email IN (SELECT Email FROM PlayerInfo)")
+                .Query(Orders.Replace(" FROM", ", (SELECT MAX(LastTime) FROM PlayerInfo WHERE Email = s.Email) AS cttime FROM"), "ORDER BY s.CreateTime").Tables[0];
+            return CRMSql.Set(CRMSql.Retype(orders, "cttime", typeof(DateTime)));
         }
 
         public DataSet ColorGet()
         {
-            throw new NotImplementedException("GoldTrade step 2: CRM");
+            return Connection.Query("SELECT PlayerLevel, TaskColor FROM TaskInfo ORDER BY CreateTime");
         }
 
         public bool ContactLogAdd(ContactLog log)
@@ -86,22 +195,25 @@ namespace SQLServerImp
 
         public DataSet CrmChangeWebSiteOrderSearch(Dictionary<string, object> dic)
         {
-            throw new NotImplementedException("GoldTrade step 2: CRM");
+            // orders placed on another site than the one of the manager's player
+            return CRMSql.Report(dic, "s", "s.Email IN (SELECT Email FROM PlayerInfo WHERE ManageGuid = {0} AND WebSiteMark <> s.WebSiteMark)").Query(Orders, "ORDER BY s.CreateTime");
         }
 
         public int CrmOwnerChange(string manageGuid, string playerGuidstring)
         {
-            throw new NotImplementedException("GoldTrade step 2: CRM");
+            ManageInfo manager = ManageInfoGet(Guid.Empty, new Guid(manageGuid));
+            Hashtable owner = new Hashtable { { "ManageGuid", new Guid(manageGuid) }, { "ManageName", manager != null ? manager.ManageName : null } };
+            return new CRMSql().In("Guid", CRMSql.Literals(playerGuidstring).Select(g => new Guid(g))).Update("PlayerInfo", owner);
         }
 
         public DataSet CrmSaleOrderAnalysis(Dictionary<string, object> dic)
         {
-            throw new NotImplementedException("GoldTrade step 2: CRM");
+            return CRMSql.Report(dic, "s", OfManager).Query(Orders, "ORDER BY s.CreateTime");
         }
 
         public bool DayOfManageAdd(IList<DayOfManageInfo> managelist)
         {
-            throw new NotImplementedException("GoldTrade step 2: CRM");
+            return managelist.All(Table.Insert);
         }
 
         public bool DayOfManageDelete(Guid guid)
@@ -116,27 +228,31 @@ namespace SQLServerImp
 
         public bool DeleteVisitPictureInfo(int VisitCheckId)
         {
-            throw new NotImplementedException("GoldTrade step 2: CRM");
+            return Connection.Execute("DELETE FROM VisitCheckInfo WHERE Pid = @p0", VisitCheckId) > 0;
         }
 
         public ManageInfo GetCRMOrderManage(string email)
         {
-            throw new NotImplementedException("GoldTrade step 2: CRM");
+            return Manager("p.Email = {0} OR p.PaypalEmail = {0}", email);
         }
 
         public IList<CRMSaleOrderAnalysisEntity> GetCrmSqleOrderAnalysis(CRMSaleOrderArgs args)
         {
-            throw new NotImplementedException("GoldTrade step 2: CRM");
+            DataTable sums = new CRMSql().Where("s.CreateTime BETWEEN {0} AND {1}", args.StartTime, args.EndTime).Where("s.Status = {0}", args.Status)
+                .Query("SELECT m.ManageGuid, m.ManageName, COUNT(*) AS OrderCount, SUM(s.SaleTotalValue) AS TotalValue, SUM(s.SaleTotalPrice) AS TotalPrice FROM SaleOrderInfo s JOIN PlayerInfo p ON p.Email = s.Email JOIN ManageInfo m ON m.ManageGuid = p.ManageGuid",
+                    "GROUP BY m.ManageGuid, m.ManageName ORDER BY m.ManageName").Tables[0];
+            return Table.Rows<CRMSaleOrderAnalysisEntity>(sums);
         }
 
         public DayOfManageEntity GetDayOfMangeInfo(Guid guid)
         {
-            throw new NotImplementedException("GoldTrade step 2: CRM");
+            DataTable day = new CRMSql().Where("d.Guid = {0}", guid).Query(DaysOff, string.Empty).Tables[0];
+            return day.Rows.Count == 0 ? null : Table.Fill(new DayOfManageEntity(), day.Rows[0]);
         }
 
         public string GetGroupNameByGuid(Guid GroupGuid)
         {
-            throw new NotImplementedException("GoldTrade step 2: CRM");
+            return Connection.Scalar("SELECT GroupName FROM ManageGroup WHERE Guid = @p0", GroupGuid) as string;
         }
 
         public List<ManageInfo> GetManageInfoList(Hashtable where)
@@ -146,46 +262,69 @@ namespace SQLServerImp
 
         public IList<PlayerInfo> GetNewCrmPlayerInfo(CRMPlayerInsertQuery query)
         {
-            throw new NotImplementedException("GoldTrade step 2: CRM");
+            DataTable players = new CRMSql().Where("Createtime BETWEEN {0} AND {1}", query.StartTime, query.EndTime).Query("SELECT * FROM PlayerInfo", "ORDER BY Createtime").Tables[0];
+            return Table.Rows<PlayerInfo>(players);
         }
 
         public DataSet GetPlayerbyManageGuid(Guid manageguid)
         {
-            throw new NotImplementedException("GoldTrade step 2: CRM");
+            return Connection.Query("SELECT * FROM PlayerInfo WHERE ManageGuid = @p0 ORDER BY Createtime", manageguid);
         }
         public DataSet GetPlayerbyManageGuid(Dictionary<ARule.PlayerQueryArgs, object> manageguid)
         {
-            throw new NotImplementedException("GoldTrade step 2: CRM");
+            return Players(manageguid).Query("SELECT * FROM PlayerInfo", "ORDER BY Createtime");
         }
 
         public VisitCheckInfo GetVisitPictureInfo(int id)
         {
-            throw new NotImplementedException("GoldTrade step 2: CRM");
+            DataTable visit = Connection.Query("SELECT * FROM VisitCheckInfo WHERE Pid = @p0", id).Tables[0];
+            if (visit.Rows.Count == 0) return null;
+            VisitCheckInfo info = Table.Fill(new VisitCheckInfo(), visit.Rows[0]);
+            if (!visit.Rows[0].IsNull("Picture")) info.Picture = global::Common.Convert.ReadImage((byte[])visit.Rows[0]["Picture"]);
+            return info;
         }
 
         public DataSet GetWaitAssignPlayers()
         {
-            throw new NotImplementedException("GoldTrade step 2: CRM");
+            return Connection.Query("SELECT * FROM PlayerInfo WHERE ManageGuid IS NULL OR ManageGuid = @p0 ORDER BY Createtime", Guid.Empty);
         }
 
         public DataSet GetWaitCheckPlayers(int status)
         {
-            throw new NotImplementedException("GoldTrade step 2: CRM");
+            return Connection.Query("SELECT * FROM PlayerInfo WHERE Status = @p0 ORDER BY Createtime", status);
         }
 
         public DataSet GoldDetailCRMVisit(Dictionary<string, string> dic)
         {
-            throw new NotImplementedException("GoldTrade step 2: CRM");
+            CRMSql q = new CRMSql();
+            string value;
+            if (dic.TryGetValue("PaypalEmail", out value) && !string.IsNullOrEmpty(value)) q.Where("PaypalEmail = {0}", value);
+            if (dic.TryGetValue("Email", out value) && !string.IsNullOrEmpty(value)) q.Where("Email = {0}", value);
+            if (dic.TryGetValue("OrderGuid", out value) && !string.IsNullOrEmpty(value)) q.Where("Guid IN (SELECT GuidPlayer FROM CRMOrderInfo WHERE Guid = {0})", new Guid(value));
+            return q.Query("SELECT * FROM PlayerInfo", "ORDER BY Createtime");
         }
 
         public DataSet GoldOrderStat(string PaymentEmails, string Websitemark, int PromotionType)
         {
-            throw new NotImplementedException("GoldTrade step 2: CRM");
+            string[] emails = PaymentEmails.Split(',').Select(e => e.Trim()).Where(e => e != string.Empty).ToArray();
+            CRMSql q = new CRMSql();
+            string site = q.Param(Websitemark), promotion = q.Param(PromotionType);
+            DataTable stat = q.In("pp.PriceEmail", emails).Query("SELECT pp.PriceEmail, COUNT(*) AS BuyCount, MIN(s.CreateTime) AS FirstTime, MAX(pp.PriceTime) AS LastTime, SUM(s.PromotionType = " + promotion
+                + ") AS PromotionCount, SUM(s.WebSiteMark = " + site + ") AS SiteBuyCount, SUM(s.SaleTotalValue) AS TotalValue, MAX(s.CreateTime) AS LastCreateTime" + Paid, "GROUP BY pp.PriceEmail").Tables[0];
+            DataTable prev = new CRMSql().Where("s.WebSiteMark = {0}", Websitemark).In("pp.PriceEmail", emails).Query("SELECT pp.PriceEmail, s.CreateTime AS PrevTime" + Paid, string.Empty).Tables[0];
+            return CRMSql.Set(CRMSql.Retype(stat, "BuyCount", typeof(int), "FirstTime", typeof(DateTime), "LastTime", typeof(DateTime), "PromotionCount", typeof(int),
+                "SiteBuyCount", typeof(int), "TotalValue", typeof(decimal), "LastCreateTime", typeof(DateTime)), prev);
         }
 
         public DataSet GoldOrderStat(string webSites, DateTime StartTime, DateTime EndTime, int ExtendFlags)
         {
-            throw new NotImplementedException("GoldTrade step 2: CRM");
+            CRMSql q = new CRMSql();
+            string inner = "s.CreateTime BETWEEN " + q.Param(StartTime) + " AND " + q.Param(EndTime);
+            q.In("s.WebSiteMark", CRMSql.Literals(webSites));
+            if (ExtendFlags != 0) q.Where("(s.ExtendFlags & {0}) = {0}", ExtendFlags);
+            DataTable stat = q.Query("SELECT s.Email, s.WebSiteMark, SUM(" + inner + ") AS InnerCount, SUM(NOT " + inner + ") AS OutCount, CAST(julianday('now', 'localtime') - julianday(MAX(s.CreateTime)) AS INT) AS Days,"
+                + " COUNT(*) AS BuyCount, MAX(s.CreateTime) AS LastTime, SUM(s.SaleTotalValue) AS TotalValue, MIN(s.CreateTime) AS FirstTime FROM SaleOrderInfo s", "GROUP BY s.Email, s.WebSiteMark HAVING InnerCount > 0").Tables[0];
+            return CRMSql.Set(CRMSql.Retype(stat, "BuyCount", typeof(int), "LastTime", typeof(DateTime), "TotalValue", typeof(decimal), "FirstTime", typeof(DateTime)));
         }
 
         public bool ManageInfoAdd(ManageInfo info)
@@ -200,12 +339,16 @@ namespace SQLServerImp
 
         public ManageInfo ManageInfoGet(Guid Empty, Guid manageguid)
         {
-            throw new NotImplementedException("GoldTrade step 2: CRM");
+            CRMSql q = new CRMSql();
+            if (Empty != Guid.Empty) q.Where("Guid = {0}", Empty);
+            if (manageguid != Guid.Empty) q.Where("ManageGuid = {0}", manageguid);
+            DataTable manager = q.Query("SELECT * FROM ManageInfo", "LIMIT 1").Tables[0];
+            return manager.Rows.Count == 0 ? null : Table.Fill(new ManageInfo(), manager.Rows[0]);
         }
 
         public DataSet ManageInfoList()
         {
-            throw new NotImplementedException("GoldTrade step 2: CRM");
+            return Connection.Query("SELECT * FROM ManageInfo ORDER BY CreateTime");
         }
 
         public bool ManageInfoUpdate(Hashtable ht, Guid Guid)
@@ -215,7 +358,16 @@ namespace SQLServerImp
 
         public int PlayerAdd(IList<PlayerInfo> playlist, ref IList<PlayerInfo> replicalist)
         {
-            throw new NotImplementedException("GoldTrade step 2: CRM");
+            // a player whose e-mail or payment e-mail is already stored is handed back, not added
+            int added = 0;
+            foreach (PlayerInfo player in playlist)
+            {
+                if (Convert.ToInt64(Connection.Scalar("SELECT COUNT(*) FROM PlayerInfo WHERE Email = @p0 OR PaypalEmail = @p1", Given(player.Email), Given(player.PaypalEmail))) > 0)
+                    replicalist.Add(player);
+                else if (Table.Insert(player))
+                    added++;
+            }
+            return added;
         }
 
         public bool PlayerAdd(PlayerInfo player)
@@ -225,21 +377,23 @@ namespace SQLServerImp
 
         public int PlayerBatchAdd(IList<PlayerInfo> playlist, ref IList<PlayerInfo> replicalist)
         {
-            throw new NotImplementedException("GoldTrade step 2: CRM");
+            return PlayerAdd(playlist, ref replicalist);
         }
 
         public DataSet PlayerCheckTimeGet(List<Guid> guidlist)
         {
-            throw new NotImplementedException("GoldTrade step 2: CRM");
+            DataTable checks = new CRMSql().Where("Checked = 1").In("PlayerGuid", guidlist).Query("SELECT PlayerGuid, MAX(PassedTime) AS CheckTime FROM VisitCheckInfo", "GROUP BY PlayerGuid").Tables[0];
+            return CRMSql.Set(CRMSql.Retype(checks, "CheckTime", typeof(DateTime)));
         }
         public DataSet PlayerCheckTimeGet(Guid guidlist)
         {
-            throw new NotImplementedException("GoldTrade step 2: CRM");
+            return PlayerCheckTimeGet(new List<Guid> { guidlist });
         }
 
         public DataTable PlayerCountAnalyse()
         {
-            throw new NotImplementedException("GoldTrade step 2: CRM");
+            DataTable counts = Connection.Query("SELECT ManageName, PlayerLevel, COUNT(*) AS PlayerCount FROM PlayerInfo GROUP BY ManageName, PlayerLevel ORDER BY ManageName, PlayerLevel").Tables[0];
+            return CRMSql.Retype(counts, "PlayerCount", typeof(int));
         }
 
         public bool PlayerDelete(Guid listguid)
@@ -248,7 +402,7 @@ namespace SQLServerImp
         }
         public bool PlayerDelete(List<Guid> listguid)
         {
-            throw new NotImplementedException("GoldTrade step 2: CRM");
+            return new CRMSql().In("Guid", listguid).Execute("DELETE FROM PlayerInfo") > 0;
         }
 
         public bool PlayerInfoAdd(PlayerInfo player)
@@ -262,7 +416,7 @@ namespace SQLServerImp
         }
         public bool PlayerInfoDelete(List<Guid> listguid)
         {
-            throw new NotImplementedException("GoldTrade step 2: CRM");
+            return PlayerDelete(listguid);
         }
 
         public PlayerInfo PlayerInfoGet(Guid GuidPlayer)
@@ -272,7 +426,7 @@ namespace SQLServerImp
 
         public bool PlayerInfoUpdate(Hashtable dic, Guid PlayerGuid)
         {
-            return Table.Update<PlayerInfo>(dic, PlayerGuid);
+            return Table.Update<PlayerInfo>(CRMSql.Columns(dic, PlayerColumns), PlayerGuid);
         }
 
         public bool PlayerLogAdd(Model.PlayerLog log)
@@ -282,12 +436,12 @@ namespace SQLServerImp
 
         public DataSet PlayerLogListGet(Guid PlayerGuid, int PlayerType)
         {
-            throw new NotImplementedException("GoldTrade step 2: CRM");
+            return Logs(PlayerGuid, PlayerType).Query("SELECT * FROM PlayerLog", "ORDER BY CreateTime");
         }
 
         public DataSet PlayerLogListGet(Guid PlayerGuid, int PlayerType, DateTime StartTime, DateTime EndTime)
         {
-            throw new NotImplementedException("GoldTrade step 2: CRM");
+            return Logs(PlayerGuid, PlayerType).Where("CreateTime BETWEEN {0} AND {1}", StartTime, EndTime).Query("SELECT * FROM PlayerLog", "ORDER BY CreateTime");
         }
 
         public bool PlayerLogUpdate(Hashtable ht, Guid Guid)
@@ -297,72 +451,96 @@ namespace SQLServerImp
 
         public DataSet PlayerRevertAnalyse(PlayerSynthesizeQuery query)
         {
-            throw new NotImplementedException("GoldTrade step 2: CRM");
+            // players of each manager, and those of them who bought again in the period
+            CRMSql q = new CRMSql();
+            string bought = "EXISTS (SELECT 1 FROM SaleOrderInfo s WHERE s.Email = p.Email AND s.CreateTime BETWEEN " + q.Param(query.StartTime) + " AND " + q.Param(query.EndTime) + ")";
+            DataTable counts = q.Query("SELECT p.ManageName, COUNT(*) AS PlayerCount, SUM(" + bought + ") AS RevertCount FROM PlayerInfo p", "GROUP BY p.ManageName ORDER BY p.ManageName").Tables[0];
+            return CRMSql.Set(CRMSql.Retype(counts, "PlayerCount", typeof(int), "RevertCount", typeof(int)));
         }
 
         public DataSet SaleDataAnalysisByCrm(DateTime start, DateTime end, DateTime playerstart, DateTime playerend, int type, Guid manageguid)
         {
-            throw new NotImplementedException("GoldTrade step 2: CRM");
+            // type 1: players created in the player period; type 2: players assigned in it
+            return new CRMSql().Where("s.CreateTime BETWEEN {0} AND {1}", start, end)
+                .Where("s.Email IN (SELECT Email FROM PlayerInfo WHERE ManageGuid = {0} AND " + (type == 1 ? "Createtime" : "AssignTime") + " BETWEEN {1} AND {2})", manageguid, playerstart, playerend)
+                .Query(Orders, "ORDER BY s.CreateTime");
         }
 
         public DataSet SaleGoldAnalyse(DateTime StartTime, DateTime EndTime, Guid ManageGuid, int Status)
         {
-            throw new NotImplementedException("GoldTrade step 2: CRM");
+            return ManagerOrders(StartTime, EndTime, ManageGuid, null).Where("s.Status = {0}", Status).Query(Orders, "ORDER BY s.CreateTime");
         }
 
         public DataSet SaleGoldAnalyse(DateTime StartTime, DateTime EndTime, Guid ManageGuid, string StatusCollection, string CouponCode)
         {
-            throw new NotImplementedException("GoldTrade step 2: CRM");
+            CRMSql q = ManagerOrders(StartTime, EndTime, ManageGuid, CouponCode);
+            if (!string.IsNullOrEmpty(StatusCollection)) q.In("s.Status", CRMSql.Ints(StatusCollection));
+            return q.Query(Orders, "ORDER BY s.CreateTime");
         }
 
         public DataSet SaleGoldStatistics(DateTime StartTime, DateTime EndTime, Guid ManageGuid, int Status, string CouponCode)
         {
-            throw new NotImplementedException("GoldTrade step 2: CRM");
+            return ManagerOrders(StartTime, EndTime, ManageGuid, CouponCode).Where("s.Status = {0}", Status).Query(Orders, "ORDER BY s.CreateTime");
         }
 
         public DataSet SaleNOCrmOrderSearch(GoldSaleOrderQuery query)
         {
-            throw new NotImplementedException("GoldTrade step 2: CRM");
+            // sale orders that have not been taken into the CRM
+            CRMSql q = new CRMSql().Where("s.Guid NOT IN (SELECT Guid FROM CRMOrderInfo)");
+            if (query.StartTime != DateTime.MinValue) q.Where("s.CreateTime >= {0}", query.StartTime);
+            if (query.EndTime != DateTime.MinValue) q.Where("s.CreateTime <= {0}", query.EndTime);
+            if (query.WebSties != null && query.WebSties.Length > 0) q.In("s.WebSiteMark", query.WebSties);
+            return q.Query(Orders, "ORDER BY s.CreateTime" + CRMSql.Page(query.PageIndex, query.PageSize));
         }
 
         public DataTable SearchDayOfManage(DayOfManageQuery query)
         {
-            throw new NotImplementedException("GoldTrade step 2: CRM");
+            return new CRMSql().Where("d.StartTime < {1} AND d.EndTime > {0}", query.StartTime, query.EndTime).Query(DaysOff, "ORDER BY d.StartTime").Tables[0];
         }
 
         public DataSet SearchGoldOrderPlayer(bool IsCrm, string Start, string End, string GameCode, string WebSiteMark, string[] OrderStatus, int PageIndex, int PageSize)
         {
-            throw new NotImplementedException("GoldTrade step 2: CRM");
+            // one row a buyer, from the buyer's latest order; IsCrm chooses buyers who are CRM players or those who are not
+            CRMSql q = new CRMSql().In("s.Status", CRMSql.Ints(OrderStatus)).Where((IsCrm ? string.Empty : "NOT ") + "EXISTS (SELECT 1 FROM PlayerInfo p WHERE p.Email = s.Email)");
+            if (!string.IsNullOrEmpty(Start)) q.Where("s.CreateTime >= {0}", DateTime.Parse(Start));
+            if (!string.IsNullOrEmpty(End)) q.Where("s.CreateTime <= {0}", DateTime.Parse(End));
+            if (!string.IsNullOrEmpty(GameCode)) q.Where("s.GameServerCode LIKE {0}", GameCode + "%");
+            if (!string.IsNullOrEmpty(WebSiteMark)) q.Where("s.WebSiteMark = {0}", WebSiteMark);
+            DataTable buyers = q.Query("SELECT s.CharacterName, s.Email, s.Fullname, s.GameServerCode, s.WebSiteMark, s.PhoneOne, s.PhoneTwo, MAX(s.CreateTime) AS CreateTime,"
+                + " (SELECT PriceEmail FROM PaymentPaypal WHERE GuidOrder = s.Guid LIMIT 1) AS PriceEmail FROM SaleOrderInfo s", "GROUP BY s.Email ORDER BY CreateTime DESC" + CRMSql.Page(PageIndex, PageSize)).Tables[0];
+            return CRMSql.Set(CRMSql.Retype(buyers, "CreateTime", typeof(DateTime)));
         }
 
         public DataSet SearchPlayer(Dictionary<ARule.PlayerQueryArgs, object> args, int pageIndex, int pageSize)
         {
-            throw new NotImplementedException("GoldTrade step 2: CRM");
+            return Players(args).Query("SELECT * FROM PlayerInfo", "ORDER BY Createtime" + CRMSql.Page(pageIndex, pageSize));
         }
 
         public DataSet SearchPlayerByOrderGuid(Guid orderguid)
         {
-            throw new NotImplementedException("GoldTrade step 2: CRM");
+            return Connection.Query("SELECT * FROM PlayerInfo WHERE Guid IN (SELECT GuidPlayer FROM CRMOrderInfo WHERE Guid = @p0) OR Email IN (SELECT Email FROM SaleOrderInfo WHERE Guid = @p0)", orderguid);
         }
 
         public DataTable SearchPlayerConvertList(Hashtable hashtable)
         {
-            throw new NotImplementedException("GoldTrade step 2: CRM");
+            return CRMSql.Filter(hashtable, "v.", "CreateTime").Query("SELECT v.*, p.CharacterName, p.ContactCount, p.Email, p.FounderName, p.FullName, p.GameServerCode, p.LastTime, p.OnlineInfo, p.PaypalEmail, p.Phone,"
+                + " p.Createtime AS PlayerCreatetime, p.PlayerLevel, p.ManageGuid AS PlayerManageGuid, p.ManageName AS PlayerManageName, p.Status AS PlayerStatus, p.PlayerType, p.WebSiteMark"
+                + " FROM VisitCheckInfo v JOIN PlayerInfo p ON p.Guid = v.PlayerGuid", "ORDER BY v.CreateTime").Tables[0];
         }
 
         public DataSet SearchPlayerOrderHistory(string paypalemail)
         {
-            throw new NotImplementedException("GoldTrade step 2: CRM");
+            return new CRMSql().Where("s.Guid IN (SELECT GuidOrder FROM PaymentPaypal WHERE PriceEmail = {0})", paypalemail).Query(Orders, "ORDER BY s.CreateTime");
         }
 
         public DataSet SelectOrderPayInfo(SaleOrderInfo info)
         {
-            throw new NotImplementedException("GoldTrade step 2: CRM");
+            return Connection.Query("SELECT * FROM PaymentPaypal WHERE GuidOrder = @p0 ORDER BY PriceTime", info.Guid);
         }
 
         public bool TackBackPlayer(IList<Guid> playerguidlist)
         {
-            throw new NotImplementedException("GoldTrade step 2: CRM");
+            return new CRMSql().In("Guid", playerguidlist).Update("PlayerInfo", new Hashtable { { "ManageGuid", null }, { "ManageName", null }, { "AssignTime", null } }) > 0;
         }
 
         public bool TaskInfoAdd(TaskInfo info)
@@ -382,7 +560,7 @@ namespace SQLServerImp
 
         public DataSet TaskInfoListGet(Hashtable htTable)
         {
-            return Table.List<TaskInfo>(htTable);
+            return CRMSql.Filter(htTable, string.Empty, "CreateTime").Query("SELECT * FROM TaskInfo", "ORDER BY CreateTime");
         }
 
         public bool TaskInfoUpdate(Hashtable hTable, Guid guid)
@@ -392,22 +570,27 @@ namespace SQLServerImp
 
         public DataSet TodayPlayerGet(Guid manageguid)
         {
-            throw new NotImplementedException("GoldTrade step 2: CRM");
+            return Connection.Query("SELECT * FROM PlayerInfo WHERE ManageGuid = @p0 AND Createtime >= @p1 AND Createtime < @p2 ORDER BY Createtime", manageguid, DateTime.Today, DateTime.Today.AddDays(1));
         }
 
         public bool UpdatePlayerInfo(Hashtable ht, Guid ManageGuid)
         {
-            return Table.Update<PlayerInfo>(ht, ManageGuid);
+            return new CRMSql().Where("ManageGuid = {0}", ManageGuid).Update("PlayerInfo", CRMSql.Columns(ht, PlayerColumns)) > 0;
         }
 
         public bool UpdateVisitPictureInfo(Hashtable ht, int VisitCheckId)
         {
-            throw new NotImplementedException("GoldTrade step 2: CRM");
+            return new CRMSql().Where("Pid = {0}", VisitCheckId).Update("VisitCheckInfo", CRMSql.Columns(ht, VisitColumns)) > 0;
         }
 
         public Dictionary<string, object> UserGuidGetByEmail(string Email, string PriceEmail, ref Guid guidPlayer)
         {
-            throw new NotImplementedException("GoldTrade step 2: CRM");
+            DataTable player = Connection.Query("SELECT * FROM PlayerInfo WHERE Email = @p0 OR PaypalEmail = @p1 ORDER BY Createtime LIMIT 1", Given(Email), Given(PriceEmail)).Tables[0];
+            Dictionary<string, object> columns = new Dictionary<string, object>();
+            if (player.Rows.Count == 0) return columns;
+            foreach (DataColumn c in player.Columns) columns.Add(c.ColumnName, player.Rows[0][c]);
+            guidPlayer = (Guid)player.Rows[0]["Guid"];
+            return columns;
         }
     }
 }

@@ -1,5 +1,7 @@
 using System;
 using System.Data;
+using DAL.Database;
+using DAL.Database.SqlServe;
 using IDAL;
 using Model;
 
@@ -9,22 +11,22 @@ namespace SQLServerImp
     {
         public int AddGroup(ManageGroup mg)
         {
-            throw new NotImplementedException("GoldTrade step 2: CRM");
+            return Table.Insert(mg) ? 1 : 0;
         }
 
         public int DeleteGroup(Guid guid)
         {
-            throw new NotImplementedException("GoldTrade step 2: CRM");
+            return Connection.Execute("DELETE FROM ManageGroup WHERE Guid = @p0", guid);
         }
 
         public DataTable GetGroupList()
         {
-            throw new NotImplementedException("GoldTrade step 2: CRM");
+            return Connection.Query("SELECT * FROM ManageGroup ORDER BY GroupName").Tables[0];
         }
 
         public int UpdateGroup(ManageGroup mg)
         {
-            throw new NotImplementedException("GoldTrade step 2: CRM");
+            return Table.Update(mg) ? 1 : 0;
         }
     }
 }

@@ -231,7 +231,7 @@ namespace SQLServerImp
 
         public SaleOrderInfo Select2009SaleOrderInfo(Guid Guid, bool flag)
         {
-            throw new NotImplementedException("GoldTrade step 2: CRM");
+            return Table.Select<SaleOrderInfo>(Guid);
         }
 
         public ViewSaleHistoryOrder SelectAutoCheckInfo(Guid m_Guid)
@@ -301,7 +301,7 @@ namespace SQLServerImp
 
         public SaleOrderInfo SelectSaleOrderInfo(Guid Guid, bool flag)
         {
-            throw new NotImplementedException("GoldTrade step 2: CRM");
+            return Table.Select<SaleOrderInfo>(Guid);
         }
 
         public DataSet SelectSaleOrderInfoList(Hashtable ht)

@@ -4,11 +4,14 @@ namespace SQLServerImp
 {
     public class Tool
     {
-        public static string EmailKey { get; set; }
+        /// <summary>
+        /// The DES key of the e-mails kept in the CRM orders: the platform's own key.
+        /// </summary>
+        public static string EmailKey { get; set; } = BLL.Common.Key;
 
         public static string DESDeString(string Email, string EmailKey)
         {
-            throw new NotImplementedException("GoldTrade step 2: CRM");
+            return BLL.Common.DESDeCode(Email, EmailKey);
         }
     }
 }

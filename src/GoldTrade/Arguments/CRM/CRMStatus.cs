@@ -2,6 +2,6 @@ namespace Arguments.CRM
 {
     public enum CRMStatus
     {
-        CRM,
+        CRM = 1,
     }
 }

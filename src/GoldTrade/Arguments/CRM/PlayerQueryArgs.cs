@@ -11,7 +11,7 @@ namespace Arguments.CRM
         public string Email { get; set; }
         public DateTime EndTime { get; set; }
         public string FullName { get; set; }
-        public string GameServerCode { get; set; }
+        public string[] GameServerCode { get; set; }
         public Guid ManageGuid { get; set; }
         public DateTime OrderEndTime { get; set; }
         public Guid OrderGuid { get; set; }
@@ -25,6 +25,6 @@ namespace Arguments.CRM
         public int Status { get; set; }
         public DateTime V_EndTime { get; set; }
         public DateTime V_StartTime { get; set; }
-        public string WebSiteMark { get; set; }
+        public string[] WebSiteMark { get; set; }
     }
 }

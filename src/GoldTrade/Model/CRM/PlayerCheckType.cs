@@ -2,8 +2,8 @@ namespace Model.CRM
 {
     public enum PlayerCheckType
     {
-        AccountCheck,
-        OrderCheck,
-        ManagerChange,
+        ManagerChange = 1,
+        AccountCheck = 2,
+        OrderCheck = 3,
     }
 }

@@ -2,7 +2,7 @@ namespace Model.CRM
 {
     public enum PlayerLogType
     {
-        PLOperation,
-        EditPlayerInfo,
+        PLOperation = 1,
+        EditPlayerInfo = 2,
     }
 }

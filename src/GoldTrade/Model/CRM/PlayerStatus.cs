@@ -2,10 +2,10 @@ namespace Model.CRM
 {
     public enum PlayerStatus
     {
-        Failed,
-        ConfirmFailed,
-        ToBeChecked,
-        VisitCheck,
-        Formal,
+        Failed = 0,
+        Formal = 1,
+        ToBeChecked = 2,
+        VisitCheck = 3,
+        ConfirmFailed = 4,
     }
 }
