@@ -21,7 +21,9 @@ namespace SQLServerImp
         /// <summary>
         /// Sale orders with the payment e-mail of each (column priceEmail).
         /// </summary>
-        private const string Orders = "SELECT s.*, (SELECT PriceEmail FROM PaymentPaypal WHERE GuidOrder = s.Guid LIMIT 1) AS priceEmail FROM SaleOrderInfo s";
+        private const string OrderColumns = "SELECT s.*, (SELECT PriceEmail FROM PaymentPaypal WHERE GuidOrder = s.Guid LIMIT 1) AS priceEmail";
+
+        private const string Orders = OrderColumns + " FROM SaleOrderInfo s";
 
         private const string Paid = " FROM SaleOrderInfo s JOIN PaymentPaypal pp ON pp.GuidOrder = s.Guid";
 
@@ -164,7 +166,7 @@ namespace SQLServerImp
         public DataSet CRMSaleOrderStatQuery(Dictionary<string, object> condition)
         {
             DataTable orders = CRMSql.Report(condition, "s", OfManager).Where("s.Email IN (SELECT Email FROM PlayerInfo)")
-                .Query(Orders.Replace(" FROM", ", (SELECT MAX(LastTime) FROM PlayerInfo WHERE Email = s.Email) AS cttime FROM"), "ORDER BY s.CreateTime").Tables[0];
+                .Query(OrderColumns + ", (SELECT MAX(LastTime) FROM PlayerInfo WHERE Email = s.Email) AS cttime FROM SaleOrderInfo s", "ORDER BY s.CreateTime").Tables[0];
             return CRMSql.Set(CRMSql.Retype(orders, "cttime", typeof(DateTime)));
         }
 
