@@ -21,6 +21,40 @@ namespace Example
             TaskInfo stored = Task.TaskGet(task.Guid);
             Console.WriteLine("Task.TaskGet: " + stored.Comment + " / level " + stored.PlayerLevel + " / every " + stored.ContactCyc + " days / by " + stored.ManageName);
             Console.WriteLine("player log rows: " + Db.Scalar(file, "SELECT COUNT(*) FROM PlayerLog"));
+            Stock(file);
+        }
+
+        /// <summary>
+        /// A stock order booked in for a storage character, the gold stored, part of it taken out for a
+        /// sale order, and the storage account printed.
+        /// </summary>
+        private static void Stock(string file)
+        {
+            SysUser user = new SysUser(new UserSystemInfo { Username = "cangku01", UserCode = "C01" });
+            GameAccountInfo account = new GameAccountInfo { Guid = Guid.NewGuid(), AccountName = "keeper01", GameCode = "WOW", AccountStatus = 1, Type = 1 };
+            BLL.Gold.Storage.Account.AccountAdd(ref account, user);
+            Guid part = Guid.NewGuid();
+            Db.Exec(file, "INSERT INTO GameAccountPartInfo (Guid, GuidGameAccount, GameServerCode, FormType, StorageValue) VALUES (@p0, @p1, 'WOW001', 1, 0)", part, account.Guid);
+            BLL.Gold.Storage.Account.AccountPartAdd(new System.Collections.Generic.Dictionary<string, object> {
+                { "partinfo", new GameAccountPartInfo { Guid = part, GuidGameAccount = account.Guid, CharacterName = "Keeper", GameServerCode = "WOW001", PartStatus = 1, IsB2B = 1, FormType = 1 } },
+                { "usingwebsite", new System.Collections.Generic.List<string> { "15995" } } }, user);
+            Db.Exec(file, "INSERT INTO StockValuePrice (Guid, WebSiteMark, GameServerCode, StockPrice, StockValue, SetStockValue, StockStatus, StockType) VALUES (@p0, '15995', 'WOW001', 0.5, 5000, 5000, 0, 0)", Guid.NewGuid());
+
+            StockOrderInfo order = new StockOrderInfo { Guid = Guid.NewGuid(), Code = "ST0001", WebSiteMark = "15995", GameServerCode = "WOW001", StockTotalValue = 1000, StockTotalPrice = 500 };
+            Console.WriteLine("Stock.Order.Add: " + BLL.Gold.Stock.Order.Add(ref order, user) + " / receiving character " + order.GameAccountNickname);
+            Console.WriteLine("Stock.Order.OfferSendSet: " + BLL.Gold.Stock.Order.OfferSendSet(order.Guid));
+            StorageInInfo storagein = new StorageInInfo { Guid = Guid.NewGuid(), GuidOrder = order.Guid, TradeValue = 1000, TradePrice = 500, FormType = 1 };
+            Console.WriteLine("Stock.Order.InStorage: " + BLL.Gold.Stock.Order.InStorage(storagein, user) + " / order status " + (Arguments.Named.StockOrderStatus)BLL.Gold.Stock.Order.GetInfo(order.Guid).Status);
+
+            Guid sale = Guid.NewGuid();
+            Db.Exec(file, "INSERT INTO SaleOrderInfo (Guid, Code, WebSiteMark, GameServerCode, SaleTotalValue, SaleTotalPrice, OriginTotalPrice, Status) VALUES (@p0, 'SA0001', '15995', 'WOW001', 300, 240, 250, 2)", sale);
+            StorageOutInfo storageout = new StorageOutInfo { Guid = Guid.NewGuid(), GuidOrder = sale, GuidGameAccountPart = part, TradeValue = 300, FormType = 1, CreateUsername = user.Username };
+            Console.WriteLine("Storage.StorageOut.Add: " + BLL.Gold.Storage.StorageOut.Add(storageout, user));
+            foreach (ViewOutStorageListTable row in BLL.Gold.Storage.StorageOut.Value.GetViewList(new Arguments.StorageOutQuery { SaleOrderGuid = sale, OrderStatus = int.MinValue }, user))
+                Console.WriteLine("  out " + row.OutStorageSum + " for " + row.SaleOrderCode + ", cost " + row.OutStorageCost + ", profit " + row.OutStorageProfit);
+
+            foreach (GameAccountPartInfo p in BLL.Gold.Storage.Account.GetAccountPartList(account, user))
+                Console.WriteLine("Storage account " + account.AccountName + " / " + p.CharacterName + "@" + p.GameServerCode + ": " + p.StorageValue + " gold at " + p.StoragePriceAvg);
         }
     }
 }

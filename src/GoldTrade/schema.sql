@@ -845,7 +845,11 @@ CREATE TABLE PaymentPaypal (
     RealAmount DECIMAL(18,4)
 );
 CREATE TABLE PeerSiteSaleInfo (
-    Guid UNIQUEIDENTIFIER PRIMARY KEY
+    CreateTime DATETIME,
+    GameServerCode NVARCHAR(200),
+    Guid UNIQUEIDENTIFIER PRIMARY KEY,
+    PGuid UNIQUEIDENTIFIER,
+    Price DECIMAL(18,4)
 );
 CREATE TABLE PlayerInfo (
     ADFrom NVARCHAR(200),
@@ -1214,6 +1218,7 @@ CREATE TABLE StockOrderLog (
 CREATE TABLE StockValuePrice (
     GameServerCode NVARCHAR(200),
     Guid UNIQUEIDENTIFIER PRIMARY KEY,
+    HandPrice DECIMAL(18,4),
     SetStockValue DECIMAL(18,4),
     StockPrice DECIMAL(18,4),
     StockStatus INT,
@@ -1222,6 +1227,8 @@ CREATE TABLE StockValuePrice (
     WebSiteMark NVARCHAR(200)
 );
 CREATE TABLE StorageCheckInfo (
+    CheckTime DATETIME,
+    CheckUser NVARCHAR(200),
     Comments NVARCHAR(200),
     CreateTime DATETIME,
     CreateUsername NVARCHAR(200),
@@ -1242,14 +1249,11 @@ CREATE TABLE StorageHandleLog (
     LockUserCode NVARCHAR(200),
     LockUserName NVARCHAR(200),
     OrderCode NVARCHAR(200),
-    OrderET INT,
     OrderGuid UNIQUEIDENTIFIER,
-    OrderST INT,
     OrderTime DATETIME,
     OutValue DECIMAL(18,4),
     StartTime DATETIME,
     Status INT,
-    StatusList INT,
     UserName NVARCHAR(200)
 );
 CREATE TABLE StorageInInfo (
@@ -1272,9 +1276,16 @@ CREATE TABLE StorageInInfo (
 );
 CREATE TABLE StorageOutInfo (
     Comments NVARCHAR(200),
+    CreateTime DATETIME,
+    CreateUserCode NVARCHAR(200),
+    CreateUsername NVARCHAR(200),
+    CustomerPrice DECIMAL(18,4),
     FormType INT,
     Guid UNIQUEIDENTIFIER PRIMARY KEY,
     GuidGameAccountPart UNIQUEIDENTIFIER,
+    GuidOrder UNIQUEIDENTIFIER,
+    Status INT,
+    StorageAvg DECIMAL(18,4),
     TradeValue DECIMAL(18,4)
 );
 CREATE TABLE SysRemindInfo (
@@ -1437,45 +1448,7 @@ CREATE TABLE ViewSaleHistoryOrder (
     SaleTotalPrice DECIMAL(18,4),
     SaleTotalValue INT
 );
-CREATE TABLE ViewStockOrderInfo (
-    AccountBank NVARCHAR(200),
-    AccountCode NVARCHAR(200),
-    AccountName NVARCHAR(200),
-    BuyType INT,
-    CharacterName NVARCHAR(200),
-    Code NVARCHAR(200),
-    Comments NVARCHAR(200),
-    CreateIP NVARCHAR(200),
-    CreateTime DATETIME,
-    GameAccountNickname NVARCHAR(200),
-    GameServerCode NVARCHAR(200),
-    GoodsTime DATETIME,
-    Guid UNIQUEIDENTIFIER PRIMARY KEY,
-    GuidGameAccountPart UNIQUEIDENTIFIER,
-    GuidUser UNIQUEIDENTIFIER,
-    Linkman NVARCHAR(200),
-    LockUserCode NVARCHAR(200),
-    LockUserName NVARCHAR(200),
-    MSNQQ NVARCHAR(200),
-    OrderRate DECIMAL(18,4),
-    OrderRateName NVARCHAR(200),
-    PayID NVARCHAR(200),
-    PayTime DATETIME,
-    PhoneOne NVARCHAR(200),
-    PhoneTwo NVARCHAR(200),
-    PlanTime DATETIME,
-    ReadPrice DECIMAL(18,4),
-    ReadValue DECIMAL(18,4),
-    Remark NVARCHAR(200),
-    SaleOrderCode NVARCHAR(200),
-    Status INT,
-    StockOrderType INT,
-    StockTotalPrice DECIMAL(18,4),
-    StockTotalValue DECIMAL(18,4),
-    WebSiteMark NVARCHAR(200),
-    WebUserArea NVARCHAR(200),
-    WebUserName NVARCHAR(200)
-);
+CREATE VIEW ViewStockOrderInfo AS SELECT * FROM StockOrderInfo;
 CREATE TABLE Vote (
     Guid UNIQUEIDENTIFIER PRIMARY KEY,
     Status INT,
@@ -1604,3 +1577,75 @@ CREATE TABLE WebSiteVoteResult (
     VoteResult INT,
     voteContent NVARCHAR(200)
 );
+-- Stock
+CREATE TABLE AccountBankInfo (
+    Guid UNIQUEIDENTIFIER PRIMARY KEY
+);
+CREATE TABLE GoldCheckLog (
+    CheckNum DECIMAL(18,4),
+    CreateTime DATETIME,
+    GameServer NVARCHAR(200),
+    Guid UNIQUEIDENTIFIER PRIMARY KEY,
+    OperationUser NVARCHAR(200),
+    OrderCode NVARCHAR(200),
+    OrderGoldNum DECIMAL(18,4),
+    Yielder NVARCHAR(200)
+);
+CREATE TABLE GoldMinAndMaxPrice (
+    GameServerCode NVARCHAR(200),
+    Guid UNIQUEIDENTIFIER PRIMARY KEY,
+    MaxPrice DECIMAL(18,4),
+    MinPrice DECIMAL(18,4),
+    WebSiteMark NVARCHAR(200)
+);
+CREATE TABLE MissionGameServerConfig (
+    GameServerCode NVARCHAR(200),
+    Guid UNIQUEIDENTIFIER PRIMARY KEY,
+    MissionGuid UNIQUEIDENTIFIER,
+    WebSiteMark NVARCHAR(200)
+);
+CREATE TABLE PeerWebSite (
+    PGuid UNIQUEIDENTIFIER PRIMARY KEY,
+    SiteName NVARCHAR(200),
+    SiteUrl NVARCHAR(200)
+);
+CREATE TABLE StockPriceHistory (
+    CreateTime DATETIME,
+    GameServerCode NVARCHAR(200),
+    Guid UNIQUEIDENTIFIER PRIMARY KEY,
+    StockPrice DECIMAL(18,4),
+    WebSiteMark NVARCHAR(200)
+);
+-- The price configurations that the platform's cache loads before any storage change is counted.
+CREATE TABLE SaleGoldPriceConfig (
+    Expression NVARCHAR(200),
+    Flag INT,
+    GameServerCode NVARCHAR(200),
+    Guid UNIQUEIDENTIFIER,
+    Name NVARCHAR(200),
+    NoExpression NVARCHAR(200),
+    PriceRate DECIMAL(18,4),
+    Priority INT,
+    Remark NVARCHAR(200),
+    WebSiteMark NVARCHAR(200)
+);
+CREATE TABLE UserWebInfoStorageDB (
+    Guid UNIQUEIDENTIFIER PRIMARY KEY
+);
+-- Stock-outs with their sale order: MustPayMoney is the order's price before and FactPayMoney after
+-- discounts; a stock-out's share of them is its part of the order's gold, or its quantity at the
+-- wholesale CustomerPrice when one is set; its cost is its quantity at the average stock price.
+CREATE VIEW ViewOutStorageListTable AS
+SELECT o.Guid, o.GuidOrder, o.GuidGameAccountPart, o.Status, o.CreateTime AS StorageOutTime, o.CreateUsername AS UserName,
+    o.CreateUserCode, o.TradeValue AS OutStorageSum, p.CharacterName, p.GameServerCode, substr(p.GameServerCode, 1, 3) AS GameCode,
+    s.WebSiteMark, s.Code AS SaleOrderCode, s.CreateTime AS SaleOrderTime, s.Status AS OrderStatus, s.OrderType, s.Fullname AS Company,
+    s.SaleTotalValue, s.GivenValue, s.BonusValue, s.OriginTotalPrice AS MustPayMoney, s.SaleTotalPrice AS FactPayMoney,
+    s.OrderRateName AS storageRateName, o.TradeValue * o.StorageAvg AS OutStorageCost,
+    s.OriginTotalPrice * o.TradeValue / NULLIF(s.SaleTotalValue, 0) AS OutStorageMustRateMoney, f.Money AS OutStorageFactRateMoney,
+    f.Money - o.TradeValue * o.StorageAvg AS OutStorageProfit, (f.Money - o.TradeValue * o.StorageAvg) * 100 / NULLIF(f.Money, 0) AS OutStorageProfitRate
+FROM StorageOutInfo o
+    LEFT JOIN GameAccountPartInfo p ON p.Guid = o.GuidGameAccountPart
+    LEFT JOIN SaleOrderInfo s ON s.Guid = o.GuidOrder
+    LEFT JOIN (SELECT x.Guid, CASE WHEN x.CustomerPrice > 0 THEN x.TradeValue * x.CustomerPrice
+        ELSE y.SaleTotalPrice * x.TradeValue / NULLIF(y.SaleTotalValue, 0) END AS Money
+        FROM StorageOutInfo x LEFT JOIN SaleOrderInfo y ON y.Guid = x.GuidOrder) f ON f.Guid = o.Guid;

@@ -16,10 +16,10 @@ namespace Arguments
         public DateTime PayEndTime { get; set; }
         public DateTime PayStartTime { get; set; }
         public DateTime StartTime { get; set; }
-        public int Status { get; set; }
+        public int? Status { get; set; }
         public string[] WebSties { get; set; }
         public Guid WebUserGuid { get; set; }
-        public int WebUserPayType { get; set; }
+        public int? WebUserPayType { get; set; }
         public string WebUsername { get; set; }
         public List<string> WebUsers { get; set; }
     }

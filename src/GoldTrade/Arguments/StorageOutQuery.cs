@@ -13,10 +13,10 @@ namespace Arguments
         public DateTime OrderTimeStart { get; set; }
         public string SaleOrderCode { get; set; }
         public Guid SaleOrderGuid { get; set; }
-        public int Status { get; set; }
+        public int? Status { get; set; }
         public DateTime TimeEnd { get; set; }
         public DateTime TimeStart { get; set; }
-        public int Type { get; set; }
+        public int? Type { get; set; }
         public string UserName { get; set; }
         public string WebSiteMark { get; set; }
     }

@@ -7,7 +7,7 @@ namespace Model
         public PeerSaleQueryResult(List<PeerSiteSaleInfo> list, int RecordCount)
         {
             List = list;
-            RecordCount = RecordCount;
+            this.RecordCount = RecordCount;
         }
 
         public List<PeerSiteSaleInfo> List { get; set; }

@@ -6,6 +6,7 @@ namespace Model
     {
         public string GameServerCode { get; set; }
         public Guid Guid { get; set; }
+        public decimal HandPrice { get; set; }
         public decimal SetStockValue { get; set; }
         public decimal StockPrice { get; set; }
         public int StockStatus { get; set; }

@@ -4,6 +4,8 @@ namespace Model
 {
     public class StorageCheckInfo
     {
+        public DateTime CheckTime { get; set; }
+        public string CheckUser { get; set; }
         public string Comments { get; set; }
         public DateTime CreateTime { get; set; }
         public string CreateUsername { get; set; }

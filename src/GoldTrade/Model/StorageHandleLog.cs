@@ -28,14 +28,11 @@ namespace Model
         public string LockUserCode { get; set; }
         public string LockUserName { get; set; }
         public string OrderCode { get; set; }
-        public StorageHandleLog.Value OrderET { get; set; }
         public Guid OrderGuid { get; set; }
-        public StorageHandleLog.Value OrderST { get; set; }
         public DateTime OrderTime { get; set; }
         public decimal OutValue { get; set; }
         public DateTime StartTime { get; set; }
         public int Status { get; set; }
-        public StorageHandleLog.Value StatusList { get; set; }
         public string UserName { get; set; }
     }
 }

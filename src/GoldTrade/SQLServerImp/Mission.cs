@@ -10,7 +10,7 @@ namespace SQLServerImp
     {
         public bool DeleteMissionStockAutoPriceElement(Guid m_Guid)
         {
-            throw new NotImplementedException("GoldTrade step 2: Gold/Stock");
+            return Table.Delete<MissionStockAuroPriceElement>(m_Guid);
         }
 
         public bool DeleteMissionStockAutoPriceInfo(Guid m_Guid)
@@ -30,7 +30,7 @@ namespace SQLServerImp
 
         public DataSet SelectMissionStockAutoPriceElementList(Hashtable ht)
         {
-            throw new NotImplementedException("GoldTrade step 2: Gold/Stock");
+            return Table.List<MissionStockAuroPriceElement>(ht);
         }
 
         public DataSet SelectMissionStockAutoPriceInfoList(Hashtable ht)
@@ -40,7 +40,7 @@ namespace SQLServerImp
 
         public bool UpdateMissionStockAutoPriceElement(Hashtable pars, Guid Guid)
         {
-            throw new NotImplementedException("GoldTrade step 2: Gold/Stock");
+            return Table.Update<MissionStockAuroPriceElement>(pars, Guid);
         }
 
         public bool UpdateMissionStockAutoPriceInfo(Hashtable pars, Guid Guid)

@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Data;
+using DAL.Database;
 using DAL.Database.SqlServe;
 using Model;
 
@@ -106,7 +107,7 @@ namespace SQLServerImp
 
         public decimal UserWebGameServerStorageGet(string gameservercode)
         {
-            throw new NotImplementedException("GoldTrade step 2: Gold/Stock");
+            return Convert.ToDecimal(Connection.Scalar("SELECT COALESCE(SUM(GameServerStroageValue), 0) FROM UserWebGameServer WHERE GameServerCode = @p0", gameservercode));
         }
     }
 }

@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Data;
 using Arguments;
 using Arguments.Returns;
+using DAL.Database;
 using DAL.Database.SqlServe;
 using Entity;
 using Model;
@@ -51,7 +52,8 @@ namespace SQLServerImp
 
         public DataSet GetOutByOrder(Guid orderguid)
         {
-            throw new NotImplementedException("GoldTrade step 2: Gold/Stock");
+            return Connection.Query("SELECT o.*, p.GameServerCode, p.CharacterName FROM StorageOutInfo o LEFT JOIN GameAccountPartInfo p ON p.Guid = o.GuidGameAccountPart"
+                + " WHERE o.GuidOrder = @p0 ORDER BY o.CreateTime", orderguid);
         }
 
         public DataTable GetPaymentList(List<Guid> guidlist)
@@ -126,7 +128,17 @@ namespace SQLServerImp
 
         public bool InsertStorageOutInfo(StorageOutInfo m_StorageOutInfo, decimal storagevalue, Guid guidAccountgame)
         {
-            throw new NotImplementedException("GoldTrade step 2: Gold/Stock");
+            // The character's stock is lowered only while it still holds the quantity; the stock-out
+            // keeps the character's average price as its cost.
+            GameAccountPartInfo part = Table.Select<GameAccountPartInfo>(guidAccountgame);
+            if (part == null) return false;
+            if (m_StorageOutInfo.CreateTime == DateTime.MinValue) m_StorageOutInfo.CreateTime = DateTime.UtcNow.AddHours(8);
+            if (m_StorageOutInfo.StorageAvg == 0) m_StorageOutInfo.StorageAvg = part.StoragePriceAvg;
+            if (Connection.Execute("UPDATE GameAccountPartInfo SET StorageValue = StorageValue - @p0 WHERE Guid = @p1 AND StorageValue >= @p0", storagevalue, guidAccountgame) == 0)
+                return false;
+            if (Table.Insert(m_StorageOutInfo)) return true;
+            Connection.Execute("UPDATE GameAccountPartInfo SET StorageValue = StorageValue + @p0 WHERE Guid = @p1", storagevalue, guidAccountgame);
+            return false;
         }
 
         public DataSet OldOrderDataList(Hashtable parameter, out int recordcount, out int count, int pagesize, int pageindex)
@@ -391,7 +403,12 @@ namespace SQLServerImp
 
         public bool UpdateSaleOrderInfo(Hashtable htValue, Guid orderguid)
         {
-            return Table.Update<SaleOrderInfo>(htValue, orderguid);
+            // The channel hand-out names the given total OrderGivenValue and the lock
+            // OperationLockUserCode/Name.
+            Hashtable values = new Hashtable();
+            foreach (DictionaryEntry e in htValue)
+                values[e.Key.ToString().Replace("OrderGivenValue", "GivenValue").Replace("OperationLock", "Lock")] = e.Value;
+            return Table.Update<SaleOrderInfo>(values, orderguid);
         }
 
         public bool UpdateSaleOrderLog(Hashtable ht, Guid logguid)
@@ -413,9 +430,15 @@ namespace SQLServerImp
         {
             return Table.Update<StorageOutInfo>(hash, Guid);
         }
+        /// <summary>
+        /// Voids the stock-out (Status -1) and gives its quantity back to the character (Guid); a
+        /// stock-out already void changes nothing.
+        /// </summary>
         public bool UpdateStorageOutInfo(StorageOutInfo hash, Guid Guid)
         {
-            throw new NotImplementedException("GoldTrade step 2: Gold/Stock");
+            if (Connection.Execute("UPDATE StorageOutInfo SET Status = -1 WHERE Guid = @p0 AND GuidGameAccountPart = @p1 AND Status <> -1", hash.Guid, Guid) == 0) return false;
+            return Connection.Execute("UPDATE GameAccountPartInfo SET StorageValue = StorageValue + (SELECT TradeValue FROM StorageOutInfo WHERE Guid = @p0) WHERE Guid = @p1",
+                hash.Guid, Guid) > 0;
         }
 
         public bool VipOrderSet(Guid OrderGuid)

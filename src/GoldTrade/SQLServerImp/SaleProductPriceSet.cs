@@ -83,9 +83,12 @@ namespace SQLServerImp
             throw new NotImplementedException("GoldTrade step 2: Gold/Sale");
         }
 
+        /// <summary>
+        /// The gold price configurations of the given sites, or all of them for an empty list.
+        /// </summary>
         public DataSet PriceConfigGet(List<string> siteguidlist)
         {
-            throw new NotImplementedException("GoldTrade step 2: Caching");
+            return new StockFilter(null).Add("WebSiteMark = {0}", siteguidlist.Count > 0 ? siteguidlist : null).Query("SELECT * FROM SaleGoldPriceConfig", "ORDER BY Priority");
         }
 
         public int PriceConfigSave(List<SaleGoldPriceConfig> data)

@@ -2,6 +2,8 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Data;
+using System.Linq;
+using DAL.Database;
 using Arguments;
 using DAL.Database.SqlServe;
 using Model;
@@ -10,19 +12,32 @@ namespace SQLServerImp
 {
     public class StockOrderManage
     {
+        /// <summary>
+        /// Filter keys of the order searches that are not plain columns.
+        /// </summary>
+        private static readonly string[] OrderTerms = { "StartTime", "CreateTime >= {0}", "EndTime", "CreateTime <= {0}",
+            "PayStartTime", "PayTime >= {0}", "PayEndTime", "PayTime <= {0}", "WebUserName_In", "WebUserName = {0}", "WebUserPayType", "BuyType = {0}" };
+
         public bool AddStockOrderInfo(StockOrderInfo orderinfo)
         {
             return Table.Insert(orderinfo);
         }
 
+        /// <summary>
+        /// The creator of each order: the user of its first log entry (GuidOrder, CreateUsername).
+        /// </summary>
         public DataTable GetCreateUser(List<Guid> _orderguidlist)
         {
-            throw new NotImplementedException("GoldTrade step 2: Gold/Stock");
+            return new StockFilter(null).Add("l.GuidOrder = {0}", _orderguidlist).Query("SELECT l.GuidOrder, l.CreateUsername FROM StockOrderLog l",
+                "AND l.CreateTime = (SELECT MIN(CreateTime) FROM StockOrderLog WHERE GuidOrder = l.GuidOrder)").Tables[0];
         }
 
         public Dictionary<Guid, string> GetOrderCreateUser(List<Guid> _orderguid)
         {
-            throw new NotImplementedException("GoldTrade step 2: Gold/Stock");
+            Dictionary<Guid, string> users = new Dictionary<Guid, string>();
+            foreach (DataRow row in GetCreateUser(_orderguid).Rows)
+                users[(Guid)row["GuidOrder"]] = row["CreateUsername"].ToString();
+            return users;
         }
 
         public Dictionary<Guid, string> GetSaleOrderCreateUser(List<Guid> _guidlist)
@@ -40,24 +55,40 @@ namespace SQLServerImp
             return Table.Insert(loginfo);
         }
 
+        /// <summary>
+        /// Records the arrival and adds its quantity to the receiving character's stock, whose average
+        /// price becomes the arrival's StorageInAvg.
+        /// </summary>
         public bool InsertStorageInInfo(StorageInInfo m_StorageInInfo, decimal tradevalue, Guid part_guid)
         {
-            throw new NotImplementedException("GoldTrade step 2: Gold/Stock");
+            if (!Table.Insert(m_StorageInInfo)) return false;
+            return Connection.Execute("UPDATE GameAccountPartInfo SET StorageValue = COALESCE(StorageValue, 0) + @p0, StoragePriceAvg = @p1 WHERE Guid = @p2",
+                tradevalue, m_StorageInInfo.StorageInAvg, part_guid) > 0;
         }
 
+        /// <summary>
+        /// Whether the order has already been booked into storage.
+        /// </summary>
         public bool IsExist(Guid m_Guid)
         {
-            throw new NotImplementedException("GoldTrade step 2: Gold/Stock");
+            return Convert.ToInt64(Connection.Scalar("SELECT COUNT(*) FROM StorageInInfo WHERE GuidOrder = @p0 AND Status <> -1", m_Guid)) > 0;
         }
 
         public bool PaymentCheckSet(IList<GoldStockOrderHandleArgs> argsList, Named.StockOrderStatus PaymentCheck)
         {
-            throw new NotImplementedException("GoldTrade step 2: Gold/Stock");
+            StockFilter filter = new StockFilter(null);
+            string set = "UPDATE StockOrderInfo SET Status = " + filter.Param(PaymentCheck);
+            return filter.Add("Guid = {0}", argsList.Select(a => a.OrderGuid)).Execute(set) > 0;
         }
 
+        /// <summary>
+        /// Sets the orders' payment status and stamps the payment time (UTC plus eight hours).
+        /// </summary>
         public bool PaymentSet(IList<GoldStockOrderHandleArgs> argsList, Named.StockOrderStatus Payment)
         {
-            throw new NotImplementedException("GoldTrade step 2: Gold/Stock");
+            StockFilter filter = new StockFilter(null);
+            string set = "UPDATE StockOrderInfo SET Status = " + filter.Param(Payment) + ", PayTime = " + filter.Param(DateTime.UtcNow.AddHours(8));
+            return filter.Add("Guid = {0}", argsList.Select(a => a.OrderGuid)).Execute(set) > 0;
         }
 
         public StockOrderInfo SelectStockOrderInfo(Guid orderguid)
@@ -67,12 +98,18 @@ namespace SQLServerImp
 
         public DataSet SelectStockOrderInfoList(Hashtable _queryht)
         {
-            return Table.List<StockOrderInfo>(_queryht);
+            return new StockFilter(_queryht, OrderTerms).Query("SELECT * FROM StockOrderInfo", "ORDER BY CreateTime DESC");
         }
 
+        /// <summary>
+        /// One page (PageIndex from 1) of the orders, newest first; recordcount is the number of all
+        /// matching orders.
+        /// </summary>
         public DataSet SelectStockOrderInfoList(Hashtable _queryht, out int recordcount, int PageSize, int PageIndex)
         {
-            throw new NotImplementedException("GoldTrade step 2: Gold/Stock");
+            StockFilter filter = new StockFilter(_queryht, OrderTerms);
+            recordcount = Convert.ToInt32(filter.Query("SELECT COUNT(*) FROM StockOrderInfo", string.Empty).Tables[0].Rows[0][0]);
+            return filter.Query("SELECT * FROM StockOrderInfo", "ORDER BY CreateTime DESC LIMIT " + filter.Param(PageSize) + " OFFSET " + filter.Param((PageIndex - 1) * PageSize));
         }
 
         public DataSet SelectStockOrderLogList(Hashtable _queryht)
@@ -87,7 +124,13 @@ namespace SQLServerImp
 
         public DataSet SelectStorageInInfoList(Hashtable ht)
         {
-            return Table.List<StorageInInfo>(ht);
+            // GetList reads the remark, time and quantity under the names Comments, DisableTime and
+            // StorageRealValue.
+            return new StockFilter(ht, "GameServerCode", "p.GameServerCode = {0}", "StockOrderCode", "o.Code = {0}", "StockOrderGuid", "i.GuidOrder = {0}",
+                "TimeStart", "i.CreateTime >= {0}", "TimeEnd", "i.CreateTime <= {0}", "Type", "i.StorageType = {0}", "UserName", "i.CreateUsername = {0}",
+                "WebSiteMark", "o.WebSiteMark = {0}", "GuidGameAccountPart", "i.GuidGameAccountPart = {0}", "Status", "i.Status = {0}")
+                .Query("SELECT i.*, i.Remark AS Comments, i.CreateTime AS DisableTime, i.TradeValue AS StorageRealValue FROM StorageInInfo i"
+                    + " LEFT JOIN GameAccountPartInfo p ON p.Guid = i.GuidGameAccountPart LEFT JOIN StockOrderInfo o ON o.Guid = i.GuidOrder", "ORDER BY i.CreateTime DESC");
         }
 
         public ViewStockOrderInfo SelectViewStockOrderInfo(Guid Guid)
@@ -97,7 +140,7 @@ namespace SQLServerImp
 
         public DataTable SelectViewStockOrderInfoList(Hashtable hash)
         {
-            return Table.List<ViewStockOrderInfo>(hash).Tables[0];
+            return new StockFilter(hash, OrderTerms).Query("SELECT * FROM ViewStockOrderInfo", "ORDER BY CreateTime DESC").Tables[0];
         }
 
         public bool UpdateStockOrderInfo(Hashtable _Hashtable, Guid Guid)
@@ -105,9 +148,15 @@ namespace SQLServerImp
             return Table.Update<StockOrderInfo>(_Hashtable, Guid);
         }
 
+        /// <summary>
+        /// Voids the arrival (Status -1) and takes its quantity back out of the character's stock
+        /// (Guid); an arrival already void changes nothing.
+        /// </summary>
         public bool UpdateStorageInInfo(StorageInInfo m_StorageInInfo, Guid Guid)
         {
-            throw new NotImplementedException("GoldTrade step 2: Gold/Stock");
+            if (Connection.Execute("UPDATE StorageInInfo SET Status = -1 WHERE Guid = @p0 AND GuidGameAccountPart = @p1 AND Status <> -1", m_StorageInInfo.Guid, Guid) == 0) return false;
+            return Connection.Execute("UPDATE GameAccountPartInfo SET StorageValue = StorageValue - (SELECT TradeValue FROM StorageInInfo WHERE Guid = @p0) WHERE Guid = @p1",
+                m_StorageInInfo.Guid, Guid) > 0;
         }
         public bool UpdateStorageInInfo(Hashtable m_StorageInInfo, Guid Guid)
         {

@@ -1,6 +1,8 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Data;
+using DAL.Database;
 using DAL.Database.SqlServe;
 using Model;
 
@@ -10,7 +12,7 @@ namespace SQLServerImp
     {
         public bool Add(StorageHandleLog log)
         {
-            throw new NotImplementedException("GoldTrade step 2: Gold/Stock");
+            return Table.Insert(log);
         }
 
         public StorageHandleLog GetInfo(Guid Guid)
@@ -20,27 +22,31 @@ namespace SQLServerImp
 
         public StorageHandleLog GetOrderHandleInfo(Guid orderguid)
         {
-            return Table.Select<StorageHandleLog>(orderguid);
+            DataTable table = Connection.Query("SELECT * FROM StorageHandleLog WHERE OrderGuid = @p0 ORDER BY CreateTime DESC LIMIT 1", orderguid).Tables[0];
+            return table.Rows.Count == 0 ? null : Table.Fill(new StorageHandleLog(), table.Rows[0]);
         }
 
         public int GetPartAccountType(Guid partguid)
         {
-            throw new NotImplementedException("GoldTrade step 2: Gold/Stock");
+            object type = Connection.Scalar("SELECT a.Type FROM GameAccountPartInfo p JOIN GameAccountInfo a ON a.Guid = p.GuidGameAccount WHERE p.Guid = @p0", partguid);
+            return type == null || type == DBNull.Value ? -1 : Convert.ToInt32(type);
         }
 
         public bool IsCanBeAdded(Guid orderguid)
         {
-            throw new NotImplementedException("GoldTrade step 2: Gold/Stock");
+            // An order takes a new record only when none of its records is still in force (not void).
+            return Convert.ToInt64(Connection.Scalar("SELECT COUNT(*) FROM StorageHandleLog WHERE OrderGuid = @p0 AND Status <> -1", orderguid)) == 0;
         }
 
         public bool Update(Dictionary<StorageHandleLog.Value, object> updateData, Guid Guid)
         {
-            throw new NotImplementedException("GoldTrade step 2: Gold/Stock");
+            return Table.Update<StorageHandleLog>(new Hashtable(updateData), Guid);
         }
 
         public DataTable search(Dictionary<StorageHandleLog.Value, object> where)
         {
-            throw new NotImplementedException("GoldTrade step 2: Gold/Stock");
+            return new StockFilter(new Hashtable(where), "StartTime", "StartTime >= {0}", "EndTime", "EndTime <= {0}", "OrderST", "OrderTime >= {0}",
+                "OrderET", "OrderTime <= {0}", "StatusList", "Status = {0}").Query("SELECT * FROM StorageHandleLog", "ORDER BY CreateTime DESC").Tables[0];
         }
     }
 }

@@ -16,7 +16,7 @@ namespace SQLServerImp
 
         public void InsertStockPriceHistory(IList<StockPriceHistory> lshlist)
         {
-            throw new NotImplementedException("GoldTrade step 2: Gold/Stock");
+            foreach (StockPriceHistory history in lshlist) Table.Insert(history);
         }
 
         public DataSet SelectLogHandleInfoList(Hashtable ht, ref int pageCount, int pageSize, int pagePrve)

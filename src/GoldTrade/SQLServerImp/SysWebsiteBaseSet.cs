@@ -186,12 +186,12 @@ namespace SQLServerImp
 
         public DataSet SelectWebSiteCDKList(Hashtable param)
         {
-            return Table.List<WebSiteCDK>(param);
+            return Table.List<WebSiteCDK>(CDKColumns(param));
         }
 
         public DataSet SelectWebSiteCDKTypeList(Hashtable param)
         {
-            return Table.List<WebSiteCDKType>(param);
+            return Table.List<WebSiteCDKType>(CDKColumns(param));
         }
 
         public DataSet SelectWebSiteGameList(Hashtable where)
@@ -271,12 +271,28 @@ namespace SQLServerImp
 
         public bool UpdateWebSiteCDK(Hashtable newparam, Guid Guid)
         {
-            return Table.Update<WebSiteCDK>(newparam, Guid);
+            return Table.Update<WebSiteCDK>(CDKColumns(newparam), Guid);
         }
 
         public bool UpdateWebSiteCDKType(Hashtable newparam, Guid Guid)
         {
-            return Table.Update<WebSiteCDKType>(newparam, Guid);
+            return Table.Update<WebSiteCDKType>(CDKColumns(newparam), Guid);
+        }
+
+        /// <summary>
+        /// The CDK callers name the columns UpName, UpCDKPrice..., AddTypeCode...: Up/Add and the
+        /// column, Name standing for CDKName.
+        /// </summary>
+        private static Hashtable CDKColumns(Hashtable param)
+        {
+            Hashtable columns = new Hashtable();
+            foreach (DictionaryEntry e in param)
+            {
+                string name = e.Key.ToString();
+                name = name.StartsWith("Up") ? name.Substring(2) : name.StartsWith("Add") ? name.Substring(3) : name;
+                columns[name == "Name" ? "CDKName" : name] = e.Value;
+            }
+            return columns;
         }
 
         public bool UpdateWebSiteGame(Hashtable where, Guid infoguid)

@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Data;
+using DAL.Database;
 using DAL.Database.SqlServe;
 using Model;
 
@@ -20,7 +21,8 @@ namespace SQLServerImp
 
         public AccountBankInfo GetAccountBankInfo()
         {
-            throw new NotImplementedException("GoldTrade step 2: Gold/Stock");
+            DataTable table = Connection.Query("SELECT * FROM AccountBankInfo LIMIT 1").Tables[0];
+            return table.Rows.Count == 0 ? null : Table.Fill(new AccountBankInfo(), table.Rows[0]);
         }
 
         public bool InsertOrderColorInfo(OrderColorInfo m_OrderColorInfo)
@@ -45,7 +47,9 @@ namespace SQLServerImp
 
         public bool SetAccountBankInfo(AccountBankInfo info)
         {
-            throw new NotImplementedException("GoldTrade step 2: Gold/Stock");
+            // The platform keeps one account setting: the new one replaces it.
+            Connection.Execute("DELETE FROM AccountBankInfo");
+            return Table.Insert(info);
         }
 
         public bool UpdateOrderColorInfo(Hashtable ht_Update, Guid Guid)

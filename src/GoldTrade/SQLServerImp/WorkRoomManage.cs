@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using DAL.Database;
 using DAL.Database.SqlServe;
 using Model;
 
@@ -25,7 +26,11 @@ namespace SQLServerImp
 
         public bool UserPriceSet(Dictionary<string, object> d)
         {
-            throw new NotImplementedException("GoldTrade step 2: Gold/Stock");
+            // d: GuidUser and GameServerCode select the user's server storage; StoragePrice is its gold
+            // price and ImplementationPrice, when given, the purchase price.
+            return Connection.Execute("UPDATE UserWebGameServer SET GameServerStoragePrice = @p0, GameServerStorageImplementationPrice = COALESCE(@p1, GameServerStorageImplementationPrice)"
+                + " WHERE GuidUser = @p2 AND GameServerCode = @p3", d["StoragePrice"], d.ContainsKey("ImplementationPrice") ? d["ImplementationPrice"] : null,
+                d["GuidUser"], d["GameServerCode"]) > 0;
         }
     }
 }

@@ -165,7 +165,7 @@ namespace BLL.Gold.Storage
         /// <returns></returns>
         public static bool AddOutInAndCheck(System.Collections.Hashtable ht,Entity.SysUser operater)
         {
-            if (!ht.ContainsKey("INPART") || !ht.ContainsKey("INPART"))
+            if (!ht.ContainsKey("INPART") || !ht.ContainsKey("OUTPART"))
             {
                 return false;
             }

@@ -4,14 +4,14 @@ namespace Arguments
     {
         public enum StockOrderStatus
         {
-            WrongOrder,
-            ProblemOrder,
-            NewOrder,
-            RelationOrder,
-            InvalidOrder,
-            PaymentCheck,
-            OutOfOrder,
-            Payment,
+            WrongOrder = -3,
+            ProblemOrder = -1,
+            NewOrder = 0,
+            RelationOrder = 1,
+            InvalidOrder = -2,
+            PaymentCheck = 4,
+            OutOfOrder = 2,
+            Payment = 3,
         }
     }
 }
