@@ -230,8 +230,8 @@ namespace SQLServerImp
         {
             // Keys are columns of the characters and their accounts (GameServerCode, CharacterName,
             // AccountName, ...).
-            return new StockFilter(_dic).Query("SELECT p.*, a.AccountName, a.GameCode FROM GameAccountPartInfo p LEFT JOIN GameAccountInfo a ON a.Guid = p.GuidGameAccount",
-                "ORDER BY p.GameServerCode, p.[Index]").Tables[0];
+            return new StockFilter(_dic).Query("SELECT * FROM (SELECT p.*, a.AccountName, a.GameCode FROM GameAccountPartInfo p LEFT JOIN GameAccountInfo a ON a.Guid = p.GuidGameAccount)",
+                "ORDER BY GameServerCode, [Index]").Tables[0];
         }
 
         public bool UpdateGameAccountInfo(Hashtable ht, Guid Guid)
