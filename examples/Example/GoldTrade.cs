@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using BLL.CRM;
 using Entity;
 using Model;
@@ -21,6 +22,27 @@ namespace Example
             TaskInfo stored = Task.TaskGet(task.Guid);
             Console.WriteLine("Task.TaskGet: " + stored.Comment + " / level " + stored.PlayerLevel + " / every " + stored.ContactCyc + " days / by " + stored.ManageName);
             Console.WriteLine("player log rows: " + Db.Scalar(file, "SELECT COUNT(*) FROM PlayerLog"));
+            PL(file);
+        }
+
+        /// <summary>A level price set for a game, a power-leveling order priced from it, its payment checked.</summary>
+        private static void PL(string file)
+        {
+            BLL.PL.Product.Level.Set("pl-site", "WOW", Guid.Empty, new List<PLGameLevel> {
+                new PLGameLevel { LevelBegin = 1, LevelEnd = 60, LevelLPrice = 40, LevelTime = 30 },
+                new PLGameLevel { LevelBegin = 60, LevelEnd = 70, LevelLPrice = 25, LevelTime = 20 } }, null);
+            PLOrderProductInfo price = BLL.PL.Product.Level.GetPrice("pl-site", "WOW", Guid.Empty, 1, 70);
+            Console.WriteLine("PL level price " + price.ItemName + ": " + price.ItemPrice + " in " + price.ItemTime + " days");
+
+            PLOrder order = new PLOrder { Guid = Guid.NewGuid(), Code = "PL0001", WebSiteMark = "pl-site", GameServerCode = "WOW", TotalPrice = price.ItemPrice,
+                Product = new List<PLOrderProduct> { new PLOrderProduct { Guid = Guid.NewGuid(), ItemName = price.ItemName, ItemPrice = price.ItemPrice } } };
+            Console.WriteLine("PL Order.Add: " + BLL.PL.Order.Add(ref order, null));
+            SysUser staff = new SysUser(new UserSystemInfo { Username = "kefu01", UserCode = "K01" }) { ModuleList = new List<string>() };
+            BLL.PL.Order.Edit(new PLOrderInfo { Guid = order.Guid, Status = (int)Arguments.Named.PLOrderStatus.PayNeedCheck, CharacterLevel = -1 }, staff);
+            Console.WriteLine("PL Order.SetCheck: " + BLL.PL.Order.SetCheck(new Arguments.PLOrderHandleArgs { OrderGuid = order.Guid }, staff));
+
+            PLOrder stored = BLL.PL.Order.GetOrder(order.Guid, staff);
+            Console.WriteLine("PL order " + stored.Code + ": " + (Arguments.Named.PLOrderStatus)stored.Status + ", " + stored.TotalPrice + ", products " + stored.Product.Count);
         }
     }
 }

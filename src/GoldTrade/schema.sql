@@ -641,9 +641,11 @@ CREATE TABLE OrderColorInfo (
 CREATE TABLE PLBudgetInfo (
     Accrual DECIMAL(18,4),
     AdRate DECIMAL(18,4),
+    EndTime DATETIME,
     Guid UNIQUEIDENTIFIER PRIMARY KEY,
     InCome DECIMAL(18,4),
-    Proffer DECIMAL(18,4)
+    Proffer DECIMAL(18,4),
+    StartTime DATETIME
 );
 CREATE TABLE PLGameConfig (
     GameCode NVARCHAR(200),
@@ -806,6 +808,7 @@ CREATE TABLE PLPackage (
     PackageName NVARCHAR(200),
     PackagePrice DECIMAL(18,4),
     PackageStatus INT,
+    PackageTimeLimit REAL,
     WebSiteMark NVARCHAR(200)
 );
 CREATE TABLE PLPackageItem (
@@ -814,7 +817,8 @@ CREATE TABLE PLPackageItem (
     GuidPackage UNIQUEIDENTIFIER,
     ItemContent NVARCHAR(200),
     ItemName NVARCHAR(200),
-    ItemPrice DECIMAL(18,4)
+    ItemPrice DECIMAL(18,4),
+    ItemTimeLimit REAL
 );
 CREATE TABLE PaymentPaypal (
     AccountValue NVARCHAR(200),
@@ -1377,53 +1381,6 @@ CREATE TABLE UserWebLogin (
     lastLogiinIp NVARCHAR(200),
     lastLoginTime DATETIME
 );
-CREATE TABLE ViewPLClientOrderInfo (
-    AccountPassword NVARCHAR(200),
-    AccountUserCode NVARCHAR(200),
-    AssignTime DATETIME,
-    CharacterLevel INT,
-    CharacterName NVARCHAR(200),
-    CharacterProfession NVARCHAR(200),
-    ClientBeginTime DATETIME,
-    ClientComments NVARCHAR(200),
-    ClientEndTime DATETIME,
-    ClientIP NVARCHAR(200),
-    ClientLimitTime INT,
-    ClientOrderGuid UNIQUEIDENTIFIER,
-    ClientOrderStatus INT,
-    ClientPrice DECIMAL(18,4),
-    ClientReport NVARCHAR(200),
-    ClientTime DATETIME,
-    ClientUserName NVARCHAR(200),
-    Code NVARCHAR(200),
-    Comments NVARCHAR(200),
-    CreateTime DATETIME,
-    Email NVARCHAR(200),
-    Flag INT,
-    GameServerCode NVARCHAR(200),
-    Grade NVARCHAR(200),
-    Guid UNIQUEIDENTIFIER PRIMARY KEY,
-    GuidClient UNIQUEIDENTIFIER,
-    GuidProducts NVARCHAR(200),
-    ItemContent NVARCHAR(200),
-    LocalPriceTime DATETIME,
-    OrderCode NVARCHAR(200),
-    OrderContent NVARCHAR(200),
-    OrderFlag INT,
-    OrderGrade INT,
-    OrderZone NVARCHAR(200),
-    OtherPrice DECIMAL(18,4),
-    PayMethod NVARCHAR(200),
-    PaymentPrice DECIMAL(18,4),
-    PlayerBeginTime DATETIME,
-    PlayerEndTime DATETIME,
-    PlayerFullname NVARCHAR(200),
-    Status INT,
-    SysUserCode NVARCHAR(200),
-    SysUserName NVARCHAR(200),
-    TotalPrice DECIMAL(18,4),
-    WebSiteMark NVARCHAR(200)
-);
 CREATE TABLE ViewSaleHistoryOrder (
     BrowserLanguage NVARCHAR(200),
     Code NVARCHAR(200),
@@ -1604,3 +1561,63 @@ CREATE TABLE WebSiteVoteResult (
     VoteResult INT,
     voteContent NVARCHAR(200)
 );
+-- PL
+CREATE TABLE PLCouponInfo (
+    CouponCode NVARCHAR(200),
+    CouponEnable INT,
+    CouponPercent DECIMAL(18,4),
+    CouponTimeEnd DATETIME,
+    CouponTimeStart DATETIME,
+    CouponType INT,
+    CreateTime DATETIME,
+    GameCode NVARCHAR(200),
+    Guid UNIQUEIDENTIFIER PRIMARY KEY,
+    IsUsed INT,
+    RateType INT,
+    WebSiteMark NVARCHAR(200)
+);
+CREATE TABLE PLOrderPromotion (
+    CouponGuid UNIQUEIDENTIFIER,
+    CouponType INT,
+    GuidOrder UNIQUEIDENTIFIER PRIMARY KEY
+);
+CREATE TABLE PLRecordData (
+    ADRate DECIMAL(18,4),
+    CBPrice DECIMAL(18,4),
+    EffectTime DATETIME,
+    GameCode NVARCHAR(200),
+    Guid UNIQUEIDENTIFIER PRIMARY KEY,
+    OperateUserName NVARCHAR(200),
+    PLCost DECIMAL(18,4),
+    REFUNDCost DECIMAL(18,4),
+    REFUNDPrice DECIMAL(18,4),
+    Regulate DECIMAL(18,4),
+    WebSiteMark NVARCHAR(200)
+);
+CREATE TABLE PLItemConfig (
+    Guid UNIQUEIDENTIFIER PRIMARY KEY,
+    GuidItem UNIQUEIDENTIFIER,
+    ItemIndex INT,
+    ItemType INT
+);
+CREATE TABLE B2BPriceSet (
+    GameCode NVARCHAR(200),
+    Guid UNIQUEIDENTIFIER PRIMARY KEY,
+    GuidPayUser UNIQUEIDENTIFIER,
+    PriceConfig DECIMAL(18,4)
+);
+CREATE TABLE EmailTemplates (
+    Email NVARCHAR(200),
+    Guid UNIQUEIDENTIFIER PRIMARY KEY,
+    OrderCode NVARCHAR(200)
+);
+-- a studio's client order with the power-leveling order it belongs to
+CREATE VIEW ViewPLClientOrderInfo AS
+SELECT c.AccountPassword, c.AccountUserCode, c.CreateTime AS AssignTime, o.CharacterLevel, o.CharacterName,
+    o.CharacterProfession, c.ClientBeginTime, c.ClientComments, c.ClientEndTime, o.ClientIP, c.ClientLimitTime,
+    c.Guid AS ClientOrderGuid, c.Status AS ClientOrderStatus, c.ClientPrice, c.ClientReport, c.ClientTime,
+    c.ClientUserName, o.Code, o.Comments, o.CreateTime, o.Email, o.Flag, o.GameServerCode, c.Grade, o.Guid,
+    c.GuidClient, c.GuidProducts, c.ItemContent, c.ClientTime AS LocalPriceTime, c.OrderCode, o.OrderContent,
+    o.OrderFlag, o.OrderGrade, o.OrderZone, c.OtherPrice, o.PayMethod, c.PaymentPrice, o.PlayerBeginTime,
+    o.PlayerEndTime, o.PlayerFullname, o.Status, o.SysUserCode, o.SysUserName, o.TotalPrice, o.WebSiteMark
+FROM PLOrderClient c JOIN PLOrderInfo o ON o.Guid = c.GuidOrder;

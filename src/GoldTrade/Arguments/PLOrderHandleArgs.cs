@@ -8,11 +8,11 @@ namespace Arguments
     {
         public Guid ClientGuid { get; set; }
         public Guid ClientOrderGuid { get; set; }
-        public string CompleteFlags { get; set; }
+        public Named.PLOrderStatus[] CompleteFlags { get; set; }
         public string HandleLog { get; set; }
         public Named.PLProblemsOrderFlag[] OrderFlags { get; set; }
         public Guid OrderGuid { get; set; }
-        public IList<PLOrderClient> OtherData { get; set; }
+        public object OtherData { get; set; }
         public string Remark { get; set; }
     }
 }

@@ -2,12 +2,12 @@ namespace Arguments
 {
     public class PLOrderQuery
     {
-        public string Client { get; set; }
+        public System.Guid? Client { get; set; }
         public string Email { get; set; }
         public string[] GameSeverCode { get; set; }
         public string OrderCode { get; set; }
         public int PageIndex { get; set; }
         public int PageSize { get; set; }
-        public int Status { get; set; }
+        public int? Status { get; set; }
     }
 }

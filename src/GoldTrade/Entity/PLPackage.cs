@@ -4,7 +4,7 @@ using Model;
 
 namespace Entity
 {
-    public class PLPackage
+    public class PLPackage : Model.PLPackage
     {
         public PLPackage()
         {

@@ -12,10 +12,9 @@ namespace Entity
         public PLSeries(PLItemSeries series, IList<PLItemType> list_m_type)
         {
             Table.Copy(series, this);
-            List_m_type = list_m_type;
+            Projects = list_m_type;
         }
 
-        public List<PLItemType> Projects { get; set; }
-        public IList<PLItemType> List_m_type { get; set; }
+        public IList<PLItemType> Projects { get; set; }
     }
 }

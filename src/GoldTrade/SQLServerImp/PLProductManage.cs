@@ -2,7 +2,9 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Data;
+using System.Linq;
 using Arguments;
+using DAL.Database;
 using DAL.Database.SqlServe;
 using Entity;
 using Model;
@@ -13,22 +15,47 @@ namespace SQLServerImp
     {
         public bool AddPLItemSeriesInfo_JN(List<PLSeries> plItemSeriesList, List<PLItemType> plItemSecondTypeList, List<PLItemProperty> plItemProperty, List<PLItemName> plItemName, List<PLItemPriceInfo> plItemPriceInfo, string itemversguid)
         {
-            throw new NotImplementedException("GoldTrade step 2: PL");
+            Guid[] old = Guids(itemversguid);
+            List<object> args = new List<object>();
+            string series = Table.In("GuidSeries", old, args);
+            string types = "SELECT Guid FROM PLItemType WHERE " + series;
+            Connection.Execute("DELETE FROM PLItemPriceInfo WHERE GuidItemName IN (SELECT Guid FROM PLItemName WHERE GuidType IN (" + types + "))", args.ToArray());
+            Connection.Execute("DELETE FROM PLItemName WHERE GuidType IN (" + types + ")", args.ToArray());
+            Connection.Execute("DELETE FROM PLItemProperty WHERE GuidItemType IN (" + types + ")", args.ToArray());
+            Connection.Execute("DELETE FROM PLItemType WHERE " + series, args.ToArray());
+            Connection.Execute("DELETE FROM PLItemSeries WHERE " + series.Replace("GuidSeries", "Guid"), args.ToArray());
+            List<PLItemSeries> rows = new List<PLItemSeries>();
+            if (plItemSeriesList != null)
+                foreach (PLSeries e in plItemSeriesList)
+                {
+                    rows.Add(new PLItemSeries());
+                    Table.Copy(e, rows[rows.Count - 1]);
+                }
+            return InsertAll(rows)
+                && InsertAll(plItemSecondTypeList) && InsertAll(plItemProperty) && InsertAll(plItemName) && InsertAll(plItemPriceInfo);
         }
 
         public bool AddPLPackageAndItems_New(IList<Model.PLPackage> packages, List<PLPackageItem> items)
         {
-            throw new NotImplementedException("GoldTrade step 2: PL");
+            if (!InsertAll(packages)) return false;
+            if (items != null)
+                foreach (PLPackageItem item in items)
+                    if (!InsertPLPackageItem(item)) return false;
+            return true;
         }
 
         public bool AddPLPackageAndItems_TC(string guidss, IList<Model.PLPackage> packages, List<PLPackageItem> items)
         {
-            throw new NotImplementedException("GoldTrade step 2: PL");
+            List<object> args = new List<object>();
+            string old = Table.In("GuidPackage", Guids(guidss), args);
+            Connection.Execute("DELETE FROM PLPackageItem WHERE " + old, args.ToArray());
+            Connection.Execute("DELETE FROM PLPackage WHERE " + old.Replace("GuidPackage", "Guid"), args.ToArray());
+            return AddPLPackageAndItems_New(packages, items);
         }
 
         public bool AddPLProductAndPrice_JS(IList<PLGameConfig> plGameConfig, IList<PLLevelConfig> plLevelConfig, IList<PLGameLevel> list)
         {
-            throw new NotImplementedException("GoldTrade step 2: PL");
+            return InsertAll(plGameConfig) && InsertAll(plLevelConfig) && InsertAll(list);
         }
 
         public bool DeletePLGameConfig(Guid infoguid)
@@ -73,32 +100,42 @@ namespace SQLServerImp
 
         public DataSet GetConfigEntity(PLSeriesArgs args)
         {
-            throw new NotImplementedException("GoldTrade step 2: PL");
+            return Connection.Query("SELECT t.*, c.Guid AS GuidConfig, s.SeriesName, s.SeriesType FROM PLItemConfig c JOIN PLItemType t ON t.Guid = c.GuidItem"
+                + " JOIN PLItemSeries s ON s.Guid = t.GuidSeries WHERE s.WebSiteMark = @p0 AND s.GameCode = @p1 ORDER BY c.ItemIndex", args.WebSiteMark, args.GameCode);
         }
 
         public DataSet GetLevelDescribe(string websitemark, string gamecode)
         {
-            throw new NotImplementedException("GoldTrade step 2: PL");
+            return Connection.Query("SELECT MAX(CASE WHEN GuidProfession IS NOT NULL AND GuidProfession <> @p2 THEN 1 ELSE 0 END) AS R_charclass, MIN(LevelBegin) AS startlevel,"
+                + " MIN(CASE WHEN LevelLPrice > 0 THEN LevelBegin END) AS plstartlevel, MAX(LevelEnd) AS endlevel FROM PLGameLevel WHERE WebSiteMark = @p0 AND GameCode = @p1 HAVING COUNT(*) > 0",
+                websitemark, gamecode, Guid.Empty);
         }
 
         public Dictionary<string, string> GetOrderPayEmail(List<string> _ordercodelist)
         {
-            throw new NotImplementedException("GoldTrade step 2: PL");
+            List<object> args = new List<object>();
+            Dictionary<string, string> emails = new Dictionary<string, string>();
+            foreach (DataRow row in Connection.Query("SELECT OrderCode, Email FROM EmailTemplates WHERE " + Table.In("OrderCode", _ordercodelist, args), args.ToArray()).Tables[0].Rows)
+                emails[row["OrderCode"].ToString()] = row["Email"].ToString();
+            return emails;
         }
 
         public IList<EmailTemplates> GetPLEmailTemplatesList()
         {
-            throw new NotImplementedException("GoldTrade step 2: PL");
+            return Table.Rows<EmailTemplates>(Table.List<EmailTemplates>(null).Tables[0]);
         }
 
         public DataTable GetPLItemConfigList(string old, string newWebsitMark)
         {
-            throw new NotImplementedException("GoldTrade step 2: PL");
+            return Connection.Query("SELECT c.Guid, n.Guid AS GuidItem, c.ItemIndex, c.ItemType FROM PLItemConfig c JOIN PLItemType t ON t.Guid = c.GuidItem"
+                + " JOIN PLItemSeries s ON s.Guid = t.GuidSeries JOIN PLItemSeries ns ON ns.SeriesName = s.SeriesName AND ns.GameCode = s.GameCode AND ns.WebSiteMark = @p1"
+                + " JOIN PLItemType n ON n.GuidSeries = ns.Guid AND n.ItemTypeName = t.ItemTypeName WHERE s.WebSiteMark = @p0 ORDER BY c.ItemIndex", old, newWebsitMark).Tables[0];
         }
 
         public DataTable GetPLItemListNew(string websitemark)
         {
-            throw new NotImplementedException("GoldTrade step 2: PL");
+            return Connection.Query("SELECT s.GameCode, s.SeriesName, s.SeriesType, t.* FROM PLItemSeries s JOIN PLItemType t ON t.GuidSeries = s.Guid"
+                + " WHERE s.WebSiteMark = @p0 ORDER BY s.GameCode, s.SeriesIndex, t.ItemTypeIndex", websitemark).Tables[0];
         }
 
         public bool InsertPLGameConfig(PLGameConfig info)
@@ -138,47 +175,90 @@ namespace SQLServerImp
 
         public bool InsertPLPackageItem(PLPackageItem packageitem)
         {
-            return Table.Insert(packageitem);
+            if (packageitem.Guid == Guid.Empty) packageitem.Guid = Guid.NewGuid();
+            return Connection.Execute("INSERT INTO PLPackageItem (Guid, GuidPackage, ItemName, ItemContent, ItemPrice, ItemTimeLimit, CreateTime) VALUES (@p0, @p1, @p2, @p3, @p4, @p5, @p6)",
+                packageitem.Guid, packageitem.GuidPackage, packageitem.ItemName, packageitem.ItemContent, packageitem.ItemPrice, packageitem.PackageTimeLimit, packageitem.CreateTime) > 0;
         }
 
         public bool LevelSet(string websitemark, string gamecode, Guid professionguid, IList<PLGameLevel> setlist)
         {
-            throw new NotImplementedException("GoldTrade step 2: PL");
+            Connection.Execute("DELETE FROM PLGameLevel WHERE WebSiteMark = @p0 AND GameCode = @p1 AND GuidProfession = @p2", websitemark, gamecode, professionguid);
+            foreach (PLGameLevel level in setlist)
+            {
+                if (level.Guid == Guid.Empty) level.Guid = Guid.NewGuid();
+                level.WebSiteMark = websitemark;
+                level.GameCode = gamecode;
+                level.GuidProfession = professionguid;
+            }
+            return InsertAll(setlist);
         }
 
         public bool PLEmailTemplatesAdd(List<EmailTemplates> list)
         {
-            throw new NotImplementedException("GoldTrade step 2: PL");
+            foreach (EmailTemplates template in list)
+                if (template.Guid == Guid.Empty) template.Guid = Guid.NewGuid();
+            return InsertAll(list);
         }
 
         public bool PLItemConfigListSet(IList<PLItemConfig> newlist, PLSeriesArgs oldelist)
         {
-            throw new NotImplementedException("GoldTrade step 2: PL");
+            if (newlist == null) return false;
+            if (oldelist != null) DeleteConfig(oldelist, new Guid[0]);
+            foreach (PLItemConfig config in newlist) config.Guid = Guid.NewGuid();
+            return InsertAll(newlist);
         }
 
         public bool PLItemConfigSet(IList<PLItemConfig> newlist, PLSeriesArgs oldelist)
         {
-            throw new NotImplementedException("GoldTrade step 2: PL");
+            if (newlist == null) return false;
+            if (oldelist != null) DeleteConfig(oldelist, newlist.Select(c => c.Guid));
+            foreach (PLItemConfig config in newlist)
+                if (config.Guid == Guid.Empty || !Table.Update(config))
+                {
+                    if (config.Guid == Guid.Empty) config.Guid = Guid.NewGuid();
+                    if (!Table.Insert(config)) return false;
+                }
+            return true;
         }
 
         public bool PLItemPriceInfoInsert(IList<PLItemPriceInfo> pricelist, Guid guid)
         {
-            throw new NotImplementedException("GoldTrade step 2: PL");
+            Connection.Execute("DELETE FROM PLItemPriceInfo WHERE GuidItemName = @p0", guid);
+            foreach (PLItemPriceInfo price in pricelist)
+            {
+                if (price.Guid == Guid.Empty) price.Guid = Guid.NewGuid();
+                price.GuidItemName = guid;
+            }
+            return InsertAll(pricelist);
         }
 
         public DataSet PLSiteTypeSeriesList(PLSeriesArgs args)
         {
-            throw new NotImplementedException("GoldTrade step 2: PL");
+            return Connection.Query("SELECT c.ItemType, s.GameCode, s.SeriesDescribe, s.SeriesIndex, s.SeriesName, s.SeriesType, s.WebSiteMark, t.* FROM PLItemConfig c"
+                + " JOIN PLItemType t ON t.Guid = c.GuidItem JOIN PLItemSeries s ON s.Guid = t.GuidSeries WHERE s.WebSiteMark = @p0 AND s.GameCode = @p1 ORDER BY c.ItemIndex",
+                args.WebSiteMark, args.GameCode);
         }
 
         public DataSet SelectPLGameConfigList(Hashtable ht)
         {
-            return Table.List<PLGameConfig>(ht);
+            Hashtable where = new Hashtable(ht);
+            if (where.ContainsKey(ARule.PLGameConfig.gamecodelist))
+            {
+                where[ARule.PLGameConfig.gamecode] = where[ARule.PLGameConfig.gamecodelist].ToString().Split(',');
+                where.Remove(ARule.PLGameConfig.gamecodelist);
+            }
+            return Table.List<PLGameConfig>(where);
         }
 
         public DataSet SelectPLGameLevelList(Hashtable ht)
         {
-            return Table.List<PLGameLevel>(ht);
+            Hashtable where = new Hashtable(ht);
+            if (where.ContainsKey(ARule.PLGameLevel.professionguid))
+            {
+                where["GuidProfession"] = where[ARule.PLGameLevel.professionguid];
+                where.Remove(ARule.PLGameLevel.professionguid);
+            }
+            return Table.List<PLGameLevel>(where);
         }
 
         public DataSet SelectPLItemNameList(Hashtable ht)
@@ -193,7 +273,7 @@ namespace SQLServerImp
 
         public DataSet SelectPLItemPriceInfoListForItemGuid(Guid guid)
         {
-            throw new NotImplementedException("GoldTrade step 2: PL");
+            return Connection.Query("SELECT p.* FROM PLItemPriceInfo p JOIN PLItemName n ON n.Guid = p.GuidItemName WHERE n.GuidType = @p0 ORDER BY p.ItemIndex", guid);
         }
 
         public DataSet SelectPLItemPropertyList(Hashtable ht)
@@ -208,11 +288,11 @@ namespace SQLServerImp
 
         public PLItemType SelectPLItemType(Guid serieGuids)
         {
-            throw new NotImplementedException("GoldTrade step 2: PL");
+            return Table.Select<PLItemType>(serieGuids);
         }
         public DataSet SelectPLItemType(string serieGuids)
         {
-            throw new NotImplementedException("GoldTrade step 2: PL");
+            return ListIn("PLItemType", "GuidSeries", serieGuids);
         }
 
         public DataSet SelectPLItemTypeList(Hashtable ht)
@@ -236,7 +316,7 @@ namespace SQLServerImp
         }
         public DataSet SelectPLPackageItemList(string ht)
         {
-            throw new NotImplementedException("GoldTrade step 2: PL");
+            return ListIn("PLPackageItem", "GuidPackage", ht);
         }
 
         public DataSet SelectPLPackageList(Hashtable ht)
@@ -246,12 +326,20 @@ namespace SQLServerImp
 
         public DataTable SelectPLSaleList(PLOrderQuery m_PLQuery)
         {
-            throw new NotImplementedException("GoldTrade step 2: PL");
+            List<object> args = new List<object>();
+            return Connection.Query("SELECT o.*, (SELECT SUM(c.ClientPrice) FROM PLOrderClient c WHERE c.GuidOrder = o.Guid) AS ClientPrice,"
+                + " (SELECT SUM(c.PaymentPrice) FROM PLOrderClient c WHERE c.GuidOrder = o.Guid) AS PaymentPrice FROM PLOrderInfo o"
+                + PLGameUserSaleManage.OrderWhere(m_PLQuery, null, args) + " ORDER BY o.CreateTime", args.ToArray()).Tables[0];
         }
 
         public List<DataSet> SelectPLSeriesCopy(string itemTypeGuids)
         {
-            throw new NotImplementedException("GoldTrade step 2: PL");
+            List<object> args = new List<object>();
+            string types = Table.In("GuidType", Guids(itemTypeGuids), args);
+            return new List<DataSet> {
+                Connection.Query("SELECT * FROM PLItemPriceInfo WHERE GuidItemName IN (SELECT Guid FROM PLItemName WHERE " + types + ")", args.ToArray()),
+                Connection.Query("SELECT * FROM PLItemName WHERE " + types, args.ToArray()),
+                ListIn("PLItemProperty", "GuidItemType", itemTypeGuids) };
         }
 
         public bool UpdatePLGameConfig(Hashtable ht, Guid Guid)
@@ -292,6 +380,41 @@ namespace SQLServerImp
         public bool UpdatePLPackageItem(Hashtable ht, Guid Guid)
         {
             return Table.Update<PLPackageItem>(ht, Guid);
+        }
+
+        /// <summary>
+        /// The Guids of a list quoted as 'a','b'.
+        /// </summary>
+        private static Guid[] Guids(string quoted)
+        {
+            return string.IsNullOrEmpty(quoted) ? new Guid[0] : quoted.Split(',').Select(g => new Guid(g.Trim().Trim('\''))).ToArray();
+        }
+
+        private static DataSet ListIn(string table, string column, string quoted)
+        {
+            List<object> args = new List<object>();
+            return Connection.Query("SELECT * FROM " + table + " WHERE " + Table.In(column, Guids(quoted), args), args.ToArray());
+        }
+
+        /// <summary>
+        /// Inserts the rows (a null list inserts none); false at the first that fails.
+        /// </summary>
+        private bool InsertAll<T>(IEnumerable<T> rows)
+        {
+            if (rows != null)
+                foreach (T row in rows)
+                    if (!(row is PLPackageItem ? InsertPLPackageItem(row as PLPackageItem) : Table.Insert(row))) return false;
+            return true;
+        }
+
+        /// <summary>
+        /// Deletes the item configs of the site's game, except those kept.
+        /// </summary>
+        private static void DeleteConfig(PLSeriesArgs args, IEnumerable<Guid> kept)
+        {
+            List<object> values = new List<object> { args.WebSiteMark, args.GameCode };
+            Connection.Execute("DELETE FROM PLItemConfig WHERE GuidItem IN (SELECT t.Guid FROM PLItemType t JOIN PLItemSeries s ON s.Guid = t.GuidSeries"
+                + " WHERE s.WebSiteMark = @p0 AND s.GameCode = @p1) AND NOT " + Table.In("Guid", kept, values), values.ToArray());
         }
     }
 }

@@ -1,50 +1,83 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Data;
+using DAL.Database;
+using DAL.Database.SqlServe;
 using Entity;
 using Model;
 
 namespace SQLServerImp
 {
+    /// <summary>
+    /// Power-leveling cost records (PLRecordData), one per game and site from EffectTime on; the
+    /// operator who wrote a record last is kept in OperateUserName.
+    /// </summary>
     public class PLRecordDataManage
     {
         public bool DeleteRecordData(Guid guid)
         {
-            throw new NotImplementedException("GoldTrade step 2: PL");
+            return Table.Delete<PLRecordData>(guid);
         }
 
+        /// <summary>
+        /// The records whose columns equal the given values (keys are column names).
+        /// </summary>
         public IList<PLRecordData> GetAllPLRecordData(Dictionary<string, object> odata)
         {
-            throw new NotImplementedException("GoldTrade step 2: PL");
+            return Table.Rows<PLRecordData>(Table.List<PLRecordData>(odata).Tables[0]);
         }
 
+        /// <summary>
+        /// The latest record of the game.
+        /// </summary>
         public PLRecordData GetPLRecordData(string gamecode)
         {
-            throw new NotImplementedException("GoldTrade step 2: PL");
+            List<PLRecordData> list = Table.Rows<PLRecordData>(Connection.Query("SELECT * FROM PLRecordData WHERE GameCode = @p0 ORDER BY EffectTime DESC LIMIT 1", gamecode).Tables[0]);
+            return list.Count == 0 ? null : list[0];
         }
         public PLRecordData GetPLRecordData(Guid gamecode)
         {
-            throw new NotImplementedException("GoldTrade step 2: PL");
+            return Table.Select<PLRecordData>(gamecode);
         }
 
+        /// <summary>
+        /// The records of the comma-separated "sites" that take effect between "sEffectTime" and
+        /// "eEffectTime".
+        /// </summary>
         public IList<PLRecordData> GetPLRecordDataByTime(Dictionary<string, object> odata)
         {
-            throw new NotImplementedException("GoldTrade step 2: PL");
+            List<object> args = new List<object> { odata["sEffectTime"], odata["eEffectTime"] };
+            string sites = Table.In("WebSiteMark", odata["sites"].ToString().Split(','), args);
+            return Table.Rows<PLRecordData>(Connection.Query("SELECT * FROM PLRecordData WHERE EffectTime >= @p0 AND EffectTime <= @p1 AND " + sites, args.ToArray()).Tables[0]);
         }
 
         public bool InsertRecordData(PLRecordData data, SysUser user)
         {
-            throw new NotImplementedException("GoldTrade step 2: PL");
+            return Table.Insert(data) && SetOperator(data, user);
         }
 
+        /// <summary>
+        /// The power-leveling orders that match the tracking query: e-mail, order code, statuses and
+        /// sites.
+        /// </summary>
         public DataTable PLOrderTracking(Dictionary<ARule.PLOrderTracking, object> odata)
         {
-            throw new NotImplementedException("GoldTrade step 2: PL");
+            Hashtable where = new Hashtable();
+            foreach (KeyValuePair<ARule.PLOrderTracking, object> e in odata)
+                where[e.Key == ARule.PLOrderTracking.PLCusEmail ? "Email" : e.Key == ARule.PLOrderTracking.PLOrderCode ? "Code"
+                    : e.Key == ARule.PLOrderTracking.OrderStatus ? "Status" : "WebSiteMark"] = e.Value;
+            return Table.List<PLOrderInfo>(where).Tables[0];
         }
 
         public bool UpdateRecordData(PLRecordData data, SysUser user)
         {
-            throw new NotImplementedException("GoldTrade step 2: PL");
+            return Table.Update(data) && SetOperator(data, user);
+        }
+
+        private static bool SetOperator(PLRecordData data, SysUser user)
+        {
+            return Connection.Execute("UPDATE PLRecordData SET OperateUserName = @p0 WHERE Guid = @p1", user.Username, data.Guid) > 0;
         }
     }
 }

@@ -173,9 +173,19 @@ namespace SQLServerImp
             throw new NotImplementedException("GoldTrade step 2: Sys");
         }
 
+        /// <summary>
+        /// The power-leveling orders of one game ("GameServerCode") and site ("WebSiteMark"), made
+        /// between "StartTime" and "EndTime" where given, summed per status: order count, sale total
+        /// and the studios' prices.
+        /// </summary>
         public DataTable PLSaleSumAndPriceStat(Hashtable ht)
         {
-            throw new NotImplementedException("GoldTrade step 2: PL");
+            List<object> args = new List<object> { ht["GameServerCode"], ht["WebSiteMark"] };
+            string sql = "SELECT o.Status, COUNT(*) AS OrderCount, SUM(o.TotalPrice) AS TotalPrice, SUM((SELECT SUM(c.ClientPrice) FROM PLOrderClient c WHERE c.GuidOrder = o.Guid)) AS ClientPrice"
+                + " FROM PLOrderInfo o WHERE o.GameServerCode = @p0 AND o.WebSiteMark = @p1";
+            if (ht["StartTime"] != null) { sql += " AND o.CreateTime >= @p" + args.Count; args.Add(ht["StartTime"]); }
+            if (ht["EndTime"] != null) { sql += " AND o.CreateTime <= @p" + args.Count; args.Add(ht["EndTime"]); }
+            return DAL.Database.Connection.Query(sql + " GROUP BY o.Status ORDER BY o.Status", args.ToArray()).Tables[0];
         }
 
         public DataTable SelectBuyGoldFromURLStat(Hashtable ht)

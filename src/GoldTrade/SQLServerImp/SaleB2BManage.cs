@@ -10,17 +10,23 @@ namespace SQLServerImp
     {
         public bool DeleteB2BPriceSet(Guid mGuid)
         {
-            throw new NotImplementedException("GoldTrade step 2: PL");
+            return DAL.Database.SqlServe.Table.Delete<B2BPriceSet>(mGuid);
         }
 
+        /// <summary>
+        /// Stores the pay user's price for a game under GuidPayUser and GameCode; a new Guid is
+        /// given when it has none.
+        /// </summary>
         public bool InsertB2BPriceSet(B2BPriceSet newB2BPriceSet)
         {
-            throw new NotImplementedException("GoldTrade step 2: PL");
+            if (newB2BPriceSet.Guid == Guid.Empty) newB2BPriceSet.Guid = Guid.NewGuid();
+            return DAL.Database.Connection.Execute("INSERT INTO B2BPriceSet (Guid, GuidPayUser, GameCode, PriceConfig) VALUES (@p0, @p1, @p2, @p3)",
+                newB2BPriceSet.Guid, newB2BPriceSet.UserGuid, newB2BPriceSet.GameServerCode, newB2BPriceSet.PriceConfig) > 0;
         }
 
         public DataSet SelectB2BPriceSetList(Hashtable tems)
         {
-            throw new NotImplementedException("GoldTrade step 2: PL");
+            return DAL.Database.SqlServe.Table.List<B2BPriceSet>(tems);
         }
 
         public bool UpdateB2BPriceInfo(List<B2BPriceSet> mList)

@@ -61,8 +61,8 @@ namespace DAL.Database.SqlServe
         }
 
         /// <summary>
-        /// Rows of T's table whose columns equal the given values; null or empty values are left out
-        /// of the filter.
+        /// Rows of T's table whose columns equal the given values (or one of them, for a list of
+        /// values); null or empty values are left out of the filter.
         /// </summary>
         public static DataSet List<T>(IDictionary where)
         {
@@ -72,6 +72,11 @@ namespace DAL.Database.SqlServe
                 foreach (DictionaryEntry e in where)
                 {
                     if (e.Value == null || e.Value as string == string.Empty) continue;
+                    if (e.Value is IEnumerable && !(e.Value is string))
+                    {
+                        terms.Add(In("[" + e.Key + "]", (IEnumerable)e.Value, args));
+                        continue;
+                    }
                     terms.Add("[" + e.Key + "] = @p" + args.Count);
                     args.Add(e.Value);
                 }
@@ -79,6 +84,20 @@ namespace DAL.Database.SqlServe
             DataSet set = Connection.Query(sql, args.ToArray());
             set.Tables[0].TableName = typeof(T).Name;
             return set;
+        }
+
+        /// <summary>
+        /// "column IN (@pN, ...)" for the values, which are appended to args; no values match no row.
+        /// </summary>
+        public static string In(string column, IEnumerable values, List<object> args)
+        {
+            List<string> names = new List<string>();
+            foreach (object value in values)
+            {
+                names.Add("@p" + args.Count);
+                args.Add(value);
+            }
+            return names.Count == 0 ? "0 = 1" : column + " IN (" + string.Join(", ", names) + ")";
         }
 
         public static List<T> Rows<T>(DataTable table) where T : new()
