@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using BLL.CRM;
 using Entity;
 using Model;
@@ -23,6 +24,7 @@ namespace Example
             Console.WriteLine("Task.TaskGet: " + stored.Comment + " / level " + stored.PlayerLevel + " / every " + stored.ContactCyc + " days / by " + stored.ManageName);
             Console.WriteLine("player log rows: " + Db.Scalar(file, "SELECT COUNT(*) FROM PlayerLog"));
             PL(file);
+            Caching(file);
         }
 
         /// <summary>A level price set for a game, a power-leveling order priced from it, its payment checked.</summary>
@@ -43,6 +45,19 @@ namespace Example
 
             PLOrder stored = BLL.PL.Order.GetOrder(order.Guid, staff);
             Console.WriteLine("PL order " + stored.Code + ": " + (Arguments.Named.PLOrderStatus)stored.Status + ", " + stored.TotalPrice + ", products " + stored.Product.Count);
+        }
+
+        /// <summary>The game-server cache before and after a server is added and the Trigger's refresh reloads it.</summary>
+        private static void Caching(string file)
+        {
+            Func<string> cached = () => "[" + string.Join(", ", BLL.Sys.Game.GetGameServerList().Select(s => s.Code).OrderBy(c => c)) + "]";
+            Console.WriteLine("servers cached: " + cached());
+            BLL.Trigger.SysCacheInit += () => Console.WriteLine("Trigger.SysCacheInit raised");
+            GameServerInfo server = new GameServerInfo { Guid = Guid.NewGuid(), Code = "WOW,US-Stormrage", ServerNameMain = "Stormrage", ServerStatus = 1 };
+            Console.WriteLine("Game.GameServerAdd: " + BLL.Sys.Game.GameServerAdd(server) + ", item id " + server.ItemID);
+            Console.WriteLine("servers cached before the refresh: " + cached());
+            BLL.CacheManager.ReInit_Sys();
+            Console.WriteLine("servers cached after the refresh: " + cached());
         }
     }
 }

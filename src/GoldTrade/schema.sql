@@ -1621,3 +1621,17 @@ SELECT c.AccountPassword, c.AccountUserCode, c.CreateTime AS AssignTime, o.Chara
     o.OrderFlag, o.OrderGrade, o.OrderZone, c.OtherPrice, o.PayMethod, c.PaymentPrice, o.PlayerBeginTime,
     o.PlayerEndTime, o.PlayerFullname, o.Status, o.SysUserCode, o.SysUserName, o.TotalPrice, o.WebSiteMark
 FROM PLOrderClient c JOIN PLOrderInfo o ON o.Guid = c.GuidOrder;
+-- Caching
+CREATE TABLE SaleGoldPriceConfig (
+    Guid UNIQUEIDENTIFIER PRIMARY KEY,
+    Name NVARCHAR(200),
+    Expression NVARCHAR(200),
+    NoExpression NVARCHAR(200),
+    Flag INT,
+    PriceRate DECIMAL(18,4),
+    Remark NVARCHAR(200),
+    WebSiteMark NVARCHAR(200),
+    GameServerCode NVARCHAR(200),
+    Priority INT,
+    PriorityPriceType INT
+);

@@ -852,10 +852,10 @@ namespace BLL.PL
         public static System.Data.DataTable PLSaleSumAndPriceStat(Hashtable ht, Entity.SysUser operater)
         {
             string gameservercode = (string)ht["GameServerCode"];
-            // The filter helper returns null when the requested game is outside the operator's
-            // list, and then the report is skipped.
+            // The filter helper returns an empty list when the requested game is outside the
+            // operator's list, and then the report is skipped.
             IList<string> gameservers = Common.UserGameServerFilter(gameservercode, operater.GameAndServerList);
-            if (gameservers == null)
+            if (gameservers == null || gameservers.Count == 0)
             {
                 return null;
             }
@@ -868,7 +868,7 @@ namespace BLL.PL
             string website = (string)ht["WebSiteMark"];
             IList<string> websites = Common.UserWebSiteFilter(website, operater.WebSiteMarkList);
 
-            if (websites == null)
+            if (websites == null || websites.Count == 0)
             {
                 return null;
             }

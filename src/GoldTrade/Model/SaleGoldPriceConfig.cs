@@ -4,19 +4,25 @@ namespace Model
 {
     public class SaleGoldPriceConfig
     {
+        private static long lastId;
+
+        /// <summary>
+        /// A configuration made here gets the next Id of this process.
+        /// </summary>
         public SaleGoldPriceConfig()
         {
+            Id = System.Threading.Interlocked.Increment(ref lastId);
         }
         public SaleGoldPriceConfig(long itemId)
         {
-            ItemId = itemId;
+            Id = itemId;
         }
 
         public string Expression { get; set; }
         public int Flags { get; set; }
         public string GameServerCode { get; set; }
         public Guid Guid { get; set; }
-        public int Id { get; set; }
+        public long Id { get; set; }
         public string Name { get; set; }
         public string NoExpression { get; set; }
         public int Priority { get; set; }
@@ -24,6 +30,5 @@ namespace Model
         public string Remark { get; set; }
         public decimal Value { get; set; }
         public string WebSiteMark { get; set; }
-        public long ItemId { get; set; }
     }
 }

@@ -80,17 +80,35 @@ namespace SQLServerImp
 
         public bool PriceConfigDelete(Guid guid)
         {
-            throw new NotImplementedException("GoldTrade step 2: Gold/Sale");
+            return Table.Delete<SaleGoldPriceConfig>(guid);
         }
 
+        /// <summary>
+        /// The gold price configurations of the given sites, or all of them for an empty list.
+        /// </summary>
         public DataSet PriceConfigGet(List<string> siteguidlist)
         {
-            throw new NotImplementedException("GoldTrade step 2: Caching");
+            Hashtable where = new Hashtable();
+            if (siteguidlist != null && siteguidlist.Count > 0) where["WebSiteMark"] = siteguidlist;
+            return Table.List<SaleGoldPriceConfig>(where);
         }
 
+        /// <summary>
+        /// Stores each configuration under its Guid (a new one when it has none), in the columns
+        /// PriceConfigGet reads; returns how many rows were written.
+        /// </summary>
         public int PriceConfigSave(List<SaleGoldPriceConfig> data)
         {
-            throw new NotImplementedException("GoldTrade step 2: Gold/Sale");
+            int saved = 0;
+            foreach (SaleGoldPriceConfig c in data)
+            {
+                if (c.Guid == Guid.Empty) c.Guid = Guid.NewGuid();
+                Table.Delete<SaleGoldPriceConfig>(c.Guid);
+                saved += DAL.Database.Connection.Execute("INSERT INTO SaleGoldPriceConfig (Guid, Name, Expression, NoExpression, Flag, PriceRate, Remark, WebSiteMark, GameServerCode, Priority, PriorityPriceType)"
+                    + " VALUES (@p0, @p1, @p2, @p3, @p4, @p5, @p6, @p7, @p8, @p9, @p10)", c.Guid, c.Name, c.Expression, c.NoExpression, c.Flags, c.Value, c.Remark, c.WebSiteMark,
+                    c.GameServerCode, c.Priority, c.Prioritypricetype);
+            }
+            return saved;
         }
 
         public int SaveSalePriceRelation(SalePriceRelation relation)

@@ -18,9 +18,12 @@ namespace SQLServerImp
             throw new NotImplementedException("GoldTrade step 2: Sys");
         }
 
+        /// <summary>
+        /// The next free server ItemID: one above the highest in use.
+        /// </summary>
         public int GetGameServerID()
         {
-            throw new NotImplementedException("GoldTrade step 2: Sys");
+            return Convert.ToInt32(DAL.Database.Connection.Scalar("SELECT IFNULL(MAX(ItemID), 0) + 1 FROM GameServerInfo"));
         }
 
         public bool InsertGameInfo(GameInfo gameinfo)

@@ -149,9 +149,14 @@ namespace SQLServerImp
             throw new NotImplementedException("GoldTrade step 2: Gold/Stock");
         }
 
+        /// <summary>
+        /// The gold in storage, summed per game server over its account parts (StorageValue).
+        /// </summary>
         public DataSet SelectStorageValueFromGameServerCode()
         {
-            throw new NotImplementedException("GoldTrade step 2: Sys");
+            DataSet set = new DataSet();
+            set.Tables.Add(Table.Decimal(DAL.Database.Connection.Query("SELECT GameServerCode, SUM(StorageValue) AS StorageValue FROM GameAccountPartInfo GROUP BY GameServerCode").Tables[0], "StorageValue"));
+            return set;
         }
 
         public DataSet SelectViewGameAccountPartInfo(Hashtable ht)

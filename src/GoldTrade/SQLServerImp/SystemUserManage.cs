@@ -106,9 +106,12 @@ namespace SQLServerImp
         {
             return Table.List<DeptInfo>(DeptCode);
         }
+        /// <summary>
+        /// The department of the code and those below it (whose codes start with it).
+        /// </summary>
         public DataSet SelectDeptInfoList(string DeptCode)
         {
-            throw new NotImplementedException("GoldTrade step 2: Caching");
+            return DAL.Database.Connection.Query("SELECT * FROM DeptInfo WHERE DeptCode LIKE @p0 || '%'", DeptCode);
         }
 
         public DataSet SelectModuleInfoList(Hashtable ht)
@@ -145,9 +148,14 @@ namespace SQLServerImp
         {
             return Table.List<RoleInfo>(selectguidlist);
         }
+        /// <summary>
+        /// The roles of the given departments.
+        /// </summary>
         public DataSet SelectRoleInfoList(List<Guid> selectguidlist)
         {
-            throw new NotImplementedException("GoldTrade step 2: Caching");
+            Hashtable where = new Hashtable();
+            where["GuidDept"] = selectguidlist;
+            return Table.List<RoleInfo>(where);
         }
 
         public DataSet SelectRoleModuleList(Guid roleguid)

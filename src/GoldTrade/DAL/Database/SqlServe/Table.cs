@@ -100,6 +100,18 @@ namespace DAL.Database.SqlServe
             return names.Count == 0 ? "0 = 1" : column + " IN (" + string.Join(", ", names) + ")";
         }
 
+        /// <summary>
+        /// A copy of the table whose named columns hold decimals (SQLite hands sums and other
+        /// computed columns back as double or long).
+        /// </summary>
+        public static DataTable Decimal(DataTable table, params string[] columns)
+        {
+            DataTable typed = table.Clone();
+            foreach (string column in columns) typed.Columns[column].DataType = typeof(decimal);
+            foreach (DataRow row in table.Rows) typed.ImportRow(row);
+            return typed;
+        }
+
         public static List<T> Rows<T>(DataTable table) where T : new()
         {
             List<T> list = new List<T>();
