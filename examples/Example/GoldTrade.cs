@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using BLL.CRM;
 using Entity;
 using Model;
@@ -23,6 +25,8 @@ namespace Example
             Console.WriteLine("player log rows: " + Db.Scalar(file, "SELECT COUNT(*) FROM PlayerLog"));
             CRM(file);
             Stock(file);
+            PL(file);
+            Caching(file);
         }
 
         /// <summary>CRM: two players added, one given a task plan (by its level) and a visit that is checked; its tasks and log printed.</summary>
@@ -78,6 +82,40 @@ namespace Example
 
             foreach (GameAccountPartInfo p in BLL.Gold.Storage.Account.GetAccountPartList(account, user))
                 Console.WriteLine("Storage account " + account.AccountName + " / " + p.CharacterName + "@" + p.GameServerCode + ": " + p.StorageValue + " gold at " + p.StoragePriceAvg);
+        }
+
+
+        /// <summary>A level price set for a game, a power-leveling order priced from it, its payment checked.</summary>
+        private static void PL(string file)
+        {
+            BLL.PL.Product.Level.Set("pl-site", "WOW", Guid.Empty, new List<PLGameLevel> {
+                new PLGameLevel { LevelBegin = 1, LevelEnd = 60, LevelLPrice = 40, LevelTime = 30 },
+                new PLGameLevel { LevelBegin = 60, LevelEnd = 70, LevelLPrice = 25, LevelTime = 20 } }, null);
+            PLOrderProductInfo price = BLL.PL.Product.Level.GetPrice("pl-site", "WOW", Guid.Empty, 1, 70);
+            Console.WriteLine("PL level price " + price.ItemName + ": " + price.ItemPrice + " in " + price.ItemTime + " days");
+
+            PLOrder order = new PLOrder { Guid = Guid.NewGuid(), Code = "PL0001", WebSiteMark = "pl-site", GameServerCode = "WOW", TotalPrice = price.ItemPrice,
+                Product = new List<PLOrderProduct> { new PLOrderProduct { Guid = Guid.NewGuid(), ItemName = price.ItemName, ItemPrice = price.ItemPrice } } };
+            Console.WriteLine("PL Order.Add: " + BLL.PL.Order.Add(ref order, null));
+            SysUser staff = new SysUser(new UserSystemInfo { Username = "kefu01", UserCode = "K01" }) { ModuleList = new List<string>() };
+            BLL.PL.Order.Edit(new PLOrderInfo { Guid = order.Guid, Status = (int)Arguments.Named.PLOrderStatus.PayNeedCheck, CharacterLevel = -1 }, staff);
+            Console.WriteLine("PL Order.SetCheck: " + BLL.PL.Order.SetCheck(new Arguments.PLOrderHandleArgs { OrderGuid = order.Guid }, staff));
+
+            PLOrder stored = BLL.PL.Order.GetOrder(order.Guid, staff);
+            Console.WriteLine("PL order " + stored.Code + ": " + (Arguments.Named.PLOrderStatus)stored.Status + ", " + stored.TotalPrice + ", products " + stored.Product.Count);
+        }
+
+        /// <summary>The game-server cache before and after a server is added and the Trigger's refresh reloads it.</summary>
+        private static void Caching(string file)
+        {
+            Func<string> cached = () => "[" + string.Join(", ", BLL.Sys.Game.GetGameServerList().Select(s => s.Code).OrderBy(c => c)) + "]";
+            Console.WriteLine("servers cached: " + cached());
+            BLL.Trigger.SysCacheInit += () => Console.WriteLine("Trigger.SysCacheInit raised");
+            GameServerInfo server = new GameServerInfo { Guid = Guid.NewGuid(), Code = "WOW,US-Stormrage", ServerNameMain = "Stormrage", ServerStatus = 1 };
+            Console.WriteLine("Game.GameServerAdd: " + BLL.Sys.Game.GameServerAdd(server) + ", item id " + server.ItemID);
+            Console.WriteLine("servers cached before the refresh: " + cached());
+            BLL.CacheManager.ReInit_Sys();
+            Console.WriteLine("servers cached after the refresh: " + cached());
         }
     }
 }
