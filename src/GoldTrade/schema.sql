@@ -33,34 +33,42 @@ CREATE TABLE AccountInfo (
     AccountName NVARCHAR(200),
     AccountSaleType INT,
     AccountType INT,
+    AskingPrice DECIMAL(18,4),
     ConversionTime DATETIME,
     CostPrice DECIMAL(18,4),
     CountryGuid UNIQUEIDENTIFIER,
     CreateInTime DATETIME,
     CreateOutTime DATETIME,
     Discount DECIMAL(18,4),
+    FromWhereTime DATETIME,
     GameServerCode NVARCHAR(200),
+    GivingPrice DECIMAL(18,4),
     Guid UNIQUEIDENTIFIER PRIMARY KEY,
     ID NVARCHAR(200),
     IamgeUrl NVARCHAR(200),
     Integral DECIMAL(18,4),
     KeyGuidList NVARCHAR(200),
+    ModifyTime DATETIME,
     OperateName NVARCHAR(200),
+    OrderGuid NVARCHAR(200),
     Password NVARCHAR(200),
     PropertyGuidList NVARCHAR(200),
     RealID NVARCHAR(200),
     Remark NVARCHAR(200),
+    Revision INT,
     RoleLevel INT,
     RoleName NVARCHAR(200),
     SalePrice DECIMAL(18,4),
     SaleWhere INT,
+    SoldStatus INT,
     Status INT,
     StockPay DECIMAL(18,4),
     StockPrice DECIMAL(18,4),
     WebSiteGuid NVARCHAR(200)
 );
 CREATE TABLE AccountManageInfo (
-    Guid UNIQUEIDENTIFIER PRIMARY KEY
+    Guid UNIQUEIDENTIFIER PRIMARY KEY,
+    ManageName NVARCHAR(200)
 );
 CREATE TABLE AccountOperationLog (
     AccountGuid UNIQUEIDENTIFIER,
@@ -95,7 +103,18 @@ CREATE TABLE AccountOutData (
     UseTime DATETIME
 );
 CREATE TABLE AccountPlayerInfo (
-    Guid UNIQUEIDENTIFIER PRIMARY KEY
+    CreateTime DATETIME,
+    Email NVARCHAR(200),
+    FullName NVARCHAR(200),
+    GameServer NVARCHAR(200),
+    Guid UNIQUEIDENTIFIER PRIMARY KEY,
+    Manageguid UNIQUEIDENTIFIER,
+    OrderCode NVARCHAR(200),
+    PlayerLevel INT,
+    PlayerStatus INT,
+    PlayerType INT,
+    PriceEmail NVARCHAR(200),
+    WebSiteMark NVARCHAR(200)
 );
 CREATE TABLE AccountProperty (
     AccountGameConfigGuid UNIQUEIDENTIFIER,
@@ -110,13 +129,6 @@ CREATE TABLE AccountPropertyValue (
     ImageName NVARCHAR(200),
     Type INT,
     Value NVARCHAR(200)
-);
-CREATE TABLE AccountSaleOrder (
-    AccountInfoGuid UNIQUEIDENTIFIER,
-    CreateTime DATETIME,
-    Guid UNIQUEIDENTIFIER PRIMARY KEY,
-    Status INT,
-    Pay INT
 );
 CREATE TABLE AccountSaleOrderInfo (
     AccountInfoGuid UNIQUEIDENTIFIER,
@@ -153,11 +165,6 @@ CREATE TABLE AccountStockInfo (
     PlayerPhone NVARCHAR(200),
     RoleName NVARCHAR(200),
     StockPrice DECIMAL(18,4)
-);
-CREATE TABLE AccountStockOrder (
-    CreateTime DATETIME,
-    Guid UNIQUEIDENTIFIER PRIMARY KEY,
-    Status INT
 );
 CREATE TABLE AccountStockOrderInfo (
     AccountInfoGuid UNIQUEIDENTIFIER,
@@ -276,6 +283,8 @@ CREATE TABLE CustomerInfo (
     City NVARCHAR(200),
     ContactCount INT,
     Country NVARCHAR(200),
+    CreateTime DATETIME,
+    CreateUser NVARCHAR(200),
     Email NVARCHAR(200),
     Extend1 NVARCHAR(200),
     Extend2 NVARCHAR(200),
@@ -462,16 +471,20 @@ CREATE TABLE GoldSaleStockConfig (
 CREATE TABLE ItemOrderInfo (
     CharacterName NVARCHAR(200),
     Comments NVARCHAR(200),
+    CreateTime DATETIME,
     Email NVARCHAR(200),
     FullName NVARCHAR(200),
+    GameCode NVARCHAR(200),
     GameServerCode NVARCHAR(200),
     GameServerName NVARCHAR(200),
     Guid UNIQUEIDENTIFIER PRIMARY KEY,
+    OrderCode NVARCHAR(200),
     PhoneOne NVARCHAR(200),
     PhoneTwo NVARCHAR(200),
     SaleTotalPrice DECIMAL(18,4),
     SaleTotalValue DECIMAL(18,4),
-    State INT
+    State INT,
+    WebSiteMark NVARCHAR(200)
 );
 CREATE TABLE ItemOrderLog (
     CreateTime DATETIME,
@@ -1603,4 +1616,59 @@ CREATE TABLE WebSiteVoteResult (
     GuidVote UNIQUEIDENTIFIER,
     VoteResult INT,
     voteContent NVARCHAR(200)
+);
+-- Account
+CREATE TABLE AccountIndexInfo (
+    AccountGuid UNIQUEIDENTIFIER,
+    AccountIndex INT,
+    GameCode NVARCHAR(200),
+    Guid UNIQUEIDENTIFIER PRIMARY KEY,
+    WebSiteGuid UNIQUEIDENTIFIER
+);
+CREATE TABLE AccountRecordData (
+    ADRate DECIMAL(18,4),
+    CBPrice DECIMAL(18,4),
+    CreateTime DATETIME,
+    CreateUser NVARCHAR(200),
+    EffectTime DATETIME,
+    GameCode NVARCHAR(200),
+    Guid UNIQUEIDENTIFIER PRIMARY KEY
+);
+CREATE TABLE AccountRentPriceInfo (
+    AccountGuid UNIQUEIDENTIFIER,
+    Days INT,
+    Guid UNIQUEIDENTIFIER PRIMARY KEY,
+    Price DECIMAL(18,4)
+);
+CREATE TABLE AccountSite (
+    WebSiteGuid NVARCHAR(200) PRIMARY KEY
+);
+CREATE TABLE AccountType (
+    EndLevel INT,
+    EndPrice DECIMAL(18,4),
+    GameCode NVARCHAR(200),
+    Guid UNIQUEIDENTIFIER PRIMARY KEY,
+    HotImageUrl NVARCHAR(200),
+    Ishot NVARCHAR(200),
+    Name NVARCHAR(200),
+    Num INT,
+    StartLevel INT,
+    StartPrice DECIMAL(18,4),
+    "Text" NVARCHAR(200),
+    WebSite NVARCHAR(200)
+);
+CREATE TABLE ItemAdmin (
+    Guid UNIQUEIDENTIFIER PRIMARY KEY,
+    Password NVARCHAR(200),
+    UserName NVARCHAR(200)
+);
+CREATE TABLE ItemOrderProduct (
+    Number INT,
+    OrderGuid UNIQUEIDENTIFIER,
+    ProductGuid UNIQUEIDENTIFIER
+);
+CREATE TABLE ItemTypeInfo (
+    GameCode NVARCHAR(200),
+    Guid UNIQUEIDENTIFIER PRIMARY KEY,
+    TypeName NVARCHAR(200)
 );

@@ -7,7 +7,7 @@ namespace Arguments
     {
         public string AccountDesciption { get; set; }
         public int AccountFromType { get; set; }
-        public string AccountSaleType { get; set; }
+        public int[] AccountSaleType { get; set; }
         public int AccountType { get; set; }
         public Guid CountryGuid { get; set; }
         public DateTime CreateInTimeEnd { get; set; }
@@ -35,7 +35,7 @@ namespace Arguments
         public string SortBy { get; set; }
         public int StartLevel { get; set; }
         public decimal StartPrice { get; set; }
-        public string Status { get; set; }
+        public int[] Status { get; set; }
         public string UnionCode { get; set; }
         public string WebSiteGuid { get; set; }
         public string WebSiteMark { get; set; }

@@ -19,8 +19,8 @@ namespace Arguments
         public int PageSize { get; set; }
         public string PayCode { get; set; }
         public string PaypalEmail { get; set; }
-        public string Status { get; set; }
+        public int[] Status { get; set; }
         public string WebSitemark { get; set; }
-        public string Websites { get; set; }
+        public string[] Websites { get; set; }
     }
 }

@@ -15,7 +15,7 @@ namespace Arguments
         public int OrderType { get; set; }
         public int PageIndex { get; set; }
         public int PageSize { get; set; }
-        public string Status { get; set; }
+        public int[] Status { get; set; }
         public string WebSitemark { get; set; }
     }
 }

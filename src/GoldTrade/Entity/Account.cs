@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Data;
 using DAL.Database.SqlServe;
@@ -13,14 +14,13 @@ namespace Entity
         public Account(DataRow row, AccountPropertyValue[] pvs)
         {
             Table.Fill(this, row);
-            Pvs = pvs;
+            Pvs = Array.FindAll(pvs, p => p.AccountGuid == Guid);
+            Apvalues = Pvs;
         }
 
-        public Account(DataRow row, AccountPropertyValue[] pvs, AccountRentPriceInfo[] rentPrices)
+        public Account(DataRow row, AccountPropertyValue[] pvs, AccountRentPriceInfo[] rentPrices) : this(row, pvs)
         {
-            Table.Fill(this, row);
-            Pvs = pvs;
-            RentPrices = rentPrices;
+            RentPrices = Array.FindAll(rentPrices, r => r.AccountGuid == Guid);
         }
 
         public IList<AccountPropertyValue> Apvalues { get; set; }

@@ -4,7 +4,7 @@ using Model;
 
 namespace Entity
 {
-    public class AccountConfig
+    public class AccountConfig : AccountGameConfig
     {
         public AccountConfig()
         {

@@ -5,7 +5,7 @@ using Model;
 
 namespace Entity
 {
-    public class AccountStockOrder
+    public class AccountStockOrder : AccountStockOrderInfo
     {
         public AccountStockOrder(AccountStockOrderInfo modeldetail, Entity.Account account, IList<AccountOrderLog> loglist)
         {
@@ -15,9 +15,6 @@ namespace Entity
         }
 
         public Entity.Account Account { get; set; }
-        public DateTime CreateTime { get; set; }
-        public Guid Guid { get; set; }
-        public int Status { get; set; }
         public IList<AccountOrderLog> Loglist { get; set; }
     }
 }

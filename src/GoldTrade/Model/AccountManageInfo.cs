@@ -15,5 +15,6 @@ namespace Model
         }
 
         public Guid Guid { get; set; }
+        public string ManageName { get; set; }
     }
 }

@@ -4,7 +4,7 @@ using DAL.Database.SqlServe;
 
 namespace Model
 {
-    public class AccountSaleOrder
+    public class AccountSaleOrder : AccountSaleOrderInfo
     {
         public AccountSaleOrder()
         {
@@ -17,10 +17,6 @@ namespace Model
             Loglist = loglist;
         }
 
-        public Guid AccountInfoGuid { get; set; }
-        public DateTime CreateTime { get; set; }
-        public Guid Guid { get; set; }
-        public int Status { get; set; }
         public PaymentPaypal Pay { get; set; }
         public IList<AccountInfo> Accountinfolist { get; set; }
         public IList<AccountOrderLog> Loglist { get; set; }

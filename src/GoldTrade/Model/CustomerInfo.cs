@@ -36,6 +36,8 @@ namespace Model
         public string City { get; set; }
         public int ContactCount { get; set; }
         public string Country { get; set; }
+        public DateTime CreateTime { get; set; }
+        public string CreateUser { get; set; }
         public string Email { get; set; }
         public string Extend1 { get; set; }
         public string Extend2 { get; set; }

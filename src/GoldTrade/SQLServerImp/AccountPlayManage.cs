@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using DAL.Database;
 using DAL.Database.SqlServe;
 using Model;
 
@@ -15,12 +16,12 @@ namespace SQLServerImp
 
         public bool DeleteManager(Guid managerguid)
         {
-            throw new NotImplementedException("GoldTrade step 2: Account");
+            return Table.Delete<AccountManageInfo>(managerguid);
         }
 
         public bool DeletePlayerInfo(Guid playerguid)
         {
-            return Table.Delete<PlayerInfo>(playerguid);
+            return Table.Delete<AccountPlayerInfo>(playerguid);
         }
 
         public bool InsertManage(AccountManageInfo manager)
@@ -30,12 +31,26 @@ namespace SQLServerImp
 
         public DataTable SelectManagerList()
         {
-            throw new NotImplementedException("GoldTrade step 2: Account");
+            return Table.List<AccountManageInfo>(null).Tables[0];
         }
 
+        /// <summary>One page of the listings that match strDic; pagecount: the number of pages.</summary>
         public DataTable SelectPlayerList(Dictionary<AccountPlayerInfo.Member, object> strDic, int PageIndex, int PageSize, ref int pagecount)
         {
-            throw new NotImplementedException("GoldTrade step 2: Account");
+            AccountFilter filter = new AccountFilter();
+            foreach (KeyValuePair<AccountPlayerInfo.Member, object> e in strDic)
+            {
+                if (e.Key == AccountPlayerInfo.Member.CreateST)
+                    filter.Add("CreateTime", ">=", e.Value);
+                else if (e.Key == AccountPlayerInfo.Member.CreateET)
+                    filter.Add("CreateTime", "<=", e.Value);
+                else
+                    filter.Add(e.Key.ToString(), "=", e.Value);
+            }
+            int total;
+            DataTable table = filter.Page("SELECT *", "FROM AccountPlayerInfo", "CreateTime DESC", PageSize, PageIndex, out total).Tables[0];
+            pagecount = AccountFilter.PageCount(total, PageSize);
+            return table;
         }
 
         public bool UpdateManager(AccountManageInfo manager)

@@ -1,5 +1,8 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
+using DAL.Database;
+using DAL.Database.SqlServe;
 using Entity;
 using Model;
 
@@ -9,36 +12,43 @@ namespace SQLServerImp
     {
         public bool DeleteRecordData(Guid guid)
         {
-            throw new NotImplementedException("GoldTrade step 2: Account");
+            return Table.Delete<AccountRecordData>(guid);
         }
 
+        /// <summary>The game's record in effect now (the latest whose EffectTime has come).</summary>
         public AccountRecordData GetAccountRecordData(string gamecode)
         {
-            throw new NotImplementedException("GoldTrade step 2: Account");
+            return Table.Rows<AccountRecordData>(Connection.Query("SELECT * FROM AccountRecordData WHERE GameCode = @p0 AND EffectTime <= @p1 ORDER BY EffectTime DESC LIMIT 1", gamecode, DateTime.Now).Tables[0]).FirstOrDefault();
         }
         public AccountRecordData GetAccountRecordData(Guid gamecode)
         {
-            throw new NotImplementedException("GoldTrade step 2: Account");
+            return Table.Select<AccountRecordData>(gamecode);
         }
 
+        /// <summary>Records whose EffectTime lies from "StartTime" to "EndTime" (and of "GameCode").</summary>
         public IList<AccountRecordData> GetAccountRecordDataByTime(Dictionary<string, object> odata)
         {
-            throw new NotImplementedException("GoldTrade step 2: Account");
+            return Table.Rows<AccountRecordData>(AccountFilter.Columns(typeof(AccountRecordData), string.Empty, odata, "EffectTime").Query("SELECT * FROM AccountRecordData", " ORDER BY EffectTime").Tables[0]);
         }
 
+        /// <summary>Records whose columns equal the entries of odata.</summary>
         public IList<AccountRecordData> GetAllAccountRecordData(Dictionary<string, object> odata)
         {
-            throw new NotImplementedException("GoldTrade step 2: Account");
+            return Table.Rows<AccountRecordData>(AccountFilter.Columns(typeof(AccountRecordData), string.Empty, odata, "CreateTime").Query("SELECT * FROM AccountRecordData", " ORDER BY GameCode, EffectTime").Tables[0]);
         }
 
         public bool InsertRecordData(AccountRecordData data, SysUser user)
         {
-            throw new NotImplementedException("GoldTrade step 2: Account");
+            data.CreateUser = user == null ? string.Empty : user.Username;
+            data.CreateTime = DateTime.Now;
+            return Table.Insert(data);
         }
 
         public bool UpdateRecordData(AccountRecordData data, SysUser user)
         {
-            throw new NotImplementedException("GoldTrade step 2: Account");
+            data.CreateUser = user == null ? string.Empty : user.Username;
+            data.CreateTime = DateTime.Now;
+            return Table.Update(data);
         }
     }
 }

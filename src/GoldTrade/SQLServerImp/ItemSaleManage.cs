@@ -1,6 +1,9 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Data;
+using System.Linq;
+using DAL.Database;
 using DAL.Database.SqlServe;
 using Entity;
 using Model;
@@ -11,7 +14,19 @@ namespace SQLServerImp
     {
         public bool AddItemOrder(ItemOrderInfo order, IList<ItemOrderProduct> orderproduct)
         {
-            throw new NotImplementedException("GoldTrade step 2: Account");
+            return Table.Insert(order) && ProductsSave(order.Guid, orderproduct);
+        }
+
+        private static bool ProductsSave(Guid orderguid, IList<ItemOrderProduct> orderproduct)
+        {
+            Connection.Execute("DELETE FROM ItemOrderProduct WHERE OrderGuid = @p0", orderguid);
+            foreach (ItemOrderProduct product in orderproduct)
+            {
+                product.OrderGuid = orderguid;
+                if (!Table.Insert(product))
+                    return false;
+            }
+            return true;
         }
 
         public bool AddItemOrderLog(ItemOrderLog log)
@@ -31,11 +46,12 @@ namespace SQLServerImp
 
         public ItemAdmin AdminLogin(string username, string password)
         {
-            throw new NotImplementedException("GoldTrade step 2: Account");
+            return Table.Rows<ItemAdmin>(Connection.Query("SELECT Guid, UserName FROM ItemAdmin WHERE UserName = @p0 AND Password = @p1", username, password).Tables[0]).FirstOrDefault();
         }
 
         public bool DeleteItemOrder(Guid orderguid)
         {
+            Connection.Execute("DELETE FROM ItemOrderProduct WHERE OrderGuid = @p0", orderguid);
             return Table.Delete<ItemOrderInfo>(orderguid);
         }
 
@@ -51,12 +67,13 @@ namespace SQLServerImp
 
         public bool DeleteItemTypeInfo(Guid guid)
         {
-            throw new NotImplementedException("GoldTrade step 2: Account");
+            return Table.Delete<ItemTypeInfo>(guid);
         }
 
         public ItemOrder GetItemOrderDetail(Guid orderguid)
         {
-            throw new NotImplementedException("GoldTrade step 2: Account");
+            ItemOrderInfo info = Table.Select<ItemOrderInfo>(orderguid);
+            return info == null ? null : new ItemOrder { OrderInfo = info };
         }
 
         public ItemProductInfo GetItemProductInfo(Guid productguid)
@@ -66,72 +83,86 @@ namespace SQLServerImp
 
         public IList<ItemProductInfo> GetItemProductList(string gameservercode, string websitemark)
         {
-            throw new NotImplementedException("GoldTrade step 2: Account");
+            return Table.Rows<ItemProductInfo>(Connection.Query("SELECT * FROM ItemProductInfo WHERE GameServerCode = @p0 AND WebSiteMark = @p1 ORDER BY ItemShowIndex", gameservercode, websitemark).Tables[0]);
         }
 
         public IList<ItemProductInfo> GetItemProductList(string gameservercode, string websitemark, Guid typeguid)
         {
-            throw new NotImplementedException("GoldTrade step 2: Account");
+            return Table.Rows<ItemProductInfo>(Connection.Query("SELECT * FROM ItemProductInfo WHERE GameServerCode = @p0 AND WebSiteMark = @p1 AND ItemTypeGuid = @p2 ORDER BY ItemShowIndex", gameservercode, websitemark, typeguid).Tables[0]);
         }
 
         public ItemSaleConfig GetItemSaleConfigInfo(string gamecode, string websitemark)
         {
-            throw new NotImplementedException("GoldTrade step 2: Account");
+            return Table.Rows<ItemSaleConfig>(Connection.Query("SELECT * FROM ItemSaleConfig WHERE GameCode = @p0 AND WebSiteMark = @p1", gamecode, websitemark).Tables[0]).FirstOrDefault();
         }
 
         public IList<ItemSaleConfig> GetItemSaleConfigList()
         {
-            throw new NotImplementedException("GoldTrade step 2: Account");
+            return Table.Rows<ItemSaleConfig>(Connection.Query("SELECT * FROM ItemSaleConfig ORDER BY WebSiteMark, GameCode").Tables[0]);
         }
 
         public IList<ItemSaleConfig> GetItemSaleConfigList(string sitemark)
         {
-            throw new NotImplementedException("GoldTrade step 2: Account");
+            return Table.Rows<ItemSaleConfig>(Connection.Query("SELECT * FROM ItemSaleConfig WHERE WebSiteMark = @p0 ORDER BY GameCode", sitemark).Tables[0]);
         }
 
         public ItemTypeInfo GetItemTypeInfo(Guid guid)
         {
-            throw new NotImplementedException("GoldTrade step 2: Account");
+            return Table.Select<ItemTypeInfo>(guid);
         }
 
         public IList<ItemTypeInfo> GetItemTypeList(string gamecode)
         {
-            throw new NotImplementedException("GoldTrade step 2: Account");
+            return Table.Rows<ItemTypeInfo>(Connection.Query("SELECT * FROM ItemTypeInfo WHERE GameCode = @p0 ORDER BY TypeName", gamecode).Tables[0]);
         }
 
         public bool InsertItemTypeInfo(ItemTypeInfo info)
         {
-            throw new NotImplementedException("GoldTrade step 2: Account");
+            return Table.Insert(info);
         }
 
+        /// <summary>One page (PageNow from 1) of the orders that match hash (Model.ARule.ItemOrderInfo keys); count: all that match.</summary>
         public IList<ItemOrderInfo> SelectItemOrder(Hashtable hash, int PageSize, string PageNow, out int count)
         {
-            throw new NotImplementedException("GoldTrade step 2: Account");
+            AccountFilter filter = new AccountFilter();
+            foreach (DictionaryEntry e in hash)
+            {
+                string key = e.Key.ToString();
+                if (key == "CreateTimeStart")
+                    filter.Add("CreateTime", ">=", e.Value);
+                else if (key == "CreateTimeEnd")
+                    filter.Add("CreateTime", "<=", e.Value);
+                else
+                    filter.Add(key, "=", e.Value);
+            }
+            int page;
+            int.TryParse(PageNow, out page);
+            return Table.Rows<ItemOrderInfo>(filter.Page("SELECT *", "FROM ItemOrderInfo", "CreateTime DESC", PageSize, page, out count).Tables[0]);
         }
 
         public bool UpdataItemOrder(Hashtable hash, Guid Guid)
         {
-            throw new NotImplementedException("GoldTrade step 2: Account");
+            return Table.Update<ItemOrderInfo>(hash, Guid);
         }
 
         public bool UpdataItemOrder(Hashtable hash, IList<ItemOrderProduct> orderproduct, Guid Guid)
         {
-            throw new NotImplementedException("GoldTrade step 2: Account");
+            return Table.Update<ItemOrderInfo>(hash, Guid) && ProductsSave(Guid, orderproduct);
         }
 
         public bool UpdataItemProduct(Hashtable hash, Guid Guid)
         {
-            throw new NotImplementedException("GoldTrade step 2: Account");
+            return Table.Update<ItemProductInfo>(hash, Guid);
         }
 
         public bool UpdataItemSaleConfig(Hashtable hash, Guid Guid)
         {
-            throw new NotImplementedException("GoldTrade step 2: Account");
+            return Table.Update<ItemSaleConfig>(hash, Guid);
         }
 
         public bool UpdateItemTypeInfo(ItemTypeInfo info)
         {
-            throw new NotImplementedException("GoldTrade step 2: Account");
+            return Table.Update(info);
         }
     }
 }

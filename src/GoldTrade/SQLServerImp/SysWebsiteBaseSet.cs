@@ -96,7 +96,7 @@ namespace SQLServerImp
 
         public DataSet GetCountryList()
         {
-            throw new NotImplementedException("GoldTrade step 2: Sys");
+            return Table.List<CountryInfo>(null);
         }
 
         public DataSet GetProvinceList(Guid guid)

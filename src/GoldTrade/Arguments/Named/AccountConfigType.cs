@@ -4,7 +4,7 @@ namespace Arguments
     {
         public enum AccountConfigType
         {
-            密码,
+            密码 = 2,
         }
     }
 }

@@ -4,7 +4,7 @@ namespace Arguments
     {
         public enum AccountOperationType
         {
-            Add,
+            Add = 1,
             Modify,
             Delete,
         }

@@ -4,7 +4,7 @@ namespace Arguments
     {
         public enum ItemOrderState
         {
-            AlreadyMoney,
+            AlreadyMoney = 1,
             Sending,
             Completed,
             Blankout,

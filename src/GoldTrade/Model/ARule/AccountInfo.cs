@@ -53,13 +53,14 @@ namespace Model
             Discount,
             Discounts,
             账号GUID,
-            记录总数,
-            查询数据,
             SortAndIndexID,
             Guid,
-            Number,
-            Detail,
             Revision,
+            // output keys of AccountListSearch, other names of PageCount and RESULT
+            记录总数 = PageCount,
+            查询数据 = RESULT,
+            Number = PageCount,
+            Detail = RESULT,
         }
     }
 }
