@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Arguments;
 using BLL.CRM;
 using Entity;
 using Model;
@@ -27,6 +28,7 @@ namespace Example
             Stock(file);
             PL(file);
             Caching(file);
+            Account(file);
         }
 
         /// <summary>CRM: two players added, one given a task plan (by its level) and a visit that is checked; its tasks and log printed.</summary>
@@ -116,6 +118,34 @@ namespace Example
             Console.WriteLine("servers cached before the refresh: " + cached());
             BLL.CacheManager.ReInit_Sys();
             Console.WriteLine("servers cached after the refresh: " + cached());
+        }
+
+        /// <summary>A game account with two properties, sold through an account sale order.</summary>
+        private static void Account(string file)
+        {
+            SysUser user = new SysUser(new UserSystemInfo { Username = "kefu01", UserCode = "K01" });
+            BLL.Common.RunAtForm = true;
+            Entity.Account account = new Entity.Account { Guid = Guid.NewGuid(), RealID = "R-1001", ID = "hero01", AccountName = "hero01@mail", GameServerCode = "WOW-US-01", RoleName = "Thrall", RoleLevel = 80, SalePrice = 120m, Status = 1, WebSiteGuid = "site-1" };
+            account.Apvalues = new List<AccountPropertyValue>
+            {
+                new AccountPropertyValue { ConfigTypeName = "Race", Value = "Orc", Type = 1 },
+                new AccountPropertyValue { ConfigTypeName = "Password", Value = "s3cret", Type = (int)Arguments.Named.AccountConfigType.密码 },
+            };
+            Console.WriteLine("Account.Add: " + BLL.Account.Account.Add(account, user));
+
+            AccountSaleOrder order = new AccountSaleOrder { Guid = Guid.NewGuid(), AccountInfoGuid = account.Guid, Code = "AS-1001", FullName = "John Smith", PaypalEmail = "john@example.com", GameServerCode = "WOW-US-01", SaleTotalPrice = 120m };
+            Console.WriteLine("SaleOrder.Add: " + BLL.Account.SaleOrder.Add(order, user));
+            Console.WriteLine("SaleOrder.OrderPayMent: " + BLL.Account.SaleOrder.OrderPayMent(new PaymentPaypal { Guid = Guid.NewGuid(), GuidOrder = order.Guid, Price = 120m, PriceEmail = "john@example.com" }, user));
+            Console.WriteLine("SaleOrder.OrderComplete: " + BLL.Account.SaleOrder.OrderComplete(new AccountOrderHandleArgs { OrderGuid = order.Guid, Log = "delivered" }, user));
+
+            Entity.Account stored = BLL.Account.Account.AccountSelect(account.Guid);
+            Console.WriteLine("account " + stored.RealID + ": " + stored.RoleName + " level " + stored.RoleLevel + ", status " + stored.Status + ", price " + stored.SalePrice.ToString("0.00"));
+            foreach (AccountPropertyValue value in stored.Apvalues)
+                Console.WriteLine("  property " + value.ConfigTypeName + " = '" + value.Value + "'");
+            AccountSaleOrder sold = BLL.Account.SaleOrder.OrderInfoSelect(order.Guid);
+            Console.WriteLine("order " + sold.Code + ": status " + sold.Status + ", paid " + sold.Pay.Price.ToString("0.00") + " by " + sold.Pay.PriceEmail);
+            foreach (AccountOrderLog log in sold.Loglist)
+                Console.WriteLine("  log [" + log.OrderStatus + "] " + log.LogContent + " (" + log.CreateUsername + ")");
         }
     }
 }
