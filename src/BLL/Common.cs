@@ -286,7 +286,7 @@ namespace BLL
             string nxx = str.Substring(3, 3);
             string thou = str.Substring(6, 1);
             // 创建WebRequest实例.
-            HttpWebRequest request = (HttpWebRequest)WebRequest.Create("http://www.fonefinder.net/findome.php");
+            HttpWebRequest request = (HttpWebRequest)WebRequest.Create(System.Configuration.ConfigurationManager.AppSettings["TelLocatorUrl"]);
 
             //post参数
             string postStr = "npa=" + npa + "&nxx=" + nxx + "&thoublock=" + thou + "&usaquerytype=Search by Number";

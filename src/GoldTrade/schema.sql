@@ -579,6 +579,7 @@ CREATE TABLE LogHandleInfo (
     Command NVARCHAR(200),
     CreateTime DATETIME,
     Guid UNIQUEIDENTIFIER PRIMARY KEY,
+    LogContent BLOB,
     Username NVARCHAR(200)
 );
 CREATE TABLE ManageInfo (
@@ -632,7 +633,7 @@ CREATE TABLE OrderColorInfo (
     Guid UNIQUEIDENTIFIER PRIMARY KEY,
     OrderColor NVARCHAR(200),
     OrderItem NVARCHAR(200),
-    OrderSign NVARCHAR(200),
+    OrderSign BLOB,
     OrderSort INT,
     OrderStatus INT,
     OrderType INT,
@@ -1272,9 +1273,14 @@ CREATE TABLE StorageInInfo (
 );
 CREATE TABLE StorageOutInfo (
     Comments NVARCHAR(200),
+    CreateTime DATETIME,
+    CreateUsername NVARCHAR(200),
     FormType INT,
     Guid UNIQUEIDENTIFIER PRIMARY KEY,
     GuidGameAccountPart UNIQUEIDENTIFIER,
+    GuidOrder UNIQUEIDENTIFIER,
+    StorageAvg DECIMAL(18,4),
+    StorageType INT,
     TradeValue DECIMAL(18,4)
 );
 CREATE TABLE SysRemindInfo (
@@ -1316,7 +1322,9 @@ CREATE TABLE UserGiftsInfo (
     ImageByte NVARCHAR(200)
 );
 CREATE TABLE UserRoleRelation (
-    Guid UNIQUEIDENTIFIER PRIMARY KEY
+    Guid UNIQUEIDENTIFIER PRIMARY KEY,
+    GuidRole UNIQUEIDENTIFIER,
+    GuidUser UNIQUEIDENTIFIER
 );
 CREATE TABLE UserSystemInfo (
     CreateTime DATETIME,
@@ -1476,14 +1484,6 @@ CREATE TABLE ViewStockOrderInfo (
     WebUserArea NVARCHAR(200),
     WebUserName NVARCHAR(200)
 );
-CREATE TABLE Vote (
-    Guid UNIQUEIDENTIFIER PRIMARY KEY,
-    Status INT,
-    VoteItem INT,
-    VoteTitle NVARCHAR(200),
-    VoteType INT,
-    WebSiteMark NVARCHAR(200)
-);
 CREATE TABLE WOWAccountInfo (
     Guid UNIQUEIDENTIFIER PRIMARY KEY
 );
@@ -1514,9 +1514,12 @@ CREATE TABLE WebSiteFeedback (
     FeedbackContent NVARCHAR(200),
     FeedbackName NVARCHAR(200),
     FeedbackPost NVARCHAR(200),
+    FeedbackReturn NVARCHAR(200),
+    FeedbackReturnContent NVARCHAR(200),
     FeedbackUsername NVARCHAR(200),
     Guid UNIQUEIDENTIFIER PRIMARY KEY,
     GuidUserWeb UNIQUEIDENTIFIER,
+    Username NVARCHAR(200),
     WebSiteMark NVARCHAR(200),
     WebUserName NVARCHAR(200)
 );
@@ -1604,3 +1607,101 @@ CREATE TABLE WebSiteVoteResult (
     VoteResult INT,
     voteContent NVARCHAR(200)
 );
+-- Sys
+CREATE TABLE SysUserLoginCheck (
+    Guid UNIQUEIDENTIFIER PRIMARY KEY,
+    UserInfoGuid UNIQUEIDENTIFIER,
+    LastLoginTime DATETIME,
+    LoginIP NVARCHAR(200),
+    LoginCount INT,
+    LatestUpdatePwdTime DATETIME,
+    Remark NVARCHAR(200)
+);
+CREATE VIEW ViewUserRoleRelation AS
+    SELECT u.CreateTime, u.GuidDept, u.Password, r.Guid AS RoleGuid, r.RoleName, u.Status, u.UserCode, u.Guid AS UserGuid, u.Username
+    FROM UserRoleRelation x JOIN UserSystemInfo u ON u.Guid = x.GuidUser JOIN RoleInfo r ON r.Guid = x.GuidRole;
+CREATE VIEW ViewRoleGameServerRelation AS
+    SELECT x.Guid, x.GuidRole AS RoleGuid, r.RoleName, x.GameServerCode FROM RoleGameServerRelation x JOIN RoleInfo r ON r.Guid = x.GuidRole;
+CREATE VIEW ViewRoleSiteRaletion AS
+    SELECT x.Guid, x.GuidRole AS RoleGuid, r.RoleName, x.WebSiteMark FROM RoleSiteRaletion x JOIN RoleInfo r ON r.Guid = x.GuidRole;
+CREATE TABLE DealerInfo (
+    AccountBand NVARCHAR(200),
+    AccountCode NVARCHAR(200),
+    AccountName NVARCHAR(200),
+    Address NVARCHAR(200),
+    BirthdayTime DATETIME,
+    Booker NVARCHAR(200),
+    City NVARCHAR(200),
+    CommanyName NVARCHAR(200),
+    Comments NVARCHAR(200),
+    Country NVARCHAR(200),
+    CreateTime DATETIME,
+    Email NVARCHAR(200),
+    FeastDay DATETIME,
+    Fullname NVARCHAR(200),
+    Guid UNIQUEIDENTIFIER PRIMARY KEY,
+    Integral INT,
+    lastLogiinIp NVARCHAR(200),
+    lastLoginTime DATETIME,
+    LinkMan NVARCHAR(200),
+    LoginCount INT,
+    MSNQQ NVARCHAR(200),
+    Password NVARCHAR(200),
+    PhoneOne NVARCHAR(200),
+    PhoneTwo NVARCHAR(200),
+    Province NVARCHAR(200),
+    Status INT,
+    UserLevel NVARCHAR(200),
+    Username NVARCHAR(200),
+    UserType INT,
+    WebSiteMark NVARCHAR(200),
+    ZipCode NVARCHAR(200)
+);
+CREATE TABLE EmailServices (
+    FromEmail NVARCHAR(200),
+    Guid UNIQUEIDENTIFIER PRIMARY KEY,
+    Password NVARCHAR(200),
+    SmtpPort INT,
+    SmtpServer NVARCHAR(200),
+    UserName NVARCHAR(200),
+    WebSiteMark NVARCHAR(200)
+);
+CREATE TABLE DeptReportCost (
+    F_Cost DECIMAL(18,4),
+    F_CreateTime DATETIME,
+    F_DeptName NVARCHAR(200),
+    F_GameServerCode NVARCHAR(200),
+    F_Guid UNIQUEIDENTIFIER PRIMARY KEY,
+    F_Remark NVARCHAR(200),
+    F_WebSiteMark NVARCHAR(200)
+);
+CREATE TABLE WebSiteManage (
+    Guid UNIQUEIDENTIFIER PRIMARY KEY,
+    SiteManageCode NVARCHAR(200),
+    SiteManageName NVARCHAR(200)
+);
+CREATE TABLE StockUserGameLevel (
+    Guid UNIQUEIDENTIFIER PRIMARY KEY,
+    GUserInfoGuid UNIQUEIDENTIFIER,
+    GameLevelName NVARCHAR(200)
+);
+CREATE TABLE B2BPriceSet (
+    GameServerCode NVARCHAR(200),
+    Guid UNIQUEIDENTIFIER PRIMARY KEY,
+    PriceConfig DECIMAL(18,4),
+    UserGuid UNIQUEIDENTIFIER
+);
+CREATE TABLE B2BAdjustedData (
+    GameServerCode NVARCHAR(200) PRIMARY KEY,
+    AdjustedValue DECIMAL(18,4),
+    CreateTime DATETIME
+);
+CREATE VIEW ViewSiteGameInfo AS
+    SELECT w.GameCode, g.GameCoinMark, g.GameCoinUnit, g.Guid AS GameGuid, g.GameIndex, g.GameNameMain, g.GameNameMicro, g.GameNameOther, g.GameStatus,
+        w.GameSummary, w.Guid, w.SiteTypeStatus, w.WebSiteMark
+    FROM WebSiteGame w JOIN GameInfo g ON g.Code = w.GameCode;
+CREATE VIEW ViewWebUserInfo AS
+    SELECT i.AccountBand, i.AccountCode, i.AccountName, i.Address, i.BirthdayTime, i.City, i.CommanyName, i.Comments, i.Country, l.CreateTime, i.Email,
+        l.Fullname, l.Integral, l.lastLogiinIp, l.lastLoginTime, i.LinkMan, l.LoginCount, i.MSNQQ, l.Password, i.PhoneOne, i.PhoneTwo, i.Province, l.Status,
+        i.Guid AS UserInfoGuid, l.Guid AS UserLoginGuid, l.UserLevel, l.UserType, l.Username, l.WebSiteMark, i.ZipCode
+    FROM UserWebLogin l LEFT JOIN UserWebInfo i ON i.GuidUser = l.Guid;

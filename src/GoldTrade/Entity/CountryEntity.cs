@@ -8,6 +8,6 @@ namespace Entity
         public string CountryCNName { get; set; }
         public string CountryName { get; set; }
         public Guid Guid { get; set; }
-        public List<ProvinceEntity> ProvinceList { get; set; }
+        public List<ProvinceEntity> ProvinceList { get; set; } = new List<ProvinceEntity>();
     }
 }

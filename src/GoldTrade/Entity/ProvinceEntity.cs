@@ -6,7 +6,7 @@ namespace Entity
 {
     public class ProvinceEntity
     {
-        public List<CityInfo> CityList { get; set; }
+        public List<CityInfo> CityList { get; set; } = new List<CityInfo>();
         public Guid CountryGuid { get; set; }
         public Guid Guid { get; set; }
         public string ProvinceCNName { get; set; }

@@ -1,7 +1,7 @@
 namespace MailModel
 {
-    public class MailTaskType
+    public enum MailTaskType
     {
-        public static int Immediate { get; set; }
+        Immediate,
     }
 }

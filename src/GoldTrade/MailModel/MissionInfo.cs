@@ -19,10 +19,10 @@ namespace MailModel
         public string Body { get; set; }
         public bool IsBodyHtml { get; set; }
         public Guid OrderGuid { get; set; }
-        public string OrderType { get; set; }
+        public OrderType OrderType { get; set; }
         public string[] SendToList { get; set; }
         public string Subject { get; set; }
-        public int TaskType { get; set; }
+        public MailTaskType TaskType { get; set; }
         public string WebSiteMark { get; set; }
     }
 }

@@ -1,7 +1,7 @@
 namespace MailModel
 {
-    public class OrderType
+    public enum OrderType
     {
-        public static string Sale { get; set; }
+        Sale,
     }
 }

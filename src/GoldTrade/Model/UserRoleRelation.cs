@@ -5,5 +5,7 @@ namespace Model
     public class UserRoleRelation
     {
         public Guid Guid { get; set; }
+        public Guid GuidRole { get; set; }
+        public Guid GuidUser { get; set; }
     }
 }

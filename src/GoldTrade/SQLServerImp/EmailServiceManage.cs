@@ -1,4 +1,6 @@
 using System;
+using DAL.Database.SqlServe;
+using System.Collections;
 using System.Collections.Generic;
 using Model;
 
@@ -8,31 +10,32 @@ namespace SQLServerImp
     {
         public int AddEmailService(EmailServices model)
         {
-            throw new NotImplementedException("GoldTrade step 2: Sys");
+            return Table.Insert(model) ? 1 : 0;
         }
 
         public int DeleteEmailService(Guid Eguid)
         {
-            throw new NotImplementedException("GoldTrade step 2: Sys");
+            return Table.Delete<EmailServices>(Eguid) ? 1 : 0;
         }
 
         public EmailServices GetModel(string websitemark)
         {
-            throw new NotImplementedException("GoldTrade step 2: Sys");
+            List<EmailServices> list = Table.Rows<EmailServices>(Table.List<EmailServices>(new Hashtable { { "WebSiteMark", websitemark } }).Tables[0]);
+            return list.Count == 0 ? null : list[0];
         }
         public EmailServices GetModel(Guid websitemark)
         {
-            throw new NotImplementedException("GoldTrade step 2: Sys");
+            return Table.Select<EmailServices>(websitemark);
         }
 
         public List<EmailServices> GetServiceList()
         {
-            throw new NotImplementedException("GoldTrade step 2: Sys");
+            return Table.Rows<EmailServices>(Table.List<EmailServices>(null).Tables[0]);
         }
 
         public int UpdateEmailService(EmailServices model)
         {
-            throw new NotImplementedException("GoldTrade step 2: Sys");
+            return Table.Update(model) ? 1 : 0;
         }
     }
 }

@@ -35,7 +35,7 @@ namespace SQLServerImp
 
         public DataTable getB2BUser(Hashtable wherelist)
         {
-            throw new NotImplementedException("GoldTrade step 2: Sys");
+            return new SysSql().Equal(wherelist).Table("SELECT * FROM B2BPriceSet");
         }
 
         public DataTable getb2bPriceXML(Guid UserGuid)

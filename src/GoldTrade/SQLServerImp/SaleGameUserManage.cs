@@ -1,4 +1,5 @@
 using System;
+using DAL.Database;
 using System.Collections;
 using System.Collections.Generic;
 using System.Data;
@@ -16,27 +17,33 @@ namespace SQLServerImp
 
         public DataSet GetStockUserGameLevel(Guid userInfoGuid)
         {
-            throw new NotImplementedException("GoldTrade step 2: Sys");
+            return Connection.Query("SELECT Guid, GUserInfoGuid, GameLevelName FROM StockUserGameLevel WHERE GUserInfoGuid = @p0", userInfoGuid);
         }
 
         public DataTable GetStorageStat(string gamecode)
         {
-            throw new NotImplementedException("GoldTrade step 2: Sys");
+            // the web users' storage on each server of the game
+            return new SysSql().And("GameServerCode LIKE {0} || '%'", gamecode).Table("SELECT GameServerCode, COUNT(DISTINCT GuidUser) AS UserCount,"
+                + " TOTAL(GameServerStroageValue) AS StorageValue, IFNULL(AVG(GameServerStoragePrice), 0.0) AS StoragePrice FROM UserWebGameServer",
+                "GROUP BY GameServerCode ORDER BY GameServerCode");
         }
 
         public DataSet GetUserInfo(Hashtable wherelist)
         {
-            throw new NotImplementedException("GoldTrade step 2: Sys");
+            return new SysSql().Equal(wherelist).Set("SELECT * FROM UserWebInfo");
         }
 
         public DataSet GetUserInfoByGuidList(List<Guid> list)
         {
-            throw new NotImplementedException("GoldTrade step 2: Sys");
+            return new SysSql().In("GuidUser", list).Set("SELECT * FROM UserWebInfo");
         }
 
         public DataSet GetUserWebInfoByGuids(string ids)
         {
-            throw new NotImplementedException("GoldTrade step 2: Sys");
+            // ids: 'guid','guid',...
+            List<Guid> list = new List<Guid>();
+            foreach (string id in ids.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries)) list.Add(new Guid(id.Trim().Trim('\'')));
+            return GetUserInfoByGuidList(list);
         }
 
         public bool InsertUserWebInfo(UserWebInfo userWebInfo)
@@ -56,7 +63,10 @@ namespace SQLServerImp
 
         public DataSet SelectUserWebGameServerList(Hashtable wherelist)
         {
-            return Table.List<UserWebGameServer>(wherelist);
+            // "Gamecode" picks the servers of a game: their codes begin with it
+            Hashtable where = (Hashtable)wherelist.Clone();
+            where.Remove(Model.ARule.UserWebGameServer.Gamecode);
+            return new SysSql().Equal(where).AndIf("GameServerCode LIKE {0} || '%'", wherelist[Model.ARule.UserWebGameServer.Gamecode]).Set("SELECT * FROM UserWebGameServer");
         }
 
         public DataSet SelectUserWebInfoList(Hashtable wherelist)
@@ -76,22 +86,29 @@ namespace SQLServerImp
 
         public DataSet SelectViewUserInfo(Hashtable wherelist, out int recordcount, int PageSize, int PageIndex)
         {
-            throw new NotImplementedException("GoldTrade step 2: Sys");
+            return SelectViewUserInfoWithSort(wherelist, out recordcount, PageSize, PageIndex, 0);
         }
 
         public DataSet SelectViewUserInfoWithSort(Hashtable wherelist, out int recordcount, int PageSize, int PageIndex, int sortCol)
         {
-            throw new NotImplementedException("GoldTrade step 2: Sys");
+            // one page (PageIndex counts from 1) in the order of the sortCol-th column (0: newest first)
+            SysSql sql = ViewWebUserWhere(wherelist);
+            recordcount = Convert.ToInt32(sql.Table("SELECT COUNT(*) FROM ViewWebUserInfo").Rows[0][0]);
+            return sql.Set("SELECT * FROM ViewWebUserInfo", "ORDER BY " + (sortCol > 0 ? sortCol.ToString() : "CreateTime DESC")
+                + (PageSize > 0 ? " LIMIT " + PageSize + " OFFSET " + (Math.Max(PageIndex, 1) - 1) * PageSize : string.Empty));
         }
 
         public DataSet SelectViewWebUserInfo(Hashtable wherelist, int count)
         {
-            throw new NotImplementedException("GoldTrade step 2: Sys");
+            // count > 0: the newest count users only
+            return ViewWebUserWhere(wherelist).Set("SELECT * FROM ViewWebUserInfo", "ORDER BY CreateTime DESC" + (count > 0 ? " LIMIT " + count : string.Empty));
         }
 
         public bool UpdateStockUserGameLevel(List<StockUserGameLevel> userGameLevel)
         {
-            throw new NotImplementedException("GoldTrade step 2: Sys");
+            foreach (StockUserGameLevel level in userGameLevel)
+                if (!(Table.Select<StockUserGameLevel>(level.Guid) == null ? Table.Insert(level) : Table.Update(level))) return false;
+            return true;
         }
 
         public bool UpdateUserWebInfo(Hashtable wherelist, Guid Guid)
@@ -101,12 +118,40 @@ namespace SQLServerImp
 
         public bool UpdateUserWebLogin(Hashtable wherelist, Guid loginGuid)
         {
-            return Table.Update<UserWebLogin>(wherelist, loginGuid);
+            // the BLL names the last login IP LastLoginIp; its column is lastLogiinIp
+            Hashtable values = new Hashtable();
+            foreach (DictionaryEntry e in wherelist) values[e.Key.ToString() == "LastLoginIp" ? "lastLogiinIp" : e.Key] = e.Value;
+            return Table.Update<UserWebLogin>(values, loginGuid);
         }
 
         public decimal UserWebGameServerStorageGet(string gameservercode)
         {
             throw new NotImplementedException("GoldTrade step 2: Gold/Stock");
+        }
+   
+        /// <summary>
+        /// The filter of ViewWebUserInfo: lists give IN; WebSite is the site mark, QQ the MSN/QQ
+        /// number, UserTypes the user types, CreateTimeStart/End bound CreateTime, and the game
+        /// server codes (GameServerStorageGameCode, or GameCode) pick the users storing on them (a
+        /// single code as a prefix).
+        /// </summary>
+        private static SysSql ViewWebUserWhere(Hashtable wherelist)
+        {
+            SysSql sql = new SysSql();
+            Hashtable where = new Hashtable();
+            foreach (DictionaryEntry e in wherelist)
+            {
+                string key = e.Key.ToString();
+                if (key == "CreateTimeStart") sql.AndIf("CreateTime >= {0}", e.Value);
+                else if (key == "CreateTimeEnd") sql.AndIf("CreateTime <= {0}", e.Value);
+                else if (key == "GameServerStorageGameCode" || key == "GameCode")
+                {
+                    if (e.Value is string) sql.AndIf("UserLoginGuid IN (SELECT GuidUser FROM UserWebGameServer WHERE GameServerCode LIKE {0} || '%')", e.Value);
+                    else if (e.Value != null) sql.AndList("UserLoginGuid IN (SELECT GuidUser FROM UserWebGameServer WHERE GameServerCode IN ({0}))", (IEnumerable)e.Value);
+                }
+                else where[key == "WebSite" ? "WebSiteMark" : key == "QQ" ? "MSNQQ" : key == "UserTypes" ? "UserType" : key] = e.Value;
+            }
+            return sql.Equal(where);
         }
     }
 }

@@ -66,7 +66,8 @@ namespace SQLServerImp
 
         public DataTable GetSaleOrderTotalValueFormGameCode(int state)
         {
-            throw new NotImplementedException("GoldTrade step 2: Sys");
+            // the coin of the sale orders in that state, a server
+            return new SysSql().And("Status = {0}", state).Table("SELECT GameServerCode, TOTAL(SaleTotalValue) AS TotalValue FROM SaleOrderInfo", "GROUP BY GameServerCode");
         }
 
         public List<SaleOrderInfo> GetUnUsualSaleOrders(Dictionary<string, object> condition)
@@ -341,7 +342,7 @@ namespace SQLServerImp
 
         public DataSet SelectSaleOrderNoteListByType(int[] type)
         {
-            throw new NotImplementedException("GoldTrade step 2: Sys");
+            return new SysSql().In("NoteType", type).Set("SELECT * FROM SaleOrderNote");
         }
 
         public DataSet SelectSaleOrderProductList(Hashtable ht)

@@ -1,4 +1,5 @@
 using System;
+using DAL.Database;
 using System.Collections;
 using System.Collections.Generic;
 using System.Data;
@@ -17,7 +18,8 @@ namespace SQLServerImp
 
         public bool DeleteWebSiteVoteInfoAndResult(Guid m_Guid)
         {
-            throw new NotImplementedException("GoldTrade step 2: Sys");
+            Connection.Execute("DELETE FROM WebSiteVoteResult WHERE GuidVote = @p0", m_Guid);
+            return Table.Delete<WebSiteVoteInfo>(m_Guid);
         }
 
         public bool DeleteWebSiteVoteResult(Guid resultguid)
@@ -32,7 +34,10 @@ namespace SQLServerImp
 
         public bool InsertWebSiteVoteInfo(Vote vote)
         {
-            return Table.Insert(vote);
+            // the vote's own columns go to WebSiteVoteInfo
+            WebSiteVoteInfo info = new WebSiteVoteInfo();
+            Table.Copy(vote, info);
+            return Table.Insert(info);
         }
         public bool InsertWebSiteVoteInfo(WebSiteVoteInfo vote)
         {
@@ -41,7 +46,7 @@ namespace SQLServerImp
 
         public bool InsertWebSiteVoteInfoAndResult(Vote m_WebSiteVoteInfo)
         {
-            return Table.Insert(m_WebSiteVoteInfo);
+            return InsertWebSiteVoteInfo(m_WebSiteVoteInfo) && InsertResults(m_WebSiteVoteInfo.Guid, m_WebSiteVoteInfo.ResultList);
         }
 
         public bool InsertWebSiteVoteResult(WebSiteVoteResult resultinfo)
@@ -51,12 +56,23 @@ namespace SQLServerImp
 
         public DataSet SelectWebSiteFeedbackList(Hashtable m_Hashtable, Guid GuidUserWeb)
         {
-            throw new NotImplementedException("GoldTrade step 2: Sys");
+            // the caller sends the time range under CreateTime (start) and FeedbackContent (end); the
+            // web user's name comes from his login
+            return new SysSql().AndIf("f.WebSiteMark = {0}", m_Hashtable[ARule.WebSiteFeedback.WebSiteMark])
+                .AndIf("f.CreateTime >= {0}", m_Hashtable[ARule.WebSiteFeedback.CreateTime]).AndIf("f.CreateTime <= {0}", m_Hashtable[ARule.WebSiteFeedback.FeedbackContent])
+                .AndIf("f.GuidUserWeb = {0}", GuidUserWeb == Guid.Empty ? null : (object)GuidUserWeb)
+                .Set("SELECT f.CreateIP, f.WebSiteMark, f.FeedbackUsername, f.CreateTime, f.FeedbackName, f.FeedbackContent, f.FeedbackPost, f.Guid, f.GuidUserWeb,"
+                + " IFNULL(l.Username, f.WebUserName) AS WebUserName FROM WebSiteFeedback f LEFT JOIN UserWebLogin l ON l.Guid = f.GuidUserWeb", "ORDER BY f.CreateTime DESC");
         }
 
         public DataSet SelectWebSiteFeedbackList(Hashtable htArgs)
         {
-            return Table.List<WebSiteFeedback>(htArgs);
+            // TimeStart and TimeEnd bound CreateTime
+            Hashtable where = (Hashtable)htArgs.Clone();
+            where.Remove(ARule.WebSiteFeedback.TimeStart);
+            where.Remove(ARule.WebSiteFeedback.TimeEnd);
+            return new SysSql().Equal(where).AndIf("CreateTime >= {0}", htArgs[ARule.WebSiteFeedback.TimeStart])
+                .AndIf("CreateTime <= {0}", htArgs[ARule.WebSiteFeedback.TimeEnd]).Set("SELECT * FROM WebSiteFeedback");
         }
 
         public DataTable SelectWebSiteVoteInfoList(Hashtable m_Hashtable)
@@ -86,7 +102,22 @@ namespace SQLServerImp
 
         public bool UpdateWebSiteVoteInfoAndResult(Hashtable m_Hashtable, Guid Guid, IList<WebSiteVoteResult> m_ResultList)
         {
-            throw new NotImplementedException("GoldTrade step 2: Sys");
+            // the vote's columns, and the list (when given) replaces its results
+            if (!Table.Update<WebSiteVoteInfo>(m_Hashtable, Guid)) return false;
+            if (m_ResultList == null) return true;
+            Connection.Execute("DELETE FROM WebSiteVoteResult WHERE GuidVote = @p0", Guid);
+            return InsertResults(Guid, m_ResultList);
+        }
+   
+        private static bool InsertResults(Guid vote, IList<WebSiteVoteResult> results)
+        {
+            if (results != null)
+                foreach (WebSiteVoteResult result in results)
+                {
+                    result.GuidVote = vote;
+                    if (!Table.Insert(result)) return false;
+                }
+            return true;
         }
     }
 }

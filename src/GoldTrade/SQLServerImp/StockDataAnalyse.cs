@@ -7,7 +7,8 @@ namespace SQLServerImp
     {
         public DataSet SelectStockOrderValueFromServerCode(int[] state)
         {
-            throw new NotImplementedException("GoldTrade step 2: Sys");
+            // the coin of the stock orders in those states, a server
+            return new SysSql().In("Status", state).Set("SELECT GameServerCode, TOTAL(StockTotalValue) AS StockValue FROM StockOrderInfo", "GROUP BY GameServerCode");
         }
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using DAL.Database;
 using System.Collections;
 using System.Data;
 using DAL.Database.SqlServe;
@@ -15,12 +16,12 @@ namespace SQLServerImp
 
         public bool DeleteGameProfessionInfo(Guid infoguid)
         {
-            throw new NotImplementedException("GoldTrade step 2: Sys");
+            return Table.Delete<PLGameProfession>(infoguid);
         }
 
         public int GetGameServerID()
         {
-            throw new NotImplementedException("GoldTrade step 2: Sys");
+            return Convert.ToInt32(Connection.Scalar("SELECT IFNULL(MAX(ItemID), 0) + 1 FROM GameServerInfo"));
         }
 
         public bool InsertGameInfo(GameInfo gameinfo)
@@ -40,7 +41,7 @@ namespace SQLServerImp
 
         public DataSet SelectGameProfessionList(string gamecode)
         {
-            throw new NotImplementedException("GoldTrade step 2: Sys");
+            return Table.List<PLGameProfession>(new Hashtable { { "GameCode", gamecode } });
         }
 
         public DataSet SelectGameServerInfoList(Hashtable ht)
@@ -50,12 +51,15 @@ namespace SQLServerImp
 
         public DataSet SelectGameServerInfoLists(Hashtable table)
         {
-            throw new NotImplementedException("GoldTrade step 2: Sys");
+            // the servers of a game: their codes begin with the game code
+            SysSql sql = new SysSql();
+            if (table.ContainsKey(Model.ARule.GameServerInfo.Code)) sql.And("Code LIKE {0} || '%'", table[Model.ARule.GameServerInfo.Code]);
+            return sql.Set("SELECT * FROM GameServerInfo");
         }
 
         public bool UpdataGameProfessionInfo(Guid Guid, string ProfessionName)
         {
-            throw new NotImplementedException("GoldTrade step 2: Sys");
+            return Table.Update<PLGameProfession>(new Hashtable { { "ProfessionName", ProfessionName } }, Guid);
         }
 
         public bool UpdateGameInfo(Hashtable updateFields, Guid Guid)

@@ -151,7 +151,8 @@ namespace SQLServerImp
 
         public DataSet SelectStorageValueFromGameServerCode()
         {
-            throw new NotImplementedException("GoldTrade step 2: Sys");
+            // the coin left in storage a server
+            return new SysSql().Set("SELECT GameServerCode, TOTAL(StorageValue) AS StorageValue FROM GameAccountPartInfo", "GROUP BY GameServerCode");
         }
 
         public DataSet SelectViewGameAccountPartInfo(Hashtable ht)
@@ -166,7 +167,8 @@ namespace SQLServerImp
 
         public DataSet SelectWebSiteFlowStats(Dictionary<string, object> select)
         {
-            throw new NotImplementedException("GoldTrade step 2: Sys");
+            // StartTime/EndTime bound TimePoint
+            return new SysSql().Range("TimePoint", select).Equal(select, "", "WebSiteMark", "OperatorName").Set("SELECT * FROM WebSiteFlowStats", "ORDER BY TimePoint");
         }
 
         public DataTable StoragePartInfoSerach(Dictionary<string, object> _dic)

@@ -1,4 +1,5 @@
 using System;
+using DAL.Database;
 using System.Collections;
 using System.Collections.Generic;
 using System.Data;
@@ -26,7 +27,15 @@ namespace SQLServerImp
 
         public bool CopyWebSiteScriptList(IList<WebSiteScript> _scriptlist)
         {
-            throw new NotImplementedException("GoldTrade step 2: Sys");
+            // each script is stored again as a new row
+            foreach (WebSiteScript script in _scriptlist)
+            {
+                WebSiteScript copy = new WebSiteScript();
+                Table.Copy(script, copy);
+                copy.Guid = Guid.NewGuid();
+                if (!Table.Insert(copy)) return false;
+            }
+            return true;
         }
 
         public bool DeleteCity(Guid guid)
@@ -56,7 +65,7 @@ namespace SQLServerImp
 
         public bool DeleteWebSiteManage(Guid m_Guid)
         {
-            throw new NotImplementedException("GoldTrade step 2: Sys");
+            return Table.Delete<WebSiteManage>(m_Guid);
         }
 
         public bool DeleteWebSiteNewsInfo(Guid newsguid)
@@ -86,22 +95,22 @@ namespace SQLServerImp
 
         public DataSet GetCityList(Guid guid)
         {
-            throw new NotImplementedException("GoldTrade step 2: Sys");
+            return Table.List<CityInfo>(new Hashtable { { "ProvinceGuid", guid } });
         }
 
         public DataSet GetCountryAndCityList()
         {
-            throw new NotImplementedException("GoldTrade step 2: Sys");
+            return Connection.Query("SELECT * FROM CountryInfo; SELECT * FROM ProvinceInfo; SELECT * FROM CityInfo");
         }
 
         public DataSet GetCountryList()
         {
-            throw new NotImplementedException("GoldTrade step 2: Sys");
+            return Table.List<CountryInfo>(null);
         }
 
         public DataSet GetProvinceList(Guid guid)
         {
-            throw new NotImplementedException("GoldTrade step 2: Sys");
+            return Table.List<ProvinceInfo>(new Hashtable { { "CountryGuid", guid } });
         }
 
         public bool InsertWebSiteBaseInfo(WebSiteBaseInfo baseinfo)
@@ -126,7 +135,9 @@ namespace SQLServerImp
 
         public bool InsertWebSiteManage(WebSiteManage m_SiteType)
         {
-            throw new NotImplementedException("GoldTrade step 2: Sys");
+            // the model's WebGuid is the row's Guid
+            return Connection.Execute("INSERT INTO WebSiteManage (Guid, SiteManageCode, SiteManageName) VALUES (@p0, @p1, @p2)",
+                m_SiteType.WebGuid, m_SiteType.SiteManageCode, m_SiteType.SiteManageName) > 0;
         }
 
         public bool InsertWebSiteNewsInfo(WebSiteNewsInfo newsinfo)
@@ -156,17 +167,18 @@ namespace SQLServerImp
 
         public IList<RoleSiteRaletion> SearchRoleSiteRaletionBySite(string websitemark)
         {
-            throw new NotImplementedException("GoldTrade step 2: Sys");
+            return Table.Rows<RoleSiteRaletion>(Table.List<RoleSiteRaletion>(new Hashtable { { "WebSiteMark", websitemark } }).Tables[0]);
         }
 
         public DataSet SelectSiteGameInfoList(string websitemark)
         {
-            throw new NotImplementedException("GoldTrade step 2: Sys");
+            return Table.List<ViewSiteGameInfo>(new Hashtable { { "WebSiteMark", websitemark } });
         }
 
         public DataSet SelectSiteGameInfoList(string websitemark, IList<string> GameAndServerList)
         {
-            throw new NotImplementedException("GoldTrade step 2: Sys");
+            // only the games in the operator's list (held in lower case)
+            return new SysSql().And("WebSiteMark = {0}", websitemark).In("LOWER(GameCode)", GameAndServerList).Set("SELECT * FROM ViewSiteGameInfo");
         }
 
         public WebSiteBaseInfo SelectWebSiteBaseInfo(Guid baseguid)
@@ -176,7 +188,8 @@ namespace SQLServerImp
 
         public DataSet SelectWebSiteBaseInfoList(Hashtable htable)
         {
-            return Table.List<WebSiteBaseInfo>(htable);
+            // the BLL names the site filter "SiteMark"
+            return new SysSql().AndIf("WebSiteMark = {0}", htable["SiteMark"]).Set("SELECT * FROM WebSiteBaseInfo");
         }
 
         public WebSiteCDK SelectWebSiteCDK(Guid guid)
@@ -211,7 +224,7 @@ namespace SQLServerImp
 
         public DataSet SelectWebSiteManageList(Hashtable ht)
         {
-            throw new NotImplementedException("GoldTrade step 2: Sys");
+            return new SysSql().Equal(ht).Set("SELECT * FROM WebSiteManage");
         }
 
         public WebSiteNewsInfo SelectWebSiteNewsInfo(Guid newsguid)
@@ -226,7 +239,11 @@ namespace SQLServerImp
 
         public DataSet SelectWebSiteNewsInfoList(Hashtable ht, int pagesize, int pagestart, int pageend, ref int pagesum)
         {
-            throw new NotImplementedException("GoldTrade step 2: Sys");
+            // rows pagestart to pageend (counting from 1) of the newest news; pagesum is the number of pages
+            SysSql sql = new SysSql().Equal(ht);
+            int count = Convert.ToInt32(sql.Table("SELECT COUNT(*) FROM WebSiteNewsInfo").Rows[0][0]);
+            pagesum = pagesize <= 0 ? 1 : (count + pagesize - 1) / pagesize;
+            return sql.Set("SELECT * FROM WebSiteNewsInfo", "ORDER BY NewsTime DESC LIMIT " + Math.Max(pageend - pagestart + 1, 0) + " OFFSET " + Math.Max(pagestart - 1, 0));
         }
 
         public DataSet SelectWebSiteNewsTypeList(Hashtable ht)
@@ -286,12 +303,17 @@ namespace SQLServerImp
 
         public bool UpdateWebSiteInfo(WebSiteInfo site, Dictionary<Guid, string> rolelist)
         {
-            throw new NotImplementedException("GoldTrade step 2: Sys");
+            // the site's row, and the roles given are the ones that hold the site
+            if (!Table.Update(site)) return false;
+            Connection.Execute("DELETE FROM RoleSiteRaletion WHERE WebSiteMark = @p0", site.SiteMark);
+            foreach (Guid role in rolelist.Keys)
+                if (!Table.Insert(new RoleSiteRaletion { Guid = Guid.NewGuid(), GuidRole = role, WebSiteMark = site.SiteMark })) return false;
+            return true;
         }
 
         public bool UpdateWebSiteManage(Hashtable where, Guid WebGuid)
         {
-            throw new NotImplementedException("GoldTrade step 2: Sys");
+            return Table.Update<WebSiteManage>(where, WebGuid);
         }
 
         public bool UpdateWebSiteNewsInfo(Hashtable ht, Guid Guid)
@@ -321,17 +343,29 @@ namespace SQLServerImp
 
         public void UserWebGameServerStorageChecked(List<Guid> guidList, Guid UserGuid, string GameCode)
         {
-            throw new NotImplementedException("GoldTrade step 2: Sys");
+            // the user's servers of the game that were not just set are dropped
+            new SysSql().And("GuidUser = {0}", UserGuid).And("GameServerCode LIKE {0} || '%'", GameCode).In("Guid", guidList, true).Execute("DELETE FROM UserWebGameServer");
         }
 
         public bool WebSiteGameSet(string mark, IList<WebSiteGame> webgamelist)
         {
-            throw new NotImplementedException("GoldTrade step 2: Sys");
+            // the list replaces the site's games
+            Connection.Execute("DELETE FROM WebSiteGame WHERE LOWER(WebSiteMark) = @p0", mark);
+            foreach (WebSiteGame game in webgamelist)
+            {
+                if (game.Guid == Guid.Empty) game.Guid = Guid.NewGuid();
+                if (!Table.Insert(game)) return false;
+            }
+            return true;
         }
 
         public bool WebUserStorageInsert(UserWebGameServer info)
         {
-            return Table.Insert(info);
+            // a user's server is stored once: an existing row of that user and server is updated
+            object guid = Connection.Scalar("SELECT Guid FROM UserWebGameServer WHERE GuidUser = @p0 AND GameServerCode = @p1", info.GuidUser, info.GameServerCode);
+            if (guid == null) return Table.Insert(info);
+            info.Guid = (Guid)guid;
+            return Table.Update(info);
         }
     }
 }

@@ -27,7 +27,9 @@ namespace SQLServerImp
 
         public EmailTask SelectEmailTask(string strIndex, string WebSiteMark)
         {
-            throw new NotImplementedException("GoldTrade step 2: Sys");
+            // the site's task of that name
+            DataTable table = Table.List<EmailTask>(new Hashtable { { "MailTaskName", strIndex }, { "WebSiteMark", WebSiteMark } }).Tables[0];
+            return table.Rows.Count == 0 ? null : Table.Fill(new EmailTask(), table.Rows[0]);
         }
 
         public DataSet SelectEmailTaskList(Hashtable ht)
@@ -42,7 +44,9 @@ namespace SQLServerImp
 
         public DataSet getSaleOrderEmail(string[] TaskMarks)
         {
-            throw new NotImplementedException("GoldTrade step 2: Sys");
+            // the sites' orders still waiting for payment that have had no mail yet
+            return new SysSql().In("WebSiteMark", TaskMarks).And("Status = {0}", Arguments.Named.SaleOrderStatus.WaitPayment)
+                .And("Guid NOT IN (SELECT OrderGuid FROM SaleOrderEmailInfo WHERE OrderGuid IS NOT NULL)").Set("SELECT * FROM SaleOrderInfo");
         }
     }
 }

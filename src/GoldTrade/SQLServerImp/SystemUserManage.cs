@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Data;
+using DAL.Database;
 using DAL.Database.SqlServe;
 using Model;
 
@@ -11,12 +12,14 @@ namespace SQLServerImp
     {
         public bool AddRole(RoleInfo m_RoleInfo, IList<RoleModuleRelation> roleModuleRelation, IList<RoleSiteRaletion> roleSiteRaletion, IList<RoleGameServerRelation> roleGameServerRelation)
         {
-            throw new NotImplementedException("GoldTrade step 2: Sys");
+            if (!Table.Insert(m_RoleInfo)) return false;
+            return InsertRelations(roleModuleRelation, roleSiteRaletion, roleGameServerRelation);
         }
 
         public bool DeleteDeptInfo(DeptInfo deptinfo)
         {
-            throw new NotImplementedException("GoldTrade step 2: Sys");
+            // the department and the ones below it, whose codes begin with its code
+            return Connection.Execute("DELETE FROM DeptInfo WHERE Guid = @p0 OR DeptCode LIKE @p1 || '%'", deptinfo.Guid, deptinfo.DeptCode) > 0;
         }
 
         public bool DeleteModuleInfo(Guid m_Guid)
@@ -26,12 +29,14 @@ namespace SQLServerImp
 
         public bool DeleteRelationByModuleGuid(Guid m_guid)
         {
-            throw new NotImplementedException("GoldTrade step 2: Sys");
+            return Connection.Execute("DELETE FROM RoleModuleRelation WHERE GuidModule = @p0", m_guid) >= 0;
         }
 
         public bool DeleteRole(List<Guid> m_Guid)
         {
-            throw new NotImplementedException("GoldTrade step 2: Sys");
+            foreach (string table in new string[] { "RoleModuleRelation", "RoleSiteRaletion", "RoleGameServerRelation", "UserRoleRelation" })
+                new SysSql().In("GuidRole", m_Guid).Execute("DELETE FROM " + table);
+            return new SysSql().In("Guid", m_Guid).Execute("DELETE FROM RoleInfo") > 0;
         }
         public bool DeleteRole(Guid m_Guid)
         {
@@ -40,7 +45,7 @@ namespace SQLServerImp
 
         public void DeleteUserLoginCheck(Guid Guid)
         {
-            throw new NotImplementedException("GoldTrade step 2: Sys");
+            Connection.Execute("DELETE FROM SysUserLoginCheck WHERE UserInfoGuid = @p0", Guid);
         }
 
         public bool DeleteUserRoleRelation(Guid Guid)
@@ -54,12 +59,20 @@ namespace SQLServerImp
         }
         public bool DeleteUserSystemInfo(List<Guid> Guid)
         {
-            throw new NotImplementedException("GoldTrade step 2: Sys");
+            return new SysSql().In("Guid", Guid).Execute("DELETE FROM UserSystemInfo") > 0;
         }
 
         public string GetPassWordByUserEmail(string userEmail, string username, string webSiteMark, int num)
         {
-            throw new NotImplementedException("GoldTrade step 2: Sys");
+            // the web user of that site, name and e-mail gets the number as new password, salted as
+            // the web users' passwords are
+            object guid = Connection.Scalar("SELECT l.Guid FROM UserWebLogin l JOIN UserWebInfo i ON i.GuidUser = l.Guid"
+                + " WHERE l.WebSiteMark = @p0 AND l.Username = @p1 AND i.Email = @p2", webSiteMark, username, userEmail);
+            if (guid == null) return null;
+            string password = num.ToString(), salt = DateTime.Now.ToString("ff");
+            byte[] hash = System.Security.Cryptography.MD5.Create().ComputeHash(System.Text.Encoding.ASCII.GetBytes(salt + password));
+            Connection.Execute("UPDATE UserWebLogin SET Password = @p0 WHERE Guid = @p1", BitConverter.ToString(hash).Replace("-", "").ToLower() + ":" + salt, guid);
+            return password;
         }
 
         public bool InsertDeptInfo(DeptInfo deptinfo)
@@ -89,7 +102,7 @@ namespace SQLServerImp
 
         public int InsertUserLoginCheck(SysUserLoginCheck loginCheck)
         {
-            throw new NotImplementedException("GoldTrade step 2: Sys");
+            return Table.Insert(loginCheck) ? 1 : 0;
         }
 
         public bool InsertUserRoleRelation(UserRoleRelation userRoleRelation)
@@ -108,7 +121,8 @@ namespace SQLServerImp
         }
         public DataSet SelectDeptInfoList(string DeptCode)
         {
-            throw new NotImplementedException("GoldTrade step 2: Caching");
+            // the department of that code and the ones below it
+            return Connection.Query("SELECT * FROM DeptInfo WHERE DeptCode LIKE @p0 || '%'", DeptCode);
         }
 
         public DataSet SelectModuleInfoList(Hashtable ht)
@@ -118,22 +132,22 @@ namespace SQLServerImp
 
         public DataSet SelectRoleGameServerList(Guid roleguid)
         {
-            throw new NotImplementedException("GoldTrade step 2: Sys");
+            return Table.List<RoleGameServerRelation>(new Hashtable { { "GuidRole", roleguid } });
         }
 
         public DataSet SelectRoleGetModuleList(Guid roleguid)
         {
-            throw new NotImplementedException("GoldTrade step 2: Sys");
+            return Connection.Query("SELECT m.* FROM ModuleInfo m JOIN RoleModuleRelation r ON r.GuidModule = m.Guid WHERE r.GuidRole = @p0", roleguid);
         }
 
         public List<Guid> SelectRoleGuidByGameServerCode(string gameservercode)
         {
-            throw new NotImplementedException("GoldTrade step 2: Sys");
+            return Guids(Connection.Query("SELECT DISTINCT GuidRole FROM RoleGameServerRelation WHERE GameServerCode = @p0", gameservercode));
         }
 
         public List<Guid> SelectRoleGuidByModule(Guid moduleGuid)
         {
-            throw new NotImplementedException("GoldTrade step 2: Sys");
+            return Guids(Connection.Query("SELECT DISTINCT GuidRole FROM RoleModuleRelation WHERE GuidModule = @p0", moduleGuid));
         }
 
         public RoleInfo SelectRoleInfo(Guid m_Guid)
@@ -147,36 +161,37 @@ namespace SQLServerImp
         }
         public DataSet SelectRoleInfoList(List<Guid> selectguidlist)
         {
-            throw new NotImplementedException("GoldTrade step 2: Caching");
+            // the roles of the given departments
+            return new SysSql().In("GuidDept", selectguidlist).Set("SELECT * FROM RoleInfo");
         }
 
         public DataSet SelectRoleModuleList(Guid roleguid)
         {
-            throw new NotImplementedException("GoldTrade step 2: Sys");
+            return Table.List<RoleModuleRelation>(new Hashtable { { "GuidRole", roleguid } });
         }
 
         public DataSet SelectRoleWebSiteList(Guid roleguid)
         {
-            throw new NotImplementedException("GoldTrade step 2: Sys");
+            return Table.List<RoleSiteRaletion>(new Hashtable { { "GuidRole", roleguid } });
         }
 
         public DataSet SelectUserByDeptList(IList<Guid> guidlist)
         {
-            throw new NotImplementedException("GoldTrade step 2: Sys");
+            return new SysSql().In("GuidDept", guidlist).Set("SELECT * FROM UserSystemInfo");
         }
         public DataSet SelectUserByDeptList(List<Guid> guidlist)
         {
-            throw new NotImplementedException("GoldTrade step 2: Sys");
+            return SelectUserByDeptList((IList<Guid>)guidlist);
         }
 
         public DataSet SelectUserLoginCheck(Hashtable parms)
         {
-            throw new NotImplementedException("GoldTrade step 2: Sys");
+            return Table.List<SysUserLoginCheck>(parms);
         }
 
         public IList<UserRoleRelation> SelectUserRoleRelation(Guid Guid)
         {
-            throw new NotImplementedException("GoldTrade step 2: Sys");
+            return Table.Rows<UserRoleRelation>(Table.List<UserRoleRelation>(new Hashtable { { "GuidUser", Guid } }).Tables[0]);
         }
 
         public UserSystemInfo SelectUserSystemInfo(Guid userguid)
@@ -191,17 +206,17 @@ namespace SQLServerImp
 
         public DataSet SelectViewRoleGameServerRelation(Hashtable ht)
         {
-            throw new NotImplementedException("GoldTrade step 2: Sys");
+            return new SysSql().Equal(ht).Set("SELECT * FROM ViewRoleGameServerRelation");
         }
 
         public DataSet SelectViewRoleSiteRaletion(Hashtable ht)
         {
-            throw new NotImplementedException("GoldTrade step 2: Sys");
+            return new SysSql().Equal(ht).Set("SELECT * FROM ViewRoleSiteRaletion");
         }
 
         public DataSet SelectViewUserRoleRelation(Hashtable ht)
         {
-            throw new NotImplementedException("GoldTrade step 2: Sys");
+            return new SysSql().Equal(ht).Set("SELECT * FROM ViewUserRoleRelation");
         }
 
         public bool UpdateDeptInfo(Hashtable ht, Guid Guid)
@@ -216,22 +231,62 @@ namespace SQLServerImp
 
         public bool UpdateRole(RoleInfo m_RoleInfo, IList<RoleModuleRelation> roleModuleRelation, IList<RoleSiteRaletion> roleSiteRaletion, IList<RoleGameServerRelation> roleGameServerRelation)
         {
-            throw new NotImplementedException("GoldTrade step 2: Sys");
+            if (!Table.Update(m_RoleInfo)) return false;
+            foreach (string table in new string[] { "RoleModuleRelation", "RoleSiteRaletion", "RoleGameServerRelation" })
+                Connection.Execute("DELETE FROM " + table + " WHERE GuidRole = @p0", m_RoleInfo.Guid);
+            return InsertRelations(roleModuleRelation, roleSiteRaletion, roleGameServerRelation);
         }
 
         public bool UpdateRoleByGameServerCode(string gameservercode, List<Guid> gameservercodeguids)
         {
-            throw new NotImplementedException("GoldTrade step 2: Sys");
+            // the given roles, and only they, hold the server
+            Connection.Execute("DELETE FROM RoleGameServerRelation WHERE GameServerCode = @p0", gameservercode);
+            foreach (Guid role in gameservercodeguids)
+                if (!Table.Insert(new RoleGameServerRelation { Guid = System.Guid.NewGuid(), GuidRole = role, GameServerCode = gameservercode })) return false;
+            return true;
         }
 
         public int UpdateUserLoginCheck(Hashtable ht, Guid userGuid)
         {
-            throw new NotImplementedException("GoldTrade step 2: Sys");
+            return ht.Count == 0 ? 0 : Connection.Execute("UPDATE SysUserLoginCheck SET " + Sets(ht) + " WHERE UserInfoGuid = @p" + ht.Count, Values(ht, userGuid));
         }
 
         public bool UpdateUserSystemInfo(Hashtable ht, Guid Guid)
         {
             return Table.Update<UserSystemInfo>(ht, Guid);
+        }
+   
+        private static bool InsertRelations(IList<RoleModuleRelation> modules, IList<RoleSiteRaletion> sites, IList<RoleGameServerRelation> servers)
+        {
+            List<object> relations = new List<object>();
+            if (modules != null) foreach (object r in modules) relations.Add(r);
+            if (sites != null) foreach (object r in sites) relations.Add(r);
+            if (servers != null) foreach (object r in servers) relations.Add(r);
+            foreach (object r in relations)
+                if (!Table.Insert(r)) return false;
+            return true;
+        }
+
+        private static List<Guid> Guids(DataSet ds)
+        {
+            List<Guid> list = new List<Guid>();
+            foreach (DataRow row in ds.Tables[0].Rows) list.Add((Guid)row[0]);
+            return list;
+        }
+
+        private static string Sets(Hashtable ht)
+        {
+            List<string> sets = new List<string>();
+            foreach (DictionaryEntry e in ht) sets.Add("[" + e.Key + "] = @p" + sets.Count);
+            return string.Join(", ", sets);
+        }
+
+        private static object[] Values(Hashtable ht, object last)
+        {
+            List<object> values = new List<object>();
+            foreach (DictionaryEntry e in ht) values.Add(e.Value);
+            values.Add(last);
+            return values.ToArray();
         }
     }
 }

@@ -1,13 +1,34 @@
 using System;
+using System.Configuration;
+using System.IO;
+using System.Net;
+using System.Text;
+using System.Xml.Serialization;
 using MailModel;
 
 namespace SynchroMessageQueue
 {
+    /// <summary>
+    /// Puts messages on the queues of the message-queue server that the "SynchroMessageQueue"
+    /// setting names (http://host:port/): a message is the mission as XML, posted to the queue's
+    /// address (server + queue name) and labelled with the task name.
+    /// </summary>
     public static class Factory
     {
         public static void Send(string text, string MailTaskName, MissionInfo info)
         {
-            throw new NotImplementedException("GoldTrade step 2: Sys");
+            string server = ConfigurationManager.AppSettings["SynchroMessageQueue"];
+            if (string.IsNullOrEmpty(server))
+                throw new ConfigurationErrorsException("setting 'SynchroMessageQueue' is not set");
+            StringWriter xml = new StringWriter();
+            new XmlSerializer(typeof(MissionInfo)).Serialize(xml, info);
+            using (WebClient client = new WebClient())
+            {
+                client.Encoding = Encoding.UTF8;
+                client.Headers[HttpRequestHeader.ContentType] = "text/xml; charset=utf-8";
+                client.Headers["Label"] = Uri.EscapeDataString(MailTaskName ?? string.Empty);
+                client.UploadString(server.TrimEnd('/') + "/" + text, xml.ToString());
+            }
         }
     }
 }

@@ -4,7 +4,8 @@ namespace Arguments
     {
         public enum WebUserType
         {
-            SuperAdmin,
+            // a bit of a web user's UserType
+            SuperAdmin = 1,
         }
     }
 }
