@@ -1705,3 +1705,17 @@ CREATE VIEW ViewWebUserInfo AS
         l.Fullname, l.Integral, l.lastLogiinIp, l.lastLoginTime, i.LinkMan, l.LoginCount, i.MSNQQ, l.Password, i.PhoneOne, i.PhoneTwo, i.Province, l.Status,
         i.Guid AS UserInfoGuid, l.Guid AS UserLoginGuid, l.UserLevel, l.UserType, l.Username, l.WebSiteMark, i.ZipCode
     FROM UserWebLogin l LEFT JOIN UserWebInfo i ON i.GuidUser = l.Guid;
+CREATE TABLE SaleGoldPriceConfig (
+    Expression NVARCHAR(200),
+    Flag INT,
+    Gameservercode NVARCHAR(200),
+    Guid UNIQUEIDENTIFIER PRIMARY KEY,
+    item_id INT,
+    Name NVARCHAR(200),
+    NoExpression NVARCHAR(200),
+    PriceRate DECIMAL(18,4),
+    Priority INT,
+    PriorityPriceType INT,
+    Remark NVARCHAR(200),
+    WebSiteMark NVARCHAR(200)
+);

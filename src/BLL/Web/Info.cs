@@ -561,7 +561,7 @@ namespace BLL.Web
                 Entity.Vote m_Vote = new Entity.Vote();
 
                 ((Model.WebSiteVoteInfo)m_Vote).Guid = (Guid)m_DataTable.Rows[i]["Guid"];
-                ((Model.WebSiteVoteInfo)m_Vote).Status = (int)m_DataTable.Rows[i]["Stauts"];
+                ((Model.WebSiteVoteInfo)m_Vote).Status = (int)m_DataTable.Rows[i]["Status"];
                 ((Model.WebSiteVoteInfo)m_Vote).VoteItem = (int)m_DataTable.Rows[i]["VoteItem"];
                 ((Model.WebSiteVoteInfo)m_Vote).VoteTitle = (string)m_DataTable.Rows[i]["VoteTitle"];
                 ((Model.WebSiteVoteInfo)m_Vote).VoteType = (int)m_DataTable.Rows[i]["VoteType"];

@@ -85,7 +85,8 @@ namespace SQLServerImp
 
         public DataSet PriceConfigGet(List<string> siteguidlist)
         {
-            throw new NotImplementedException("GoldTrade step 2: Caching");
+            // the sites' price settings (all of them for no sites)
+            return new SysSql().In("WebSiteMark", siteguidlist.Count == 0 ? null : siteguidlist).Set("SELECT * FROM SaleGoldPriceConfig");
         }
 
         public int PriceConfigSave(List<SaleGoldPriceConfig> data)

@@ -97,6 +97,9 @@ namespace SQLServerImp
 
         public bool UpdateWebSiteVoteInfo(Hashtable ht, Guid Guid)
         {
+            // the keys' ARule type names the table: a vote's results are counted through here too
+            foreach (object key in ht.Keys)
+                if (key is ARule.WebSiteVoteResult) return Table.Update<WebSiteVoteResult>(ht, Guid);
             return Table.Update<WebSiteVoteInfo>(ht, Guid);
         }
 

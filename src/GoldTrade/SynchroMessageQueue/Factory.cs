@@ -2,7 +2,6 @@ using System;
 using System.Configuration;
 using System.IO;
 using System.Net;
-using System.Text;
 using System.Xml.Serialization;
 using MailModel;
 
@@ -20,14 +19,13 @@ namespace SynchroMessageQueue
             string server = ConfigurationManager.AppSettings["SynchroMessageQueue"];
             if (string.IsNullOrEmpty(server))
                 throw new ConfigurationErrorsException("setting 'SynchroMessageQueue' is not set");
-            StringWriter xml = new StringWriter();
-            new XmlSerializer(typeof(MissionInfo)).Serialize(xml, info);
+            using (MemoryStream xml = new MemoryStream())
             using (WebClient client = new WebClient())
             {
-                client.Encoding = Encoding.UTF8;
+                new XmlSerializer(typeof(MissionInfo)).Serialize(xml, info);
                 client.Headers[HttpRequestHeader.ContentType] = "text/xml; charset=utf-8";
                 client.Headers["Label"] = Uri.EscapeDataString(MailTaskName ?? string.Empty);
-                client.UploadString(server.TrimEnd('/') + "/" + text, xml.ToString());
+                client.UploadData(server.TrimEnd('/') + "/" + text, xml.ToArray());
             }
         }
     }
