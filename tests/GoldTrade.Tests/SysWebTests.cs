@@ -138,5 +138,26 @@ namespace GoldTrade.Tests
             FeedBackListQuery query = new FeedBackListQuery { WebSiteMark = "web8", TimeStart = new DateTime(2023, 5, 1), TimeEnd = new DateTime(2023, 5, 3), GuidUserWeb = login.Guid };
             Assert.Equal("gina", Assert.Single(Info.SelectWebSiteFeedbackAndUserList(query)).WebUserName);
         }
+
+        [Fact]
+        public void UsersKeepTheirGameLevelsPricesAndComments()
+        {
+            UserWebLogin login = AddWebUser("hugo", "web9");
+            StockUserGameLevel level = new StockUserGameLevel(Guid.NewGuid(), login.Guid, "gold");
+            Assert.True(WebUser.UpdateUserToGameLevel(new List<StockUserGameLevel> { level }));
+            level.GameLevelName = "platinum";
+            Assert.True(WebUser.UpdateUserToGameLevel(new List<StockUserGameLevel> { level }));
+            Assert.Equal("platinum", Assert.Single(WebUser.GetStockUserGameLevelList(login.Guid)).GameLevelName);
+
+            Db.Exec(db.File, "INSERT INTO B2BPriceSet (Guid, UserGuid, PriceConfig) VALUES (@p0, @p1, 0.9)", Guid.NewGuid(), login.Guid);
+            Assert.Equal(0.9m, WebUser.GetPriceInfo(login.Guid).PriceConfig);
+
+            Db.SetAppSetting("notify_url", "http://127.0.0.1/notify");
+            Assert.True(WebUser.Edit(login, new UserWebInfo { Guid = WebUser.GetInfo(login.Guid).Guid, GuidUser = login.Guid, Comments = "vip" }, null));
+            Dictionary<Guid, string> comments = WebUser.GetUserWebInfoByGuids(new List<Guid> { login.Guid });
+            Assert.Equal("vip", comments[login.Guid]);
+            Assert.Equal("http://127.0.0.1/notify", comments[Guid.Empty]);
+            Assert.Single(WebUser.GetViewList(new WebUserQuery { WebSiteMark = "web9", UserType = -1, Count = 5 }, null));
+        }
     }
 }

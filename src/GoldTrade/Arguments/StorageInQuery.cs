@@ -14,7 +14,7 @@ namespace Arguments
         public Guid StockOrderGuid { get; set; }
         public DateTime TimeEnd { get; set; }
         public DateTime TimeStart { get; set; }
-        public int Type { get; set; }
+        public int? Type { get; set; }
         public string UserName { get; set; }
         public string WebSiteMark { get; set; }
     }

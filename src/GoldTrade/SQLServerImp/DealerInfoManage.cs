@@ -50,7 +50,7 @@ namespace SQLServerImp
                     return e.Value.ToString();
             return "0";
         }
-   
+
         private static object Get(Dictionary<string, object> d, string key)
         {
             object value;

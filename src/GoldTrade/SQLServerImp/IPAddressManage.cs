@@ -18,7 +18,7 @@ namespace SQLServerImp
             }
             return list;
         }
-   
+
         private static long Number(string ip)
         {
             long number = 0;

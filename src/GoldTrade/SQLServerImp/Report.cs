@@ -373,16 +373,10 @@ namespace SQLServerImp
 
         public bool UpdateDeptReportCost(Hashtable ht, Guid m_Guid)
         {
-            List<string> sets = new List<string>();
-            List<object> values = new List<object>();
-            foreach (DictionaryEntry e in ht)
-            {
-                if (e.Key.ToString() == "F_Guid") continue;
-                sets.Add("[" + e.Key + "] = @p" + values.Count);
-                values.Add(e.Value);
-            }
-            values.Add(m_Guid);
-            return sets.Count > 0 && Connection.Execute("UPDATE DeptReportCost SET " + string.Join(", ", sets) + " WHERE F_Guid = @p" + (values.Count - 1), values.ToArray()) > 0;
+            Hashtable values = (Hashtable)ht.Clone();
+            values.Remove(ARule.DeptReportCost.F_Guid);
+            values.Remove("F_Guid");
+            return new SysSql().And("F_Guid = {0}", m_Guid).Update("DeptReportCost", values) > 0;
         }
 
         public bool UpdateSalePrice(Dictionary<string, decimal> _dic)
@@ -461,11 +455,11 @@ namespace SQLServerImp
         }
 
         /// <summary>Storage-in rows of the range, servers, operator (UserName), type (Type) and
-        /// form (FormType).</summary>
+        /// form (FormType; 0: any).</summary>
         private static SysSql StorageInRows(IDictionary d, IList<string> servers)
         {
             return new SysSql().Range("i.CreateTime", d).Servers("p.GameServerCode", servers).AndIf("i.CreateUsername = {0}", Get(d, "UserName"))
-                .AndIf("i.StorageType = {0}", Get(d, "Type")).AndIf("i.FormType = {0}", Get(d, "FormType")).AndIf("p.GameServerCode = {0}", Get(d, "GameServerCode") as string);
+                .AndIf("i.StorageType = {0}", Get(d, "Type")).AndIf("i.FormType = {0}", 0.Equals(Get(d, "FormType")) ? null : Get(d, "FormType")).AndIf("p.GameServerCode = {0}", Get(d, "GameServerCode") as string);
         }
 
         private static string StorageOutColumns(bool cost)

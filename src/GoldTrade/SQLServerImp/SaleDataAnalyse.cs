@@ -131,7 +131,7 @@ namespace SQLServerImp
         {
             return Table.Update<SystemMoneyRate>(ht, Guid);
         }
-   
+
         private static DataTable PeriodReport(GoldSaleOrderAnalyes query, string table, string sums)
         {
             string period = "SUBSTR(CreateTime, 1, " + (query.TimeType == 0 ? 13 : query.TimeType == 3 ? 7 : 10) + ")";

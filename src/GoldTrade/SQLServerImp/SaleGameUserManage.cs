@@ -128,7 +128,7 @@ namespace SQLServerImp
         {
             throw new NotImplementedException("GoldTrade step 2: Gold/Stock");
         }
-   
+
         /// <summary>
         /// The filter of ViewWebUserInfo: lists give IN; WebSite is the site mark, QQ the MSN/QQ
         /// number, UserTypes the user types, CreateTimeStart/End bound CreateTime, and the game

@@ -111,7 +111,7 @@ namespace SQLServerImp
             Connection.Execute("DELETE FROM WebSiteVoteResult WHERE GuidVote = @p0", Guid);
             return InsertResults(Guid, m_ResultList);
         }
-   
+
         private static bool InsertResults(Guid vote, IList<WebSiteVoteResult> results)
         {
             if (results != null)

@@ -137,6 +137,14 @@ namespace SQLServerImp
             return Connection.Execute(sql + Where, Args);
         }
 
+        /// <summary>Sets the columns named by the keys to the values, in the rows of the filter.</summary>
+        internal int Update(string table, IDictionary values)
+        {
+            List<string> sets = new List<string>();
+            foreach (DictionaryEntry e in values) sets.Add("[" + e.Key + "] = " + Params(new object[] { e.Value })[0]);
+            return sets.Count == 0 ? 0 : Connection.Execute("UPDATE " + table + " SET " + string.Join(", ", sets) + Where, Args);
+        }
+
         private string[] Params(object[] values)
         {
             string[] names = new string[values.Length];

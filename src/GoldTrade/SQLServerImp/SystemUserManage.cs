@@ -248,14 +248,14 @@ namespace SQLServerImp
 
         public int UpdateUserLoginCheck(Hashtable ht, Guid userGuid)
         {
-            return ht.Count == 0 ? 0 : Connection.Execute("UPDATE SysUserLoginCheck SET " + Sets(ht) + " WHERE UserInfoGuid = @p" + ht.Count, Values(ht, userGuid));
+            return new SysSql().And("UserInfoGuid = {0}", userGuid).Update("SysUserLoginCheck", ht);
         }
 
         public bool UpdateUserSystemInfo(Hashtable ht, Guid Guid)
         {
             return Table.Update<UserSystemInfo>(ht, Guid);
         }
-   
+
         private static bool InsertRelations(IList<RoleModuleRelation> modules, IList<RoleSiteRaletion> sites, IList<RoleGameServerRelation> servers)
         {
             List<object> relations = new List<object>();
@@ -272,21 +272,6 @@ namespace SQLServerImp
             List<Guid> list = new List<Guid>();
             foreach (DataRow row in ds.Tables[0].Rows) list.Add((Guid)row[0]);
             return list;
-        }
-
-        private static string Sets(Hashtable ht)
-        {
-            List<string> sets = new List<string>();
-            foreach (DictionaryEntry e in ht) sets.Add("[" + e.Key + "] = @p" + sets.Count);
-            return string.Join(", ", sets);
-        }
-
-        private static object[] Values(Hashtable ht, object last)
-        {
-            List<object> values = new List<object>();
-            foreach (DictionaryEntry e in ht) values.Add(e.Value);
-            values.Add(last);
-            return values.ToArray();
         }
     }
 }
