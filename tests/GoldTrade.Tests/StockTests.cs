@@ -469,7 +469,7 @@ namespace GoldTrade.Tests
             Guid user = Guid.NewGuid();
             UserWebGameServer first = new UserWebGameServer { Guid = Guid.NewGuid(), GuidUser = user, GameServerCode = server, GameServerStroageValue = 100 };
             Assert.True(Bookin.WebUserStorageSet(first));
-            Assert.Null(Bookin.StorageBatchSet(new List<UserWebGameServer> { new UserWebGameServer { Guid = Guid.NewGuid(), GuidUser = user, GameServerCode = server, GameServerStroageValue = 50 } }));
+            Assert.Null(Bookin.StorageBatchSet(new List<UserWebGameServer> { new UserWebGameServer { Guid = Guid.NewGuid(), GuidUser = Guid.NewGuid(), GameServerCode = server, GameServerStroageValue = 50 } }));
             Assert.False(Bookin.WebUserStorageSet(new UserWebGameServer { Guid = Guid.NewGuid(), GameServerCode = server }));
             Assert.Equal(150m, Bookin.UserWebGameServerStorageGet(server));
 

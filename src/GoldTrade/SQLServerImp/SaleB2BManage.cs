@@ -41,7 +41,8 @@ namespace SQLServerImp
 
         public DataTable getB2BUser(Hashtable wherelist)
         {
-            throw new NotImplementedException("GoldTrade step 2: Sys");
+            // the pay user's price rows: the code asks for them by UserGuid
+            return DAL.Database.Connection.Query("SELECT * FROM B2BPriceSet WHERE GuidPayUser = @p0", wherelist["UserGuid"]).Tables[0];
         }
 
         public DataTable getb2bPriceXML(Guid UserGuid)

@@ -228,7 +228,8 @@ namespace SQLServerImp
 
         public DataSet SelectWebSiteFlowStats(Dictionary<string, object> select)
         {
-            throw new NotImplementedException("GoldTrade step 2: Sys");
+            // StartTime/EndTime bound TimePoint
+            return new SysSql().Range("TimePoint", select).Equal(select, "", "WebSiteMark", "OperatorName").Set("SELECT * FROM WebSiteFlowStats", "ORDER BY TimePoint");
         }
 
         public DataTable StoragePartInfoSerach(Dictionary<string, object> _dic)
