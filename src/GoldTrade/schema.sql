@@ -1424,19 +1424,10 @@ CREATE TABLE ViewPLClientOrderInfo (
     TotalPrice DECIMAL(18,4),
     WebSiteMark NVARCHAR(200)
 );
-CREATE TABLE ViewSaleHistoryOrder (
-    BrowserLanguage NVARCHAR(200),
-    Code NVARCHAR(200),
-    CreateIP NVARCHAR(200),
-    Email NVARCHAR(200),
-    GameServerCode NVARCHAR(200),
-    Guid UNIQUEIDENTIFIER PRIMARY KEY,
-    OrderRate DECIMAL(18,4),
-    PhoneOne NVARCHAR(200),
-    Price DECIMAL(18,4),
-    SaleTotalPrice DECIMAL(18,4),
-    SaleTotalValue INT
-);
+CREATE VIEW ViewSaleHistoryOrder AS
+    SELECT o.Guid, o.Code, o.BrowserLanguage, o.CreateIP, o.Email, o.GameServerCode, o.OrderRate, o.PhoneOne, o.SaleTotalPrice, o.SaleTotalValue,
+        (SELECT SUM(p.Price) FROM PaymentPaypal p WHERE p.GuidOrder = o.Guid) AS Price
+    FROM SaleOrderInfo o;
 CREATE TABLE ViewStockOrderInfo (
     AccountBank NVARCHAR(200),
     AccountCode NVARCHAR(200),
@@ -1603,4 +1594,97 @@ CREATE TABLE WebSiteVoteResult (
     GuidVote UNIQUEIDENTIFIER,
     VoteResult INT,
     voteContent NVARCHAR(200)
+);
+-- Sale
+ALTER TABLE SaleOrderInfo ADD COLUMN HandleUserGuid INT;
+ALTER TABLE SaleOrderInfo ADD COLUMN HandleUserName NVARCHAR(200);
+ALTER TABLE SaleOrderInfo ADD COLUMN HandleUserCode NVARCHAR(200);
+ALTER TABLE SaleOrderInfo ADD COLUMN PayTime DATETIME;
+ALTER TABLE SaleOrderInfo ADD COLUMN AutoUpdateTime DATETIME;
+ALTER TABLE SaleOrderInfo ADD COLUMN RestStatusTime DATETIME;
+ALTER TABLE SaleOrderInfo ADD COLUMN CrmOrderType INT;
+ALTER TABLE PaymentPaypal ADD COLUMN Mind NVARCHAR(200);
+ALTER TABLE StorageOutInfo ADD COLUMN GuidOrder UNIQUEIDENTIFIER;
+ALTER TABLE StorageOutInfo ADD COLUMN StorageAvg DECIMAL(18,4);
+ALTER TABLE StorageOutInfo ADD COLUMN CreateTime DATETIME;
+ALTER TABLE StorageOutInfo ADD COLUMN CreateUserName NVARCHAR(200);
+ALTER TABLE StorageOutInfo ADD COLUMN CreateUserCode NVARCHAR(200);
+CREATE TABLE OldSaleOrderInfo (
+    Guid UNIQUEIDENTIFIER PRIMARY KEY,
+    Code NVARCHAR(200),
+    OnlyCode NVARCHAR(200),
+    WebSiteMark NVARCHAR(200),
+    GameServerCode NVARCHAR(200),
+    Email NVARCHAR(200),
+    Fullname NVARCHAR(200),
+    USAPhone NVARCHAR(200),
+    ETCPhone NVARCHAR(200),
+    PayMethod NVARCHAR(200),
+    Comments NVARCHAR(200),
+    CharacterName NVARCHAR(200),
+    SaleValue DECIMAL(18,4),
+    TotalPrice DECIMAL(18,4),
+    BonusValue DECIMAL(18,4),
+    GivenValue DECIMAL(18,4),
+    Status INT,
+    CreateTime DATETIME,
+    CreateIP NVARCHAR(200),
+    IELanguage NVARCHAR(200),
+    FromeUrl NVARCHAR(200),
+    PriceId NVARCHAR(200),
+    Price DECIMAL(18,4),
+    Handling DECIMAL(18,4),
+    PriceTime DATETIME,
+    PriceStatus NVARCHAR(200),
+    PriceEmail NVARCHAR(200),
+    PriceIP NVARCHAR(200),
+    PriceCountry NVARCHAR(200),
+    PricePhone NVARCHAR(200),
+    PriceFax NVARCHAR(200),
+    PriceZipCode NVARCHAR(200),
+    PriceAddress NVARCHAR(200),
+    PriceEmailChecked INT,
+    PriceAdminTime DATETIME,
+    PriceAdminUsername NVARCHAR(200),
+    CheckAdminUsername NVARCHAR(200),
+    StorageTime DATETIME,
+    StorageAdminUsername NVARCHAR(200),
+    ErrorTime DATETIME,
+    ErrorAdminUsername NVARCHAR(200),
+    ChargeBackTime DATETIME,
+    ChargeBackAdminUsername NVARCHAR(200),
+    RefundAdminUsername NVARCHAR(200),
+    RefundPrice DECIMAL(18,4),
+    IsResend INT,
+    ResendNumber DECIMAL(18,4),
+    LockTime DATETIME,
+    LockAdminUsername NVARCHAR(200)
+);
+CREATE TABLE OldSaleOrderLog (
+    Guid UNIQUEIDENTIFIER PRIMARY KEY,
+    SaleOrderGuid UNIQUEIDENTIFIER,
+    OrderTime DATETIME,
+    CreateTime DATETIME,
+    CreateAdminUsername NVARCHAR(200),
+    "text" NVARCHAR(200)
+);
+CREATE TABLE OldSaleOrderProduct (
+    Guid UNIQUEIDENTIFIER PRIMARY KEY,
+    SaleOrderGuid UNIQUEIDENTIFIER,
+    "name" NVARCHAR(200),
+    Amount DECIMAL(18,4),
+    Number DECIMAL(18,4)
+);
+CREATE TABLE SaleGoldPriceConfig (
+    Guid UNIQUEIDENTIFIER PRIMARY KEY,
+    Name NVARCHAR(200),
+    Expression NVARCHAR(200),
+    NoExpression NVARCHAR(200),
+    Flag INT,
+    PriceRate DECIMAL(18,4),
+    Remark NVARCHAR(200),
+    WebSiteMark NVARCHAR(200),
+    GameServerCode NVARCHAR(200),
+    Priority INT,
+    PriorityPriceType INT
 );

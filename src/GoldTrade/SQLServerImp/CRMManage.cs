@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Data;
 using Arguments;
 using Arguments.CRM;
+using DAL.Database;
 using DAL.Database.SqlServe;
 using Entity;
 using Model;
@@ -407,7 +408,18 @@ namespace SQLServerImp
 
         public Dictionary<string, object> UserGuidGetByEmail(string Email, string PriceEmail, ref Guid guidPlayer)
         {
-            throw new NotImplementedException("GoldTrade step 2: CRM");
+            // The player found by e-mail or payer e-mail: its Guid comes back by reference, its
+            // manager (Guid, Name) and site in the dictionary, which is empty for no player.
+            Dictionary<string, object> result = new Dictionary<string, object>();
+            DataTable table = Connection.Query("SELECT Guid, ManageGuid, ManageName, WebSiteMark FROM PlayerInfo WHERE (Email = @p0 AND @p0 <> '') OR (PaypalEmail = @p1 AND @p1 <> '') LIMIT 1",
+                Email ?? string.Empty, PriceEmail ?? string.Empty).Tables[0];
+            if (table.Rows.Count == 0) return result;
+            DataRow row = table.Rows[0];
+            guidPlayer = (Guid)row["Guid"];
+            result.Add("Guid", row.IsNull("ManageGuid") ? Guid.Empty : (Guid)row["ManageGuid"]);
+            result.Add("Name", row["ManageName"] + string.Empty);
+            result.Add("WebSiteMark", row["WebSiteMark"] + string.Empty);
+            return result;
         }
     }
 }

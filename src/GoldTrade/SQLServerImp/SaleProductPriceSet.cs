@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Data;
+using DAL.Database;
 using DAL.Database.SqlServe;
 using Model;
 
@@ -11,16 +12,46 @@ namespace SQLServerImp
     {
         public bool BatSet(IList<SalePrice> sprice, bool RunAtForm)
         {
-            throw new NotImplementedException("GoldTrade step 2: Gold/Sale");
+            // Each price replaces the one stored for its site, server and product, or is added.
+            bool result = true;
+            foreach (SalePrice price in sprice)
+            {
+                if (Connection.Execute("UPDATE SalePrice SET SaleProductPrice = @p0 WHERE WebSiteMark = @p1 AND GameServerCode = @p2 AND GuidProduct = @p3",
+                    price.SaleProductPrice, price.WebSiteMark, price.GameServerCode, price.GuidProduct) > 0)
+                    continue;
+                if (price.Guid == Guid.Empty) price.Guid = Guid.NewGuid();
+                result &= Table.Insert(price);
+            }
+            return result;
         }
         public bool BatSet(List<SalePrice> sprice, bool RunAtForm)
         {
-            throw new NotImplementedException("GoldTrade step 2: Gold/Sale");
+            return BatSet((IList<SalePrice>)sprice, RunAtForm);
         }
 
         public void CopyProduct(string SiteFather, string site, string gameCode, bool flag)
         {
-            throw new NotImplementedException("GoldTrade step 2: Gold/Sale");
+            // The father site's products (of one game when given) that the site lacks are copied
+            // to it; flag also copies their prices.
+            List<object> args = new List<object> { SiteFather, site };
+            string game = string.IsNullOrEmpty(gameCode) ? string.Empty : " AND f.GameCode = @p2";
+            if (game != string.Empty) args.Add(gameCode);
+            foreach (SaleProductInfo product in Table.Rows<SaleProductInfo>(SaleSql.Table("SELECT f.* FROM SaleProductInfo f WHERE f.WebSiteMark = @p0" + game
+                + " AND NOT EXISTS (SELECT 1 FROM SaleProductInfo c WHERE c.WebSiteMark = @p1 AND c.GameCode = f.GameCode AND c.ProductName = f.ProductName AND c.ProductValue = f.ProductValue)", args)))
+            {
+                Guid father = product.Guid;
+                product.Guid = Guid.NewGuid();
+                product.WebSiteMark = site;
+                Table.Insert(product);
+                if (flag)
+                    foreach (SalePrice price in Table.Rows<SalePrice>(Connection.Query("SELECT * FROM SalePrice WHERE GuidProduct = @p0", father).Tables[0]))
+                    {
+                        price.Guid = Guid.NewGuid();
+                        price.GuidProduct = product.Guid;
+                        price.WebSiteMark = site;
+                        Table.Insert(price);
+                    }
+            }
         }
 
         public bool DeleteSaleCouponInfo(Guid infoguid)
@@ -50,7 +81,12 @@ namespace SQLServerImp
 
         public bool InsertGoldProductAndPrice(IList<SaleProductInfo> _productlist, IList<SalePrice> _pricelist)
         {
-            throw new NotImplementedException("GoldTrade step 2: Gold/Sale");
+            bool result = true;
+            if (_productlist != null)
+                foreach (SaleProductInfo product in _productlist) result &= Table.Insert(product);
+            if (_pricelist != null)
+                foreach (SalePrice price in _pricelist) result &= Table.Insert(price);
+            return result;
         }
 
         public bool InsertSaleConfig(SaleConfig info)
@@ -80,22 +116,41 @@ namespace SQLServerImp
 
         public bool PriceConfigDelete(Guid guid)
         {
-            throw new NotImplementedException("GoldTrade step 2: Gold/Sale");
+            return Table.Delete<SaleGoldPriceConfig>(guid);
         }
 
         public DataSet PriceConfigGet(List<string> siteguidlist)
         {
-            throw new NotImplementedException("GoldTrade step 2: Caching");
+            List<object> args = new List<object>();
+            string where = siteguidlist == null || siteguidlist.Count == 0 ? string.Empty : SaleSql.Where(new Hashtable { { "WebSiteMark", siteguidlist } }, args);
+            return Connection.Query("SELECT * FROM SaleGoldPriceConfig" + where + " ORDER BY Priority", args.ToArray());
         }
 
         public int PriceConfigSave(List<SaleGoldPriceConfig> data)
         {
-            throw new NotImplementedException("GoldTrade step 2: Gold/Sale");
+            // Rows are stored under the column names PriceConfigGet reads (Flag, PriceRate).
+            int saved = 0;
+            foreach (SaleGoldPriceConfig c in data)
+            {
+                if (c.Guid == Guid.Empty) c.Guid = Guid.NewGuid();
+                object[] values = { c.Guid, c.Name, c.Expression, c.NoExpression, c.Flags, c.Value, c.Remark, c.WebSiteMark, c.GameServerCode, c.Priority, c.Prioritypricetype };
+                if (Connection.Execute("UPDATE SaleGoldPriceConfig SET Name = @p1, Expression = @p2, NoExpression = @p3, Flag = @p4, PriceRate = @p5, Remark = @p6, WebSiteMark = @p7,"
+                    + " GameServerCode = @p8, Priority = @p9, PriorityPriceType = @p10 WHERE Guid = @p0", values) == 0)
+                    Connection.Execute("INSERT INTO SaleGoldPriceConfig (Guid, Name, Expression, NoExpression, Flag, PriceRate, Remark, WebSiteMark, GameServerCode, Priority, PriorityPriceType)"
+                        + " VALUES (@p0, @p1, @p2, @p3, @p4, @p5, @p6, @p7, @p8, @p9, @p10)", values);
+                saved++;
+            }
+            return saved;
         }
 
         public int SaveSalePriceRelation(SalePriceRelation relation)
         {
-            throw new NotImplementedException("GoldTrade step 2: Gold/Sale");
+            // A relation of the same father, child and game is replaced; 1 on success.
+            if (relation.Guid == Guid.Empty) relation.Guid = Guid.NewGuid();
+            if (relation.CreateTime == DateTime.MinValue) relation.CreateTime = DateTime.Now;
+            Connection.Execute("DELETE FROM SalePriceRelation WHERE SiteFather = @p0 AND IFNULL(SiteChild, '') = IFNULL(@p1, '') AND IFNULL(GameServerCode, '') = IFNULL(@p2, '')",
+                relation.SiteFather, relation.SiteChild, relation.GameServerCode);
+            return Table.Insert(relation) ? 1 : 0;
         }
 
         public DataSet SelectSaleConfigList(Hashtable ht)
@@ -105,32 +160,40 @@ namespace SQLServerImp
 
         public SaleCouponInfo SelectSaleCouponInfo(string CouponCode)
         {
-            throw new NotImplementedException("GoldTrade step 2: Gold/Sale");
+            DataTable table = Connection.Query("SELECT * FROM SaleCouponInfo WHERE CouponCode = @p0 ORDER BY CreateTime DESC", CouponCode).Tables[0];
+            return table.Rows.Count == 0 ? null : Table.Fill(new SaleCouponInfo(), table.Rows[0]);
         }
 
         public DataSet SelectSaleCouponInfoList(Hashtable h)
         {
-            return Table.List<SaleCouponInfo>(h);
+            List<object> args = new List<object>();
+            return Connection.Query("SELECT * FROM SaleCouponInfo" + SaleSql.Where(h, args, CouponTerms("WebSiteMark = {0}")) + " ORDER BY CreateTime DESC", args.ToArray());
         }
 
         public DataSet SelectSalePriceList(Hashtable ht)
         {
-            return Table.List<SalePrice>(ht);
+            List<object> args = new List<object>();
+            return Connection.Query("SELECT * FROM SalePrice" + SaleSql.Where(ht, args, "WEB_SITE", "WebSiteMark = {0}", "GAME_CODE", "substr(GameServerCode, 1, 3) = {0}"), args.ToArray());
         }
 
         public DataSet SelectSalePriceRelationList(Hashtable ht)
         {
-            return Table.List<SalePriceRelation>(ht);
+            List<object> args = new List<object>();
+            return Connection.Query("SELECT * FROM SalePriceRelation" + SaleSql.Where(ht, args, RelationTerms) + " ORDER BY CreateTime", args.ToArray());
         }
 
         public DataSet SelectSalePriceSpecialList(Hashtable ht)
         {
-            return Table.List<SalePriceSpecial>(ht);
+            List<object> args = new List<object>();
+            return Connection.Query("SELECT * FROM SalePriceSpecial" + SaleSql.Where(ht, args, "GameCode", "substr(GameServerCode, 1, 3) = {0}", "GameServerCode", NextOrLast("GameServerCode", ht), "NextOrLast", null)
+                + " ORDER BY length(GameServerCode) DESC", args.ToArray());
         }
 
         public DataSet SelectSaleProductBonusList(Hashtable ht)
         {
-            return Table.List<SaleProductBonus>(ht);
+            List<object> args = new List<object>();
+            return Connection.Query("SELECT * FROM SaleProductBonus" + SaleSql.Where(ht, args, "GameServerCode", NextOrLast("GameServerCode", ht), "NextOrLast", null)
+                + " ORDER BY length(GameServerCode) DESC, BaseValues", args.ToArray());
         }
 
         public DataSet SelectSaleProductInfoList(Hashtable ht)
@@ -140,17 +203,30 @@ namespace SQLServerImp
 
         public DataSet SelectSiteSaleCouponInfoList(Hashtable h)
         {
-            throw new NotImplementedException("GoldTrade step 2: Gold/Sale");
+            // The site list: enabled coupons, a site matching any mark of the coupon's comma list.
+            List<object> args = new List<object>();
+            string where = SaleSql.Where(h, args, CouponTerms("(',' || WebSiteMark || ',') LIKE '%,' || {0} || ',%'"));
+            return Connection.Query("SELECT * FROM SaleCouponInfo" + (where == string.Empty ? " WHERE" : where + " AND") + " CouponEnable > 0 ORDER BY CreateTime DESC", args.ToArray());
         }
 
         public DataSet SelectViewSalePriceAndProduct(Hashtable childht)
         {
-            throw new NotImplementedException("GoldTrade step 2: Gold/Sale");
+            List<object> args = new List<object>();
+            string where = SaleSql.Where(childht, args, ViewTerms);
+            return Connection.Query("SELECT p.GameServerCode, p.Guid, p.GuidProduct, s.ProductIndex, s.ProductName, s.ProductRatio, s.ProductStatus, s.ProductValue, p.SaleProductPrice, s.ServerBonusGuid, p.WebSiteMark"
+                + " FROM SalePrice p JOIN SaleProductInfo s ON s.Guid = p.GuidProduct" + where + " ORDER BY s.ProductIndex, s.ProductValue", args.ToArray());
         }
 
         public DataSet SelectViewSalePriceAndProduct_Peer(Hashtable ht)
         {
-            throw new NotImplementedException("GoldTrade step 2: Gold/Sale");
+            // A child site of a price relation sells at its father site's prices times the site ratio.
+            List<object> args = new List<object>();
+            string where = SaleSql.Where(ht, args, "SITE_MARK", "r.SiteChild = {0}", "GAME_CODE", "s.GameCode = {0}", "GAMESERVER_CODE", "p.GameServerCode = {0}", "PRICE_RATIO", "s.ProductRatio = {0}");
+            DataSet set = Connection.Query("SELECT p.GameServerCode, p.Guid, p.GuidProduct, s.ProductIndex, s.ProductName, s.ProductRatio, s.ProductStatus, s.ProductValue,"
+                + " p.SaleProductPrice * r.SiteRatio AS SaleProductPrice, s.ServerBonusGuid, r.SiteChild AS WebSiteMark FROM SalePriceRelation r JOIN SalePrice p ON p.WebSiteMark = r.SiteFather"
+                + " AND (IFNULL(r.GameServerCode, '') = '' OR substr(p.GameServerCode, 1, 3) = r.GameServerCode) JOIN SaleProductInfo s ON s.Guid = p.GuidProduct" + where + " ORDER BY s.ProductIndex, s.ProductValue", args.ToArray());
+            SaleSql.Typed(set.Tables[0], typeof(decimal), "SaleProductPrice");
+            return set;
         }
 
         public bool UpdateSaleConfig(Hashtable ht, Guid guid)
@@ -160,12 +236,13 @@ namespace SQLServerImp
 
         public bool UpdateSaleCouponInfo(Hashtable h, Guid Guid)
         {
-            return Table.Update<SaleCouponInfo>(h, Guid);
+            // IsUse marks the coupon used.
+            return SaleSql.Update("SaleCouponInfo", h, Guid, "IsUse", "Used");
         }
 
         public bool UpdateSalePriceRelation(Hashtable ht, Guid Guid)
         {
-            return Table.Update<SalePriceRelation>(ht, Guid);
+            return SaleSql.Update("SalePriceRelation", ht, Guid, RelationColumns);
         }
 
         public bool UpdateSalePriceSpecial(Hashtable ht, Guid Guid)
@@ -181,6 +258,30 @@ namespace SQLServerImp
         public bool UpdateSaleProductInfo(Hashtable ht, Guid Guid)
         {
             return Table.Update<SaleProductInfo>(ht, Guid);
+        }
+
+        private static readonly string[] ViewTerms = { "SITE_MARK", "p.WebSiteMark = {0}", "WEBSITEMARK", "p.WebSiteMark = {0}", "GAME_CODE", "s.GameCode = {0}", "GAMECODE", "s.GameCode = {0}",
+            "GAMESERVER_CODE", "p.GameServerCode = {0}", "GAMESERVERCODE", "p.GameServerCode = {0}", "PRICE_RATIO", "s.ProductRatio = {0}", "PRODUCT_GUID", "p.GuidProduct = {0}", "CONFIGGUID", null };
+
+        private static readonly string[] RelationColumns = { "SITE_FATHER", "SiteFather", "SITE_CHILD", "SiteChild", "SITE_RATIO", "SiteRatio", "GAME_CODE", "GameServerCode", "WEBSITE_MARK", "WebSiteMark" };
+
+        private static readonly string[] RelationTerms = { "SITE_FATHER", "SiteFather = {0}", "SITE_CHILD", "SiteChild = {0}", "SITE_RATIO", "SiteRatio = {0}", "GAME_CODE", "GameServerCode = {0}", "WEBSITE_MARK", "WebSiteMark = {0}" };
+
+        private static string[] CouponTerms(string site)
+        {
+            return new[] { "CreateTime", "CreateTime >= {0}", "CreateTimeEnd", "CreateTime < {0}", "WebSiteMark", site, "GameServerCode", "GameServerCode LIKE '%' || {0} || '%'" };
+        }
+
+        /// <summary>
+        /// With NextOrLast set, a server's rows also come from its game (the code's first three
+        /// characters), the server's own rows first.
+        /// </summary>
+        private static string NextOrLast(string column, Hashtable ht)
+        {
+            foreach (DictionaryEntry e in ht)
+                if (e.Key.ToString() == "NextOrLast")
+                    return "(" + column + " = {0} OR " + column + " = substr({0}, 1, 3))";
+            return column + " = {0}";
         }
     }
 }

@@ -4,11 +4,11 @@ namespace Arguments
     {
         public enum CouponAccessModeType
         {
-            AllAccessDisability,
-            AllAccessEnable,
-            WebSingleGameMulitDisability,
-            WebSiteDisability,
-            GameDisability,
+            AllAccessDisability = -1,
+            AllAccessEnable = 1,
+            WebSingleGameMulitDisability = 2,
+            WebSiteDisability = 3,
+            GameDisability = 4,
         }
     }
 }

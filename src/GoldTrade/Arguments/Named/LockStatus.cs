@@ -4,9 +4,9 @@ namespace Arguments
     {
         public enum LockStatus
         {
-            No_Lock,
-            Normal,
-            Locked,
+            No_Lock = 0,
+            Normal = 0,
+            Locked = 1,
         }
     }
 }

@@ -4,11 +4,11 @@ namespace Arguments
     {
         public enum PromotionType
         {
-            促销规则,
-            一口价,
-            赠送,
-            优惠券,
-            活动,
+            促销规则 = 1,
+            一口价 = 2,
+            赠送 = 4,
+            优惠券 = 8,
+            活动 = 16,
         }
     }
 }

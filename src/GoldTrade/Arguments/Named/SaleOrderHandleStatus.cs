@@ -4,9 +4,9 @@ namespace Arguments
     {
         public enum SaleOrderHandleStatus
         {
-            AtypismParams,
-            OutUpperLimit,
-            Success,
+            AtypismParams = -1,
+            OutUpperLimit = -2,
+            Success = 0,
         }
     }
 }

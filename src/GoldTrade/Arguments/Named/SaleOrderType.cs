@@ -4,8 +4,8 @@ namespace Arguments
     {
         public enum SaleOrderType
         {
-            Vip,
-            FirstOrder,
+            Vip = 1,
+            FirstOrder = 2,
         }
     }
 }

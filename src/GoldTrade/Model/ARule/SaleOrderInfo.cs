@@ -6,7 +6,7 @@ namespace Model
     {
         public enum SaleOrderInfo
         {
-            Status,
+            Status = 9,
             CrmOrderType,
             OrderType,
             Email,
