@@ -1688,3 +1688,78 @@ CREATE TABLE SaleGoldPriceConfig (
     Priority INT,
     PriorityPriceType INT
 );
+ALTER TABLE AdjustedDataInfo ADD COLUMN AdjustedDate DATETIME;
+ALTER TABLE AdjustedDataInfo ADD COLUMN AdjustedValue DECIMAL(18,4);
+ALTER TABLE AdjustedDataInfo ADD COLUMN Remark NVARCHAR(200);
+ALTER TABLE AdjustedDataInfo ADD COLUMN WebSiteMark NVARCHAR(200);
+ALTER TABLE GoldPriceConfigEntity ADD COLUMN Name NVARCHAR(200);
+ALTER TABLE GoldPriceConfigEntity ADD COLUMN WebSiteMark NVARCHAR(200);
+CREATE TABLE GameAdvertisingInfo (
+    Guid UNIQUEIDENTIFIER PRIMARY KEY,
+    "Date" DATETIME,
+    WebSiteMark NVARCHAR(200),
+    GameCode NVARCHAR(200),
+    ADType INT,
+    ADSecondType INT,
+    COS INT,
+    Advertising DECIMAL(18,4),
+    ADClicks INT,
+    GameVisits INT,
+    CreateTime DATETIME
+);
+CREATE TABLE WebSiteGuestLog (
+    Guid UNIQUEIDENTIFIER PRIMARY KEY,
+    GuestGuid UNIQUEIDENTIFIER,
+    LogContent NVARCHAR(200),
+    OperatorUserCode NVARCHAR(200),
+    OperatorUserName NVARCHAR(200),
+    CreateTime DATETIME
+);
+CREATE TABLE SaleGoldPriceSet (
+    Guid UNIQUEIDENTIFIER PRIMARY KEY,
+    Name NVARCHAR(200),
+    Type INT,
+    WebsiteMark NVARCHAR(200),
+    GameServerCode NVARCHAR(200),
+    CreateTime DATETIME
+);
+CREATE TABLE SalePriceConfig (
+    Guid UNIQUEIDENTIFIER PRIMARY KEY,
+    ConfigGuid UNIQUEIDENTIFIER,
+    GuidProduct UNIQUEIDENTIFIER,
+    SaleProductPrice DECIMAL(18,4)
+);
+CREATE TABLE GoldSalePriceUpdateLog (
+    Guid UNIQUEIDENTIFIER PRIMARY KEY,
+    WebSiteMark NVARCHAR(200),
+    GameServerCode NVARCHAR(200),
+    OldPrice DECIMAL(18,4),
+    NewPrice DECIMAL(18,4),
+    OperateUserName NVARCHAR(200),
+    CreateTime DATETIME
+);
+CREATE TABLE SalePrice2 (
+    Guid UNIQUEIDENTIFIER PRIMARY KEY,
+    ConfigGuid UNIQUEIDENTIFIER,
+    GuidProduct UNIQUEIDENTIFIER,
+    WebSiteMark NVARCHAR(200),
+    GameServerCode NVARCHAR(200),
+    SaleProductPrice DECIMAL(18,4)
+);
+CREATE TABLE SaleGoldConfigGiftInfo (
+    Guid UNIQUEIDENTIFIER PRIMARY KEY,
+    ConfigGuid UNIQUEIDENTIFIER,
+    ProductGuid UNIQUEIDENTIFIER,
+    GiftValue DECIMAL(18,4)
+);
+CREATE TABLE GameServerAutoBuy (
+    Guid UNIQUEIDENTIFIER PRIMARY KEY,
+    GameServerCode NVARCHAR(200),
+    Flag INT
+);
+CREATE TABLE B2BPriceSet (
+    Guid UNIQUEIDENTIFIER PRIMARY KEY,
+    UserGuid UNIQUEIDENTIFIER,
+    GameServerCode NVARCHAR(200),
+    PriceConfig DECIMAL(18,4)
+);

@@ -11,5 +11,9 @@ namespace Model
             WebSiteMark,
         }
         public Guid Guid { get; set; }
+        public DateTime AdjustedDate { get; set; }
+        public decimal AdjustedValue { get; set; }
+        public string Remark { get; set; }
+        public string WebSiteMark { get; set; }
     }
 }

@@ -11,9 +11,11 @@ namespace Model
             Type,
             WebsiteMark,
         }
-        public Model.SaleGoldPriceSet.Value GameServerCode { get; set; }
-        public Model.SaleGoldPriceSet.Value Guid { get; set; }
-        public Model.SaleGoldPriceSet.Value Type { get; set; }
-        public Model.SaleGoldPriceSet.Value WebsiteMark { get; set; }
+        public DateTime CreateTime { get; set; }
+        public string GameServerCode { get; set; }
+        public Guid Guid { get; set; }
+        public string Name { get; set; }
+        public int Type { get; set; }
+        public string WebsiteMark { get; set; }
     }
 }

@@ -1,4 +1,7 @@
+using DAL.Database;
+using DAL.Database.SqlServe;
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Data;
 using Arguments;
@@ -10,52 +13,101 @@ namespace SQLServerImp
     {
         public bool Add(GameAdvertisingInfo info)
         {
-            throw new NotImplementedException("GoldTrade step 2: Gold/Sale");
+            return Table.Insert(info);
         }
 
         public Dictionary<string, DataTable> AdvertisingAnalyse(Dictionary<string, object> dic)
         {
-            throw new NotImplementedException("GoldTrade step 2: Gold/Sale");
+            return Analyse(dic, "GameCode");
         }
 
         public Dictionary<string, DataTable> AdvertisingAnalyseBySite(Dictionary<string, object> dic)
         {
-            throw new NotImplementedException("GoldTrade step 2: Gold/Sale");
+            return Analyse(dic, "WebSiteMark");
         }
 
         public DataTable AdvertisingSearch(Dictionary<GameAdvertisingInfo.Values, object> newdic)
         {
-            throw new NotImplementedException("GoldTrade step 2: Gold/Sale");
+            // The advertising of each day, site and game summed.
+            List<object> args = new List<object>();
+            DataTable t = SaleSql.Table("SELECT Date, WebSiteMark, GameCode, SUM(Advertising) AS Advertising, SUM(ADClicks) AS ADClicks, SUM(GameVisits) AS GameVisits FROM GameAdvertisingInfo"
+                + SaleSql.Where(Filter(newdic), args, Terms) + " GROUP BY Date, WebSiteMark, GameCode ORDER BY Date, WebSiteMark, GameCode", args);
+            return SaleSql.Typed(SaleSql.Typed(t, typeof(decimal), "Advertising"), typeof(int), "ADClicks", "GameVisits");
         }
 
         public bool Delete(Guid infoguid)
         {
-            throw new NotImplementedException("GoldTrade step 2: Gold/Sale");
+            return Table.Delete<GameAdvertisingInfo>(infoguid);
         }
 
         public GameAdvertisingInfo Get(Guid guid)
         {
-            throw new NotImplementedException("GoldTrade step 2: Gold/Sale");
+            return Table.Select<GameAdvertisingInfo>(guid);
         }
 
         public DataTable GoldSaleProfitAnalyse(GoldSaleProfitQuery query)
         {
-            throw new NotImplementedException("GoldTrade step 2: Gold/Sale");
+            return Profit(query, "WebSiteMark, GameCode");
         }
 
         public DataTable GoldSaleProfitAnalyseNew(GoldSaleProfitQuery query)
         {
-            throw new NotImplementedException("GoldTrade step 2: Gold/Sale");
+            return Profit(query, "Day, WebSiteMark, GameCode");
         }
 
         public DataTable Search(Dictionary<GameAdvertisingInfo.Values, object> dic)
         {
-            throw new NotImplementedException("GoldTrade step 2: Gold/Sale");
+            List<object> args = new List<object>();
+            return SaleSql.Table("SELECT * FROM GameAdvertisingInfo" + SaleSql.Where(Filter(dic), args, Terms) + " ORDER BY Date", args);
         }
 
         public bool Update(GameAdvertisingInfo info)
         {
-            throw new NotImplementedException("GoldTrade step 2: Gold/Sale");
+            return Table.Update(info);
+        }
+
+        private static readonly string[] Terms = { "StartTime", "Date >= {0}", "EndTime", "Date < {0}", "GameCode", "GameCode IN ({0})", "WebSiteMark", "WebSiteMark IN ({0})",
+            "COS", "COS IN ({0})", "ADType", "ADType IN ({0})", "ADSecondType", "ADSecondType IN ({0})" };
+
+        /// <summary>The search's values; comma texts ("1,2") become lists, an unset time is left out.</summary>
+        private static Hashtable Filter(Dictionary<GameAdvertisingInfo.Values, object> dic)
+        {
+            Hashtable filter = new Hashtable();
+            foreach (KeyValuePair<GameAdvertisingInfo.Values, object> e in dic)
+                if (!(e.Value is DateTime) || (DateTime)e.Value != DateTime.MinValue) filter[e.Key] = e.Value is string && e.Key != GameAdvertisingInfo.Values.GameCode ? SaleSql.Split(e.Value) : e.Value;
+            return filter;
+        }
+
+        /// <summary>
+        /// "advertising": the period's advertising by the given column; "order": the completed
+        /// orders by the same column (game code or site).
+        /// </summary>
+        private static Dictionary<string, DataTable> Analyse(Dictionary<string, object> dic, string by)
+        {
+            List<object> args = new List<object>();
+            string where = SaleSql.Where(new Hashtable(dic), args, "StartTime", "Date >= {0}", "EndTime", "Date < {0}");
+            Dictionary<string, DataTable> result = new Dictionary<string, DataTable>();
+            result.Add("advertising", SaleSql.Typed(SaleSql.Table("SELECT " + by + ", SUM(Advertising) AS Advertising, SUM(ADClicks) AS ADClicks, SUM(GameVisits) AS GameVisits FROM GameAdvertisingInfo"
+                + where + " GROUP BY " + by + " ORDER BY " + by, args), typeof(decimal), "Advertising"));
+            args = new List<object>();
+            where = SaleSql.Where(new Hashtable(dic), args, "StartTime", "CreateTime >= {0}", "EndTime", "CreateTime < {0}");
+            args.Add((int)Arguments.Named.SaleOrderStatus.Complete);
+            string column = by == "GameCode" ? "substr(GameServerCode, 1, 3)" : by;
+            result.Add("order", SaleSql.Typed(SaleSql.Table("SELECT " + column + " AS " + by + ", COUNT(*) AS Orders, SUM(SaleTotalValue) AS SaleTotalValue, SUM(SaleTotalPrice) AS SaleTotalPrice FROM SaleOrderInfo"
+                + (where == string.Empty ? " WHERE" : where + " AND") + " Status = @p" + (args.Count - 1) + " GROUP BY " + column + " ORDER BY " + column, args), typeof(decimal), "SaleTotalValue", "SaleTotalPrice"));
+            return result;
+        }
+
+        /// <summary>Completed sales less advertising, by the given columns.</summary>
+        private static DataTable Profit(GoldSaleProfitQuery query, string by)
+        {
+            DateTime start = query.StartTime == DateTime.MinValue ? DateTime.MinValue : query.StartTime;
+            DateTime end = query.EndTime == DateTime.MinValue ? DateTime.MaxValue : query.EndTime;
+            DataTable t = Connection.Query("SELECT " + by + ", SUM(SalePrice) AS SalePrice, SUM(Advertising) AS Advertising, SUM(SalePrice) - SUM(Advertising) AS Profit FROM ("
+                + "SELECT substr(CreateTime, 1, 10) AS Day, WebSiteMark, substr(GameServerCode, 1, 3) AS GameCode, SaleTotalPrice AS SalePrice, 0 AS Advertising FROM SaleOrderInfo WHERE CreateTime >= @p0 AND CreateTime < @p1 AND Status = @p2"
+                + " UNION ALL SELECT substr(Date, 1, 10), WebSiteMark, GameCode, 0, Advertising FROM GameAdvertisingInfo WHERE Date >= @p0 AND Date < @p1)"
+                + " GROUP BY " + by + " ORDER BY " + by, start, end, (int)Arguments.Named.SaleOrderStatus.Complete).Tables[0];
+            return SaleSql.Typed(t, typeof(decimal), "SalePrice", "Advertising", "Profit");
         }
     }
 }

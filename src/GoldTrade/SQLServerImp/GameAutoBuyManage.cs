@@ -1,3 +1,4 @@
+using DAL.Database;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -12,22 +13,33 @@ namespace SQLServerImp
     {
         public DataSet GetGameServerStock(Hashtable ht)
         {
-            throw new NotImplementedException("GoldTrade step 2: Gold/Sale");
+            // The stock prices of a site's servers with the stock each server holds (TotalValue)
+            // and what the server keeps back (StockGameServerInfo).
+            List<object> args = new List<object>();
+            string where = SaleSql.Where(ht, args, "WebSiteMark", "v.WebSiteMark = {0}", "GameCode", "substr(v.GameServerCode, 1, 3) = {0}", "StockType", "v.StockType = {0}");
+            DataSet set = Connection.Query("SELECT v.*, (SELECT IFNULL(SUM(p.StorageValue), 0) FROM GameAccountPartInfo p WHERE p.GameServerCode = v.GameServerCode) AS TotalValue,"
+                + " g.StorageSaveValue, g.StorageSafeValue FROM StockValuePrice v LEFT JOIN StockGameServerInfo g ON g.GameServerCode = v.GameServerCode AND g.WebSiteMark = v.WebSiteMark"
+                + where + " ORDER BY v.GameServerCode", args.ToArray());
+            SaleSql.Typed(set.Tables[0], typeof(decimal), "TotalValue");
+            return set;
         }
 
         public DataSet GetStockOrder(Hashtable ht)
         {
-            throw new NotImplementedException("GoldTrade step 2: Gold/Sale");
+            List<object> args = new List<object>();
+            return Connection.Query("SELECT * FROM StockOrderInfo" + SaleSql.Where(ht, args) + " ORDER BY CreateTime", args.ToArray());
         }
 
         public GameServerAutoBuy SelectGameServerAutobuy(string gameServerCode)
         {
-            throw new NotImplementedException("GoldTrade step 2: Gold/Sale");
+            // A server without a setting does not ship automatically (Flag 0).
+            DataTable t = Connection.Query("SELECT * FROM GameServerAutoBuy WHERE GameServerCode = @p0", gameServerCode).Tables[0];
+            return t.Rows.Count == 0 ? new GameServerAutoBuy { GameServerCode = gameServerCode } : Table.Fill(new GameServerAutoBuy(), t.Rows[0]);
         }
 
         public DataSet SelectList(string gameCode)
         {
-            throw new NotImplementedException("GoldTrade step 2: Gold/Sale");
+            return Connection.Query("SELECT * FROM GameServerAutoBuy WHERE substr(GameServerCode, 1, 3) = @p0 ORDER BY GameServerCode", gameCode);
         }
 
         public DataSet SelectSaleOrderInfoList(Hashtable ht)
@@ -37,17 +49,26 @@ namespace SQLServerImp
 
         public bool SetComplent(StockOrderInfo StockOrder, SysUser operater)
         {
-            throw new NotImplementedException("GoldTrade step 2: Gold/Sale");
+            // The automatic purchase is paid.
+            return Connection.Execute("UPDATE StockOrderInfo SET Status = @p0 WHERE Guid = @p1", (int)Arguments.Named.StockOrderStatus.Payment, StockOrder.Guid) > 0;
         }
 
         public DataSet SysGetStockOrder(Hashtable ht)
         {
-            throw new NotImplementedException("GoldTrade step 2: Gold/Sale");
+            List<object> args = new List<object>();
+            return Connection.Query("SELECT * FROM ViewStockOrderInfo" + SaleSql.Where(ht, args) + " ORDER BY CreateTime", args.ToArray());
         }
 
         public bool Update(List<GameServerAutoBuy> mList)
         {
-            throw new NotImplementedException("GoldTrade step 2: Gold/Sale");
+            // One setting a server: the flag replaces the stored one, or a setting is added.
+            foreach (GameServerAutoBuy item in mList)
+                if (Connection.Execute("UPDATE GameServerAutoBuy SET Flag = @p0 WHERE GameServerCode = @p1", item.Flag, item.GameServerCode) == 0)
+                {
+                    if (item.Guid == Guid.Empty) item.Guid = Guid.NewGuid();
+                    if (!Table.Insert(item)) return false;
+                }
+            return true;
         }
 
         public bool UpdateSaleOrder(Hashtable ht, Guid Guid)

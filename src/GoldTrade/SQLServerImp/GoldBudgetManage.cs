@@ -1,3 +1,4 @@
+using DAL.Database;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -6,6 +7,7 @@ using Arguments;
 using DAL.Database.SqlServe;
 using Entity;
 using Model;
+using System.Linq;
 
 namespace SQLServerImp
 {
@@ -18,7 +20,7 @@ namespace SQLServerImp
 
         public bool GoldBudgetInfoDelete(Guid guid)
         {
-            throw new NotImplementedException("GoldTrade step 2: Gold/Sale");
+            return Table.Delete<BudgetInfo>(guid);
         }
 
         public bool GoldBudgetInfoUpdate(BudgetInfo budget)
@@ -28,17 +30,66 @@ namespace SQLServerImp
 
         public DataTable SelectGoldBudgetDayPeport(Hashtable ht)
         {
-            throw new NotImplementedException("GoldTrade step 2: Gold/Sale");
+            // What each game earned in the period on the given sites: completed sales (times the
+            // rate), the cost of the stock shipped for them, Google (ADType 1) and Yahoo (ADType 2)
+            // advertising, charge-backs, bonus and resend shipments at the order's unit price and
+            // disabled stock. No table records CDK, auction or sale-cost sums; those start at 0 and
+            // SaleCost, SumGLYHCost, PrieBckGold and SumGameEarn are worked out by the caller.
+            List<object> args = new List<object> { ht.ContainsKey("TimeStart") ? ht["TimeStart"] : DateTime.MinValue, ht.ContainsKey("TimeEnd") ? ht["TimeEnd"] : DateTime.MaxValue,
+                ht.ContainsKey("Rate") ? Convert.ToDecimal(ht["Rate"]) : 1m, (int)Arguments.Named.SaleOrderStatus.Complete };
+            string games = SaleSql.Where(new Hashtable { { "GameCode", ht["GameCode"] } }, args, "GameCode", "{0}");
+            string sites = SaleSql.Where(new Hashtable { { "WebSite", ht["WebSite"] } }, args, "WebSite", "{0}");
+            string orders = "FROM SaleOrderInfo o WHERE o.CreateTime >= @p0 AND o.CreateTime < @p1 AND substr(o.GameServerCode, 1, 3) = g.GameCode"
+                + (sites == string.Empty ? string.Empty : " AND o.WebSiteMark IN (" + sites.Substring(7) + ")");
+            string unit = " * o.SaleTotalPrice / CASE WHEN o.SaleTotalValue = 0 THEN NULL ELSE o.SaleTotalValue END";
+            string ads = "SELECT IFNULL(SUM(a.Advertising), 0) FROM GameAdvertisingInfo a WHERE a.Date >= @p0 AND a.Date < @p1 AND a.GameCode = g.GameCode"
+                + (sites == string.Empty ? string.Empty : " AND a.WebSiteMark IN (" + sites.Substring(7) + ")") + " AND a.ADType = ";
+            DataTable t = SaleSql.Table("SELECT g.GameCode,"
+                + " (SELECT IFNULL(SUM(o.SaleTotalPrice), 0) " + orders + " AND o.Status = @p3) * @p2 AS SumTradePrice,"
+                + " (SELECT IFNULL(SUM(s.TradeValue * s.StorageAvg), 0) FROM StorageOutInfo s WHERE s.GuidOrder IN (SELECT o.Guid " + orders + " AND o.Status = @p3)) AS SumEarnPrice,"
+                + " 0 AS SaleCost, (" + ads + "1) AS SumGLCost, (" + ads + "2) AS SumYHCost, 0 AS SumGLYHCost, 0 AS PrieBckGold,"
+                + " (SELECT IFNULL(SUM(o.SaleTotalPrice), 0) " + orders + " AND (o.Status = -4 OR o.Status <= -7)) * @p2 AS SumCBCost,"
+                + " (SELECT IFNULL(SUM(o.BonusValue" + unit + "), 0) " + orders + " AND o.Status = @p3) * @p2 AS SumBounsPay,"
+                + " (SELECT IFNULL(SUM(o.ResendGivenValue" + unit + "), 0) " + orders + " AND o.Status = @p3) * @p2 AS SumMorePay,"
+                + " 0 AS SumCDKprice, 0 AS SumAuctionPay,"
+                + " (SELECT IFNULL(SUM(p.StorageValue * p.StoragePriceAvg), 0) FROM GameAccountPartInfo p WHERE p.DisableTime >= @p0 AND p.DisableTime < @p1 AND substr(p.GameServerCode, 1, 3) = g.GameCode) AS SumDisabledCost,"
+                + " 0 AS SumGameEarn FROM (SELECT DISTINCT substr(GameServerCode, 1, 3) AS GameCode FROM SaleOrderInfo) g"
+                + (games == string.Empty ? string.Empty : " WHERE g.GameCode IN (" + games.Substring(7) + ")") + " ORDER BY g.GameCode", args);
+            return SaleSql.Typed(t, typeof(decimal), "SumTradePrice", "SumEarnPrice", "SaleCost", "SumGLCost", "SumYHCost", "SumGLYHCost", "PrieBckGold", "SumCBCost", "SumBounsPay",
+                "SumMorePay", "SumCDKprice", "SumAuctionPay", "SumDisabledCost", "SumGameEarn");
         }
 
         public DataTable SelectGoldBudgetInfoList(GoldBudgetQuery query)
         {
-            throw new NotImplementedException("GoldTrade step 2: Gold/Sale");
+            // Budgets of the games whose period overlaps the query's, times under the names the BLL reads.
+            List<object> args = new List<object> { query.StartTime, query.EndTime == DateTime.MinValue ? DateTime.MaxValue : query.EndTime };
+            string where = SaleSql.Where(new Hashtable { { "GameCode", query.GameCodeList } }, args, "GameCode", "GameCode IN ({0})");
+            return SaleSql.Table("SELECT *, StartTiem AS StartTime, EndTiem AS EndTime FROM BudgetInfo" + (where == string.Empty ? " WHERE" : where + " AND")
+                + " EndTiem >= @p0 AND StartTiem < @p1 ORDER BY GameCode, StartTiem", args);
         }
 
         public IList<BudgetEntity> SelectGoldBudgetList(GoldBudgetQuery query)
         {
-            throw new NotImplementedException("GoldTrade step 2: Gold/Sale");
+            // Each game's budget for the query period: every overlapping budget counts with the
+            // share of its days that fall inside the period.
+            DateTime start = query.StartTime, end = query.EndTime == DateTime.MinValue ? DateTime.MaxValue : query.EndTime;
+            Dictionary<string, BudgetEntity> games = new Dictionary<string, BudgetEntity>();
+            foreach (DataRow row in SelectGoldBudgetInfoList(query).Rows)
+            {
+                BudgetInfo budget = Table.Fill(new BudgetInfo(), row);
+                double days = (budget.EndTiem - budget.StartTiem).TotalDays;
+                double inside = ((budget.EndTiem < end ? budget.EndTiem : end) - (budget.StartTiem > start ? budget.StartTiem : start)).TotalDays;
+                decimal share = days <= 0 ? 1m : (decimal)Math.Max(0, Math.Min(1, inside / days));
+                BudgetEntity entity;
+                if (!games.TryGetValue(budget.GameCode, out entity))
+                    games.Add(budget.GameCode, entity = new BudgetEntity { GameCode = budget.GameCode });
+                entity.InCome += budget.InCome * share;
+                entity.Accrual += budget.Accrual * share;
+                entity.AdRate += budget.AdRate * share;
+                entity.Proffer += budget.Proffer * share;
+                entity.ProfferPercent = entity.InCome == 0m ? 0m : Math.Round(entity.Proffer / entity.InCome, 4);
+            }
+            return new List<BudgetEntity>(games.Values);
         }
     }
 }

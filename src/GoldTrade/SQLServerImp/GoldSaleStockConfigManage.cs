@@ -15,12 +15,12 @@ namespace SQLServerImp
 
         public bool DeleteConfig(Guid guid)
         {
-            throw new NotImplementedException("GoldTrade step 2: Gold/Sale");
+            return Table.Delete<GoldSaleStockConfig>(guid);
         }
 
         public List<GoldSaleStockConfig> GetConfigList(Hashtable conditions)
         {
-            throw new NotImplementedException("GoldTrade step 2: Gold/Sale");
+            return Table.Rows<GoldSaleStockConfig>(Table.List<GoldSaleStockConfig>(conditions).Tables[0]);
         }
 
         public bool UpdateConfig(GoldSaleStockConfig model)

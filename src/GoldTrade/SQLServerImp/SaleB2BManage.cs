@@ -1,3 +1,4 @@
+using DAL.Database;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -25,27 +26,43 @@ namespace SQLServerImp
 
         public bool UpdateB2BPriceInfo(List<B2BPriceSet> mList)
         {
-            throw new NotImplementedException("GoldTrade step 2: Gold/Sale");
+            // A user's price for a server replaces the stored one, or is added.
+            foreach (B2BPriceSet price in mList)
+                if (Connection.Execute("UPDATE B2BPriceSet SET PriceConfig = @p0 WHERE UserGuid = @p1 AND GameServerCode = @p2", price.PriceConfig, price.UserGuid, price.GameServerCode) == 0
+                    && Connection.Execute("INSERT INTO B2BPriceSet (Guid, UserGuid, GameServerCode, PriceConfig) VALUES (@p0, @p1, @p2, @p3)", Guid.NewGuid(), price.UserGuid, price.GameServerCode, price.PriceConfig) == 0)
+                    return false;
+            return true;
         }
 
         public bool UpdateSaleStatus(List<SaleOrderInfo> mList)
         {
-            throw new NotImplementedException("GoldTrade step 2: Gold/Sale");
+            bool result = mList.Count > 0;
+            foreach (SaleOrderInfo order in mList)
+                result &= Connection.Execute("UPDATE SaleOrderInfo SET Status = @p0 WHERE Guid = @p1", order.Status, order.Guid) > 0;
+            return result;
         }
 
         public DataTable getB2BUser(Hashtable wherelist)
         {
-            throw new NotImplementedException("GoldTrade step 2: Sys");
+            // The users that have B2B prices, one row a price.
+            List<object> args = new List<object>();
+            string where = SaleSql.Where(wherelist, args, "UserGuid", "b.UserGuid = {0}", "GameServerCode", "b.GameServerCode IN ({0})", "WebSiteMark", "l.WebSiteMark = {0}", "Username", "l.Username = {0}");
+            return SaleSql.Table("SELECT b.UserGuid, l.Username, l.WebSiteMark, b.GameServerCode, b.PriceConfig FROM B2BPriceSet b LEFT JOIN UserWebLogin l ON l.Guid = b.UserGuid"
+                + where + " ORDER BY l.Username, b.GameServerCode", args);
         }
 
         public DataTable getb2bPriceXML(Guid UserGuid)
         {
-            throw new NotImplementedException("GoldTrade step 2: Gold/Sale");
+            return SaleSql.Table("SELECT GameServerCode, PriceConfig FROM B2BPriceSet WHERE UserGuid = @p0 ORDER BY GameServerCode", new List<object> { UserGuid });
         }
 
         public DataTable selectB2BorderList(Hashtable ht)
         {
-            throw new NotImplementedException("GoldTrade step 2: Gold/Sale");
+            // Orders of the B2B buyers: e-mails of users that have B2B prices, filtered as an order search.
+            List<object> args = new List<object>();
+            string where = SaleSql.Where(SaleOrderOperation.Normalize(ht), args, SaleOrderOperation.OrderTerms(true, true));
+            return SaleSql.Table("SELECT o.* FROM SaleOrderInfo o" + (where == string.Empty ? " WHERE" : where + " AND")
+                + " o.Email IN (SELECT w.Email FROM UserWebInfo w JOIN B2BPriceSet b ON b.UserGuid = w.GuidUser) ORDER BY o.CreateTime DESC", args);
         }
     }
 }

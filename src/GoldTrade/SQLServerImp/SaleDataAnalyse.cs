@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Data;
+using DAL.Database;
 using DAL.Database.SqlServe;
 using Model;
 
@@ -36,22 +37,32 @@ namespace SQLServerImp
 
         public Dictionary<string, object> GoldOrderAfterTimeAnalyse(Dictionary<string, object> dic)
         {
-            throw new NotImplementedException("GoldTrade step 2: Gold/Sale");
+            // Orders of the period by the hour they were placed ("00".."23" to a count).
+            List<object> args = new List<object>();
+            string where = SaleSql.Where(new Hashtable(dic), args, Period("o.CreateTime"));
+            Dictionary<string, object> result = new Dictionary<string, object>();
+            foreach (DataRow row in SaleSql.Table("SELECT substr(o.CreateTime, 12, 2) AS Hour, COUNT(*) AS Orders FROM SaleOrderInfo o" + where + " GROUP BY Hour ORDER BY Hour", args).Rows)
+                result.Add(row["Hour"].ToString(), Convert.ToInt32(row["Orders"]));
+            return result;
         }
 
         public DataTable GoldOrderHadelAnalyseByWebAndDate(Dictionary<string, object> dic)
         {
-            throw new NotImplementedException("GoldTrade step 2: Gold/Sale");
+            return Handling(dic, "o.WebSiteMark, substr(o.CreateTime, 1, 10) AS Day", "o.WebSiteMark, Day");
         }
 
         public DataTable GoldOrderHadleAnalyse(Dictionary<string, object> dic)
         {
-            throw new NotImplementedException("GoldTrade step 2: Gold/Sale");
+            // Per operator: the orders handled and the log entries written in the period.
+            List<object> args = new List<object>();
+            string where = SaleSql.Where(new Hashtable(dic), args, Period("l.CreateTime"));
+            return SaleSql.Typed(SaleSql.Table("SELECT l.CreateUserCode, l.CreateUsername, COUNT(DISTINCT l.GuidOrder) AS Orders, COUNT(*) AS Logs FROM SaleOrderLog l"
+                + where + " GROUP BY l.CreateUserCode, l.CreateUsername ORDER BY Orders DESC", args), typeof(int), "Orders", "Logs");
         }
 
         public DataTable GoldOrderHandelAnalyseByDayAndServer(Dictionary<string, object> dic)
         {
-            throw new NotImplementedException("GoldTrade step 2: Gold/Sale");
+            return Handling(dic, "substr(o.CreateTime, 1, 10) AS Day, o.GameServerCode", "Day, o.GameServerCode");
         }
 
         public bool InsertSystemMoneyRate(SystemMoneyRate rate)
@@ -66,27 +77,66 @@ namespace SQLServerImp
 
         public Dictionary<string, object> PlayerOlderOrderGet(Guid playerguid)
         {
-            throw new NotImplementedException("GoldTrade step 2: Gold/Sale");
+            // The player's last order before now: its time, code and status.
+            Dictionary<string, object> result = new Dictionary<string, object>();
+            DataTable t = Connection.Query("SELECT o.CreateTime, o.Code, o.Status FROM SaleOrderInfo o JOIN PlayerInfo p ON p.Email = o.Email WHERE p.Guid = @p0 ORDER BY o.CreateTime DESC LIMIT 1", playerguid).Tables[0];
+            if (t.Rows.Count > 0)
+                foreach (DataColumn c in t.Columns) result.Add(c.ColumnName, t.Rows[0][c]);
+            return result;
         }
 
         public Dictionary<string, object> PlayerOrderGet(Guid goldorderguid)
         {
-            throw new NotImplementedException("GoldTrade step 2: Gold/Sale");
+            // The buyer of the order as a member: how often and how much the e-mail bought.
+            Dictionary<string, object> result = new Dictionary<string, object>();
+            DataTable t = Connection.Query("SELECT b.Email, COUNT(*) AS Orders, SUM(b.SaleTotalValue) AS SaleTotalValue, SUM(b.SaleTotalPrice) AS SaleTotalPrice, MIN(b.CreateTime) AS FirstTime, MAX(b.CreateTime) AS LastTime"
+                + " FROM SaleOrderInfo o JOIN SaleOrderInfo b ON b.Email = o.Email WHERE o.Guid = @p0 AND IFNULL(o.Email, '') <> '' GROUP BY b.Email", goldorderguid).Tables[0];
+            if (t.Rows.Count == 0) return result;
+            DataRow row = t.Rows[0];
+            result.Add("Email", row["Email"].ToString());
+            result.Add("Orders", Convert.ToInt32(row["Orders"]));
+            result.Add("SaleTotalValue", Convert.ToDecimal(row["SaleTotalValue"]));
+            result.Add("SaleTotalPrice", Convert.ToDecimal(row["SaleTotalPrice"]));
+            result.Add("FirstTime", DateTime.Parse(row["FirstTime"].ToString()));
+            result.Add("LastTime", DateTime.Parse(row["LastTime"].ToString()));
+            return result;
         }
 
         public Dictionary<string, object> SaleGoldCustomerRatesAndStatistics(Dictionary<string, object> dic)
         {
-            throw new NotImplementedException("GoldTrade step 2: Gold/Sale");
+            // Of the period's orders: how many were paid and how many completed, and the rates.
+            List<object> args = new List<object>();
+            string where = SaleSql.Where(new Hashtable(dic), args, Period("o.CreateTime"));
+            DataRow row = SaleSql.Table("SELECT COUNT(*) AS Orders, SUM(CASE WHEN o.Status <> 0 AND EXISTS (SELECT 1 FROM PaymentPaypal p WHERE p.GuidOrder = o.Guid) THEN 1 ELSE 0 END) AS Paid,"
+                + " SUM(CASE WHEN o.Status = @p" + args.Count + " THEN 1 ELSE 0 END) AS Completed, COUNT(DISTINCT o.Email) AS Customers FROM SaleOrderInfo o" + where, Add(args, (int)Arguments.Named.SaleOrderStatus.Complete)).Rows[0];
+            int orders = Convert.ToInt32(row["Orders"]);
+            int paid = row.IsNull("Paid") ? 0 : Convert.ToInt32(row["Paid"]);
+            int completed = row.IsNull("Completed") ? 0 : Convert.ToInt32(row["Completed"]);
+            Dictionary<string, object> result = new Dictionary<string, object>();
+            result.Add("Orders", orders);
+            result.Add("Customers", Convert.ToInt32(row["Customers"]));
+            result.Add("Paid", paid);
+            result.Add("Completed", completed);
+            result.Add("PayRate", orders == 0 ? 0m : Math.Round((decimal)paid / orders, 4));
+            result.Add("CompleteRate", orders == 0 ? 0m : Math.Round((decimal)completed / orders, 4));
+            return result;
         }
 
         public DataTable SaleGoldOrderDataAnalyse(Dictionary<string, object> dicquery)
         {
-            throw new NotImplementedException("GoldTrade step 2: Gold/Sale");
+            // Completed orders by day and site.
+            List<object> args = new List<object>();
+            string where = SaleSql.Where(new Hashtable(dicquery), args, Period("o.CreateTime", "WebSite", "o.WebSiteMark IN ({0})"));
+            args.Add((int)Arguments.Named.SaleOrderStatus.Complete);
+            DataTable t = SaleSql.Table("SELECT substr(o.CreateTime, 1, 10) AS createtime, o.WebSiteMark, SUM(o.SaleTotalValue) AS SaleTotalValue, SUM(o.SaleTotalPrice) AS SaleTotalPrice FROM SaleOrderInfo o"
+                + (where == string.Empty ? " WHERE" : where + " AND") + " o.Status = @p" + (args.Count - 1) + " GROUP BY substr(o.CreateTime, 1, 10), o.WebSiteMark ORDER BY createtime", args);
+            return SaleSql.Typed(t, typeof(decimal), "SaleTotalValue", "SaleTotalPrice");
         }
 
         public SystemMoneyRate SelectSystemMoneyRate(string RateName)
         {
-            throw new NotImplementedException("GoldTrade step 2: Gold/Sale");
+            DataTable t = Connection.Query("SELECT * FROM SystemMoneyRate WHERE MoneyName = @p0", RateName).Tables[0];
+            return t.Rows.Count == 0 ? null : Table.Fill(new SystemMoneyRate(), t.Rows[0]);
         }
 
         public DataSet SelectSystemMoneyRateList(Hashtable ht)
@@ -96,17 +146,54 @@ namespace SQLServerImp
 
         public DataTable StoragePriceAvgSearch(DateTime stime, DateTime etime)
         {
-            throw new NotImplementedException("GoldTrade step 2: Gold/Sale");
+            return StoragePrice(stime, etime, "a.GameServerCode", "a.GameServerCode");
         }
 
         public DataTable StoragePriceAvgSearchByDate(DateTime st, DateTime et)
         {
-            throw new NotImplementedException("GoldTrade step 2: Gold/Sale");
+            return StoragePrice(st, et, "substr(s.CreateTime, 1, 10) AS Day, a.GameServerCode", "Day, a.GameServerCode");
         }
 
         public bool UpdateSystemMoneyRate(Hashtable ht, Guid Guid)
         {
             return Table.Update<SystemMoneyRate>(ht, Guid);
+        }
+
+        /// <summary>StartTime/EndTime keys bound the given time column; more terms may follow.</summary>
+        private static string[] Period(string column, params string[] more)
+        {
+            List<string> terms = new List<string> { "StartTime", column + " >= {0}", "EndTime", column + " < {0}" };
+            terms.AddRange(more);
+            return terms.ToArray();
+        }
+
+        private static List<object> Add(List<object> args, object value)
+        {
+            args.Add(value);
+            return args;
+        }
+
+        /// <summary>
+        /// Completed orders of the period grouped as given, with the minutes from order to
+        /// completion (the completing log entry) on average.
+        /// </summary>
+        private static DataTable Handling(Dictionary<string, object> dic, string columns, string groups)
+        {
+            List<object> args = new List<object>();
+            string where = SaleSql.Where(new Hashtable(dic), args, Period("o.CreateTime", "WebSite", "o.WebSiteMark IN ({0})", "GameServerCode", "o.GameServerCode IN ({0})"));
+            args.Add((int)Arguments.Named.SaleOrderStatus.Complete);
+            DataTable t = SaleSql.Table("SELECT " + columns + ", COUNT(*) AS Orders, AVG((julianday(l.CreateTime) - julianday(o.CreateTime)) * 1440) AS AvgMinutes"
+                + " FROM SaleOrderInfo o JOIN (SELECT GuidOrder, MIN(CreateTime) AS CreateTime FROM SaleOrderLog WHERE OrderStatus = @p" + (args.Count - 1) + " GROUP BY GuidOrder) l ON l.GuidOrder = o.Guid"
+                + where + " GROUP BY " + groups + " ORDER BY " + groups, args);
+            return SaleSql.Typed(SaleSql.Typed(t, typeof(int), "Orders"), typeof(decimal), "AvgMinutes");
+        }
+
+        /// <summary>Shipped quantity and average stock price of the stock-outs of the period.</summary>
+        private static DataTable StoragePrice(DateTime start, DateTime end, string columns, string groups)
+        {
+            DataTable t = Connection.Query("SELECT " + columns + ", SUM(s.TradeValue) AS OutValue, AVG(s.StorageAvg) AS StorageAvg FROM StorageOutInfo s JOIN GameAccountPartInfo a ON a.Guid = s.GuidGameAccountPart"
+                + " WHERE s.CreateTime >= @p0 AND s.CreateTime < @p1 GROUP BY " + groups + " ORDER BY " + groups, start, end).Tables[0];
+            return SaleSql.Typed(t, typeof(decimal), "OutValue", "StorageAvg");
         }
     }
 }

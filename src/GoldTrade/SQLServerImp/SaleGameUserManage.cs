@@ -51,7 +51,8 @@ namespace SQLServerImp
 
         public UserWebInfo SelectUserInfoFromEmail(string strEmail)
         {
-            throw new NotImplementedException("GoldTrade step 2: Gold/Sale");
+            DataTable t = DAL.Database.Connection.Query("SELECT * FROM UserWebInfo WHERE Email = @p0", strEmail).Tables[0];
+            return t.Rows.Count == 0 ? null : Table.Fill(new UserWebInfo(), t.Rows[0]);
         }
 
         public DataSet SelectUserWebGameServerList(Hashtable wherelist)

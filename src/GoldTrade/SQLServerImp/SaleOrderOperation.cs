@@ -78,7 +78,7 @@ namespace SQLServerImp
 
         public DataSet GetOutByOrder(Guid orderguid)
         {
-            throw new NotImplementedException("GoldTrade step 2: Gold/Stock");
+            return Connection.Query("SELECT * FROM StorageOutInfo WHERE GuidOrder = @p0 ORDER BY CreateTime", orderguid);
         }
 
         public DataTable GetPaymentList(List<Guid> guidlist)
@@ -644,7 +644,7 @@ namespace SQLServerImp
         }
 
         /// <summary>How each ARule.SaleOrderInfo key of a search filters SaleOrderInfo o.</summary>
-        private static string[] OrderTerms(bool exactEmail, bool exactCoupon)
+        internal static string[] OrderTerms(bool exactEmail, bool exactCoupon)
         {
             const string like = " LIKE '%' || {0} || '%'";
             const string finish = "EXISTS (SELECT 1 FROM SaleOrderLog l WHERE l.GuidOrder = o.Guid AND l.OrderStatus = 4 AND l.CreateTime ";
@@ -674,7 +674,7 @@ namespace SQLServerImp
         /// Puts a search hashtable in the form the terms take: comma lists split, flags and
         /// "0/1" texts as numbers, defaults (false, resend 0) left out, server ids under their key.
         /// </summary>
-        private static Hashtable Normalize(IDictionary hs)
+        internal static Hashtable Normalize(IDictionary hs)
         {
             Hashtable result = new Hashtable();
             if (hs == null) return result;

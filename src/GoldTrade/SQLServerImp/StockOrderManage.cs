@@ -27,7 +27,13 @@ namespace SQLServerImp
 
         public Dictionary<Guid, string> GetSaleOrderCreateUser(List<Guid> _guidlist)
         {
-            throw new NotImplementedException("GoldTrade step 2: Gold/Sale");
+            // Who created each order: the writer of its first log ("[系统]" for a site order).
+            List<object> args = new List<object>();
+            string where = SaleSql.Where(new Hashtable { { "GuidOrder", _guidlist } }, args, "GuidOrder", "l.GuidOrder IN ({0})");
+            Dictionary<Guid, string> result = new Dictionary<Guid, string>();
+            foreach (DataRow row in SaleSql.Table("SELECT l.GuidOrder, l.CreateUsername FROM SaleOrderLog l" + where + " ORDER BY l.CreateTime", args).Rows)
+                if (!result.ContainsKey((Guid)row["GuidOrder"])) result.Add((Guid)row["GuidOrder"], row["CreateUsername"] + string.Empty);
+            return result;
         }
 
         public bool InsertStockOrderInfo(StockOrderInfo orderinfo)

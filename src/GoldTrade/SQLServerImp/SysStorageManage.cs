@@ -146,7 +146,10 @@ namespace SQLServerImp
 
         public DataSet SelectStorageValueFromGameServerCode(string GameServerCode)
         {
-            throw new NotImplementedException("GoldTrade step 2: Gold/Stock");
+            // The stock a server holds over all its game account parts.
+            DataSet set = DAL.Database.Connection.Query("SELECT @p0 AS GameServerCode, IFNULL(SUM(StorageValue), 0) AS StorageValue FROM GameAccountPartInfo WHERE GameServerCode = @p0", GameServerCode);
+            SaleSql.Typed(set.Tables[0], typeof(decimal), "StorageValue");
+            return set;
         }
 
         public DataSet SelectStorageValueFromGameServerCode()

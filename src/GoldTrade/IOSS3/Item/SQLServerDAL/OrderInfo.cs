@@ -14,7 +14,15 @@ namespace IOSS3.Item.SQLServerDAL
 
         public DataSet GetOrderInfoByPaymentId(string paymentId)
         {
-            throw new NotImplementedException("GoldTrade step 2: Gold/Sale");
+            // Table 0: the item orders paid under the payment id; table 1: those payments.
+            DataSet set = new DataSet();
+            DataTable orders = DAL.Database.Connection.Query("SELECT * FROM Itm_OrderInfo WHERE Guid IN (SELECT OrderGuid FROM Itm_OrderPaymentInfo WHERE PaymentID = @p0) ORDER BY CreateTime", paymentId).Tables[0].Copy();
+            orders.TableName = "Orders";
+            DataTable payments = DAL.Database.Connection.Query("SELECT * FROM Itm_OrderPaymentInfo WHERE PaymentID = @p0 ORDER BY PayTime", paymentId).Tables[0].Copy();
+            payments.TableName = "Payments";
+            set.Tables.Add(orders);
+            set.Tables.Add(payments);
+            return set;
         }
 
         public bool Update(Itm_OrderInfo epicorderinfo)
