@@ -5,7 +5,7 @@ namespace Model
 {
     public class WebSiteBudget
     {
-        public IList<BudgetEntity> WebSiteBudgetList { get; set; }
+        public IList<BudgetEntity> WebSiteBudgetList { get; set; } = new List<BudgetEntity>();
         public string WebSiteMark { get; set; }
     }
 }

@@ -6,7 +6,9 @@ namespace Model
     {
         public enum Value
         {
-
+            WebSiteMark,
+            StartTime,
+            EndTime,
         }
         public DateTime CreateTime { get; set; }
         public DateTime Date { get; set; }

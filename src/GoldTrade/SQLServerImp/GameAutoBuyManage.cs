@@ -44,7 +44,8 @@ namespace SQLServerImp
 
         public DataSet SelectSaleOrderInfoList(Hashtable ht)
         {
-            return Table.List<SaleOrderInfo>(ht);
+            List<object> args = new List<object>();
+            return Connection.Query("SELECT o.* FROM SaleOrderInfo o" + SaleSql.Where(SaleOrderOperation.Normalize(ht), args, SaleOrderOperation.OrderTerms(true, true)) + " ORDER BY o.CreateTime", args.ToArray());
         }
 
         public bool SetComplent(StockOrderInfo StockOrder, SysUser operater)

@@ -79,14 +79,14 @@ namespace SQLServerImp
                 BudgetInfo budget = Table.Fill(new BudgetInfo(), row);
                 double days = (budget.EndTiem - budget.StartTiem).TotalDays;
                 double inside = ((budget.EndTiem < end ? budget.EndTiem : end) - (budget.StartTiem > start ? budget.StartTiem : start)).TotalDays;
-                decimal share = days <= 0 ? 1m : (decimal)Math.Max(0, Math.Min(1, inside / days));
+                decimal share = days <= 0 ? 1m : Math.Max(0m, Math.Min(1m, (decimal)inside / (decimal)days));
                 BudgetEntity entity;
                 if (!games.TryGetValue(budget.GameCode, out entity))
                     games.Add(budget.GameCode, entity = new BudgetEntity { GameCode = budget.GameCode });
-                entity.InCome += budget.InCome * share;
-                entity.Accrual += budget.Accrual * share;
-                entity.AdRate += budget.AdRate * share;
-                entity.Proffer += budget.Proffer * share;
+                entity.InCome += Math.Round(budget.InCome * share, 4);
+                entity.Accrual += Math.Round(budget.Accrual * share, 4);
+                entity.AdRate += Math.Round(budget.AdRate * share, 4);
+                entity.Proffer += Math.Round(budget.Proffer * share, 4);
                 entity.ProfferPercent = entity.InCome == 0m ? 0m : Math.Round(entity.Proffer / entity.InCome, 4);
             }
             return new List<BudgetEntity>(games.Values);

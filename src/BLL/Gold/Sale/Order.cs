@@ -50,15 +50,15 @@ namespace BLL.Gold.Sale
         }
 
         /// <summary>
-        /// Runs when the automatic payment check reports on an order. Only orders still awaiting
-        /// payment are touched, so a result arriving after staff have already moved the order
+        /// Runs when the automatic payment check reports on an order. Only orders still pending
+        /// after their payment are touched, so a result arriving after staff have already moved the order
         /// changes nothing.
         /// </summary>
         private static void AutoCheck_CheckComplete(Guid orderguid, bool isok)
         {
             Model.SaleOrderInfo o = SaleOrderOperation.Value.SelectSaleOrderInfo(orderguid);
             if (o == null) return;
-            if (o.Status != (int)Named.SaleOrderStatus.待付款) 
+            if (o.Status != (int)Named.SaleOrderStatus.待处理) 
                 return;
 
             Hashtable ht;

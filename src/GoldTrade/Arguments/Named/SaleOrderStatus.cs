@@ -5,7 +5,7 @@ namespace Arguments
         /// <summary>
         /// Sale order status as stored in SaleOrderInfo.Status. The code names one value under
         /// several names (English, pinyin and Chinese); the numbers follow the values the code
-        /// writes, compares and notes (0 awaiting payment, 1 paid, 2 shipping, 4 complete,
+        /// writes, compares and notes (0 awaiting payment, 1 paid, 2 shipping, 4 complete, -5 held,
         /// -1 problem, -6 stranded, -4 and -7..-12 fraud, 13 check, 15/17/18/19 shipping stages).
         /// </summary>
         public enum SaleOrderStatus
@@ -24,7 +24,7 @@ namespace Arguments
             EXCEPTION = -1,
             NOCHECKED = 0,
             NOTCONFIRM = 1,
-            wait_for_payment = 0,
+            wait_for_payment = -5,
             payed = 1,
             等待入金 = 0,
             支付确认 = 1,
