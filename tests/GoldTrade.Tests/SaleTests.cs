@@ -3,6 +3,8 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Data;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
 using System.Threading;
 using Arguments;
 using BLL;
@@ -101,6 +103,45 @@ namespace GoldTrade.Tests
                 Assert.Equal(4000m, Convert.ToDecimal(Db.Scalar(db.File, "SELECT StorageValue FROM GameAccountPartInfo WHERE Guid = @p0", part)));
                 Assert.Equal(1000m, Convert.ToDecimal(Db.Scalar(db.File, "SELECT TradeValue FROM StorageOutInfo WHERE GuidOrder = @p0", order.Guid)));
             });
+        }
+
+        [Fact]
+        public void ShippingFor51SiteSendsTheTradeTypeToTheSendUrl()
+        {
+            TcpListener free = new TcpListener(System.Net.IPAddress.Loopback, 0);
+            free.Start();
+            string url = "http://127.0.0.1:" + ((IPEndPoint)free.LocalEndpoint).Port + "/send/";
+            free.Stop();
+            HttpListener listener = new HttpListener();
+            listener.Prefixes.Add(url);
+            listener.Start();
+            string query = null;
+            listener.BeginGetContext(ar =>
+            {
+                HttpListenerContext context = listener.EndGetContext(ar);
+                query = context.Request.Url.Query;
+                context.Response.Close();
+            }, null);
+            try
+            {
+                Db.SetAppSetting("sendurl", url);
+                AtForm(() =>
+                {
+                    Guid part = Guid.NewGuid();
+                    Db.Exec(db.File, "INSERT INTO GameAccountPartInfo (Guid, GameServerCode, CharacterName, StorageValue) VALUES (@p0, '013,012', 'bank2', 800)", part);
+                    GoldSaleOrder order = NewOrder("51游戏币", "013,012", 300, 15);
+                    Order.Value.Add(order, null);
+                    Dictionary<string, object> item = new Dictionary<string, object> { { "OrderGuid", order.Guid }, { "PartGuid", part }, { "OutValue", 300m },
+                        { "BonusResend", "0" }, { "IsStorageCheck", false }, { "StorageValue", 800m }, { "GameServerCode", "013,012" } };
+                    Assert.Equal(SaleOrderHandleStatus.Success, Order.Value.OutStorage(new GoldSaleOrderHandleArgs { HandleLog = "[交易类型]:2", OtherData = new List<Dictionary<string, object>> { item } }, User()));
+                });
+                Assert.Contains("OrderId=" + DateTime.Now.Year, query);
+                Assert.EndsWith("&OutValue=300&Type=2&Comments=", query);
+            }
+            finally
+            {
+                listener.Close();
+            }
         }
 
         [Fact]

@@ -89,12 +89,14 @@ namespace SQLServerImp
             Dictionary<string, DataTable> result = new Dictionary<string, DataTable>();
             result.Add("advertising", SaleSql.Typed(SaleSql.Table("SELECT " + by + ", SUM(Advertising) AS Advertising, SUM(ADClicks) AS ADClicks, SUM(GameVisits) AS GameVisits FROM GameAdvertisingInfo"
                 + where + " GROUP BY " + by + " ORDER BY " + by, args), typeof(decimal), "Advertising"));
+            SaleSql.Typed(result["advertising"], typeof(int), "ADClicks", "GameVisits");
             args = new List<object>();
             where = SaleSql.Where(new Hashtable(dic), args, "StartTime", "CreateTime >= {0}", "EndTime", "CreateTime < {0}");
             args.Add((int)Arguments.Named.SaleOrderStatus.Complete);
             string column = by == "GameCode" ? "substr(GameServerCode, 1, 3)" : by;
             result.Add("order", SaleSql.Typed(SaleSql.Table("SELECT " + column + " AS " + by + ", COUNT(*) AS Orders, SUM(SaleTotalValue) AS SaleTotalValue, SUM(SaleTotalPrice) AS SaleTotalPrice FROM SaleOrderInfo"
                 + (where == string.Empty ? " WHERE" : where + " AND") + " Status = @p" + (args.Count - 1) + " GROUP BY " + column + " ORDER BY " + column, args), typeof(decimal), "SaleTotalValue", "SaleTotalPrice"));
+            SaleSql.Typed(result["order"], typeof(int), "Orders");
             return result;
         }
 

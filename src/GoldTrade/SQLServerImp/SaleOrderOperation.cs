@@ -188,8 +188,8 @@ namespace SQLServerImp
         public DataSet OldOrderDataList(Hashtable parameter, out int recordcount, out int count, int pagesize, int pageindex)
         {
             List<object> args = new List<object>();
-            string where = SaleSql.Where(parameter, args, "PageSize", null, "PageCount", null, "StartTime", "CreateTime >= {0}", "EndTime", "CreateTime < {0}",
-                "Email", "Email LIKE '%' || {0} || '%'", "CharacterName", "CharacterName LIKE '%' || {0} || '%'", "Fullname", "Fullname LIKE '%' || {0} || '%'");
+            // The paging keys are no filter.
+            string where = SaleSql.Where(parameter, args, "PageSize", null, "PageCount", null);
             return SaleSql.Page("*", "FROM OldSaleOrderInfo" + where, "CreateTime DESC", args, pagesize, pageindex, out recordcount, out count);
         }
 
