@@ -1409,19 +1409,10 @@ CREATE TABLE UserWebLogin (
     lastLogiinIp NVARCHAR(200),
     lastLoginTime DATETIME
 );
-CREATE TABLE ViewSaleHistoryOrder (
-    BrowserLanguage NVARCHAR(200),
-    Code NVARCHAR(200),
-    CreateIP NVARCHAR(200),
-    Email NVARCHAR(200),
-    GameServerCode NVARCHAR(200),
-    Guid UNIQUEIDENTIFIER PRIMARY KEY,
-    OrderRate DECIMAL(18,4),
-    PhoneOne NVARCHAR(200),
-    Price DECIMAL(18,4),
-    SaleTotalPrice DECIMAL(18,4),
-    SaleTotalValue INT
-);
+CREATE VIEW ViewSaleHistoryOrder AS
+    SELECT o.Guid, o.Code, o.BrowserLanguage, o.CreateIP, o.Email, o.GameServerCode, o.OrderRate, o.PhoneOne, o.SaleTotalPrice, o.SaleTotalValue,
+        (SELECT SUM(p.Price) FROM PaymentPaypal p WHERE p.GuidOrder = o.Guid) AS Price
+    FROM SaleOrderInfo o;
 CREATE VIEW ViewStockOrderInfo AS SELECT * FROM StockOrderInfo;
 CREATE TABLE WOWAccountInfo (
     Guid UNIQUEIDENTIFIER PRIMARY KEY
@@ -1666,12 +1657,6 @@ CREATE TABLE PLItemConfig (
     ItemIndex INT,
     ItemType INT
 );
-CREATE TABLE B2BPriceSet (
-    GameCode NVARCHAR(200),
-    Guid UNIQUEIDENTIFIER PRIMARY KEY,
-    GuidPayUser UNIQUEIDENTIFIER,
-    PriceConfig DECIMAL(18,4)
-);
 CREATE TABLE EmailTemplates (
     Email NVARCHAR(200),
     Guid UNIQUEIDENTIFIER PRIMARY KEY,
@@ -1688,6 +1673,81 @@ SELECT c.AccountPassword, c.AccountUserCode, c.CreateTime AS AssignTime, o.Chara
     o.PlayerEndTime, o.PlayerFullname, o.Status, o.SysUserCode, o.SysUserName, o.TotalPrice, o.WebSiteMark
 FROM PLOrderClient c JOIN PLOrderInfo o ON o.Guid = c.GuidOrder;
 -- Caching
+-- Sale
+ALTER TABLE SaleOrderInfo ADD COLUMN HandleUserGuid INT;
+ALTER TABLE SaleOrderInfo ADD COLUMN HandleUserName NVARCHAR(200);
+ALTER TABLE SaleOrderInfo ADD COLUMN HandleUserCode NVARCHAR(200);
+ALTER TABLE SaleOrderInfo ADD COLUMN PayTime DATETIME;
+ALTER TABLE SaleOrderInfo ADD COLUMN AutoUpdateTime DATETIME;
+ALTER TABLE SaleOrderInfo ADD COLUMN RestStatusTime DATETIME;
+ALTER TABLE SaleOrderInfo ADD COLUMN CrmOrderType INT;
+ALTER TABLE PaymentPaypal ADD COLUMN Mind NVARCHAR(200);
+CREATE TABLE OldSaleOrderInfo (
+    Guid UNIQUEIDENTIFIER PRIMARY KEY,
+    Code NVARCHAR(200),
+    OnlyCode NVARCHAR(200),
+    WebSiteMark NVARCHAR(200),
+    GameServerCode NVARCHAR(200),
+    Email NVARCHAR(200),
+    Fullname NVARCHAR(200),
+    USAPhone NVARCHAR(200),
+    ETCPhone NVARCHAR(200),
+    PayMethod NVARCHAR(200),
+    Comments NVARCHAR(200),
+    CharacterName NVARCHAR(200),
+    SaleValue DECIMAL(18,4),
+    TotalPrice DECIMAL(18,4),
+    BonusValue DECIMAL(18,4),
+    GivenValue DECIMAL(18,4),
+    Status INT,
+    CreateTime DATETIME,
+    CreateIP NVARCHAR(200),
+    IELanguage NVARCHAR(200),
+    FromeUrl NVARCHAR(200),
+    PriceId NVARCHAR(200),
+    Price DECIMAL(18,4),
+    Handling DECIMAL(18,4),
+    PriceTime DATETIME,
+    PriceStatus NVARCHAR(200),
+    PriceEmail NVARCHAR(200),
+    PriceIP NVARCHAR(200),
+    PriceCountry NVARCHAR(200),
+    PricePhone NVARCHAR(200),
+    PriceFax NVARCHAR(200),
+    PriceZipCode NVARCHAR(200),
+    PriceAddress NVARCHAR(200),
+    PriceEmailChecked INT,
+    PriceAdminTime DATETIME,
+    PriceAdminUsername NVARCHAR(200),
+    CheckAdminUsername NVARCHAR(200),
+    StorageTime DATETIME,
+    StorageAdminUsername NVARCHAR(200),
+    ErrorTime DATETIME,
+    ErrorAdminUsername NVARCHAR(200),
+    ChargeBackTime DATETIME,
+    ChargeBackAdminUsername NVARCHAR(200),
+    RefundAdminUsername NVARCHAR(200),
+    RefundPrice DECIMAL(18,4),
+    IsResend INT,
+    ResendNumber DECIMAL(18,4),
+    LockTime DATETIME,
+    LockAdminUsername NVARCHAR(200)
+);
+CREATE TABLE OldSaleOrderLog (
+    Guid UNIQUEIDENTIFIER PRIMARY KEY,
+    SaleOrderGuid UNIQUEIDENTIFIER,
+    OrderTime DATETIME,
+    CreateTime DATETIME,
+    CreateAdminUsername NVARCHAR(200),
+    "text" NVARCHAR(200)
+);
+CREATE TABLE OldSaleOrderProduct (
+    Guid UNIQUEIDENTIFIER PRIMARY KEY,
+    SaleOrderGuid UNIQUEIDENTIFIER,
+    "name" NVARCHAR(200),
+    Amount DECIMAL(18,4),
+    Number DECIMAL(18,4)
+);
 CREATE TABLE SaleGoldPriceConfig (
     Guid UNIQUEIDENTIFIER PRIMARY KEY,
     Name NVARCHAR(200),
@@ -1849,3 +1909,78 @@ CREATE VIEW ViewWebUserInfo AS
         i.Guid AS UserInfoGuid, l.Guid AS UserLoginGuid, l.UserLevel, l.UserType, l.Username, l.WebSiteMark, i.ZipCode
     FROM UserWebLogin l LEFT JOIN UserWebInfo i ON i.GuidUser = l.Guid;
 
+ALTER TABLE AdjustedDataInfo ADD COLUMN AdjustedDate DATETIME;
+ALTER TABLE AdjustedDataInfo ADD COLUMN AdjustedValue DECIMAL(18,4);
+ALTER TABLE AdjustedDataInfo ADD COLUMN Remark NVARCHAR(200);
+ALTER TABLE AdjustedDataInfo ADD COLUMN WebSiteMark NVARCHAR(200);
+ALTER TABLE GoldPriceConfigEntity ADD COLUMN Name NVARCHAR(200);
+ALTER TABLE GoldPriceConfigEntity ADD COLUMN WebSiteMark NVARCHAR(200);
+CREATE TABLE GameAdvertisingInfo (
+    Guid UNIQUEIDENTIFIER PRIMARY KEY,
+    "Date" DATETIME,
+    WebSiteMark NVARCHAR(200),
+    GameCode NVARCHAR(200),
+    ADType INT,
+    ADSecondType INT,
+    COS INT,
+    Advertising DECIMAL(18,4),
+    ADClicks INT,
+    GameVisits INT,
+    CreateTime DATETIME
+);
+CREATE TABLE WebSiteGuestLog (
+    Guid UNIQUEIDENTIFIER PRIMARY KEY,
+    GuestGuid UNIQUEIDENTIFIER,
+    LogContent NVARCHAR(200),
+    OperatorUserCode NVARCHAR(200),
+    OperatorUserName NVARCHAR(200),
+    CreateTime DATETIME
+);
+CREATE TABLE SaleGoldPriceSet (
+    Guid UNIQUEIDENTIFIER PRIMARY KEY,
+    Name NVARCHAR(200),
+    Type INT,
+    WebsiteMark NVARCHAR(200),
+    GameServerCode NVARCHAR(200),
+    CreateTime DATETIME
+);
+CREATE TABLE SalePriceConfig (
+    Guid UNIQUEIDENTIFIER PRIMARY KEY,
+    ConfigGuid UNIQUEIDENTIFIER,
+    GuidProduct UNIQUEIDENTIFIER,
+    SaleProductPrice DECIMAL(18,4)
+);
+CREATE TABLE GoldSalePriceUpdateLog (
+    Guid UNIQUEIDENTIFIER PRIMARY KEY,
+    WebSiteMark NVARCHAR(200),
+    GameServerCode NVARCHAR(200),
+    OldPrice DECIMAL(18,4),
+    NewPrice DECIMAL(18,4),
+    OperateUserName NVARCHAR(200),
+    CreateTime DATETIME
+);
+CREATE TABLE SalePrice2 (
+    Guid UNIQUEIDENTIFIER PRIMARY KEY,
+    ConfigGuid UNIQUEIDENTIFIER,
+    GuidProduct UNIQUEIDENTIFIER,
+    WebSiteMark NVARCHAR(200),
+    GameServerCode NVARCHAR(200),
+    SaleProductPrice DECIMAL(18,4)
+);
+CREATE TABLE SaleGoldConfigGiftInfo (
+    Guid UNIQUEIDENTIFIER PRIMARY KEY,
+    ConfigGuid UNIQUEIDENTIFIER,
+    ProductGuid UNIQUEIDENTIFIER,
+    GiftValue DECIMAL(18,4)
+);
+CREATE TABLE GameServerAutoBuy (
+    Guid UNIQUEIDENTIFIER PRIMARY KEY,
+    GameServerCode NVARCHAR(200),
+    Flag INT
+);
+CREATE TABLE B2BPriceSet (
+    Guid UNIQUEIDENTIFIER PRIMARY KEY,
+    UserGuid UNIQUEIDENTIFIER,
+    GameServerCode NVARCHAR(200),
+    PriceConfig DECIMAL(18,4)
+);

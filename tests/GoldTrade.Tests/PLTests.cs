@@ -247,7 +247,7 @@ namespace GoldTrade.Tests
             Assert.True(Order.AddWorkRoomPriceInfo(price));
             Assert.False(Order.AddWorkRoomPriceInfo(price));
             Assert.True(Order.SetWorkRoomPriceInfo(new List<B2BPriceSet> { new B2BPriceSet { UserGuid = price.UserGuid, GameServerCode = "G1", PriceConfig = 4 } }));
-            Assert.Equal(4m, Db.Scalar(db.File, "SELECT PriceConfig FROM B2BPriceSet WHERE GuidPayUser = @p0", price.UserGuid));
+            Assert.Equal(4m, Db.Scalar(db.File, "SELECT PriceConfig FROM B2BPriceSet WHERE UserGuid = @p0", price.UserGuid));
             Assert.True(Order.DelWorkRoomPriceInfo(price.Guid));
         }
     }

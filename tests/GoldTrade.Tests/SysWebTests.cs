@@ -149,7 +149,7 @@ namespace GoldTrade.Tests
             Assert.True(WebUser.UpdateUserToGameLevel(new List<StockUserGameLevel> { level }));
             Assert.Equal("platinum", Assert.Single(WebUser.GetStockUserGameLevelList(login.Guid)).GameLevelName);
 
-            Db.Exec(db.File, "INSERT INTO B2BPriceSet (Guid, GuidPayUser, PriceConfig) VALUES (@p0, @p1, 0.9)", Guid.NewGuid(), login.Guid);
+            Db.Exec(db.File, "INSERT INTO B2BPriceSet (Guid, UserGuid, PriceConfig) VALUES (@p0, @p1, 0.9)", Guid.NewGuid(), login.Guid);
             Assert.Equal(0.9m, WebUser.GetPriceInfo(login.Guid).PriceConfig);
 
             Db.SetAppSetting("notify_url", "http://127.0.0.1/notify");

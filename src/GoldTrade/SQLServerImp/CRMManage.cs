@@ -587,12 +587,18 @@ namespace SQLServerImp
 
         public Dictionary<string, object> UserGuidGetByEmail(string Email, string PriceEmail, ref Guid guidPlayer)
         {
-            DataTable player = Connection.Query("SELECT * FROM PlayerInfo WHERE Email = @p0 OR PaypalEmail = @p1 ORDER BY Createtime LIMIT 1", Given(Email), Given(PriceEmail)).Tables[0];
-            Dictionary<string, object> columns = new Dictionary<string, object>();
-            if (player.Rows.Count == 0) return columns;
-            foreach (DataColumn c in player.Columns) columns.Add(c.ColumnName, player.Rows[0][c]);
-            guidPlayer = (Guid)player.Rows[0]["Guid"];
-            return columns;
+            // The player found by e-mail or payer e-mail: its Guid comes back by reference, its
+            // manager (Guid, Name) and site in the dictionary, which is empty for no player.
+            Dictionary<string, object> result = new Dictionary<string, object>();
+            DataTable table = Connection.Query("SELECT Guid, ManageGuid, ManageName, WebSiteMark FROM PlayerInfo WHERE (Email = @p0 AND @p0 <> '') OR (PaypalEmail = @p1 AND @p1 <> '') LIMIT 1",
+                Email ?? string.Empty, PriceEmail ?? string.Empty).Tables[0];
+            if (table.Rows.Count == 0) return result;
+            DataRow row = table.Rows[0];
+            guidPlayer = (Guid)row["Guid"];
+            result.Add("Guid", row.IsNull("ManageGuid") ? Guid.Empty : (Guid)row["ManageGuid"]);
+            result.Add("Name", row["ManageName"] + string.Empty);
+            result.Add("WebSiteMark", row["WebSiteMark"] + string.Empty);
+            return result;
         }
     }
 }

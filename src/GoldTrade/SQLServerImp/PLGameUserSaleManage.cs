@@ -225,11 +225,7 @@ namespace SQLServerImp
         /// </summary>
         public bool SetWorkRoomPriceInfo(List<B2BPriceSet> mList)
         {
-            foreach (B2BPriceSet price in mList)
-                if (Connection.Execute("UPDATE B2BPriceSet SET PriceConfig = @p0 WHERE GuidPayUser = @p1 AND GameCode = @p2", price.PriceConfig, price.UserGuid, price.GameServerCode) == 0
-                    && !new SaleB2BManage().InsertB2BPriceSet(price))
-                    return false;
-            return true;
+            return new SaleB2BManage().UpdateB2BPriceInfo(mList);
         }
 
         public bool UpdatePLOrderClient(Hashtable ht, Guid Guid)

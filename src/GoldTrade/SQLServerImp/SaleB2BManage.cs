@@ -1,3 +1,4 @@
+using DAL.Database;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -14,45 +15,62 @@ namespace SQLServerImp
         }
 
         /// <summary>
-        /// Stores the pay user's price for a game under GuidPayUser and GameCode; a new Guid is
-        /// given when it has none.
+        /// Stores the pay user's price for a server; a new Guid is given when it has none.
         /// </summary>
         public bool InsertB2BPriceSet(B2BPriceSet newB2BPriceSet)
         {
             if (newB2BPriceSet.Guid == Guid.Empty) newB2BPriceSet.Guid = Guid.NewGuid();
-            return DAL.Database.Connection.Execute("INSERT INTO B2BPriceSet (Guid, GuidPayUser, GameCode, PriceConfig) VALUES (@p0, @p1, @p2, @p3)",
-                newB2BPriceSet.Guid, newB2BPriceSet.UserGuid, newB2BPriceSet.GameServerCode, newB2BPriceSet.PriceConfig) > 0;
+            return DAL.Database.SqlServe.Table.Insert(newB2BPriceSet);
         }
 
         public DataSet SelectB2BPriceSetList(Hashtable tems)
         {
-            return DAL.Database.SqlServe.Table.List<B2BPriceSet>(tems);
+            // the code filters by the pay user (GuidPayUser) and the server (GameCode)
+            Hashtable where = new Hashtable();
+            foreach (DictionaryEntry e in tems)
+                where[e.Key.ToString().Replace("GuidPayUser", "UserGuid").Replace("GameCode", "GameServerCode")] = e.Value;
+            return DAL.Database.SqlServe.Table.List<B2BPriceSet>(where);
         }
 
         public bool UpdateB2BPriceInfo(List<B2BPriceSet> mList)
         {
-            throw new NotImplementedException("GoldTrade step 2: Gold/Sale");
+            // A user's price for a server replaces the stored one, or is added.
+            foreach (B2BPriceSet price in mList)
+                if (Connection.Execute("UPDATE B2BPriceSet SET PriceConfig = @p0 WHERE UserGuid = @p1 AND GameServerCode = @p2", price.PriceConfig, price.UserGuid, price.GameServerCode) == 0
+                    && Connection.Execute("INSERT INTO B2BPriceSet (Guid, UserGuid, GameServerCode, PriceConfig) VALUES (@p0, @p1, @p2, @p3)", Guid.NewGuid(), price.UserGuid, price.GameServerCode, price.PriceConfig) == 0)
+                    return false;
+            return true;
         }
 
         public bool UpdateSaleStatus(List<SaleOrderInfo> mList)
         {
-            throw new NotImplementedException("GoldTrade step 2: Gold/Sale");
+            bool result = mList.Count > 0;
+            foreach (SaleOrderInfo order in mList)
+                result &= Connection.Execute("UPDATE SaleOrderInfo SET Status = @p0 WHERE Guid = @p1", order.Status, order.Guid) > 0;
+            return result;
         }
 
         public DataTable getB2BUser(Hashtable wherelist)
         {
-            // the pay user's price rows: the code asks for them by UserGuid
-            return DAL.Database.Connection.Query("SELECT * FROM B2BPriceSet WHERE GuidPayUser = @p0", wherelist["UserGuid"]).Tables[0];
+            // The users that have B2B prices, one row a price.
+            List<object> args = new List<object>();
+            string where = SaleSql.Where(wherelist, args, "UserGuid", "b.UserGuid = {0}", "GameServerCode", "b.GameServerCode IN ({0})", "WebSiteMark", "l.WebSiteMark = {0}", "Username", "l.Username = {0}");
+            return SaleSql.Table("SELECT b.UserGuid, l.Username, l.WebSiteMark, b.GameServerCode, b.PriceConfig FROM B2BPriceSet b LEFT JOIN UserWebLogin l ON l.Guid = b.UserGuid"
+                + where + " ORDER BY l.Username, b.GameServerCode", args);
         }
 
         public DataTable getb2bPriceXML(Guid UserGuid)
         {
-            throw new NotImplementedException("GoldTrade step 2: Gold/Sale");
+            return SaleSql.Table("SELECT GameServerCode, PriceConfig FROM B2BPriceSet WHERE UserGuid = @p0 ORDER BY GameServerCode", new List<object> { UserGuid });
         }
 
         public DataTable selectB2BorderList(Hashtable ht)
         {
-            throw new NotImplementedException("GoldTrade step 2: Gold/Sale");
+            // Orders of the B2B buyers: e-mails of users that have B2B prices, filtered as an order search.
+            List<object> args = new List<object>();
+            string where = SaleSql.Where(SaleOrderOperation.Normalize(ht), args, SaleOrderOperation.OrderTerms(true, true));
+            return SaleSql.Table("SELECT o.* FROM SaleOrderInfo o" + (where == string.Empty ? " WHERE" : where + " AND")
+                + " o.Email IN (SELECT w.Email FROM UserWebInfo w JOIN B2BPriceSet b ON b.UserGuid = w.GuidUser) ORDER BY o.CreateTime DESC", args);
         }
     }
 }

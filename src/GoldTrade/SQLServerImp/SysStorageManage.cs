@@ -197,9 +197,9 @@ namespace SQLServerImp
 
         public DataSet SelectStorageValueFromGameServerCode(string GameServerCode)
         {
-            DataSet set = new DataSet();
-            set.Tables.Add(StockFilter.Decimal(Connection.Query("SELECT COALESCE(SUM(StorageValue), 0) AS StorageValue FROM GameAccountPartInfo WHERE GameServerCode = @p0",
-                GameServerCode).Tables[0], "StorageValue"));
+            // The stock a server holds over all its game account parts.
+            DataSet set = DAL.Database.Connection.Query("SELECT @p0 AS GameServerCode, IFNULL(SUM(StorageValue), 0) AS StorageValue FROM GameAccountPartInfo WHERE GameServerCode = @p0", GameServerCode);
+            SaleSql.Typed(set.Tables[0], typeof(decimal), "StorageValue");
             return set;
         }
 
