@@ -177,8 +177,8 @@ namespace Example
         private static void Sale(string file)
         {
             BLL.Common.RunAtForm = true;
-            BLL.CacheManager.Init_Sys();
             BLL.CacheManager.Init_Sale();
+            BLL.CacheManager.Init_Sys();
             SysUser user = new SysUser(new UserSystemInfo { Username = "kefu01", UserCode = "K01" }) { ModuleList = new List<string>() };
             SaleProductInfo product = new SaleProductInfo { Guid = Guid.NewGuid(), WebSiteMark = "goldshop", GameCode = "013", ProductName = "1000 gold", ProductValue = 1000, ProductRatio = 1, ProductStatus = 1 };
             BLL.Gold.Sale.Product.Add(product);
