@@ -303,9 +303,6 @@ namespace BLL
                     model.P_MC = dr["PMC"].ToString().Trim();
                     model.P_JC = dr["PJC"].ToString().Trim();
                     model.PPYSZM = dr["PPYSZM"].ToString().Trim();
-                    // Reads SXMZDM first and then overwrites it with PSXMZDM when that column
-                    // exists.
-                    model.P_SXMZDM = dr["SXMZDM"].ToString().Trim();
                     if (ds.Tables[0].Columns.Contains("PSXMZDM"))
                     {
                         model.P_SXMZDM = dr["PSXMZDM"].ToString().Trim();
@@ -1345,7 +1342,7 @@ namespace BLL
                 model.P_MC = dr["PMC"].ToString();
                 model.P_JC = dr["PJC"].ToString();
                 model.PPYSZM = dr["PPYSZM"].ToString();
-                if (dr.Table.Columns.Contains(""))
+                if (dr.Table.Columns.Contains("PSXMZDM"))
                 {
                     model.P_SXMZDM = dr["PSXMZDM"].ToString();
                 }

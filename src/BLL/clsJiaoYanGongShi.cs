@@ -636,7 +636,7 @@ namespace BLL
                                     // If a rule has no tolerance row, Find returns null. The rule
                                     // is then bound without limits, and its limit properties keep
                                     // their DBNull defaults.
-                                    int[] keys = { int.Parse(dr["ID"].ToString()) };
+                                    object[] keys = { int.Parse(dr["ID"].ToString()) };
                                     DataRow ysdr = ds.Tables[1].Rows.Find(keys);
                                     if (ysdr != null)
                                     {
@@ -829,7 +829,7 @@ namespace BLL
 						{
 							foreach(DataRow dr in ds.Tables[0].Rows)
 							{
-								int[] keys = {int.Parse(dr["ID"].ToString())};
+								object[] keys = {int.Parse(dr["ID"].ToString())};
 								DataRow ysdr = ds.Tables[1].Rows.Find(keys);
 								if(ysdr!=null)
 								{

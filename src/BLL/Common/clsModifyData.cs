@@ -2,7 +2,6 @@ using System;
 using DataAcc;
 using System.Data;
 using CommonLib;
-using DataGrid;
 
 namespace BLL.Common
 {

@@ -2,7 +2,6 @@ using System;
 using System.Data;
 using System.Collections;
 using System.Text;
-using Standard.Interface;
 using DataAcc;
 using BLL.RangeCalc.Explain;
 using CommonLib;

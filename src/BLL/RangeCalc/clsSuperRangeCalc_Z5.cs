@@ -322,6 +322,14 @@ namespace BLL.RangeCalc
 			return null;
 		}
 		/// <summary>
+		/// 执行运算（报表数据在构造时已给出）
+		/// </summary>
+		public clsReportData Calc(clsReportData[] rds)
+		{
+			_rds = rds;
+			return Calc();
+		}
+		/// <summary>
 		/// 使两个arraylist长度相同
 		/// </summary>
 		private void SetArrayEqual(ArrayList list1 ,ArrayList list2)
