@@ -57,7 +57,7 @@ namespace EduStat.Tests
 
         public void AddRegion(string oid, string dqdm, string name)
         {
-            Exec("INSERT INTO T_DQ_2010 VALUES (@p0, @p1, '1', '1', '1', '1', '1', @p2, @p2, 0, '')", oid, dqdm, name);
+            Exec("INSERT INTO T_DQ_2010 VALUES (@p0, @p1, '1', '1', '1', '1', @p2, @p2, 0, '', '1')", oid, dqdm, name);
         }
 
         public void AddSchool(string oid, string dqdm, string xxdm, string lsgx, string xxlb, string name)

@@ -51,7 +51,7 @@ namespace EduStat.Tests
             // 19 categories by 3 regions (37, 3701, 3702); Jinan's total row: 100 + 40 + 10 + 3
             Assert.Equal(57, rd.GetDataRowCount());
             Assert.Equal(153m, data[1, 0]);
-            Assert.Equal(3 * 7m + 0, Convert.ToDecimal(data[2, 0]) * 3);
+            Assert.Equal(7m, data[2, 0]);
             Assert.Equal(3m, rd.GetExtraValues(0)[1, 0]);
             Assert.False(z1.IsYunSuan());
         }

@@ -34,7 +34,7 @@ namespace EduStat.Tests
             Assert.True(Region("DQ42", "42", "湖北省").Create(2010));
             Assert.True(Region("DQ4201", "4201", "武汉市").Create(2010));
             _db.AddSchool("WH1", "4201", "30001", "23", "4111", "武汉一中");
-            _db.Exec("INSERT INTO T_F1_2010 VALUES ('4201', '4201', 7)");
+            _db.Exec("INSERT INTO T_F1_2010 VALUES ('4201', '4201')");
             Assert.Equal("WHS", clsEntityDQ.GetDqByDm("4201", 2010).PPYSZM);
 
             // a new code is carried into the schools and the region's report tables
@@ -42,7 +42,7 @@ namespace EduStat.Tests
             wh.P_DQDM = "4202";
             Assert.True(wh.Update(2010));
             Assert.Equal("4202", _db.Scalar("SELECT PDQDM FROM T_XX_2010 WHERE POID = 'WH1'"));
-            Assert.Equal("4202", _db.Scalar("SELECT P_KEY FROM T_F1_2010 WHERE PX1 = 7"));
+            Assert.Equal("4202", _db.Scalar("SELECT P_KEY FROM T_F1_2010 WHERE PDQDM = '4202'"));
 
             // a region with sub-regions can't be deleted; a leaf takes its schools with it
             Assert.Equal("42有下级代码存在不允许删除！", Assert.Throws<Exception>(() => clsEntityDQ.GetDqByDm("42", 2010).Delete(2010)).Message);

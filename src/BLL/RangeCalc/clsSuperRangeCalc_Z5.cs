@@ -322,7 +322,7 @@ namespace BLL.RangeCalc
 			return null;
 		}
 		/// <summary>
-		/// 执行运算（报表数据在构造时已给出）
+		/// 执行运算（报表数据取 rds）
 		/// </summary>
 		public clsReportData Calc(clsReportData[] rds)
 		{

@@ -13,7 +13,7 @@ namespace DataAcc
     {
         /// <summary>
         /// 当前数据库类型。默认 Oracle：代码中该类型的分支（IFNULL、CONCAT、substr）SQLite 可以执行，
-        /// 所有分支共用的 SQL Server 函数（LEN、LEFT、ISNULL）由 SqlFunctions 注册。
+        /// 所有分支共用的 SQL Server 函数（LEN、LEFT、RIGHT）由 SqlFunctions 注册。
         /// </summary>
         public static DBConnInfo.enumConnType dbType = DBConnInfo.enumConnType.Oracle;
 
@@ -185,14 +185,8 @@ namespace DataAcc
 
         private bool Execute(string[] sSqls, IDataParameter[] parms, bool bTrans)
         {
-            ErroMessage = string.Empty;
-            SqliteTransaction trans = null;
-            try
+            return InTransaction(bTrans, delegate(SqliteTransaction trans)
             {
-                if (bTrans)
-                {
-                    trans = Conn.BeginTransaction();
-                }
                 foreach (string sSql in sSqls)
                 {
                     SqliteCommand cmd = Command(sSql, trans);
@@ -205,6 +199,23 @@ namespace DataAcc
                     }
                     cmd.ExecuteNonQuery();
                 }
+            });
+        }
+
+        /// <summary>
+        /// 执行一项写操作（bTrans 为真时在一个事务中，出错则回滚）；出错时记下错误信息，返回 false
+        /// </summary>
+        private bool InTransaction(bool bTrans, Action<SqliteTransaction> work)
+        {
+            ErroMessage = string.Empty;
+            SqliteTransaction trans = null;
+            try
+            {
+                if (bTrans)
+                {
+                    trans = Conn.BeginTransaction();
+                }
+                work(trans);
                 if (trans != null)
                 {
                     trans.Commit();
@@ -242,11 +253,8 @@ namespace DataAcc
         /// </summary>
         public bool UpDateDataSet(DataSet ds, string[] sSelectSqls, string[] sTableNames)
         {
-            ErroMessage = string.Empty;
-            SqliteTransaction trans = null;
-            try
+            return InTransaction(true, delegate(SqliteTransaction trans)
             {
-                trans = Conn.BeginTransaction();
                 for (int i = 0; i < sSelectSqls.Length; i++)
                 {
                     using (SqliteDataAdapter da = new SqliteDataAdapter(Command(sSelectSqls[i], trans)))
@@ -256,18 +264,7 @@ namespace DataAcc
                         da.Update(ds, sTableNames[i]);
                     }
                 }
-                trans.Commit();
-                return true;
-            }
-            catch (Exception e)
-            {
-                ErroMessage = e.Message;
-                if (trans != null)
-                {
-                    trans.Rollback();
-                }
-                return false;
-            }
+            });
         }
 
         /// <summary>
@@ -276,7 +273,8 @@ namespace DataAcc
         /// </summary>
         public bool BackUpDataBaseForSQLServer(string sFileName, string sDBName, bool bInit)
         {
-            return ExecuteNonQueryNoTrans(new string[] { "BACKUP DATABASE [" + sDBName + "] TO DISK = '" + sFileName.Replace("'", "''") + "' WITH " + (bInit ? "INIT" : "NOINIT") });
+            return ExecuteNonQueryNoTrans(new string[] { "BACKUP DATABASE @db TO DISK = @file WITH " + (bInit ? "INIT" : "NOINIT") },
+                new IDataParameter[] { new SqliteParameter("@db", sDBName), new SqliteParameter("@file", sFileName) });
         }
 
         public void Dispose()

@@ -6,7 +6,7 @@ using Mono.Data.Sqlite;
 namespace DataAcc
 {
     /// <summary>
-    /// The functions that the given SQL calls and SQLite lacks (LEN, LEFT, RIGHT, ISNULL, CONCAT),
+    /// The functions that the given SQL calls and SQLite lacks (LEN, LEFT, RIGHT, CONCAT),
     /// registered for every connection that OleDataAcc opens.
     /// </summary>
     internal static class SqlFunctions
@@ -16,7 +16,6 @@ namespace DataAcc
             SqliteFunction.RegisterFunction(typeof(Len));
             SqliteFunction.RegisterFunction(typeof(Left));
             SqliteFunction.RegisterFunction(typeof(Right));
-            SqliteFunction.RegisterFunction(typeof(IsNull));
             SqliteFunction.RegisterFunction(typeof(Concat));
         }
 
@@ -44,39 +43,30 @@ namespace DataAcc
             }
         }
 
-        /// <summary>LEFT(s, n): the first n characters.</summary>
+        /// <summary>LEFT(s, n) or RIGHT(s, n): the first or the last n characters.</summary>
+        private static object Cut(object[] args, bool bLeft)
+        {
+            string s = Text(args[0]);
+            if (s == null) return DBNull.Value;
+            int n = Math.Min(s.Length, Math.Max(0, Convert.ToInt32(args[1])));
+            return bLeft ? s.Substring(0, n) : s.Substring(s.Length - n);
+        }
+
         [SqliteFunction(Name = "LEFT", Arguments = 2, FuncType = FunctionType.Scalar)]
         private class Left : SqliteFunction
         {
             public override object Invoke(object[] args)
             {
-                string s = Text(args[0]);
-                if (s == null) return DBNull.Value;
-                int n = Math.Max(0, Convert.ToInt32(args[1]));
-                return n >= s.Length ? s : s.Substring(0, n);
+                return Cut(args, true);
             }
         }
 
-        /// <summary>RIGHT(s, n): the last n characters.</summary>
         [SqliteFunction(Name = "RIGHT", Arguments = 2, FuncType = FunctionType.Scalar)]
         private class Right : SqliteFunction
         {
             public override object Invoke(object[] args)
             {
-                string s = Text(args[0]);
-                if (s == null) return DBNull.Value;
-                int n = Math.Max(0, Convert.ToInt32(args[1]));
-                return n >= s.Length ? s : s.Substring(s.Length - n);
-            }
-        }
-
-        /// <summary>ISNULL(a, b): b when a is NULL.</summary>
-        [SqliteFunction(Name = "ISNULL", Arguments = 2, FuncType = FunctionType.Scalar)]
-        private class IsNull : SqliteFunction
-        {
-            public override object Invoke(object[] args)
-            {
-                return args[0] == null || args[0] is DBNull ? args[1] : args[0];
+                return Cut(args, false);
             }
         }
 

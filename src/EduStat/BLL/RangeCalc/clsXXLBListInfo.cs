@@ -14,7 +14,7 @@ namespace BLL.RangeCalc
 
         private clsXXLBListInfo()
         {
-            _keys.Add(new XXLBKey("合计", 0, true, ""));
+            _keys.Add(new XXLBKey(0, true, ""));
         }
 
         /// <summary>
@@ -25,20 +25,19 @@ namespace BLL.RangeCalc
             clsXXLBListInfo info = new clsXXLBListInfo();
             if (!isMain)
             {
-                info._keys.Add(new XXLBKey("城市", 1, false, "RTRIM($) LIKE '%1'"));
-                info._keys.Add(new XXLBKey("县镇", 2, false, "RTRIM($) LIKE '%2'"));
-                info._keys.Add(new XXLBKey("农村", 3, false, "RTRIM($) LIKE '%3'"));
+                info._keys.Add(new XXLBKey(1, false, "RTRIM($) LIKE '%1'"));
+                info._keys.Add(new XXLBKey(2, false, "RTRIM($) LIKE '%2'"));
+                info._keys.Add(new XXLBKey(3, false, "RTRIM($) LIKE '%3'"));
                 return info;
             }
             OleDataAcc oda = new OleDataAcc(ConstString.GetConnectString());
-            DataSet ds = oda.GetDataSet("SELECT PLBDM,PLBMC FROM T_XXLB_" + aYear + " ORDER BY PLBDM", "T_XXLB");
+            DataSet ds = oda.GetDataSet("SELECT PLBDM FROM T_XXLB_" + aYear + " ORDER BY PLBDM", "T_XXLB");
             oda.Dispose();
             if (ds != null)
             {
                 foreach (DataRow dr in ds.Tables[0].Rows)
                 {
-                    info._keys.Add(new XXLBKey(dr["PLBMC"].ToString(), info._keys.Count, false,
-                        "$ = '" + dr["PLBDM"].ToString().Replace("'", "''") + "'"));
+                    info._keys.Add(new XXLBKey(info._keys.Count, false, "$ = '" + dr["PLBDM"].ToString().Replace("'", "''") + "'"));
                 }
             }
             return info;
@@ -60,15 +59,13 @@ namespace BLL.RangeCalc
     /// </summary>
     public struct XXLBKey
     {
-        public XXLBKey(string aCaption, int aIndex, bool aIsTotalRow, string aXXLBDM)
+        public XXLBKey(int aIndex, bool aIsTotalRow, string aXXLBDM)
         {
-            Caption = aCaption;
             Index = aIndex;
             IsTotalRow = aIsTotalRow;
             XXLBDM = aXXLBDM;
         }
 
-        public string Caption;
         /// <summary>
         /// 查询结果中 PKEY 的值
         /// </summary>
