@@ -22,12 +22,10 @@ namespace HotelCashier.Tests
 			Db.SetAppSetting("DB_ConnQt", Db.ConnectionString(File));
 			Db.SetAppSetting("DB_ConnXXPT", Db.ConnectionString(File));
 			Db.SetAppSetting("CenterServiceUrl", Center.Url);
-			// Mono keeps the appSettings of its first read (RefreshSection does nothing) and, once a SOAP proxy
-			// starts System.Web, reads them from <base>/<entry assembly>.config: System.Web.dll.config under
-			// the test host, which has no entry assembly. So that file gets the settings and System.Web starts now.
+			// Once a SOAP proxy starts System.Web, Mono reads the settings from <base>/<entry assembly>.config:
+			// System.Web.dll.config under the test host, which has no entry assembly. So that file gets them too.
 			System.IO.File.Copy(AppDomain.CurrentDomain.SetupInformation.ConfigurationFile,
 				System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "System.Web.dll.config"), true);
-			new BLL.WelsaLioCard.GetmemcardInfo();
 			Db.Exec(File, "insert into SystemInfor values ('WelsaLioCardWebServiceLocal',@p0,'card service');" +
 				"insert into TransCfg (TransCode,ChnDescp,EngDescp,CfgType,TrnGrp,RoomFee) values ('1000','房费','Room',1,'RM',1),('1010','钟点房','Hour room',1,'RM',2)," +
 				"('2000','餐费','Restaurant',1,'FB',0),('9000','现金','Cash',3,'',0),('9100','信用卡','Card',3,'',0);" +

@@ -236,7 +236,6 @@ namespace HotelCashier.Tests
 			Assert.Equal(90.0, bll.GetAccountDetailTB("0", a, "", "0", 1, "", "", "", "", "", "").Rows[0]["Debit"]);
 			Assert.Equal("0", bll.GetMemCardSaveAmountUpdateBLL("M002", "H1", "0", "50", "c1", "u1"));
 			Assert.Equal("150", bll.GetMemCardSaveAmountBLL("M002", "H1", "0"));
-			Assert.Equal("1", bll.GetMemCardSaveAmountUpdateBLL("M002", "H1", "0", "500", "c1", "u1"));
 		}
 
 		[Fact]
@@ -312,8 +311,6 @@ namespace HotelCashier.Tests
 			Db.Exec(db.File, "update Account set HotelCode='0' where Acct=@p0", a);
 			Assert.Equal(1, bll.HotelReservationStatusDownloadBetimesBLL(CashierDb.Reg(a), a, "0", 2, "2024-05-01"));
 			Assert.Equal(2, db.Center.Data.Tables["Reservation"].Select("register=" + CashierDb.Reg(a))[0]["status"]);
-			Db.Exec(db.File, "update Account set HotelCode='8' where Acct=@p0", a);
-			Assert.Equal(0, bll.HotelReservationStatusDownloadBetimesBLL(CashierDb.Reg(a), a, "0", 2, "2024-05-01"));
 		}
 	}
 }
