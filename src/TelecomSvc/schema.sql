@@ -37,8 +37,8 @@ create table cstmprequestmain (ssno varchar, seqno int, bizid varchar, reqno var
   factory varchar, bu varchar, reqdept varchar, location varchar, phone varchar, email varchar, mobilephone varchar, feecode varchar,
   stationid varchar, stationiddispatch varchar, bgid varchar, createdt datetime, lasteditby varchar, lasteditdt datetime);
 create table cstmpreqcommnet (ssno varchar, seqno int, reqcategory varchar, reqitem varchar, description varchar, unit varchar, qty int);
-create table csreqpbxcontact (ssno varchar, contactname varchar, contactext varchar, contactmail varchar);
-create table csreqsmstemplate (ssno varchar, templateno varchar, content varchar);
+create table csreqpbxcontact (ssno varchar);
+create table csreqsmstemplate (ssno varchar);
 -- The detail of each kind of request
 create table csreqpbx (reqno varchar, userid varchar, category varchar, reqlevel varchar, reqnote varchar, fee varchar, area varchar,
   oldfee varchar, oldlevel varchar, gettype varchar, mobilephone varchar, prefixext varchar, upgradestyle varchar,
@@ -59,8 +59,7 @@ create table csreqcommnet (reqno varchar, seqno int, reqcategory varchar, reqite
   qty int not null default 0, lasteditby varchar, lasteditdt datetime);
 create table csreqconcall (reqno varchar, reqdate varchar, calltype varchar, meetdate varchar, expectfrom varchar, expectto varchar,
   expecttime varchar, callfs int not null default 0, meno varchar, english varchar, lasteditby varchar, lasteditdt datetime);
-create table csrecconcall (reqno varchar, stationid varchar, calldate varchar, calltime varchar, attendees int, note varchar,
-  lasteditby varchar, lasteditdt datetime);
+create table csrecconcall (reqno varchar, stationid varchar);
 create table csreqvpdn (reqno varchar, userid varchar, password varchar, reqtype varchar, hostaddress varchar, reqnote varchar, ooddate varchar,
   vpdnlevel varchar, vpdnusetime varchar, lasteditby varchar, lasteditdt datetime);
 create table csreqwww (reqno varchar, userid varchar, password varchar, duedate varchar, status varchar, reqlevel varchar, pwgetway varchar,
@@ -86,12 +85,12 @@ create table cssheetcontent (bizid varchar, groupname varchar, categoryid varcha
   value varchar, sortno int);
 create table templatetofactory (area varchar, factory varchar, templateheader varchar, templateid varchar);
 create table elecsigngroup (groupid varchar, depname varchar, reqtype varchar, dataposition varchar, phone varchar);
-create table etelphone (phonedesc varchar, phoneno varchar);
+create table etelphone (phonedesc varchar);
 create table commonupload (uploadid varchar, regionid int, id varchar, filename varchar, lasteditby varchar, lasteditdt datetime);
 -- Users, groups, permissions, functions and control values
 create table eusers (logonname varchar primary key, password varchar, fullname varchar, empno varchar, isadmin bit not null default 0,
   mobilephone varchar, email varchar, phone varchar, loginurl varchar, defaultstation varchar, lasteditby varchar, lasteditdt datetime);
-create table eweburl (webid varchar, weburl varchar, description varchar);
+create table eweburl (webid varchar);
 create table egroup (groupid varchar primary key, groupname varchar, type varchar);
 create table egroupmember (groupid varchar, refid varchar, sortno int, primary key (groupid, refid));
 create table epermission (objectid varchar, functionid varchar, rights varchar, enabled bit not null default 1, stationid varchar);

@@ -17,22 +17,15 @@ namespace AccreditInfoStub
         private const string ServiceNs = "http://tempuri.org/";
         private readonly HttpListener listener = new HttpListener();
         private readonly DataTable employees = new DataTable("Employee");
-        private readonly string url;
 
         /// <summary>Starts answering at the URL (http://127.0.0.1:port/...), which the caller's setting names.</summary>
         public AccreditInfoServer(string url)
         {
             foreach (string column in new[] { "emp_no", "emp_name", "emp_charge", "emp_group", "emp_app" })
                 employees.Columns.Add(column);
-            this.url = url;
             listener.Prefixes.Add(new Uri(url).GetLeftPart(UriPartial.Authority) + "/");
             listener.Start();
             new Thread(Serve) { IsBackground = true }.Start();
-        }
-
-        public string Url
-        {
-            get { return url; }
         }
 
         /// <summary>The employees that the service knows: emp_no, emp_name, emp_charge, emp_group, emp_app.</summary>

@@ -102,6 +102,7 @@ namespace TelecomSvc.Tests
             DataSet path = new eFunctions().getLbItemName("M11");
             Assert.Equal("Service", path.Tables[0].Rows[0][0]);
             Assert.Equal("New", path.Tables[2].Rows[0][0]);
+            Assert.Equal("Service>>Requests>>New", new eFunctions().GetPath("M11"));
             Assert.Equal("M2", new eFunctions().getFuncByUserControlName("rep.ascx"));
             Assert.True(new eFunctions().IsInFunction("x", "M11"));
             Assert.Contains(new eFunctions().GetEntityBuilder("efunction").Tables[0].Columns.Cast<DataColumn>(), c => c.ColumnName == "funurl");

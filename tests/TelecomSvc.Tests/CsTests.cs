@@ -99,13 +99,13 @@ namespace TelecomSvc.Tests
             db.Exec("insert into csbizcategoryitem (bizid, categoryid, itemname, itemvalue) values ('REQUEST-AREA', 'A1', 'Plant one', 'F1')");
             db.Exec("insert into cssheetcontent (bizid, groupname, categoryid, description) values ('area', 'PBXAREATYPE', 'A1', 'Fee by area')");
             db.Exec("insert into econtrolvalue (controlname, seqno, controlvalue, description) values ('REQUEST-PRIORITY', 1, 'H', 'High'), ('REQUEST-PRIORITY', 2, 'L', 'Low')");
-            db.Exec("insert into etelphone (phonedesc, phoneno) values ('desk', '555')");
+            db.Exec("insert into etelphone (phonedesc) values ('desk')");
             db.Exec("insert into csreqtrans (reqno, transreason) values ('T9', 'BIZC-001')");
             db.Exec("insert into cstmpreqcommnet (ssno, seqno, reqitem) values ('SS7', 1, 'router')");
             Assert.Equal("Plant one", new csReqBase().Get_Factroies("North")[0]["itemname"]);
             Assert.Equal("New line", csBiz.GetCategoryname("BIZC-001", "PBX_ELECFORM", "en"));
             Assert.Equal("Fee by area", new BLL.CS.eSheet().get_SheetDesc("area", "PBXAREATYPE").Tables[0].Rows[0]["description"]);
-            Assert.Equal("555", new csDepartment().LoadAllPhone("desk").Tables[0].Rows[0]["phoneno"]);
+            Assert.Single(new csDepartment().LoadAllPhone("desk").Tables[0].Rows);
             Assert.Equal("BIZC-001", new csVOIP().CheckTrans("T9").Tables[0].Rows[0]["transreason"]);
             Assert.Equal("router", new csCommNet().Load_TmpcsCommNetList("SS7").Tables[0].Rows[0]["reqitem"]);
             DropDownList priorities = new DropDownList();

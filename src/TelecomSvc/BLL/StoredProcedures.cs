@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using System.Data;
+using System.Text;
 using Websharp.Base;
 
 namespace BLL
@@ -244,9 +246,29 @@ namespace BLL
                 "select " + accountId + ", @trantype, @empno, '', " + password + ", @status, nullif(replace(@applydate, '/', '-'), ''), @remark, " + Now + ", @createby, " + Now + ", @lasteditby where changes()=0";
         }
 
+        /// <summary>
+        /// efunctionsel_sp GETPATH (GETPATHENG): one result set for each function from @funid up to the top
+        /// of the menu, the function itself first, each holding its name (English name): as many sets as the
+        /// function has levels, which are counted first.
+        /// </summary>
+        private static string FunctionPath(string nameColumn, QueryParameterCollection parameters)
+        {
+            string path = "with recursive path (parentid, name, n) as (select parentid, " + nameColumn + ", 0 from efunction where funid=@funid " +
+                "union all select f.parentid, f." + nameColumn + ", path.n + 1 from efunction f join path on f.funid=path.parentid) ";
+            int levels = Convert.ToInt32(new BLLBase().DBConn.ExecuteScalar(CommandType.Text, path + "select count(*) from path", parameters));
+            StringBuilder sql = new StringBuilder();
+            for (int n = 0; n < levels; n++)
+                sql.Append(path).Append("select name from path where n=").Append(n).Append("; ");
+            return sql.ToString();
+        }
+
         public string GetProcedureText(string procedureName, QueryParameterCollection parameters)
         {
             object trantype = parameters["@trantype"];
+            if (string.Equals(procedureName + "|" + trantype, "efunctionsel_sp|GETPATH", StringComparison.OrdinalIgnoreCase))
+                return FunctionPath("funname", parameters);
+            if (string.Equals(procedureName + "|" + trantype, "efunctionsel_sp|GETPATHENG", StringComparison.OrdinalIgnoreCase))
+                return FunctionPath("funnameeng", parameters);
             string sql;
             if (trantype != null && Sql.TryGetValue(procedureName + "|" + trantype, out sql))
                 return sql;

@@ -4,14 +4,8 @@ namespace Websharp.Base
     /// <summary>A query on one entity that returns its rows as EntityData.</summary>
     public abstract class Query
     {
-        private bool querySubObjects = true;
-
         /// <summary>Whether related entities are read too; the entities here have none.</summary>
-        public bool QuerySubObjects
-        {
-            get { return querySubObjects; }
-            set { querySubObjects = value; }
-        }
+        public bool QuerySubObjects { get; set; }
 
         public abstract EntityData QueryData();
     }

@@ -1,6 +1,5 @@
 // A replacement for the outside library Websharp (Websharp.Base.QueryParameterCollection), written from its callers.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 
 namespace Websharp.Base
@@ -9,7 +8,7 @@ namespace Websharp.Base
     /// The named parameters of a query or stored procedure call ("@name", value).
     /// Names are matched without case, as SQL Server does.
     /// </summary>
-    public class QueryParameterCollection : IEnumerable<KeyValuePair<string, object>>
+    public class QueryParameterCollection
     {
         private readonly List<KeyValuePair<string, object>> items = new List<KeyValuePair<string, object>>();
 
@@ -35,16 +34,6 @@ namespace Websharp.Base
                 }
                 return null;
             }
-        }
-
-        public IEnumerator<KeyValuePair<string, object>> GetEnumerator()
-        {
-            return items.GetEnumerator();
-        }
-
-        IEnumerator IEnumerable.GetEnumerator()
-        {
-            return GetEnumerator();
         }
     }
 }
