@@ -9,7 +9,7 @@ using Model;
 
 namespace Example
 {
-    /// <summary>Example.exe GoldTrade: a CRM task plan added, changed and read back through BLL.CRM.Task.</summary>
+    /// <summary>Example.exe GoldTrade: a CRM task plan added, changed and read back through BLL.CRM.Task, then a short run of each area.</summary>
     public static class GoldTradeExample
     {
         public static void Run()

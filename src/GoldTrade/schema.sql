@@ -189,7 +189,11 @@ CREATE TABLE AccountStockOrderInfo (
     WebSiteMark NVARCHAR(200)
 );
 CREATE TABLE AdjustedDataInfo (
-    Guid UNIQUEIDENTIFIER PRIMARY KEY
+    Guid UNIQUEIDENTIFIER PRIMARY KEY,
+    AdjustedDate DATETIME,
+    AdjustedValue DECIMAL(18,4),
+    Remark NVARCHAR(200),
+    WebSiteMark NVARCHAR(200)
 );
 CREATE TABLE BudgetInfo (
     Accrual DECIMAL(18,4),
@@ -406,61 +410,8 @@ CREATE TABLE GameServerInfo (
     ServerStatus INT
 );
 CREATE TABLE GoldPriceConfigEntity (
-    Guid UNIQUEIDENTIFIER PRIMARY KEY
-);
-CREATE TABLE GoldSaleOrder (
-    PaymentInfo INT,
-    Address NVARCHAR(200),
-    AdvertiseType INT,
-    BonusValue DECIMAL(18,4),
-    BrowserLanguage NVARCHAR(200),
-    CharacterName NVARCHAR(200),
-    Code NVARCHAR(200),
-    Comments NVARCHAR(200),
-    Country NVARCHAR(200),
-    CountryCode NVARCHAR(200),
-    CouponCode NVARCHAR(200),
-    CreateIP NVARCHAR(200),
-    CreateTime DATETIME,
-    Email NVARCHAR(200),
-    Evaluation NVARCHAR(200),
-    ExtendFlags INT,
-    ExtendStatus NVARCHAR(200),
-    Flag INT,
-    FromUrl NVARCHAR(200),
-    Fullname NVARCHAR(200),
-    GCOrderID INT,
-    GameServerCode NVARCHAR(200),
-    GameServerID INT,
-    GivenValue DECIMAL(18,4),
     Guid UNIQUEIDENTIFIER PRIMARY KEY,
-    IntroducerEmail NVARCHAR(200),
-    LocalPriceTime DATETIME,
-    LockStatus INT,
-    LockUserCode NVARCHAR(200),
-    LockUserName NVARCHAR(200),
-    OnlineInfo NVARCHAR(200),
-    OrderCheckStatus INT,
-    OrderRate DECIMAL(18,4),
-    OrderRateName NVARCHAR(200),
-    OrderType INT,
-    OriginMType NVARCHAR(200),
-    OriginTotalPrice DECIMAL(18,4),
-    OriginalPrice DECIMAL(18,4),
-    PayMethod NVARCHAR(200),
-    PhoneOne NVARCHAR(200),
-    PhoneTwo NVARCHAR(200),
-    PlanTime DATETIME,
-    PromotionGuid UNIQUEIDENTIFIER,
-    PromotionType INT,
-    RelationShip NVARCHAR(200),
-    ResendGivenValue DECIMAL(18,4),
-    ResendNumber DECIMAL(18,4),
-    ResendStatus INT,
-    SaleTotalPrice DECIMAL(18,4),
-    SaleTotalValue DECIMAL(18,4),
-    Status INT,
-    TranStates INT,
+    Name NVARCHAR(200),
     WebSiteMark NVARCHAR(200)
 );
 CREATE TABLE GoldSaleStockConfig (
@@ -860,7 +811,8 @@ CREATE TABLE PaymentPaypal (
     PriceStatus NVARCHAR(200),
     PriceTime DATETIME,
     PriceZipCode NVARCHAR(200),
-    RealAmount DECIMAL(18,4)
+    RealAmount DECIMAL(18,4),
+    Mind NVARCHAR(200)
 );
 CREATE TABLE PeerSiteSaleInfo (
     CreateTime DATETIME,
@@ -1039,7 +991,14 @@ CREATE TABLE SaleOrderInfo (
     SaleTotalValue DECIMAL(18,4),
     Status INT,
     TranStates INT,
-    WebSiteMark NVARCHAR(200)
+    WebSiteMark NVARCHAR(200),
+    HandleUserGuid INT,
+    HandleUserName NVARCHAR(200),
+    HandleUserCode NVARCHAR(200),
+    PayTime DATETIME,
+    AutoUpdateTime DATETIME,
+    RestStatusTime DATETIME,
+    CrmOrderType INT
 );
 CREATE TABLE SaleOrderLog (
     CreateTime DATETIME,
@@ -1123,13 +1082,6 @@ CREATE TABLE SaleProductInfo (
     ProductValue DECIMAL(18,4),
     ServerBonusGuid UNIQUEIDENTIFIER,
     WebSiteMark NVARCHAR(200)
-);
-CREATE TABLE SearchAccountEntity (
-    AccountName NVARCHAR(200),
-    AccountPassWord NVARCHAR(200),
-    AccountStatus INT,
-    Guid UNIQUEIDENTIFIER PRIMARY KEY,
-    StatusCount INT
 );
 CREATE TABLE SearchAccountInfo (
     AccountName NVARCHAR(200),
@@ -1672,16 +1624,7 @@ SELECT c.AccountPassword, c.AccountUserCode, c.CreateTime AS AssignTime, o.Chara
     o.OrderFlag, o.OrderGrade, o.OrderZone, c.OtherPrice, o.PayMethod, c.PaymentPrice, o.PlayerBeginTime,
     o.PlayerEndTime, o.PlayerFullname, o.Status, o.SysUserCode, o.SysUserName, o.TotalPrice, o.WebSiteMark
 FROM PLOrderClient c JOIN PLOrderInfo o ON o.Guid = c.GuidOrder;
--- Caching
 -- Sale
-ALTER TABLE SaleOrderInfo ADD COLUMN HandleUserGuid INT;
-ALTER TABLE SaleOrderInfo ADD COLUMN HandleUserName NVARCHAR(200);
-ALTER TABLE SaleOrderInfo ADD COLUMN HandleUserCode NVARCHAR(200);
-ALTER TABLE SaleOrderInfo ADD COLUMN PayTime DATETIME;
-ALTER TABLE SaleOrderInfo ADD COLUMN AutoUpdateTime DATETIME;
-ALTER TABLE SaleOrderInfo ADD COLUMN RestStatusTime DATETIME;
-ALTER TABLE SaleOrderInfo ADD COLUMN CrmOrderType INT;
-ALTER TABLE PaymentPaypal ADD COLUMN Mind NVARCHAR(200);
 CREATE TABLE OldSaleOrderInfo (
     Guid UNIQUEIDENTIFIER PRIMARY KEY,
     Code NVARCHAR(200),
@@ -1909,12 +1852,6 @@ CREATE VIEW ViewWebUserInfo AS
         i.Guid AS UserInfoGuid, l.Guid AS UserLoginGuid, l.UserLevel, l.UserType, l.Username, l.WebSiteMark, i.ZipCode
     FROM UserWebLogin l LEFT JOIN UserWebInfo i ON i.GuidUser = l.Guid;
 
-ALTER TABLE AdjustedDataInfo ADD COLUMN AdjustedDate DATETIME;
-ALTER TABLE AdjustedDataInfo ADD COLUMN AdjustedValue DECIMAL(18,4);
-ALTER TABLE AdjustedDataInfo ADD COLUMN Remark NVARCHAR(200);
-ALTER TABLE AdjustedDataInfo ADD COLUMN WebSiteMark NVARCHAR(200);
-ALTER TABLE GoldPriceConfigEntity ADD COLUMN Name NVARCHAR(200);
-ALTER TABLE GoldPriceConfigEntity ADD COLUMN WebSiteMark NVARCHAR(200);
 CREATE TABLE GameAdvertisingInfo (
     Guid UNIQUEIDENTIFIER PRIMARY KEY,
     "Date" DATETIME,

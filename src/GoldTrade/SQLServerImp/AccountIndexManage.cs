@@ -52,7 +52,7 @@ namespace SQLServerImp
 
         private static DataSet IndexList(string text, List<object> sites)
         {
-            return new AccountFilter().Add("i.WebSiteGuid", "=", sites).Like("a.ID", text)
+            return new Sql().Add("i.WebSiteGuid", "=", sites).Like("a.ID", text)
                 .Query("SELECT i.*, a.ID, a.RealID FROM AccountIndexInfo i LEFT JOIN AccountInfo a ON a.Guid = i.AccountGuid", " ORDER BY i.GameCode, i.AccountIndex");
         }
 
@@ -60,7 +60,7 @@ namespace SQLServerImp
         public bool IndexListCopy(Guid websiteguid, IList<AccountIndexInfo> listDefalut)
         {
             List<object> games = listDefalut.Select(i => (object)i.GameCode).Distinct().ToList();
-            new AccountFilter().Add("WebSiteGuid", "=", websiteguid).Add("GameCode", "=", games).Execute("DELETE FROM AccountIndexInfo");
+            new Sql().Add("WebSiteGuid", "=", websiteguid).Add("GameCode", "=", games).Execute("DELETE FROM AccountIndexInfo");
             foreach (AccountIndexInfo item in listDefalut)
             {
                 AccountIndexInfo copy = new AccountIndexInfo { Guid = Guid.NewGuid(), WebSiteGuid = websiteguid, AccountGuid = item.AccountGuid, AccountIndex = item.AccountIndex, GameCode = item.GameCode };

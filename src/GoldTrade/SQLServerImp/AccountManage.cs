@@ -50,8 +50,8 @@ namespace SQLServerImp
         public bool AccountEntityDelete(string guidList)
         {
             List<Guid> guids = guidList.Split(',').Select(g => new Guid(g.Trim().Trim('\''))).ToList();
-            new AccountFilter().Add("AccountGuid", "=", guids).Execute("DELETE FROM AccountPropertyValue");
-            return new AccountFilter().Add("Guid", "=", guids).Execute("DELETE FROM AccountInfo") > 0;
+            new Sql().Add("AccountGuid", "=", guids).Execute("DELETE FROM AccountPropertyValue");
+            return new Sql().Add("Guid", "=", guids).Execute("DELETE FROM AccountInfo") > 0;
         }
 
         public bool AccountEntityUpdate(Entity.Account account, Guid Guid)
@@ -132,12 +132,12 @@ namespace SQLServerImp
         /// <summary>The GameCode filter may be one code or a quoted list: 'a','b'.</summary>
         public DataSet AccountGameConfigListSelect(Hashtable ht)
         {
-            AccountFilter filter = new AccountFilter();
+            Sql filter = new Sql();
             foreach (DictionaryEntry e in ht)
             {
                 string code = e.Value as string;
                 if (e.Key.ToString() == Model.ARule.AccountGameConfig.GameCode && code != null && code.StartsWith("'"))
-                    filter.Add("GameCode", "=", code.Split(',').Select(c => c.Trim().Trim('\'').Replace("''", "'")).ToList());
+                    filter.Add("GameCode", "=", Sql.Literals(code));
                 else
                     filter.Add("[" + e.Key + "]", "=", e.Value);
             }
@@ -193,7 +193,7 @@ namespace SQLServerImp
 
         private static DataSet AccountSearch(Hashtable hash, out int total)
         {
-            AccountFilter filter = new AccountFilter();
+            Sql filter = new Sql();
             foreach (DictionaryEntry e in hash)
             {
                 object v = e.Value;
@@ -225,12 +225,12 @@ namespace SQLServerImp
                             filter.Like("a.PropertyGuidList", p);
                         break;
                     case "RoleWork": case "Race": case "UnionCode":
-                        filter.Term("EXISTS (SELECT 1 FROM AccountPropertyValue v WHERE v.AccountGuid = a.Guid AND v.Value = {0})", v); break;
+                        filter.And("EXISTS (SELECT 1 FROM AccountPropertyValue v WHERE v.AccountGuid = a.Guid AND v.Value = {0})", v); break;
                 }
             }
             int size = hash[ARule.AccountInfo.PageSize] as int? ?? 0;
             int index = hash[ARule.AccountInfo.PageIndex] as int? ?? 1;
-            DataSet set = filter.Page(AccountColumns, "FROM AccountInfo a", AccountOrder(hash[ARule.AccountInfo.SortBy] as string), size, index, out total);
+            DataSet set = filter.Page(AccountColumns, "FROM AccountInfo a", AccountOrder(hash[ARule.AccountInfo.SortBy] as string), size, index - 1, out total);
             set.Tables[0].TableName = "AccountInfo";
             return set;
         }
@@ -254,9 +254,9 @@ namespace SQLServerImp
 
         private static DataTable RowsOf(string table, List<object> accountGuids)
         {
-            AccountFilter filter = new AccountFilter().Add("AccountGuid", "=", accountGuids);
+            Sql filter = new Sql().Add("AccountGuid", "=", accountGuids);
             if (accountGuids.Count == 0)
-                filter.Term("0 = 1");
+                filter.And("0 = 1");
             DataSet set = filter.Query("SELECT * FROM " + table, string.Empty);
             DataTable rows = set.Tables[0];
             set.Tables.Remove(rows);
@@ -271,7 +271,7 @@ namespace SQLServerImp
 
         public DataSet AccountOperationLogSelect(Hashtable _ht)
         {
-            AccountFilter filter = new AccountFilter();
+            Sql filter = new Sql();
             foreach (DictionaryEntry e in _ht)
             {
                 if (e.Key.ToString() == "StartTime")
@@ -301,9 +301,30 @@ namespace SQLServerImp
         }
 
         /// <summary>The filters of the report queries.</summary>
-        private static AccountFilter ReportWhere(AccountQuery query)
+        /// <summary>
+        /// Equality terms for the entries whose key is a column of the model; the keys "StartTime"
+        /// and "EndTime" bound timeColumn.
+        /// </summary>
+        internal static Sql Filter(Type model, string alias, IDictionary<string, object> values, string timeColumn)
         {
-            AccountFilter filter = new AccountFilter();
+            Sql filter = new Sql();
+            if (values == null)
+                return filter;
+            foreach (KeyValuePair<string, object> e in values)
+            {
+                if (e.Key == "StartTime")
+                    filter.Add(alias + timeColumn, ">=", e.Value);
+                else if (e.Key == "EndTime")
+                    filter.Add(alias + timeColumn, "<=", e.Value);
+                else if (model.GetProperty(e.Key) != null)
+                    filter.Add(alias + "[" + e.Key + "]", "=", e.Value);
+            }
+            return filter;
+        }
+
+        private static Sql ReportWhere(AccountQuery query)
+        {
+            Sql filter = new Sql();
             if (query == null)
                 return filter;
             filter.Add("a.GameServerCode", "LIKE", string.IsNullOrEmpty(query.GameCode) ? null : query.GameCode + "%");
@@ -345,7 +366,7 @@ namespace SQLServerImp
         /// <summary>Accounts of the query sold per day.</summary>
         public DataSet AccountOutDayAnalyse(AccountQuery query)
         {
-            return ReportWhere(query).Term("a.Status = 2").Query("SELECT date(a.CreateOutTime) AS Day, COUNT(*) AS AccountCount, SUM(a.SalePrice) AS SalePrice, SUM(a.StockPrice) AS StockPrice FROM AccountInfo a", " GROUP BY date(a.CreateOutTime) ORDER BY Day");
+            return ReportWhere(query).And("a.Status = 2").Query("SELECT date(a.CreateOutTime) AS Day, COUNT(*) AS AccountCount, SUM(a.SalePrice) AS SalePrice, SUM(a.StockPrice) AS StockPrice FROM AccountInfo a", " GROUP BY date(a.CreateOutTime) ORDER BY Day");
         }
 
         public DataSet AccountOutIdSelect(string gamecode)
@@ -356,7 +377,7 @@ namespace SQLServerImp
         /// <summary>Out data per game: the filters are AccountOutData columns, and StartTime/EndTime on UseTime.</summary>
         public DataTable AccountOutListCollect(Dictionary<string, object> query)
         {
-            return AccountFilter.Columns(typeof(AccountOutData), string.Empty, query, "UseTime")
+            return Filter(typeof(AccountOutData), string.Empty, query, "UseTime")
                 .Query("SELECT GameCode, COUNT(*) AS OutCount, SUM(ADPrice) AS ADPrice, SUM(CBPrice) AS CBPrice, SUM(OtherPrice) AS OtherPrice, SUM(RefundPrice) AS RefundPrice FROM AccountOutData", " GROUP BY GameCode").Tables[0];
         }
 
@@ -368,7 +389,7 @@ namespace SQLServerImp
         /// <summary>Sold accounts that came in by a stock order: the filters are AccountInfo columns, and StartTime/EndTime on CreateOutTime.</summary>
         public DataTable AccountOutStockListSelect(Dictionary<string, object> args)
         {
-            return AccountFilter.Columns(typeof(AccountInfo), "a.", args, "CreateOutTime").Term("a.Status = 2")
+            return Filter(typeof(AccountInfo), "a.", args, "CreateOutTime").And("a.Status = 2")
                 .Query("SELECT a.*, o.Code AS StockOrderCode, o.GivingPrice AS StockOrderPrice FROM AccountInfo a JOIN AccountStockOrderInfo o ON o.AccountInfoGuid = a.Guid", " ORDER BY a.CreateOutTime").Tables[0];
         }
 
@@ -455,16 +476,16 @@ namespace SQLServerImp
 
         public DataSet AccountSaleOrderListSelect(Hashtable param, out int recordcount, int PageSize, int PageIndex)
         {
-            return OrderWhere(param).Page("SELECT o.*", "FROM AccountSaleOrderInfo o", "o.CreateTime DESC", PageSize, PageIndex, out recordcount);
+            return OrderWhere(param).Page("SELECT o.*", "FROM AccountSaleOrderInfo o", "o.CreateTime DESC", PageSize, PageIndex - 1, out recordcount);
         }
 
         /// <summary>
         /// The filters of the sale and stock order lists: Model.ARule.AccountSaleOrderInfo and
         /// AccountStockOrderInfo keys.
         /// </summary>
-        private static AccountFilter OrderWhere(IDictionary param)
+        private static Sql OrderWhere(IDictionary param)
         {
-            AccountFilter filter = new AccountFilter();
+            Sql filter = new Sql();
             foreach (DictionaryEntry e in param)
             {
                 switch (e.Key.ToString())
@@ -472,8 +493,8 @@ namespace SQLServerImp
                     case "开始创建时间": case "CreateTimeStart": filter.Add("o.CreateTime", ">=", e.Value); break;
                     case "结束创建时间": case "CreateTimeEnd": filter.Add("o.CreateTime", "<=", e.Value); break;
                     case "游戏英文简码": case "GameServerCode": filter.Add("o.GameServerCode", "LIKE", e.Value + "%"); break;
-                    case "账号编号": filter.Term("o.AccountInfoGuid IN (SELECT Guid FROM AccountInfo WHERE ID = {0})", e.Value); break;
-                    case "付款编号": filter.Term("o.Guid IN (SELECT GuidOrder FROM PaymentPaypal WHERE PTxnID = {0})", e.Value); break;
+                    case "账号编号": filter.And("o.AccountInfoGuid IN (SELECT Guid FROM AccountInfo WHERE ID = {0})", e.Value); break;
+                    case "付款编号": filter.And("o.Guid IN (SELECT GuidOrder FROM PaymentPaypal WHERE PTxnID = {0})", e.Value); break;
                     case "站点列表": filter.Add("o.WebSiteMark", "=", e.Value); break;
                     default: filter.Add("o." + SaleOrderColumn(e.Key), "=", e.Value); break;
                 }
@@ -518,9 +539,9 @@ namespace SQLServerImp
             return TrackingWhere(hashtable).Query("SELECT o.* FROM AccountSaleOrderInfo o", " ORDER BY o.CreateTime DESC").Tables[0];
         }
 
-        private static AccountFilter TrackingWhere(Dictionary<ARule.AccountOrderTracking, object> values)
+        private static Sql TrackingWhere(Dictionary<ARule.AccountOrderTracking, object> values)
         {
-            AccountFilter filter = new AccountFilter();
+            Sql filter = new Sql();
             object value;
             if (values.TryGetValue(ARule.AccountOrderTracking.SaleOrderCode, out value)) filter.Add("o.Code", "=", value);
             if (values.TryGetValue(ARule.AccountOrderTracking.Email, out value)) filter.Add("o.PaypalEmail", "=", value);
@@ -560,7 +581,7 @@ namespace SQLServerImp
         /// <summary>Takes the accounts of these real IDs off sale.</summary>
         public bool AccountStatusUpdate(List<string> accountRealIdList)
         {
-            return new AccountFilter().Add("RealID", "=", accountRealIdList).Execute("UPDATE AccountInfo SET Status = 2") > 0;
+            return new Sql().Add("RealID", "=", accountRealIdList).Execute("UPDATE AccountInfo SET Status = 2") > 0;
         }
 
         public bool AccountStatusUpdate(string realid, int status)
@@ -613,7 +634,7 @@ namespace SQLServerImp
 
         public DataSet AccountStockOrderListSelect(Hashtable hashselect, out int recordcount, int PageSize, int PageIndex)
         {
-            return OrderWhere(hashselect).Page(StockOrderColumns, "FROM AccountStockOrderInfo o", "o.CreateTime DESC", PageSize, PageIndex, out recordcount);
+            return OrderWhere(hashselect).Page(StockOrderColumns, "FROM AccountStockOrderInfo o", "o.CreateTime DESC", PageSize, PageIndex - 1, out recordcount);
         }
 
         public DataSet AccountStockOrderListSelect(Hashtable hashselect, out int recordcount)
@@ -693,8 +714,8 @@ namespace SQLServerImp
         /// <summary>Accounts without a sale order: the filters are AccountInfo columns, and StartTime/EndTime on CreateInTime.</summary>
         public DataTable AccountWithOutOrder(Dictionary<string, object> datas)
         {
-            return AccountFilter.Columns(typeof(AccountInfo), "a.", datas, "CreateInTime")
-                .Term("NOT EXISTS (SELECT 1 FROM AccountSaleOrderInfo o WHERE o.AccountInfoGuid = a.Guid)")
+            return Filter(typeof(AccountInfo), "a.", datas, "CreateInTime")
+                .And("NOT EXISTS (SELECT 1 FROM AccountSaleOrderInfo o WHERE o.AccountInfoGuid = a.Guid)")
                 .Query("SELECT a.Guid, a.RealID, a.ID, a.GameServerCode, a.WebSiteGuid, a.CreateInTime FROM AccountInfo a", " ORDER BY a.CreateInTime").Tables[0];
         }
 
@@ -717,11 +738,11 @@ namespace SQLServerImp
             queryParams.TryGetValue("ID", out id);
             if (string.IsNullOrEmpty(realId) && string.IsNullOrEmpty(id))
                 return 0;
-            AccountFilter same = new AccountFilter();
+            Sql same = new Sql();
             if (string.IsNullOrEmpty(realId) || string.IsNullOrEmpty(id))
                 same.Add(string.IsNullOrEmpty(id) ? "RealID" : "ID", "=", string.IsNullOrEmpty(id) ? realId : id);
             else
-                same.Term("(RealID = {0} OR ID = {1})", realId, id);
+                same.And("(RealID = {0} OR ID = {1})", realId, id);
             if (queryParams.TryGetValue("Status", out value)) same.Add("Status", "=", int.Parse(value));
             if (queryParams.TryGetValue("Guid", out value)) same.Add("Guid", "<>", new Guid(value));
             return Convert.ToInt32(same.Query("SELECT COUNT(*) FROM AccountInfo", string.Empty).Tables[0].Rows[0][0]);
@@ -769,9 +790,9 @@ namespace SQLServerImp
         }
 
         /// <summary>The coupon filters (Model.ARule.AccountCoupon keys); site: coupons of no site count for every site.</summary>
-        private static AccountFilter CouponWhere(Hashtable ht, bool site)
+        private static Sql CouponWhere(Hashtable ht, bool site)
         {
-            AccountFilter filter = new AccountFilter();
+            Sql filter = new Sql();
             foreach (DictionaryEntry e in ht)
             {
                 string key = e.Key.ToString();
@@ -780,7 +801,7 @@ namespace SQLServerImp
                 else if (key == "CouponTimeEnd")
                     filter.Add(key, "<=", e.Value);
                 else if (key == "WebSiteMark" && site)
-                    filter.Term("(WebSiteMark = {0} OR IFNULL(WebSiteMark, '') = '')", e.Value);
+                    filter.And("(WebSiteMark = {0} OR IFNULL(WebSiteMark, '') = '')", e.Value);
                 else
                     filter.Add(key, "=", e.Value);
             }
@@ -790,7 +811,7 @@ namespace SQLServerImp
         public DataSet SelectAccountSaleOrderInfoList(Hashtable param, out int recordcount, out int count, int PageSize, int PageIndex)
         {
             DataSet set = AccountSaleOrderListSelect(param, out recordcount, PageSize, PageIndex);
-            count = AccountFilter.PageCount(recordcount, PageSize);
+            count = Sql.Pages(recordcount, PageSize);
             return set;
         }
 
@@ -802,14 +823,14 @@ namespace SQLServerImp
         public DataSet SelectAccountStockOrderInfoList(Hashtable hashselect, out int recordcount, out int count, int PageSize, int PageIndex)
         {
             DataSet set = AccountStockOrderListSelect(hashselect, out recordcount, PageSize, PageIndex);
-            count = AccountFilter.PageCount(recordcount, PageSize);
+            count = Sql.Pages(recordcount, PageSize);
             return set;
         }
 
         /// <summary>Account types (columns in the order AccountTypeInfo reads them); WebSiteMark filters WebSite.</summary>
         public DataSet SelectAccountType(Hashtable hash)
         {
-            AccountFilter filter = new AccountFilter();
+            Sql filter = new Sql();
             foreach (DictionaryEntry e in hash)
                 filter.Add(e.Key.ToString() == "WebSiteMark" ? "WebSite" : e.Key.ToString(), "=", e.Value);
             return filter.Query("SELECT Guid, Name, [Text], Ishot, Num, StartLevel, EndLevel, StartPrice, EndPrice, HotImageUrl, WebSite, GameCode FROM AccountType", " ORDER BY StartLevel");

@@ -37,7 +37,7 @@ namespace SQLServerImp
         /// <summary>One page of the listings that match strDic; pagecount: the number of pages.</summary>
         public DataTable SelectPlayerList(Dictionary<AccountPlayerInfo.Member, object> strDic, int PageIndex, int PageSize, ref int pagecount)
         {
-            AccountFilter filter = new AccountFilter();
+            Sql filter = new Sql();
             foreach (KeyValuePair<AccountPlayerInfo.Member, object> e in strDic)
             {
                 if (e.Key == AccountPlayerInfo.Member.CreateST)
@@ -48,8 +48,8 @@ namespace SQLServerImp
                     filter.Add(e.Key.ToString(), "=", e.Value);
             }
             int total;
-            DataTable table = filter.Page("SELECT *", "FROM AccountPlayerInfo", "CreateTime DESC", PageSize, PageIndex, out total).Tables[0];
-            pagecount = AccountFilter.PageCount(total, PageSize);
+            DataTable table = filter.Page("SELECT *", "FROM AccountPlayerInfo", "CreateTime DESC", PageSize, PageIndex - 1, out total).Tables[0];
+            pagecount = Sql.Pages(total, PageSize);
             return table;
         }
 

@@ -28,13 +28,13 @@ namespace SQLServerImp
         /// <summary>Records whose EffectTime lies from "StartTime" to "EndTime" (and of "GameCode").</summary>
         public IList<AccountRecordData> GetAccountRecordDataByTime(Dictionary<string, object> odata)
         {
-            return Table.Rows<AccountRecordData>(AccountFilter.Columns(typeof(AccountRecordData), string.Empty, odata, "EffectTime").Query("SELECT * FROM AccountRecordData", " ORDER BY EffectTime").Tables[0]);
+            return Table.Rows<AccountRecordData>(AccountManage.Filter(typeof(AccountRecordData), string.Empty, odata, "EffectTime").Query("SELECT * FROM AccountRecordData", " ORDER BY EffectTime").Tables[0]);
         }
 
         /// <summary>Records whose columns equal the entries of odata.</summary>
         public IList<AccountRecordData> GetAllAccountRecordData(Dictionary<string, object> odata)
         {
-            return Table.Rows<AccountRecordData>(AccountFilter.Columns(typeof(AccountRecordData), string.Empty, odata, "CreateTime").Query("SELECT * FROM AccountRecordData", " ORDER BY GameCode, EffectTime").Tables[0]);
+            return Table.Rows<AccountRecordData>(AccountManage.Filter(typeof(AccountRecordData), string.Empty, odata, "CreateTime").Query("SELECT * FROM AccountRecordData", " ORDER BY GameCode, EffectTime").Tables[0]);
         }
 
         public bool InsertRecordData(AccountRecordData data, SysUser user)

@@ -40,7 +40,7 @@ namespace SQLServerImp
         /// </summary>
         public DataSet CrmChangeWebSiteOrderSearch(Dictionary<string, object> dic)
         {
-            return CRMSql.Report(dic, "c", "c.GuidManage = {0} AND c.WebSiteMark <> (SELECT WebSiteMark FROM PlayerInfo WHERE Guid = c.GuidPlayer)").Query("SELECT c.* FROM CRMOrderInfo c", "ORDER BY c.CreateTime");
+            return CRMManage.Report(dic, "c", "c.GuidManage = {0} AND c.WebSiteMark <> (SELECT WebSiteMark FROM PlayerInfo WHERE Guid = c.GuidPlayer)").Query("SELECT c.* FROM CRMOrderInfo c", "ORDER BY c.CreateTime");
         }
 
         /// <summary>
@@ -48,8 +48,10 @@ namespace SQLServerImp
         /// </summary>
         public DataTable CrmOrderPageSearch(CRMOrderQuery query)
         {
-            query.RecordCount = Convert.ToInt32(Search(query).Query("SELECT COUNT(*) FROM CRMOrderInfo c", string.Empty).Tables[0].Rows[0][0]);
-            return Search(query).Query("SELECT c.* FROM CRMOrderInfo c", "ORDER BY c.CreateTime DESC" + CRMSql.Page(query.PageIndex, query.PageSize)).Tables[0];
+            int count;
+            DataTable page = Search(query).Page("SELECT c.*", "FROM CRMOrderInfo c", "c.CreateTime DESC", query.PageSize, query.PageIndex - 1, out count).Tables[0];
+            query.RecordCount = count;
+            return page;
         }
 
         public DataSet CrmOrderSearch(CRMOrderQuery query)
@@ -62,8 +64,8 @@ namespace SQLServerImp
         /// </summary>
         public DataSet CrmSaleOrderAnalysis(Dictionary<string, object> dic)
         {
-            CRMSql q = CRMSql.Report(dic, "c", "c.GuidManage = {0}");
-            if (dic["type"] + string.Empty != string.Empty) q.Where("c.OrderType = {0}", Convert.ToInt32(dic["type"]));
+            Sql q = CRMManage.Report(dic, "c", "c.GuidManage = {0}");
+            if (dic["type"] + string.Empty != string.Empty) q.And("c.OrderType = {0}", Convert.ToInt32(dic["type"]));
             return q.Query("SELECT c.* FROM CRMOrderInfo c", "ORDER BY c.CreateTime");
         }
 
@@ -116,13 +118,13 @@ namespace SQLServerImp
             return dic;
         }
 
-        private static CRMSql Search(CRMOrderQuery query)
+        private static Sql Search(CRMOrderQuery query)
         {
-            CRMSql q = new CRMSql();
-            if (query.StartTime != DateTime.MinValue) q.Where("c.CreateTime >= {0}", query.StartTime);
-            if (query.EndTime != DateTime.MinValue) q.Where("c.CreateTime <= {0}", query.EndTime);
-            if (query.Status != null) q.Where("c.Status = {0}", query.Status);
-            if (!string.IsNullOrEmpty(query.Owner)) q.Where("c.Owner = {0}", query.Owner);
+            Sql q = new Sql();
+            if (query.StartTime != DateTime.MinValue) q.And("c.CreateTime >= {0}", query.StartTime);
+            if (query.EndTime != DateTime.MinValue) q.And("c.CreateTime <= {0}", query.EndTime);
+            if (query.Status != null) q.And("c.Status = {0}", query.Status);
+            if (!string.IsNullOrEmpty(query.Owner)) q.And("c.Owner = {0}", query.Owner);
             return q;
         }
 
@@ -139,7 +141,7 @@ namespace SQLServerImp
                 if (p.Name != "Guid" && (always.Contains(p.Name) || (value != null && !value.Equals(p.PropertyType.IsValueType ? Activator.CreateInstance(p.PropertyType) : null))))
                     columns[p.Name] = value;
             }
-            return new CRMSql().Where("Guid = {0}", info.Guid).Update("CRMOrderInfo", columns) > 0;
+            return Table.Update<CRMOrderInfo>(columns, info.Guid);
         }
 
         /// <summary>

@@ -162,22 +162,22 @@ namespace SQLServerImp
         /// <summary>One page of the customers that match _dic, and the count of all that match.</summary>
         public DataTable SearchCustomer(Dictionary<CustomerInfo.Member, object> _dic, int PageSize, out int _total, int PageIndex)
         {
-            AccountFilter filter = new AccountFilter();
+            Sql filter = new Sql();
             foreach (KeyValuePair<CustomerInfo.Member, object> e in _dic)
             {
                 switch (e.Key)
                 {
                     case CustomerInfo.Member.StartCreateTime: filter.Add("c.CreateTime", ">=", e.Value); break;
                     case CustomerInfo.Member.EndCreateTime: filter.Add("c.CreateTime", "<=", e.Value); break;
-                    case CustomerInfo.Member.StartOrderTime: filter.Term("EXISTS (SELECT 1 FROM CustomerOrder o WHERE o.CustomerGuid = c.Guid AND o.OrderTime >= {0})", e.Value); break;
-                    case CustomerInfo.Member.EndOrderTime: filter.Term("EXISTS (SELECT 1 FROM CustomerOrder o WHERE o.CustomerGuid = c.Guid AND o.OrderTime <= {0})", e.Value); break;
-                    case CustomerInfo.Member.CharacterName: filter.Term("EXISTS (SELECT 1 FROM CharacterInfo h WHERE h.CustomerGuid = c.Guid AND h.CharacterName = {0})", e.Value); break;
+                    case CustomerInfo.Member.StartOrderTime: filter.And("EXISTS (SELECT 1 FROM CustomerOrder o WHERE o.CustomerGuid = c.Guid AND o.OrderTime >= {0})", e.Value); break;
+                    case CustomerInfo.Member.EndOrderTime: filter.And("EXISTS (SELECT 1 FROM CustomerOrder o WHERE o.CustomerGuid = c.Guid AND o.OrderTime <= {0})", e.Value); break;
+                    case CustomerInfo.Member.CharacterName: filter.And("EXISTS (SELECT 1 FROM CharacterInfo h WHERE h.CustomerGuid = c.Guid AND h.CharacterName = {0})", e.Value); break;
                     case CustomerInfo.Member.GameServerCode: case CustomerInfo.Member.WebSiteMark: case CustomerInfo.Member.OrderType: case CustomerInfo.Member.OrderCode:
-                        filter.Term("EXISTS (SELECT 1 FROM CustomerOrder o WHERE o.CustomerGuid = c.Guid AND o." + e.Key + " = {0})", e.Value); break;
+                        filter.And("EXISTS (SELECT 1 FROM CustomerOrder o WHERE o.CustomerGuid = c.Guid AND o." + e.Key + " = {0})", e.Value); break;
                     default: filter.Add("c." + e.Key, "=", e.Value); break;
                 }
             }
-            return filter.Page("SELECT c.*", "FROM CustomerInfo c", "c.CreateTime DESC", PageSize, PageIndex, out _total).Tables[0];
+            return filter.Page("SELECT c.*", "FROM CustomerInfo c", "c.CreateTime DESC", PageSize, PageIndex - 1, out _total).Tables[0];
         }
 
         public bool UpdateCharacterInfo(CharacterInfo _info)

@@ -31,15 +31,15 @@ namespace SQLServerImp
         public DataTable GetStockCollect(Dictionary<string, object> d)
         {
             // each dealer's stock orders in the time range: count, value and price
-            return new SysSql().AndIf("o.CreateTime >= {0}", Get(d, "StartTime")).AndIf("o.CreateTime < {0}", Get(d, "EndTime"))
-                .AndIf("d.Username = {0}", Get(d, "Username")).Table("SELECT d.Guid, d.Username, d.Fullname, COUNT(o.Guid) AS OrderCount,"
+            return new Sql().AndIf("o.CreateTime >= {0}", Report.Get(d, "StartTime")).AndIf("o.CreateTime < {0}", Report.Get(d, "EndTime"))
+                .AndIf("d.Username = {0}", Report.Get(d, "Username")).Table("SELECT d.Guid, d.Username, d.Fullname, COUNT(o.Guid) AS OrderCount,"
                 + " TOTAL(o.StockTotalValue) AS StockTotalValue, TOTAL(o.StockTotalPrice) AS StockTotalPrice"
                 + " FROM DealerInfo d JOIN StockOrderInfo o ON o.GuidUser = d.Guid", "GROUP BY d.Guid, d.Username, d.Fullname ORDER BY d.Username");
         }
 
         public DataSet Select(Hashtable ht)
         {
-            return new SysSql().Equal(ht).Set("SELECT * FROM DealerInfo");
+            return new Sql().Equal(ht).Set("SELECT * FROM DealerInfo");
         }
 
         public string UserValidate(Hashtable ht)
@@ -49,12 +49,6 @@ namespace SQLServerImp
                 if (Convert.ToInt32(Connection.Scalar("SELECT COUNT(*) FROM DealerInfo WHERE [" + e.Key + "] = @p0", e.Value)) > 0)
                     return e.Value.ToString();
             return "0";
-        }
-
-        private static object Get(Dictionary<string, object> d, string key)
-        {
-            object value;
-            return d != null && d.TryGetValue(key, out value) ? value : null;
         }
     }
 }

@@ -29,10 +29,9 @@ namespace SQLServerImp
         public DataTable AdvertisingSearch(Dictionary<GameAdvertisingInfo.Values, object> newdic)
         {
             // The advertising of each day, site and game summed.
-            List<object> args = new List<object>();
-            DataTable t = SaleSql.Table("SELECT Date, WebSiteMark, GameCode, SUM(Advertising) AS Advertising, SUM(ADClicks) AS ADClicks, SUM(GameVisits) AS GameVisits FROM GameAdvertisingInfo"
-                + SaleSql.Where(Filter(newdic), args, Terms) + " GROUP BY Date, WebSiteMark, GameCode ORDER BY Date, WebSiteMark, GameCode", args);
-            return SaleSql.Typed(SaleSql.Typed(t, typeof(decimal), "Advertising"), typeof(int), "ADClicks", "GameVisits");
+            DataTable t = new Sql().Equal(Filter(newdic), Terms).Query("SELECT Date, WebSiteMark, GameCode, SUM(Advertising) AS Advertising, SUM(ADClicks) AS ADClicks, SUM(GameVisits) AS GameVisits FROM GameAdvertisingInfo",
+                "GROUP BY Date, WebSiteMark, GameCode ORDER BY Date, WebSiteMark, GameCode").Tables[0];
+            return Sql.Typed(Sql.Typed(t, typeof(decimal), "Advertising"), typeof(int), "ADClicks", "GameVisits");
         }
 
         public bool Delete(Guid infoguid)
@@ -57,8 +56,7 @@ namespace SQLServerImp
 
         public DataTable Search(Dictionary<GameAdvertisingInfo.Values, object> dic)
         {
-            List<object> args = new List<object>();
-            return SaleSql.Table("SELECT * FROM GameAdvertisingInfo" + SaleSql.Where(Filter(dic), args, Terms) + " ORDER BY Date", args);
+            return new Sql().Equal(Filter(dic), Terms).Query("SELECT * FROM GameAdvertisingInfo", "ORDER BY Date").Tables[0];
         }
 
         public bool Update(GameAdvertisingInfo info)
@@ -74,7 +72,7 @@ namespace SQLServerImp
         {
             Hashtable filter = new Hashtable();
             foreach (KeyValuePair<GameAdvertisingInfo.Values, object> e in dic)
-                if (!(e.Value is DateTime) || (DateTime)e.Value != DateTime.MinValue) filter[e.Key] = e.Value is string && e.Key != GameAdvertisingInfo.Values.GameCode ? SaleSql.Split(e.Value) : e.Value;
+                if (!(e.Value is DateTime) || (DateTime)e.Value != DateTime.MinValue) filter[e.Key] = e.Value is string && e.Key != GameAdvertisingInfo.Values.GameCode ? Sql.Split(e.Value) : e.Value;
             return filter;
         }
 
@@ -84,19 +82,15 @@ namespace SQLServerImp
         /// </summary>
         private static Dictionary<string, DataTable> Analyse(Dictionary<string, object> dic, string by)
         {
-            List<object> args = new List<object>();
-            string where = SaleSql.Where(new Hashtable(dic), args, "StartTime", "Date >= {0}", "EndTime", "Date < {0}");
             Dictionary<string, DataTable> result = new Dictionary<string, DataTable>();
-            result.Add("advertising", SaleSql.Typed(SaleSql.Table("SELECT " + by + ", SUM(Advertising) AS Advertising, SUM(ADClicks) AS ADClicks, SUM(GameVisits) AS GameVisits FROM GameAdvertisingInfo"
-                + where + " GROUP BY " + by + " ORDER BY " + by, args), typeof(decimal), "Advertising"));
-            SaleSql.Typed(result["advertising"], typeof(int), "ADClicks", "GameVisits");
-            args = new List<object>();
-            where = SaleSql.Where(new Hashtable(dic), args, "StartTime", "CreateTime >= {0}", "EndTime", "CreateTime < {0}");
-            args.Add((int)Arguments.Named.SaleOrderStatus.Complete);
+            result.Add("advertising", Sql.Typed(new Sql().Equal(dic, "StartTime", "Date >= {0}", "EndTime", "Date < {0}").Query("SELECT " + by + ", SUM(Advertising) AS Advertising, SUM(ADClicks) AS ADClicks, SUM(GameVisits) AS GameVisits FROM GameAdvertisingInfo",
+                "GROUP BY " + by + " ORDER BY " + by).Tables[0], typeof(decimal), "Advertising"));
+            Sql.Typed(result["advertising"], typeof(int), "ADClicks", "GameVisits");
             string column = by == "GameCode" ? "substr(GameServerCode, 1, 3)" : by;
-            result.Add("order", SaleSql.Typed(SaleSql.Table("SELECT " + column + " AS " + by + ", COUNT(*) AS Orders, SUM(SaleTotalValue) AS SaleTotalValue, SUM(SaleTotalPrice) AS SaleTotalPrice FROM SaleOrderInfo"
-                + (where == string.Empty ? " WHERE" : where + " AND") + " Status = @p" + (args.Count - 1) + " GROUP BY " + column + " ORDER BY " + column, args), typeof(decimal), "SaleTotalValue", "SaleTotalPrice"));
-            SaleSql.Typed(result["order"], typeof(int), "Orders");
+            result.Add("order", Sql.Typed(new Sql().Equal(dic, "StartTime", "CreateTime >= {0}", "EndTime", "CreateTime < {0}").And("Status = {0}", (int)Arguments.Named.SaleOrderStatus.Complete)
+                .Query("SELECT " + column + " AS " + by + ", COUNT(*) AS Orders, SUM(SaleTotalValue) AS SaleTotalValue, SUM(SaleTotalPrice) AS SaleTotalPrice FROM SaleOrderInfo",
+                "GROUP BY " + column + " ORDER BY " + column).Tables[0], typeof(decimal), "SaleTotalValue", "SaleTotalPrice"));
+            Sql.Typed(result["order"], typeof(int), "Orders");
             return result;
         }
 
@@ -109,7 +103,7 @@ namespace SQLServerImp
                 + "SELECT substr(CreateTime, 1, 10) AS Day, WebSiteMark, substr(GameServerCode, 1, 3) AS GameCode, SaleTotalPrice AS SalePrice, 0 AS Advertising FROM SaleOrderInfo WHERE CreateTime >= @p0 AND CreateTime < @p1 AND Status = @p2"
                 + " UNION ALL SELECT substr(Date, 1, 10), WebSiteMark, GameCode, 0, Advertising FROM GameAdvertisingInfo WHERE Date >= @p0 AND Date < @p1)"
                 + " GROUP BY " + by + " ORDER BY " + by, start, end, (int)Arguments.Named.SaleOrderStatus.Complete).Tables[0];
-            return SaleSql.Typed(t, typeof(decimal), "SalePrice", "Advertising", "Profit");
+            return Sql.Typed(t, typeof(decimal), "SalePrice", "Advertising", "Profit");
         }
     }
 }

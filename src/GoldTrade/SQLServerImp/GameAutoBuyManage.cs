@@ -15,19 +15,16 @@ namespace SQLServerImp
         {
             // The stock prices of a site's servers with the stock each server holds (TotalValue)
             // and what the server keeps back (StockGameServerInfo).
-            List<object> args = new List<object>();
-            string where = SaleSql.Where(ht, args, "WebSiteMark", "v.WebSiteMark = {0}", "GameCode", "substr(v.GameServerCode, 1, 3) = {0}", "StockType", "v.StockType = {0}");
-            DataSet set = Connection.Query("SELECT v.*, (SELECT IFNULL(SUM(p.StorageValue), 0) FROM GameAccountPartInfo p WHERE p.GameServerCode = v.GameServerCode) AS TotalValue,"
-                + " g.StorageSaveValue, g.StorageSafeValue FROM StockValuePrice v LEFT JOIN StockGameServerInfo g ON g.GameServerCode = v.GameServerCode AND g.WebSiteMark = v.WebSiteMark"
-                + where + " ORDER BY v.GameServerCode", args.ToArray());
-            SaleSql.Typed(set.Tables[0], typeof(decimal), "TotalValue");
+            DataSet set = new Sql().Equal(ht, "WebSiteMark", "v.WebSiteMark = {0}", "GameCode", "substr(v.GameServerCode, 1, 3) = {0}", "StockType", "v.StockType = {0}")
+                .Query("SELECT v.*, (SELECT IFNULL(SUM(p.StorageValue), 0) FROM GameAccountPartInfo p WHERE p.GameServerCode = v.GameServerCode) AS TotalValue,"
+                + " g.StorageSaveValue, g.StorageSafeValue FROM StockValuePrice v LEFT JOIN StockGameServerInfo g ON g.GameServerCode = v.GameServerCode AND g.WebSiteMark = v.WebSiteMark", "ORDER BY v.GameServerCode");
+            Sql.Typed(set.Tables[0], typeof(decimal), "TotalValue");
             return set;
         }
 
         public DataSet GetStockOrder(Hashtable ht)
         {
-            List<object> args = new List<object>();
-            return Connection.Query("SELECT * FROM StockOrderInfo" + SaleSql.Where(ht, args) + " ORDER BY CreateTime", args.ToArray());
+            return new Sql().Equal(ht).Query("SELECT * FROM StockOrderInfo", "ORDER BY CreateTime");
         }
 
         public GameServerAutoBuy SelectGameServerAutobuy(string gameServerCode)
@@ -44,8 +41,7 @@ namespace SQLServerImp
 
         public DataSet SelectSaleOrderInfoList(Hashtable ht)
         {
-            List<object> args = new List<object>();
-            return Connection.Query("SELECT o.* FROM SaleOrderInfo o" + SaleSql.Where(SaleOrderOperation.Normalize(ht), args, SaleOrderOperation.OrderTerms(true, true)) + " ORDER BY o.CreateTime", args.ToArray());
+            return new Sql().Equal(SaleOrderOperation.Normalize(ht), SaleOrderOperation.OrderTerms(true, true)).Query("SELECT o.* FROM SaleOrderInfo o", "ORDER BY o.CreateTime");
         }
 
         public bool SetComplent(StockOrderInfo StockOrder, SysUser operater)
@@ -56,8 +52,7 @@ namespace SQLServerImp
 
         public DataSet SysGetStockOrder(Hashtable ht)
         {
-            List<object> args = new List<object>();
-            return Connection.Query("SELECT * FROM ViewStockOrderInfo" + SaleSql.Where(ht, args) + " ORDER BY CreateTime", args.ToArray());
+            return new Sql().Equal(ht).Query("SELECT * FROM ViewStockOrderInfo", "ORDER BY CreateTime");
         }
 
         public bool Update(List<GameServerAutoBuy> mList)

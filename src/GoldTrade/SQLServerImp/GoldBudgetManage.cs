@@ -37,14 +37,14 @@ namespace SQLServerImp
             // SaleCost, SumGLYHCost, PrieBckGold and SumGameEarn are worked out by the caller.
             List<object> args = new List<object> { ht.ContainsKey("TimeStart") ? ht["TimeStart"] : DateTime.MinValue, ht.ContainsKey("TimeEnd") ? ht["TimeEnd"] : DateTime.MaxValue,
                 ht.ContainsKey("Rate") ? Convert.ToDecimal(ht["Rate"]) : 1m, (int)Arguments.Named.SaleOrderStatus.Complete };
-            string games = SaleSql.Where(new Hashtable { { "GameCode", ht["GameCode"] } }, args, "GameCode", "{0}");
-            string sites = SaleSql.Where(new Hashtable { { "WebSite", ht["WebSite"] } }, args, "WebSite", "{0}");
+            string games = new Sql(args).AndIf("{0}", ht["GameCode"]).Where;
+            string sites = new Sql(args).AndIf("{0}", ht["WebSite"]).Where;
             string orders = "FROM SaleOrderInfo o WHERE o.CreateTime >= @p0 AND o.CreateTime < @p1 AND substr(o.GameServerCode, 1, 3) = g.GameCode"
                 + (sites == string.Empty ? string.Empty : " AND o.WebSiteMark IN (" + sites.Substring(7) + ")");
             string unit = " * o.SaleTotalPrice / CASE WHEN o.SaleTotalValue = 0 THEN NULL ELSE o.SaleTotalValue END";
             string ads = "SELECT IFNULL(SUM(a.Advertising), 0) FROM GameAdvertisingInfo a WHERE a.Date >= @p0 AND a.Date < @p1 AND a.GameCode = g.GameCode"
                 + (sites == string.Empty ? string.Empty : " AND a.WebSiteMark IN (" + sites.Substring(7) + ")") + " AND a.ADType = ";
-            DataTable t = SaleSql.Table("SELECT g.GameCode,"
+            DataTable t = Connection.Query("SELECT g.GameCode,"
                 + " (SELECT IFNULL(SUM(o.SaleTotalPrice), 0) " + orders + " AND o.Status = @p3) * @p2 AS SumTradePrice,"
                 + " (SELECT IFNULL(SUM(s.TradeValue * s.StorageAvg), 0) FROM StorageOutInfo s WHERE s.GuidOrder IN (SELECT o.Guid " + orders + " AND o.Status = @p3)) AS SumEarnPrice,"
                 + " 0 AS SaleCost, (" + ads + "1) AS SumGLCost, (" + ads + "2) AS SumYHCost, 0 AS SumGLYHCost, 0 AS PrieBckGold,"
@@ -54,18 +54,16 @@ namespace SQLServerImp
                 + " 0 AS SumCDKprice, 0 AS SumAuctionPay,"
                 + " (SELECT IFNULL(SUM(p.StorageValue * p.StoragePriceAvg), 0) FROM GameAccountPartInfo p WHERE p.DisableTime >= @p0 AND p.DisableTime < @p1 AND substr(p.GameServerCode, 1, 3) = g.GameCode) AS SumDisabledCost,"
                 + " 0 AS SumGameEarn FROM (SELECT DISTINCT substr(GameServerCode, 1, 3) AS GameCode FROM SaleOrderInfo) g"
-                + (games == string.Empty ? string.Empty : " WHERE g.GameCode IN (" + games.Substring(7) + ")") + " ORDER BY g.GameCode", args);
-            return SaleSql.Typed(t, typeof(decimal), "SumTradePrice", "SumEarnPrice", "SaleCost", "SumGLCost", "SumYHCost", "SumGLYHCost", "PrieBckGold", "SumCBCost", "SumBounsPay",
+                + (games == string.Empty ? string.Empty : " WHERE g.GameCode IN (" + games.Substring(7) + ")") + " ORDER BY g.GameCode", args.ToArray()).Tables[0];
+            return Sql.Typed(t, typeof(decimal), "SumTradePrice", "SumEarnPrice", "SaleCost", "SumGLCost", "SumYHCost", "SumGLYHCost", "PrieBckGold", "SumCBCost", "SumBounsPay",
                 "SumMorePay", "SumCDKprice", "SumAuctionPay", "SumDisabledCost", "SumGameEarn");
         }
 
         public DataTable SelectGoldBudgetInfoList(GoldBudgetQuery query)
         {
             // Budgets of the games whose period overlaps the query's, times under the names the BLL reads.
-            List<object> args = new List<object> { query.StartTime, query.EndTime == DateTime.MinValue ? DateTime.MaxValue : query.EndTime };
-            string where = SaleSql.Where(new Hashtable { { "GameCode", query.GameCodeList } }, args, "GameCode", "GameCode IN ({0})");
-            return SaleSql.Table("SELECT *, StartTiem AS StartTime, EndTiem AS EndTime FROM BudgetInfo" + (where == string.Empty ? " WHERE" : where + " AND")
-                + " EndTiem >= @p0 AND StartTiem < @p1 ORDER BY GameCode, StartTiem", args);
+            return new Sql().And("EndTiem >= {0} AND StartTiem < {1}", query.StartTime, query.EndTime == DateTime.MinValue ? DateTime.MaxValue : query.EndTime).In("GameCode", query.GameCodeList)
+                .Query("SELECT *, StartTiem AS StartTime, EndTiem AS EndTime FROM BudgetInfo", "ORDER BY GameCode, StartTiem").Tables[0];
         }
 
         public IList<BudgetEntity> SelectGoldBudgetList(GoldBudgetQuery query)

@@ -124,7 +124,7 @@ namespace SQLServerImp
         /// <summary>One page (PageNow from 1) of the orders that match hash (Model.ARule.ItemOrderInfo keys); count: all that match.</summary>
         public IList<ItemOrderInfo> SelectItemOrder(Hashtable hash, int PageSize, string PageNow, out int count)
         {
-            AccountFilter filter = new AccountFilter();
+            Sql filter = new Sql();
             foreach (DictionaryEntry e in hash)
             {
                 string key = e.Key.ToString();
@@ -137,7 +137,7 @@ namespace SQLServerImp
             }
             int page;
             int.TryParse(PageNow, out page);
-            return Table.Rows<ItemOrderInfo>(filter.Page("SELECT *", "FROM ItemOrderInfo", "CreateTime DESC", PageSize, page, out count).Tables[0]);
+            return Table.Rows<ItemOrderInfo>(filter.Page("SELECT *", "FROM ItemOrderInfo", "CreateTime DESC", PageSize, page - 1, out count).Tables[0]);
         }
 
         public bool UpdataItemOrder(Hashtable hash, Guid Guid)

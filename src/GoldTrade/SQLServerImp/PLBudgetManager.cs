@@ -31,8 +31,7 @@ namespace SQLServerImp
         {
             List<object> args = new List<object> { bParameters["StartTime"], bParameters["EndTime"], bParameters["Status"] };
             string[] games = bParameters["GameCode"].ToString().Split(',').Select(g => g.Trim('\'')).ToArray();
-            string orders = "FROM PLOrderInfo o WHERE o.CreateTime >= @p0 AND o.CreateTime <= @p1 AND o.Status = @p2 AND "
-                + Table.In("o.WebSiteMark", WebSiteList, args) + " AND " + Table.In("o.GameServerCode", games, args);
+            string orders = "FROM PLOrderInfo o" + new Sql(args).And("o.CreateTime >= @p0 AND o.CreateTime <= @p1 AND o.Status = @p2").In("o.WebSiteMark", WebSiteList).In("o.GameServerCode", games).Where;
             string clients = "SELECT o.GameServerCode AS GameCode, o.Guid, c.Guid AS GuidClientOrder, c.GuidOrder, c.ClientUserName, c.ClientPrice, c.OtherPrice, c.Status "
                 + orders.Replace("FROM PLOrderInfo o", "FROM PLOrderInfo o JOIN PLOrderClient c ON c.GuidOrder = o.Guid");
             object[] values = args.ToArray();

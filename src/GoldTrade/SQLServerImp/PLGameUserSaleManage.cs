@@ -25,8 +25,7 @@ namespace SQLServerImp
         /// </summary>
         public int GetPLOrderClientStatusCount(Guid OrderGuid, int[] numbers)
         {
-            List<object> args = new List<object> { OrderGuid };
-            return Convert.ToInt32(Connection.Scalar("SELECT COUNT(*) FROM PLOrderClient WHERE GuidOrder = @p0 AND " + Table.In("Status", numbers, args), args.ToArray()));
+            return Convert.ToInt32(new Sql().And("GuidOrder = {0}", OrderGuid).In("Status", numbers).Query("SELECT COUNT(*) FROM PLOrderClient").Tables[0].Rows[0][0]);
         }
 
         /// <summary>
@@ -35,10 +34,8 @@ namespace SQLServerImp
         /// </summary>
         public DataSet GetPlOrderAndClientList(PLOrderQuery args, SysUser operateuser)
         {
-            List<object> values = new List<object>();
-            string sql = "SELECT o.*, c.Guid AS ClientOrderGuid, c.ClientUserName, c.Status AS ClientOrderStatus, c.ClientPrice, c.OtherPrice, c.PaymentPrice"
-                + " FROM PLOrderInfo o LEFT JOIN PLOrderClient c ON c.GuidOrder = o.Guid" + OrderWhere(args, operateuser, values) + " ORDER BY o.CreateTime DESC";
-            return Connection.Query(sql + Page(args.PageIndex, args.PageSize), values.ToArray());
+            return OrderWhere(args, operateuser).Query("SELECT o.*, c.Guid AS ClientOrderGuid, c.ClientUserName, c.Status AS ClientOrderStatus, c.ClientPrice, c.OtherPrice, c.PaymentPrice"
+                + " FROM PLOrderInfo o LEFT JOIN PLOrderClient c ON c.GuidOrder = o.Guid", "ORDER BY o.CreateTime DESC" + Sql.Limit(args.PageSize, args.PageIndex - 1));
         }
 
         public DataSet GetViewPLClientOrderInfo(Hashtable ht)
@@ -83,9 +80,8 @@ namespace SQLServerImp
         /// </summary>
         public DataSet PLOrderAccounting(Hashtable ht)
         {
-            List<object> args = new List<object>();
-            return Connection.Query("SELECT GuidClient, ClientUserName, COUNT(*) AS OrderCount, SUM(ClientPrice) AS ClientPrice, SUM(OtherPrice) AS OtherPrice,"
-                + " SUM(PaymentPrice) AS PaymentPrice FROM ViewPLClientOrderInfo" + ViewWhere(ht, "AssignTime", args) + " GROUP BY GuidClient, ClientUserName", args.ToArray());
+            return ViewWhere(ht, "AssignTime").Query("SELECT GuidClient, ClientUserName, COUNT(*) AS OrderCount, SUM(ClientPrice) AS ClientPrice, SUM(OtherPrice) AS OtherPrice,"
+                + " SUM(PaymentPrice) AS PaymentPrice FROM ViewPLClientOrderInfo", "GROUP BY GuidClient, ClientUserName");
         }
 
         /// <summary>
@@ -96,8 +92,7 @@ namespace SQLServerImp
         public bool PLOrderBalance(Hashtable ht)
         {
             List<object> args = new List<object>();
-            string where = ViewWhere(ht, "ClientEndTime", args);
-            where += (where.Length == 0 ? " WHERE " : " AND ") + "ClientOrderStatus = " + (int)Named.PLClientOrderStatus.Success + " AND IFNULL(PaymentPrice, 0) = 0";
+            string where = ViewWhere(ht, "ClientEndTime", args).And("ClientOrderStatus = " + (int)Named.PLClientOrderStatus.Success + " AND IFNULL(PaymentPrice, 0) = 0").Where;
             return Connection.Execute("UPDATE PLOrderClient SET PaymentPrice = ClientPrice WHERE Guid IN (SELECT ClientOrderGuid FROM ViewPLClientOrderInfo" + where + ")", args.ToArray()) > 0;
         }
 
@@ -122,9 +117,8 @@ namespace SQLServerImp
         /// </summary>
         public IList<PLOrder> PLOrderSearch(PLOrderQuery query)
         {
-            List<object> args = new List<object>();
             IList<PLOrder> list = new List<PLOrder>();
-            foreach (PLOrderInfo info in Table.Rows<PLOrderInfo>(Connection.Query("SELECT * FROM PLOrderInfo o" + OrderWhere(query, null, args) + " ORDER BY o.CreateTime DESC", args.ToArray()).Tables[0]))
+            foreach (PLOrderInfo info in Table.Rows<PLOrderInfo>(OrderWhere(query, null).Query("SELECT * FROM PLOrderInfo o", "ORDER BY o.CreateTime DESC").Tables[0]))
             {
                 Hashtable where = new Hashtable();
                 where["GuidOrder"] = info.Guid;
@@ -156,11 +150,10 @@ namespace SQLServerImp
         /// </summary>
         public DataSet SearchPLOrderInfoList(PLOrderQuery query, SysUser user, out int PageSum)
         {
-            List<object> args = new List<object>();
-            string where = OrderWhere(query, user, args);
-            int count = Convert.ToInt32(Connection.Scalar("SELECT COUNT(*) FROM PLOrderInfo o" + where, args.ToArray()));
-            PageSum = query.PageSize > 0 ? (count + query.PageSize - 1) / query.PageSize : 1;
-            return Connection.Query("SELECT * FROM PLOrderInfo o" + where + " ORDER BY o.CreateTime DESC" + Page(query.PageIndex, query.PageSize), args.ToArray());
+            int count;
+            DataSet set = OrderWhere(query, user).Page("SELECT *", "FROM PLOrderInfo o", "o.CreateTime DESC", query.PageSize, query.PageIndex - 1, out count);
+            PageSum = query.PageSize > 0 ? Sql.Pages(count, query.PageSize) : 1;
+            return set;
         }
 
         public PLOrderClient SelectPLOrderClient(Guid ClientOrderGuid)
@@ -207,11 +200,9 @@ namespace SQLServerImp
         /// </summary>
         public DataSet SelectPLShouldCompleteClientOrderList(Dictionary<string, object> oparameters)
         {
-            List<object> args = new List<object> { Named.PLClientOrderStatus.Completed, DateTime.UtcNow.AddHours(8).AddHours(-Convert.ToInt32(oparameters["timearea"])) };
-            string sql = "SELECT * FROM ViewPLClientOrderInfo WHERE ClientOrderStatus = @p0 AND ClientEndTime <= @p1";
             IList<string> sites = oparameters["websitemark"] as IList<string>;
-            if (sites != null && sites.Count > 0) sql += " AND " + Table.In("WebSiteMark", sites, args);
-            return Connection.Query(sql + " ORDER BY ClientEndTime", args.ToArray());
+            return new Sql().And("ClientOrderStatus = {0} AND ClientEndTime <= {1}", Named.PLClientOrderStatus.Completed, DateTime.UtcNow.AddHours(8).AddHours(-Convert.ToInt32(oparameters["timearea"])))
+                .In("WebSiteMark", sites != null && sites.Count > 0 ? sites : null).Query("SELECT * FROM ViewPLClientOrderInfo", "ORDER BY ClientEndTime");
         }
 
         public ViewPLClientOrderInfo SelectViewPLClientOrderInfo(Guid ClientOrderGuid)
@@ -249,9 +240,8 @@ namespace SQLServerImp
         /// </summary>
         public DataTable ViewPLSendOrderInfoGet()
         {
-            List<object> args = new List<object>();
-            return Connection.Query("SELECT * FROM ViewPLClientOrderInfo WHERE " + Table.In("ClientOrderStatus", new[] { Named.PLClientOrderStatus.Assign,
-                Named.PLClientOrderStatus.Working, Named.PLClientOrderStatus.Problem, Named.PLClientOrderStatus.Completed }, args) + " ORDER BY AssignTime", args.ToArray()).Tables[0];
+            return new Sql().In("ClientOrderStatus", new[] { Named.PLClientOrderStatus.Assign, Named.PLClientOrderStatus.Working, Named.PLClientOrderStatus.Problem,
+                Named.PLClientOrderStatus.Completed }).Query("SELECT * FROM ViewPLClientOrderInfo", "ORDER BY AssignTime").Tables[0];
         }
 
         public DataSet getPLWorkRoomPrice(Hashtable ht)
@@ -260,38 +250,27 @@ namespace SQLServerImp
         }
 
         /// <summary>
-        /// " WHERE ..." over PLOrderInfo o for the query's e-mail, order code, status, games and
-        /// studio (Client), and the user's sites and games where the user has lists; "" for none.
+        /// The terms over PLOrderInfo o for the query's e-mail, order code, status, games and
+        /// studio (Client), and the user's sites and games where the user has lists.
         /// </summary>
-        internal static string OrderWhere(PLOrderQuery query, SysUser user, List<object> args)
+        internal static Sql OrderWhere(PLOrderQuery query, SysUser user)
         {
-            List<string> terms = new List<string>();
-            if (!string.IsNullOrEmpty(query.Email)) { terms.Add("o.Email = @p" + args.Count); args.Add(query.Email); }
-            if (!string.IsNullOrEmpty(query.OrderCode)) { terms.Add("o.Code = @p" + args.Count); args.Add(query.OrderCode); }
-            if (query.Status.HasValue) { terms.Add("o.Status = @p" + args.Count); args.Add(query.Status.Value); }
-            if (query.GameSeverCode != null) terms.Add(Table.In("o.GameServerCode", query.GameSeverCode, args));
-            if (query.Client.HasValue) { terms.Add("o.Guid IN (SELECT GuidOrder FROM PLOrderClient WHERE GuidClient = @p" + args.Count + ")"); args.Add(query.Client.Value); }
-            if (user != null && user.WebSiteMarkList != null && user.WebSiteMarkList.Count > 0) terms.Add(Table.In("o.WebSiteMark", user.WebSiteMarkList, args));
-            if (user != null && user.GameAndServerList != null && user.GameAndServerList.Count > 0) terms.Add(Table.In("o.GameServerCode", user.GameAndServerList, args));
-            return terms.Count == 0 ? "" : " WHERE " + string.Join(" AND ", terms);
+            Sql sql = new Sql().AndIf("o.Email = {0}", query.Email).AndIf("o.Code = {0}", query.OrderCode).AndIf("o.Status = {0}", query.Status)
+                .In("o.GameServerCode", query.GameSeverCode).AndIf("o.Guid IN (SELECT GuidOrder FROM PLOrderClient WHERE GuidClient = {0})", query.Client);
+            if (user != null && user.WebSiteMarkList != null && user.WebSiteMarkList.Count > 0) sql.In("o.WebSiteMark", user.WebSiteMarkList);
+            if (user != null && user.GameAndServerList != null && user.GameAndServerList.Count > 0) sql.In("o.GameServerCode", user.GameAndServerList);
+            return sql;
         }
 
-        private static string ViewWhere(Hashtable ht, string timecolumn, List<object> args)
+        private static Sql ViewWhere(Hashtable ht, string timecolumn, List<object> args = null)
         {
-            List<string> terms = new List<string>();
+            Sql sql = args == null ? new Sql() : new Sql(args);
             foreach (DictionaryEntry e in ht)
             {
                 string key = e.Key.ToString();
-                string column = key == "StartTime" || key == "EndTime" ? timecolumn : "[" + key + "]";
-                terms.Add(column + (key == "StartTime" ? " >= @p" : key == "EndTime" ? " <= @p" : " = @p") + args.Count);
-                args.Add(e.Value);
+                sql.And((key == "StartTime" || key == "EndTime" ? timecolumn : "[" + key + "]") + (key == "StartTime" ? " >= {0}" : key == "EndTime" ? " <= {0}" : " = {0}"), e.Value);
             }
-            return terms.Count == 0 ? "" : " WHERE " + string.Join(" AND ", terms);
-        }
-
-        private static string Page(int index, int size)
-        {
-            return size > 0 ? " LIMIT " + size + " OFFSET " + Math.Max(index - 1, 0) * size : "";
+            return sql;
         }
     }
 }

@@ -15,15 +15,14 @@ namespace SQLServerImp
     {
         public bool AddPLItemSeriesInfo_JN(List<PLSeries> plItemSeriesList, List<PLItemType> plItemSecondTypeList, List<PLItemProperty> plItemProperty, List<PLItemName> plItemName, List<PLItemPriceInfo> plItemPriceInfo, string itemversguid)
         {
-            Guid[] old = Guids(itemversguid);
             List<object> args = new List<object>();
-            string series = Table.In("GuidSeries", old, args);
-            string types = "SELECT Guid FROM PLItemType WHERE " + series;
+            string series = new Sql(args).In("GuidSeries", Guids(itemversguid)).Where;
+            string types = "SELECT Guid FROM PLItemType" + series;
             Connection.Execute("DELETE FROM PLItemPriceInfo WHERE GuidItemName IN (SELECT Guid FROM PLItemName WHERE GuidType IN (" + types + "))", args.ToArray());
             Connection.Execute("DELETE FROM PLItemName WHERE GuidType IN (" + types + ")", args.ToArray());
             Connection.Execute("DELETE FROM PLItemProperty WHERE GuidItemType IN (" + types + ")", args.ToArray());
-            Connection.Execute("DELETE FROM PLItemType WHERE " + series, args.ToArray());
-            Connection.Execute("DELETE FROM PLItemSeries WHERE " + series.Replace("GuidSeries", "Guid"), args.ToArray());
+            Connection.Execute("DELETE FROM PLItemType" + series, args.ToArray());
+            Connection.Execute("DELETE FROM PLItemSeries" + series.Replace("GuidSeries", "Guid"), args.ToArray());
             List<PLItemSeries> rows = new List<PLItemSeries>();
             if (plItemSeriesList != null)
                 foreach (PLSeries e in plItemSeriesList)
@@ -47,9 +46,9 @@ namespace SQLServerImp
         public bool AddPLPackageAndItems_TC(string guidss, IList<Model.PLPackage> packages, List<PLPackageItem> items)
         {
             List<object> args = new List<object>();
-            string old = Table.In("GuidPackage", Guids(guidss), args);
-            Connection.Execute("DELETE FROM PLPackageItem WHERE " + old, args.ToArray());
-            Connection.Execute("DELETE FROM PLPackage WHERE " + old.Replace("GuidPackage", "Guid"), args.ToArray());
+            string old = new Sql(args).In("GuidPackage", Guids(guidss)).Where;
+            Connection.Execute("DELETE FROM PLPackageItem" + old, args.ToArray());
+            Connection.Execute("DELETE FROM PLPackage" + old.Replace("GuidPackage", "Guid"), args.ToArray());
             return AddPLPackageAndItems_New(packages, items);
         }
 
@@ -113,9 +112,8 @@ namespace SQLServerImp
 
         public Dictionary<string, string> GetOrderPayEmail(List<string> _ordercodelist)
         {
-            List<object> args = new List<object>();
             Dictionary<string, string> emails = new Dictionary<string, string>();
-            foreach (DataRow row in Connection.Query("SELECT OrderCode, Email FROM EmailTemplates WHERE " + Table.In("OrderCode", _ordercodelist, args), args.ToArray()).Tables[0].Rows)
+            foreach (DataRow row in new Sql().In("OrderCode", _ordercodelist).Query("SELECT OrderCode, Email FROM EmailTemplates").Tables[0].Rows)
                 emails[row["OrderCode"].ToString()] = row["Email"].ToString();
             return emails;
         }
@@ -326,19 +324,17 @@ namespace SQLServerImp
 
         public DataTable SelectPLSaleList(PLOrderQuery m_PLQuery)
         {
-            List<object> args = new List<object>();
-            return Connection.Query("SELECT o.*, (SELECT SUM(c.ClientPrice) FROM PLOrderClient c WHERE c.GuidOrder = o.Guid) AS ClientPrice,"
-                + " (SELECT SUM(c.PaymentPrice) FROM PLOrderClient c WHERE c.GuidOrder = o.Guid) AS PaymentPrice FROM PLOrderInfo o"
-                + PLGameUserSaleManage.OrderWhere(m_PLQuery, null, args) + " ORDER BY o.CreateTime", args.ToArray()).Tables[0];
+            return PLGameUserSaleManage.OrderWhere(m_PLQuery, null).Query("SELECT o.*, (SELECT SUM(c.ClientPrice) FROM PLOrderClient c WHERE c.GuidOrder = o.Guid) AS ClientPrice,"
+                + " (SELECT SUM(c.PaymentPrice) FROM PLOrderClient c WHERE c.GuidOrder = o.Guid) AS PaymentPrice FROM PLOrderInfo o", "ORDER BY o.CreateTime").Tables[0];
         }
 
         public List<DataSet> SelectPLSeriesCopy(string itemTypeGuids)
         {
             List<object> args = new List<object>();
-            string types = Table.In("GuidType", Guids(itemTypeGuids), args);
+            string types = new Sql(args).In("GuidType", Guids(itemTypeGuids)).Where;
             return new List<DataSet> {
-                Connection.Query("SELECT * FROM PLItemPriceInfo WHERE GuidItemName IN (SELECT Guid FROM PLItemName WHERE " + types + ")", args.ToArray()),
-                Connection.Query("SELECT * FROM PLItemName WHERE " + types, args.ToArray()),
+                Connection.Query("SELECT * FROM PLItemPriceInfo WHERE GuidItemName IN (SELECT Guid FROM PLItemName" + types + ")", args.ToArray()),
+                Connection.Query("SELECT * FROM PLItemName" + types, args.ToArray()),
                 ListIn("PLItemProperty", "GuidItemType", itemTypeGuids) };
         }
 
@@ -392,8 +388,7 @@ namespace SQLServerImp
 
         private static DataSet ListIn(string table, string column, string quoted)
         {
-            List<object> args = new List<object>();
-            return Connection.Query("SELECT * FROM " + table + " WHERE " + Table.In(column, Guids(quoted), args), args.ToArray());
+            return new Sql().In(column, Guids(quoted)).Query("SELECT * FROM " + table);
         }
 
         /// <summary>
@@ -412,9 +407,8 @@ namespace SQLServerImp
         /// </summary>
         private static void DeleteConfig(PLSeriesArgs args, IEnumerable<Guid> kept)
         {
-            List<object> values = new List<object> { args.WebSiteMark, args.GameCode };
-            Connection.Execute("DELETE FROM PLItemConfig WHERE GuidItem IN (SELECT t.Guid FROM PLItemType t JOIN PLItemSeries s ON s.Guid = t.GuidSeries"
-                + " WHERE s.WebSiteMark = @p0 AND s.GameCode = @p1) AND NOT " + Table.In("Guid", kept, values), values.ToArray());
+            new Sql().And("GuidItem IN (SELECT t.Guid FROM PLItemType t JOIN PLItemSeries s ON s.Guid = t.GuidSeries WHERE s.WebSiteMark = {0} AND s.GameCode = {1})", args.WebSiteMark, args.GameCode)
+                .In("Guid", kept, true).Execute("DELETE FROM PLItemConfig");
         }
     }
 }

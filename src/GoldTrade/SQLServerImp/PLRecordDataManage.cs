@@ -47,9 +47,8 @@ namespace SQLServerImp
         /// </summary>
         public IList<PLRecordData> GetPLRecordDataByTime(Dictionary<string, object> odata)
         {
-            List<object> args = new List<object> { odata["sEffectTime"], odata["eEffectTime"] };
-            string sites = Table.In("WebSiteMark", odata["sites"].ToString().Split(','), args);
-            return Table.Rows<PLRecordData>(Connection.Query("SELECT * FROM PLRecordData WHERE EffectTime >= @p0 AND EffectTime <= @p1 AND " + sites, args.ToArray()).Tables[0]);
+            return Table.Rows<PLRecordData>(new Sql().And("EffectTime >= {0} AND EffectTime <= {1}", odata["sEffectTime"], odata["eEffectTime"]).In("WebSiteMark", odata["sites"].ToString().Split(','))
+                .Query("SELECT * FROM PLRecordData").Tables[0]);
         }
 
         public bool InsertRecordData(PLRecordData data, SysUser user)

@@ -24,7 +24,7 @@ namespace SQLServerImp
         {
             // The servers whose newest peer price is older than dic["Time"] (optionally of one
             // dic["GameCode"]), with that time as LastTime.
-            StockFilter filter = new StockFilter(null).Add("GameServerCode LIKE {0} || '%'", dic.ContainsKey("GameCode") ? dic["GameCode"] : null);
+            Sql filter = new Sql().AndIf("GameServerCode LIKE {0} || '%'", dic.ContainsKey("GameCode") ? dic["GameCode"] : null);
             return filter.Query("SELECT GameServerCode, MAX(CreateTime) AS LastTime FROM PeerSiteSaleInfo",
                 "GROUP BY GameServerCode HAVING MAX(CreateTime) < " + filter.Param(dic["Time"]) + " ORDER BY GameServerCode").Tables[0];
         }
@@ -33,7 +33,7 @@ namespace SQLServerImp
         {
             // The time of each server's newest sale order after dic["Time"], of dic["GameCode"] and
             // dic["WebSiteMark"] when given, as LastTime.
-            return new StockFilter(dic, "Time", "CreateTime > {0}", "GameCode", "GameServerCode LIKE {0} || '%'")
+            return new Sql().Equal(dic, "Time", "CreateTime > {0}", "GameCode", "GameServerCode LIKE {0} || '%'")
                 .Query("SELECT GameServerCode, MAX(CreateTime) AS LastTime FROM SaleOrderInfo", "GROUP BY GameServerCode ORDER BY GameServerCode").Tables[0];
         }
 
@@ -52,20 +52,20 @@ namespace SQLServerImp
         public IList<SaleProductInfo> GetProductGuid(Dictionary<string, object> dic)
         {
             // The sale products matching dic (SaleProductInfo columns: WebSiteMark, GameCode...).
-            return Table.Rows<SaleProductInfo>(new StockFilter(dic).Query("SELECT * FROM SaleProductInfo", "ORDER BY ProductIndex").Tables[0]);
+            return Table.Rows<SaleProductInfo>(new Sql().Equal(dic).Query("SELECT * FROM SaleProductInfo", "ORDER BY ProductIndex").Tables[0]);
         }
 
         public DataTable GetWebSiteCurrentPrice(Dictionary<string, object> dic)
         {
             // The site's current product prices (dic: WebSiteMark, GameServerCode) with each product's
             // name and gold value.
-            return new StockFilter(dic, "WebSiteMark", "p.WebSiteMark = {0}", "GameServerCode", "p.GameServerCode = {0}")
+            return new Sql().Equal(dic, "WebSiteMark", "p.WebSiteMark = {0}", "GameServerCode", "p.GameServerCode = {0}")
                 .Query("SELECT p.*, s.ProductName, s.ProductValue FROM SalePrice p LEFT JOIN SaleProductInfo s ON s.Guid = p.GuidProduct", "ORDER BY p.GameServerCode, s.ProductIndex").Tables[0];
         }
 
         public DataTable GoldMinAndMaxPriceGet(Dictionary<string, object> dic)
         {
-            return new StockFilter(dic, "GameCode", "GameServerCode LIKE {0} || '%'").Query("SELECT * FROM GoldMinAndMaxPrice", "ORDER BY WebSiteMark, GameServerCode").Tables[0];
+            return new Sql().Equal(dic, "GameCode", "GameServerCode LIKE {0} || '%'").Query("SELECT * FROM GoldMinAndMaxPrice", "ORDER BY WebSiteMark, GameServerCode").Tables[0];
         }
 
         public bool GoldMinAndMaxPriceSet(Dictionary<string, object> dic)
@@ -80,8 +80,8 @@ namespace SQLServerImp
         {
             // Count, MinPrice, MaxPrice and AvgPrice of the peer prices seen between dic["StartTime"]
             // and dic["EndTime"], of dic["GameServerCode"] and dic["PGuid"] when given.
-            DataRow row = new StockFilter(dic, "StartTime", "CreateTime >= {0}", "EndTime", "CreateTime <= {0}")
-                .Query("SELECT COUNT(*), MIN(Price), MAX(Price), AVG(Price) FROM PeerSiteSaleInfo", string.Empty).Tables[0].Rows[0];
+            DataRow row = new Sql().Equal(dic, "StartTime", "CreateTime >= {0}", "EndTime", "CreateTime <= {0}")
+                .Query("SELECT COUNT(*), MIN(Price), MAX(Price), AVG(Price) FROM PeerSiteSaleInfo").Tables[0].Rows[0];
             Dictionary<string, object> result = new Dictionary<string, object>();
             result.Add("Count", Convert.ToInt32(row[0]));
             result.Add("MinPrice", row.IsNull(1) ? 0m : Convert.ToDecimal(row[1]));

@@ -11,7 +11,7 @@ namespace SQLServerImp
 {
     /// <summary>
     /// The reports. Time ranges come as StartTime/EndTime (or TimeStart/TimeEnd) entries; server
-    /// and site lists as the operators' lists hold them (see SysSql.Servers and Sites). Sums are
+    /// and site lists as the operators' lists hold them (see Sql.Servers and Sites). Sums are
     /// TOTAL(), so that they come back as decimal.
     /// </summary>
     public class Report
@@ -36,7 +36,7 @@ namespace SQLServerImp
         {
             // the newest sale orders (Count of them, 20 by default) for the sites' front pages
             object count = Get(dic, "Count");
-            return new SysSql().Sites("WebSiteMark", (IEnumerable)Get(dic, "WebSiteMark")).Servers("GameServerCode", (IEnumerable)Get(dic, "GameServerCode"))
+            return new Sql().Sites("WebSiteMark", (IEnumerable)Get(dic, "WebSiteMark")).Servers("GameServerCode", (IEnumerable)Get(dic, "GameServerCode"))
                 .Table("SELECT Code, WebSiteMark, GameServerCode, CharacterName, SaleTotalValue, SaleTotalPrice, CreateTime FROM SaleOrderInfo",
                 "ORDER BY CreateTime DESC LIMIT " + (count == null ? 20 : Convert.ToInt32(count)));
         }
@@ -44,7 +44,7 @@ namespace SQLServerImp
         public DataTable GetGoldDemandReport(Dictionary<string, object> d)
         {
             // supply and demand a server: the coin of the orders still to send against the storage
-            return new SysSql().Range("s.CreateTime", d).In("s.Status", Pending).Servers("s.GameServerCode", (IEnumerable)Get(d, "GameServerCode"))
+            return new Sql().Range("s.CreateTime", d).In("s.Status", Pending).Servers("s.GameServerCode", (IEnumerable)Get(d, "GameServerCode"))
                 .Table("SELECT s.GameServerCode, COUNT(*) AS OrderCount, TOTAL(s.SaleTotalValue) AS DemandValue,"
                 + " (SELECT TOTAL(StorageValue) FROM GameAccountPartInfo WHERE GameServerCode = s.GameServerCode) AS StorageValue FROM SaleOrderInfo s",
                 "GROUP BY s.GameServerCode ORDER BY s.GameServerCode");
@@ -85,7 +85,7 @@ namespace SQLServerImp
 
         public DataTable GetOrderCountByGameServer(IList<string> servercodes)
         {
-            return new SysSql().In("s.GameServerCode", servercodes).Table("SELECT s.GameServerCode, " + SaleSums + " FROM SaleOrderInfo s",
+            return new Sql().In("s.GameServerCode", servercodes).Table("SELECT s.GameServerCode, " + SaleSums + " FROM SaleOrderInfo s",
                 "GROUP BY s.GameServerCode ORDER BY s.GameServerCode");
         }
 
@@ -94,9 +94,9 @@ namespace SQLServerImp
             // the power-leveling work handed to clients: a client, and a client order status
             Dictionary<string, DataTable> report = new Dictionary<string, DataTable>();
             string from = " FROM PLOrderClient c JOIN PLOrderInfo o ON o.Guid = c.GuidOrder";
-            report.Add("Client", new SysSql().Range("c.CreateTime", args).Sites("o.WebSiteMark", Websites).Table("SELECT c.ClientUserName, COUNT(*) AS OrderCount,"
+            report.Add("Client", new Sql().Range("c.CreateTime", args).Sites("o.WebSiteMark", Websites).Table("SELECT c.ClientUserName, COUNT(*) AS OrderCount,"
                 + " TOTAL(c.ClientPrice) AS ClientPrice, TOTAL(c.PaymentPrice) AS PaymentPrice" + from, "GROUP BY c.ClientUserName ORDER BY c.ClientUserName"));
-            report.Add("Status", new SysSql().Range("c.CreateTime", args).Sites("o.WebSiteMark", Websites).Table("SELECT c.Status, COUNT(*) AS OrderCount,"
+            report.Add("Status", new Sql().Range("c.CreateTime", args).Sites("o.WebSiteMark", Websites).Table("SELECT c.Status, COUNT(*) AS OrderCount,"
                 + " TOTAL(c.ClientPrice) AS ClientPrice" + from, "GROUP BY c.Status ORDER BY c.Status"));
             return report;
         }
@@ -106,7 +106,7 @@ namespace SQLServerImp
             // power-leveling orders a site and a game server
             Dictionary<string, DataTable> report = new Dictionary<string, DataTable>();
             foreach (string group in new string[] { "WebSiteMark", "GameServerCode" })
-                report.Add(group, new SysSql().Range("CreateTime", args).Sites("WebSiteMark", Websites).Table("SELECT " + group + ", COUNT(*) AS OrderCount,"
+                report.Add(group, new Sql().Range("CreateTime", args).Sites("WebSiteMark", Websites).Table("SELECT " + group + ", COUNT(*) AS OrderCount,"
                     + " TOTAL(TotalPrice) AS TotalPrice FROM PLOrderInfo", "GROUP BY " + group + " ORDER BY " + group));
             return report;
         }
@@ -114,7 +114,7 @@ namespace SQLServerImp
         public DataTable GetReportSaleSumAndPrice(Hashtable ht)
         {
             // a day's sale of one server on one site: coin, price and price a coin
-            return new SysSql().Range("s.CreateTime", ht).And("LOWER(s.GameServerCode) = LOWER({0})", ht["GameServerCode"]).And("LOWER(s.WebSiteMark) = LOWER({0})", ht["WebSiteMark"])
+            return new Sql().Range("s.CreateTime", ht).And("LOWER(s.GameServerCode) = LOWER({0})", ht["GameServerCode"]).And("LOWER(s.WebSiteMark) = LOWER({0})", ht["WebSiteMark"])
                 .Table("SELECT SUBSTR(s.CreateTime, 1, 10) AS Day, " + SaleSums + ", IFNULL(TOTAL(s.SaleTotalPrice) / TOTAL(s.SaleTotalValue), 0.0) AS SaleAgvPrice FROM SaleOrderInfo s",
                 "GROUP BY SUBSTR(s.CreateTime, 1, 10) ORDER BY Day");
         }
@@ -148,7 +148,7 @@ namespace SQLServerImp
         public DataTable GetSiteUserStat(Hashtable ht)
         {
             // the site's new web users a day
-            return new SysSql().Range("CreateTime", ht).And("LOWER(WebSiteMark) = LOWER({0})", ht["WebSite"])
+            return new Sql().Range("CreateTime", ht).And("LOWER(WebSiteMark) = LOWER({0})", ht["WebSite"])
                 .Table("SELECT SUBSTR(CreateTime, 1, 10) AS Day, COUNT(*) AS UserCount FROM UserWebLogin", "GROUP BY SUBSTR(CreateTime, 1, 10) ORDER BY Day");
         }
 
@@ -156,7 +156,7 @@ namespace SQLServerImp
         {
             // stock orders a server ("Group" "Server") or a game
             string group = "Server".Equals(Get(args, "Group")) ? "GameServerCode" : "SUBSTR(GameServerCode, 1, 3)";
-            return new SysSql().Range("CreateTime", args).Sites("WebSiteMark", WebSiteMarkList).Servers("GameServerCode", GameServerList)
+            return new Sql().Range("CreateTime", args).Sites("WebSiteMark", WebSiteMarkList).Servers("GameServerCode", GameServerList)
                 .Table("SELECT " + group + " AS GameServerCode, COUNT(*) AS OrderCount, TOTAL(StockTotalValue) AS StockTotalValue, TOTAL(StockTotalPrice) AS StockTotalPrice,"
                 + " IFNULL(TOTAL(StockTotalPrice) / TOTAL(StockTotalValue), 0.0) AS StockPriceAvg FROM StockOrderInfo", "GROUP BY " + group + " ORDER BY 1");
         }
@@ -164,7 +164,7 @@ namespace SQLServerImp
         public DataTable GetStockUserAnalyse(Dictionary<string, object> args, IList<string> WebSiteMarkList, IList<string> GameServerCodeList)
         {
             // stock orders a supplier
-            return new SysSql().Range("CreateTime", args).Sites("WebSiteMark", WebSiteMarkList).Servers("GameServerCode", GameServerCodeList)
+            return new Sql().Range("CreateTime", args).Sites("WebSiteMark", WebSiteMarkList).Servers("GameServerCode", GameServerCodeList)
                 .Table("SELECT WebUserName, COUNT(*) AS OrderCount, TOTAL(StockTotalValue) AS StockTotalValue, TOTAL(StockTotalPrice) AS StockTotalPrice,"
                 + " IFNULL(TOTAL(StockTotalPrice) / TOTAL(StockTotalValue), 0.0) AS StockPriceAvg FROM StockOrderInfo", "GROUP BY WebUserName ORDER BY StockTotalValue DESC");
         }
@@ -172,7 +172,7 @@ namespace SQLServerImp
         public DataTable GetStockValuePriceAnalyse(Hashtable ht)
         {
             // coin bought a server of the sites (GameCode holds server codes here)
-            return new SysSql().Range("CreateTime", ht).Servers("GameServerCode", (IEnumerable)ht["GameCode"]).Sites("WebSiteMark", (IEnumerable)ht["WebSite"])
+            return new Sql().Range("CreateTime", ht).Servers("GameServerCode", (IEnumerable)ht["GameCode"]).Sites("WebSiteMark", (IEnumerable)ht["WebSite"])
                 .Table("SELECT GameServerCode, TOTAL(StockTotalValue) AS StockTotalValue, TOTAL(StockTotalPrice) AS StockTotalPrice,"
                 + " IFNULL(TOTAL(StockTotalPrice) / TOTAL(StockTotalValue), 0.0) AS StockPriceAvg FROM StockOrderInfo", "GROUP BY GameServerCode ORDER BY GameServerCode");
         }
@@ -223,11 +223,11 @@ namespace SQLServerImp
         public DataTable GetStorageState(Dictionary<string, object> args, IList<string> Websites, IList<string> GameCodes)
         {
             // a server's storage against the coin its orders on the sites still wait for
-            DataTable table = new SysSql().Servers("p.GameServerCode", GameCodes).Table("SELECT p.GameServerCode, TOTAL(p.StorageValue) AS StorageValue, IFNULL(TOTAL(p.StorageValue * p.StoragePriceAvg) / TOTAL(p.StorageValue), 0.0) AS StoragePriceAvg,"
+            DataTable table = new Sql().Servers("p.GameServerCode", GameCodes).Table("SELECT p.GameServerCode, TOTAL(p.StorageValue) AS StorageValue, IFNULL(TOTAL(p.StorageValue * p.StoragePriceAvg) / TOTAL(p.StorageValue), 0.0) AS StoragePriceAvg,"
                 + " COUNT(*) AS PartCount FROM GameAccountPartInfo p", "GROUP BY p.GameServerCode ORDER BY p.GameServerCode");
             table.Columns.Add("SaleValue", typeof(decimal));
             foreach (DataRow row in table.Rows)
-                row["SaleValue"] = Convert.ToDecimal(new SysSql().Sites("WebSiteMark", Websites).In("Status", Pending).And("GameServerCode = {0}", row["GameServerCode"])
+                row["SaleValue"] = Convert.ToDecimal(new Sql().Sites("WebSiteMark", Websites).In("Status", Pending).And("GameServerCode = {0}", row["GameServerCode"])
                     .Table("SELECT TOTAL(SaleTotalValue) FROM SaleOrderInfo").Rows[0][0]);
             table.AcceptChanges();
             return table;
@@ -235,7 +235,7 @@ namespace SQLServerImp
 
         public SaleWebOrderReport GetWebOrderReport(SaleWebOrderReportArgs args)
         {
-            DataRow row = new SysSql().And("LOWER(s.WebSiteMark) = LOWER({0})", args.WebSiteMark).And("s.CreateTime >= {0}", args.TimeStart).And("s.CreateTime <= {0}", args.TimeEnd)
+            DataRow row = new Sql().And("LOWER(s.WebSiteMark) = LOWER({0})", args.WebSiteMark).And("s.CreateTime >= {0}", args.TimeStart).And("s.CreateTime <= {0}", args.TimeEnd)
                 .Table("SELECT " + SaleSums + " FROM SaleOrderInfo s").Rows[0];
             return new SaleWebOrderReport { WebSiteMark = args.WebSiteMark, OrderCount = (int)row["SaleCount"], SaleTotalValue = (decimal)row["SaleTotalValue"], SaleTotalPrice = (decimal)row["SaleTotalPrice"] };
         }
@@ -250,7 +250,7 @@ namespace SQLServerImp
             // sale, cost (the coin sent out at its storage price) and profit an hour (TimeType 0),
             // a day (1, 2) or a month (3)
             string period = "SUBSTR(s.CreateTime, 1, " + (args.TimeType == 0 ? 13 : args.TimeType == 3 ? 7 : 10) + ")";
-            return new SysSql().And("s.CreateTime >= {0}", args.TimeBegin).And("s.CreateTime <= {0}", args.TimeEnd)
+            return new Sql().And("s.CreateTime >= {0}", args.TimeBegin).And("s.CreateTime <= {0}", args.TimeEnd)
                 .Table("SELECT " + period + " AS CreateTime, COUNT(*) AS SaleCount, TOTAL(s.SaleTotalPrice) AS SalePrice, TOTAL(c.Cost) AS CostPrice,"
                 + " TOTAL(s.SaleTotalPrice) - TOTAL(c.Cost) AS Profit FROM SaleOrderInfo s"
                 + " LEFT JOIN (SELECT GuidOrder, TOTAL(TradeValue * StorageAvg) AS Cost FROM StorageOutInfo GROUP BY GuidOrder) c ON c.GuidOrder = s.Guid",
@@ -265,7 +265,7 @@ namespace SQLServerImp
         public DataSet PLOrderNumStat(Dictionary<string, DateTime> time)
         {
             // power-leveling orders an hour of the day
-            return new SysSql().And("CreateTime >= {0}", time["TimeBegin"]).And("CreateTime <= {0}", time["TimeEnd"])
+            return new Sql().And("CreateTime >= {0}", time["TimeBegin"]).And("CreateTime <= {0}", time["TimeEnd"])
                 .Set("SELECT SUBSTR(CreateTime, 12, 2) AS Hour, COUNT(*) AS Num FROM PLOrderInfo", "GROUP BY SUBSTR(CreateTime, 12, 2) ORDER BY Hour");
         }
 
@@ -292,7 +292,7 @@ namespace SQLServerImp
 
         public DataTable SelectCostCheck(Hashtable ht)
         {
-            return new SysSql().Range("F_CreateTime", ht).Servers("F_GameServerCode", (IEnumerable)ht["GameServerCode"]).Sites("F_WebSiteMark", (IEnumerable)ht["WebSiteMark"])
+            return new Sql().Range("F_CreateTime", ht).Servers("F_GameServerCode", (IEnumerable)ht["GameServerCode"]).Sites("F_WebSiteMark", (IEnumerable)ht["WebSiteMark"])
                 .Table("SELECT * FROM DeptReportCost", "ORDER BY F_CreateTime");
         }
 
@@ -304,7 +304,7 @@ namespace SQLServerImp
         public DataTable SelectGoldEarnDayPeport(Hashtable ht)
         {
             // a day's coin taken into storage, its cost and price a coin
-            return new SysSql().Range("CreateTime", ht).Table("SELECT SUBSTR(CreateTime, 1, 10) AS Day, TOTAL(StorageInValue) AS StorageInValue,"
+            return new Sql().Range("CreateTime", ht).Table("SELECT SUBSTR(CreateTime, 1, 10) AS Day, TOTAL(StorageInValue) AS StorageInValue,"
                 + " TOTAL(StorageInValue * StorageInAvg) AS StorageInCost, IFNULL(TOTAL(StorageInValue * StorageInAvg) / TOTAL(StorageInValue), 0.0) AS StorageInAvg FROM StorageInInfo",
                 "GROUP BY SUBSTR(CreateTime, 1, 10) ORDER BY Day");
         }
@@ -318,20 +318,20 @@ namespace SQLServerImp
         public DataTable SiteUserDayList(string websitemark, UserGiftsType type)
         {
             // the site's trades a day: their number and total
-            return new SysSql().And("LOWER(WebSiteMark) = LOWER({0})", websitemark).Table("SELECT SUBSTR(CreateTime, 1, 10) AS Day, COUNT(*) AS SaleCount,"
+            return new Sql().And("LOWER(WebSiteMark) = LOWER({0})", websitemark).Table("SELECT SUBSTR(CreateTime, 1, 10) AS Day, COUNT(*) AS SaleCount,"
                 + " TOTAL(SaleTotalPrice) AS SaleTotalPrice FROM SaleOrderInfo", "GROUP BY SUBSTR(CreateTime, 1, 10) ORDER BY Day");
         }
 
         public DataTable StockManualOrderReport(Dictionary<string, object> d)
         {
-            return new SysSql().Range("CreateTime", d).Equal(d, "", "Code", "GameServerCode", "WebSiteMark", "Status", "StockOrderType", "WebUserName", "CreateUserName")
+            return new Sql().Range("CreateTime", d).Pick(d, "Code", "GameServerCode", "WebSiteMark", "Status", "StockOrderType", "WebUserName", "CreateUserName")
                 .Table("SELECT * FROM StockOrderInfo", "ORDER BY CreateTime");
         }
 
         public Dictionary<string, object> StorageChannelTradeInfo(Dictionary<string, object> d)
         {
             // the channels' trades: their rows, number, coin and price
-            SysSql sql = new SysSql().Range("CreateTime", d).Equal(d, "", "GameServerCode", "ChannelStatus", "ClientName");
+            Sql sql = new Sql().Range("CreateTime", d).Pick(d, "GameServerCode", "ChannelStatus", "ClientName");
             DataTable rows = sql.Table("SELECT * FROM StockChannelInfo", "ORDER BY CreateTime");
             DataRow sums = sql.Table("SELECT COUNT(*) AS TradeCount, TOTAL(ChannelValue) AS ChannelValue, TOTAL(ChannelPrice) AS ChannelPrice FROM StockChannelInfo").Rows[0];
             Dictionary<string, object> info = new Dictionary<string, object>();
@@ -361,7 +361,7 @@ namespace SQLServerImp
         {
             // storage-out rows with their sale orders, what the buyer paid (at the order's rate)
             // and the profit over the storage cost
-            return new SysSql().Range("o.CreateTime", args).Sites("s.WebSiteMark", Websites).Servers("p.GameServerCode", Gameservers)
+            return new Sql().Range("o.CreateTime", args).Sites("s.WebSiteMark", Websites).Servers("p.GameServerCode", Gameservers)
                 .AndIf("s.Code = {0}", Get(args, "SaleOrderCode")).AndIf("o.CreateUsername = {0}", Get(args, "UserName")).AndIf("s.Status = {0}", Get(args, "OrderStatus"))
                 .Table("SELECT o.Guid, o.GuidGameAccountPart, p.CharacterName, p.GameServerCode, SUBSTR(p.GameServerCode, 1, 3) AS GameCode, s.Guid AS OrderGuid,"
                 + " s.Code AS SaleOrderCode, s.CreateTime AS SaleOrderTime, s.Status AS OrderStatus, s.WebSiteMark, s.SaleTotalValue, s.GivenValue, s.BonusValue,"
@@ -376,7 +376,7 @@ namespace SQLServerImp
         public DataTable SupplierDayProductOut(Dictionary<string, object> d)
         {
             // a day's coin sent out a server
-            return new SysSql().Range("o.CreateTime", d).Servers("p.GameServerCode", (IEnumerable)Get(d, "GameServerCode"))
+            return new Sql().Range("o.CreateTime", d).Servers("p.GameServerCode", (IEnumerable)Get(d, "GameServerCode"))
                 .Table("SELECT SUBSTR(o.CreateTime, 1, 10) AS Day, p.GameServerCode, COUNT(*) AS OutCount, TOTAL(o.TradeValue) AS OutValue" + StorageOut,
                 "GROUP BY SUBSTR(o.CreateTime, 1, 10), p.GameServerCode ORDER BY Day, p.GameServerCode");
         }
@@ -386,7 +386,7 @@ namespace SQLServerImp
             Hashtable values = (Hashtable)ht.Clone();
             values.Remove(ARule.DeptReportCost.F_Guid);
             values.Remove("F_Guid");
-            return new SysSql().And("F_Guid = {0}", m_Guid).Update("DeptReportCost", values) > 0;
+            return new Sql().And("F_Guid = {0}", m_Guid).Update("DeptReportCost", values) > 0;
         }
 
         public bool UpdateSalePrice(Dictionary<string, decimal> _dic)
@@ -434,22 +434,22 @@ namespace SQLServerImp
         // the sale order states still waiting to be sent
         private static readonly int[] Pending = { (int)Arguments.Named.SaleOrderStatus.New, (int)Arguments.Named.SaleOrderStatus.WaitSend };
 
-        private static object Get(IDictionary d, string key)
+        internal static object Get(IDictionary d, string key)
         {
             return d != null && d.Contains(key) ? d[key] : null;
         }
 
         /// <summary>Sale orders of the time range, servers and sites (GameServerCode, WebSiteMark).</summary>
-        private static SysSql SaleWhere(IDictionary ht)
+        private static Sql SaleWhere(IDictionary ht)
         {
-            return new SysSql().Range("s.CreateTime", ht).Servers("s.GameServerCode", (IEnumerable)Get(ht, "GameServerCode")).Sites("s.WebSiteMark", (IEnumerable)Get(ht, "WebSiteMark"));
+            return new Sql().Range("s.CreateTime", ht).Servers("s.GameServerCode", (IEnumerable)Get(ht, "GameServerCode")).Sites("s.WebSiteMark", (IEnumerable)Get(ht, "WebSiteMark"));
         }
 
         private static DataTable SaleState(Dictionary<string, object> args, IList<string> Websites, IList<string> Gameservers, string group)
         {
             // a site's sale on a server (or game): orders, coin, price, given coin and what was paid
             string key = group.Substring(group.LastIndexOf(' ') + 1);
-            return new SysSql().Range("s.CreateTime", args).Sites("s.WebSiteMark", Websites).Servers("s.GameServerCode", Gameservers).AndIf("s.Status = {0}", Get(args, "Status"))
+            return new Sql().Range("s.CreateTime", args).Sites("s.WebSiteMark", Websites).Servers("s.GameServerCode", Gameservers).AndIf("s.Status = {0}", Get(args, "Status"))
                 .Table("SELECT s.WebSiteMark, " + group + ", " + SaleSums + ", IFNULL(TOTAL(s.SaleTotalPrice) / TOTAL(s.SaleTotalValue), 0.0) AS SaleAgvPrice,"
                 + " IFNULL(TOTAL(s.SaleTotalPrice) / COUNT(*), 0.0) AS Price, TOTAL(pay.Paid) AS FactPayFee FROM SaleOrderInfo s"
                 + " LEFT JOIN (SELECT GuidOrder, TOTAL(RealAmount) AS Paid FROM PaymentPaypal GROUP BY GuidOrder) pay ON pay.GuidOrder = s.Guid",
@@ -457,18 +457,18 @@ namespace SQLServerImp
         }
 
         /// <summary>The games' servers (all without codes) and, given a time column, the range.</summary>
-        private static SysSql Between(string[] games, string time, DateTime start, DateTime end)
+        private static Sql Between(string[] games, string time, DateTime start, DateTime end)
         {
-            SysSql sql = new SysSql();
+            Sql sql = new Sql();
             if (games != null) sql.In("SUBSTR(GameServerCode, 1, 3)", games);
             return time == null ? sql : sql.And(time + " >= {0}", start).And(time + " <= {0}", end);
         }
 
         /// <summary>Storage-in rows of the range, servers, operator (UserName), type (Type) and
         /// form (FormType; 0: any).</summary>
-        private static SysSql StorageInRows(IDictionary d, IList<string> servers)
+        private static Sql StorageInRows(IDictionary d, IList<string> servers)
         {
-            return new SysSql().Range("i.CreateTime", d).Servers("p.GameServerCode", servers).AndIf("i.CreateUsername = {0}", Get(d, "UserName"))
+            return new Sql().Range("i.CreateTime", d).Servers("p.GameServerCode", servers).AndIf("i.CreateUsername = {0}", Get(d, "UserName"))
                 .AndIf("i.StorageType = {0}", Get(d, "Type")).AndIf("i.FormType = {0}", 0.Equals(Get(d, "FormType")) ? null : Get(d, "FormType")).AndIf("p.GameServerCode = {0}", Get(d, "GameServerCode") as string);
         }
 
@@ -481,9 +481,9 @@ namespace SQLServerImp
         }
 
         /// <summary>Storage-out rows of the query's set fields.</summary>
-        private static SysSql StorageOutRows(StorageOutQuery q)
+        private static Sql StorageOutRows(StorageOutQuery q)
         {
-            return new SysSql().AndIf("o.CreateTime >= {0}", Time(q.TimeStart)).AndIf("o.CreateTime <= {0}", Time(q.TimeEnd))
+            return new Sql().AndIf("o.CreateTime >= {0}", Time(q.TimeStart)).AndIf("o.CreateTime <= {0}", Time(q.TimeEnd))
                 .AndIf("s.CreateTime >= {0}", Time(q.OrderTimeStart)).AndIf("s.CreateTime <= {0}", Time(q.OrderTimeEnd))
                 .AndIf("p.GameServerCode = {0}", q.GameServerCode).AndIf("s.WebSiteMark = {0}", q.WebSiteMark).AndIf("s.Code = {0}", q.SaleOrderCode)
                 .AndIf("s.Guid = {0}", q.SaleOrderGuid == Guid.Empty ? null : (object)q.SaleOrderGuid)

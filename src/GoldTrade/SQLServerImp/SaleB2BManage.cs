@@ -1,4 +1,5 @@
 using DAL.Database;
+using DAL.Database.SqlServe;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -53,24 +54,20 @@ namespace SQLServerImp
         public DataTable getB2BUser(Hashtable wherelist)
         {
             // The users that have B2B prices, one row a price.
-            List<object> args = new List<object>();
-            string where = SaleSql.Where(wherelist, args, "UserGuid", "b.UserGuid = {0}", "GameServerCode", "b.GameServerCode IN ({0})", "WebSiteMark", "l.WebSiteMark = {0}", "Username", "l.Username = {0}");
-            return SaleSql.Table("SELECT b.UserGuid, l.Username, l.WebSiteMark, b.GameServerCode, b.PriceConfig FROM B2BPriceSet b LEFT JOIN UserWebLogin l ON l.Guid = b.UserGuid"
-                + where + " ORDER BY l.Username, b.GameServerCode", args);
+            return new Sql().Equal(wherelist, "UserGuid", "b.UserGuid = {0}", "GameServerCode", "b.GameServerCode IN ({0})", "WebSiteMark", "l.WebSiteMark = {0}", "Username", "l.Username = {0}")
+                .Query("SELECT b.UserGuid, l.Username, l.WebSiteMark, b.GameServerCode, b.PriceConfig FROM B2BPriceSet b LEFT JOIN UserWebLogin l ON l.Guid = b.UserGuid", "ORDER BY l.Username, b.GameServerCode").Tables[0];
         }
 
         public DataTable getb2bPriceXML(Guid UserGuid)
         {
-            return SaleSql.Table("SELECT GameServerCode, PriceConfig FROM B2BPriceSet WHERE UserGuid = @p0 ORDER BY GameServerCode", new List<object> { UserGuid });
+            return Connection.Query("SELECT GameServerCode, PriceConfig FROM B2BPriceSet WHERE UserGuid = @p0 ORDER BY GameServerCode", UserGuid).Tables[0];
         }
 
         public DataTable selectB2BorderList(Hashtable ht)
         {
             // Orders of the B2B buyers: e-mails of users that have B2B prices, filtered as an order search.
-            List<object> args = new List<object>();
-            string where = SaleSql.Where(SaleOrderOperation.Normalize(ht), args, SaleOrderOperation.OrderTerms(true, true));
-            return SaleSql.Table("SELECT o.* FROM SaleOrderInfo o" + (where == string.Empty ? " WHERE" : where + " AND")
-                + " o.Email IN (SELECT w.Email FROM UserWebInfo w JOIN B2BPriceSet b ON b.UserGuid = w.GuidUser) ORDER BY o.CreateTime DESC", args);
+            return new Sql().Equal(SaleOrderOperation.Normalize(ht), SaleOrderOperation.OrderTerms(true, true)).And("o.Email IN (SELECT w.Email FROM UserWebInfo w JOIN B2BPriceSet b ON b.UserGuid = w.GuidUser)")
+                .Query("SELECT o.* FROM SaleOrderInfo o", "ORDER BY o.CreateTime DESC").Tables[0];
         }
     }
 }

@@ -19,7 +19,7 @@ namespace SQLServerImp
         public DataTable CRMSalesDataAnalysis(DateTime dt_begin, DateTime dt_end, IList<Guid> Guids)
         {
             // each CRM manager's orders: their number, coin and price
-            return new SysSql().And("CreateTime >= {0}", dt_begin).And("CreateTime <= {0}", dt_end).In("GuidManage", Guids)
+            return new Sql().And("CreateTime >= {0}", dt_begin).And("CreateTime <= {0}", dt_end).In("GuidManage", Guids)
                 .Table("SELECT GuidManage, COUNT(*) AS OrderCount, TOTAL(SaleTotalValue) AS SaleTotalValue, TOTAL(SaleTotalPrice) AS SaleTotalPrice FROM CRMOrderInfo",
                 "GROUP BY GuidManage");
         }
@@ -41,7 +41,7 @@ namespace SQLServerImp
         {
             // the buyers (by e-mail) of the range on the game's servers and the sites: new ones (no
             // order before) and old ones, and what each group bought: { new, old, new price, old price }
-            DataTable table = new SysSql().And("s.CreateTime >= {0}", from).And("s.CreateTime <= {0}", to).AndIf("s.GameServerCode LIKE {0} || '%'", game).Sites("s.WebSiteMark", sites)
+            DataTable table = new Sql().And("s.CreateTime >= {0}", from).And("s.CreateTime <= {0}", to).AndIf("s.GameServerCode LIKE {0} || '%'", game).Sites("s.WebSiteMark", sites)
                 .Table("SELECT s.Email, TOTAL(s.SaleTotalPrice) AS SaleTotalPrice, EXISTS (SELECT 1 FROM SaleOrderInfo x WHERE x.Email = s.Email AND x.CreateTime < @p0) AS Old" // @p0: from
                 + " FROM SaleOrderInfo s", "GROUP BY s.Email");
             int[] count = new int[2];
@@ -58,10 +58,8 @@ namespace SQLServerImp
         public Dictionary<string, object> GoldOrderAfterTimeAnalyse(Dictionary<string, object> dic)
         {
             // Orders of the period by the hour they were placed ("00".."23" to a count).
-            List<object> args = new List<object>();
-            string where = SaleSql.Where(new Hashtable(dic), args, Period("o.CreateTime"));
             Dictionary<string, object> result = new Dictionary<string, object>();
-            foreach (DataRow row in SaleSql.Table("SELECT substr(o.CreateTime, 12, 2) AS Hour, COUNT(*) AS Orders FROM SaleOrderInfo o" + where + " GROUP BY Hour ORDER BY Hour", args).Rows)
+            foreach (DataRow row in new Sql().Equal(dic, Period("o.CreateTime")).Query("SELECT substr(o.CreateTime, 12, 2) AS Hour, COUNT(*) AS Orders FROM SaleOrderInfo o", "GROUP BY Hour ORDER BY Hour").Tables[0].Rows)
                 result.Add(row["Hour"].ToString(), Convert.ToInt32(row["Orders"]));
             return result;
         }
@@ -74,10 +72,8 @@ namespace SQLServerImp
         public DataTable GoldOrderHadleAnalyse(Dictionary<string, object> dic)
         {
             // Per operator: the orders handled and the log entries written in the period.
-            List<object> args = new List<object>();
-            string where = SaleSql.Where(new Hashtable(dic), args, Period("l.CreateTime"));
-            return SaleSql.Typed(SaleSql.Table("SELECT l.CreateUserCode, l.CreateUsername, COUNT(DISTINCT l.GuidOrder) AS Orders, COUNT(*) AS Logs FROM SaleOrderLog l"
-                + where + " GROUP BY l.CreateUserCode, l.CreateUsername ORDER BY Orders DESC", args), typeof(int), "Orders", "Logs");
+            return Sql.Typed(new Sql().Equal(dic, Period("l.CreateTime")).Query("SELECT l.CreateUserCode, l.CreateUsername, COUNT(DISTINCT l.GuidOrder) AS Orders, COUNT(*) AS Logs FROM SaleOrderLog l",
+                "GROUP BY l.CreateUserCode, l.CreateUsername ORDER BY Orders DESC").Tables[0], typeof(int), "Orders", "Logs");
         }
 
         public DataTable GoldOrderHandelAnalyseByDayAndServer(Dictionary<string, object> dic)
@@ -93,7 +89,7 @@ namespace SQLServerImp
         public DataTable PLOrderReportAnalyse(GoldSaleOrderAnalyes query)
         {
             // the power-leveling orders of the range in time order, with what was paid for them
-            return new SysSql().And("o.CreateTime >= {0}", query.TimeBegin).And("o.CreateTime <= {0}", query.TimeEnd)
+            return new Sql().And("o.CreateTime >= {0}", query.TimeBegin).And("o.CreateTime <= {0}", query.TimeEnd)
                 .Table("SELECT o.Guid, o.CreateTime, o.TotalPrice, IFNULL(pay.Paid, 0.0) AS RealPrice, o.WebSiteMark FROM PLOrderInfo o"
                 + " LEFT JOIN (SELECT GuidOrder, TOTAL(RealAmount) AS Paid FROM PaymentPaypal GROUP BY GuidOrder) pay ON pay.GuidOrder = o.Guid", "ORDER BY o.CreateTime");
         }
@@ -128,10 +124,9 @@ namespace SQLServerImp
         public Dictionary<string, object> SaleGoldCustomerRatesAndStatistics(Dictionary<string, object> dic)
         {
             // Of the period's orders: how many were paid and how many completed, and the rates.
-            List<object> args = new List<object>();
-            string where = SaleSql.Where(new Hashtable(dic), args, Period("o.CreateTime"));
-            DataRow row = SaleSql.Table("SELECT COUNT(*) AS Orders, SUM(CASE WHEN o.Status <> 0 AND EXISTS (SELECT 1 FROM PaymentPaypal p WHERE p.GuidOrder = o.Guid) THEN 1 ELSE 0 END) AS Paid,"
-                + " SUM(CASE WHEN o.Status = @p" + args.Count + " THEN 1 ELSE 0 END) AS Completed, COUNT(DISTINCT o.Email) AS Customers FROM SaleOrderInfo o" + where, Add(args, (int)Arguments.Named.SaleOrderStatus.Complete)).Rows[0];
+            Sql sql = new Sql().Equal(dic, Period("o.CreateTime"));
+            DataRow row = sql.Query("SELECT COUNT(*) AS Orders, SUM(CASE WHEN o.Status <> 0 AND EXISTS (SELECT 1 FROM PaymentPaypal p WHERE p.GuidOrder = o.Guid) THEN 1 ELSE 0 END) AS Paid,"
+                + " SUM(CASE WHEN o.Status = " + sql.Param((int)Arguments.Named.SaleOrderStatus.Complete) + " THEN 1 ELSE 0 END) AS Completed, COUNT(DISTINCT o.Email) AS Customers FROM SaleOrderInfo o").Tables[0].Rows[0];
             int orders = Convert.ToInt32(row["Orders"]);
             int paid = row.IsNull("Paid") ? 0 : Convert.ToInt32(row["Paid"]);
             int completed = row.IsNull("Completed") ? 0 : Convert.ToInt32(row["Completed"]);
@@ -148,12 +143,10 @@ namespace SQLServerImp
         public DataTable SaleGoldOrderDataAnalyse(Dictionary<string, object> dicquery)
         {
             // Completed orders by day and site.
-            List<object> args = new List<object>();
-            string where = SaleSql.Where(new Hashtable(dicquery), args, Period("o.CreateTime", "WebSite", "o.WebSiteMark IN ({0})"));
-            args.Add((int)Arguments.Named.SaleOrderStatus.Complete);
-            DataTable t = SaleSql.Table("SELECT substr(o.CreateTime, 1, 10) AS createtime, o.WebSiteMark, SUM(o.SaleTotalValue) AS SaleTotalValue, SUM(o.SaleTotalPrice) AS SaleTotalPrice FROM SaleOrderInfo o"
-                + (where == string.Empty ? " WHERE" : where + " AND") + " o.Status = @p" + (args.Count - 1) + " GROUP BY substr(o.CreateTime, 1, 10), o.WebSiteMark ORDER BY createtime", args);
-            return SaleSql.Typed(t, typeof(decimal), "SaleTotalValue", "SaleTotalPrice");
+            DataTable t = new Sql().Equal(dicquery, Period("o.CreateTime", "WebSite", "o.WebSiteMark IN ({0})")).And("o.Status = {0}", (int)Arguments.Named.SaleOrderStatus.Complete)
+                .Query("SELECT substr(o.CreateTime, 1, 10) AS createtime, o.WebSiteMark, SUM(o.SaleTotalValue) AS SaleTotalValue, SUM(o.SaleTotalPrice) AS SaleTotalPrice FROM SaleOrderInfo o",
+                "GROUP BY substr(o.CreateTime, 1, 10), o.WebSiteMark ORDER BY createtime").Tables[0];
+            return Sql.Typed(t, typeof(decimal), "SaleTotalValue", "SaleTotalPrice");
         }
 
         public SystemMoneyRate SelectSystemMoneyRate(string RateName)
@@ -186,7 +179,7 @@ namespace SQLServerImp
         {
             string period = "SUBSTR(CreateTime, 1, " + (query.TimeType == 0 ? 13 : query.TimeType == 3 ? 7 : 10) + ")";
             string site = query.IsSummary ? "''" : "WebSiteMark";
-            return new SysSql().And("CreateTime >= {0}", query.TimeBegin).And("CreateTime <= {0}", query.TimeEnd)
+            return new Sql().And("CreateTime >= {0}", query.TimeBegin).And("CreateTime <= {0}", query.TimeEnd)
                 .Table("SELECT " + period + " AS CreateTime, " + site + " AS WebSiteMark, " + sums + " FROM " + table, "GROUP BY " + period + ", " + site + " ORDER BY 1, 2");
         }
 
@@ -198,25 +191,17 @@ namespace SQLServerImp
             return terms.ToArray();
         }
 
-        private static List<object> Add(List<object> args, object value)
-        {
-            args.Add(value);
-            return args;
-        }
-
         /// <summary>
         /// Completed orders of the period grouped as given, with the minutes from order to
         /// completion (the completing log entry) on average.
         /// </summary>
         private static DataTable Handling(Dictionary<string, object> dic, string columns, string groups)
         {
-            List<object> args = new List<object>();
-            string where = SaleSql.Where(new Hashtable(dic), args, Period("o.CreateTime", "WebSite", "o.WebSiteMark IN ({0})", "GameServerCode", "o.GameServerCode IN ({0})"));
-            args.Add((int)Arguments.Named.SaleOrderStatus.Complete);
-            DataTable t = SaleSql.Table("SELECT " + columns + ", COUNT(*) AS Orders, AVG((julianday(l.CreateTime) - julianday(o.CreateTime)) * 1440) AS AvgMinutes"
-                + " FROM SaleOrderInfo o JOIN (SELECT GuidOrder, MIN(CreateTime) AS CreateTime FROM SaleOrderLog WHERE OrderStatus = @p" + (args.Count - 1) + " GROUP BY GuidOrder) l ON l.GuidOrder = o.Guid"
-                + where + " GROUP BY " + groups + " ORDER BY " + groups, args);
-            return SaleSql.Typed(SaleSql.Typed(t, typeof(int), "Orders"), typeof(decimal), "AvgMinutes");
+            Sql sql = new Sql().Equal(dic, Period("o.CreateTime", "WebSite", "o.WebSiteMark IN ({0})", "GameServerCode", "o.GameServerCode IN ({0})"));
+            DataTable t = sql.Query("SELECT " + columns + ", COUNT(*) AS Orders, AVG((julianday(l.CreateTime) - julianday(o.CreateTime)) * 1440) AS AvgMinutes"
+                + " FROM SaleOrderInfo o JOIN (SELECT GuidOrder, MIN(CreateTime) AS CreateTime FROM SaleOrderLog WHERE OrderStatus = " + sql.Param((int)Arguments.Named.SaleOrderStatus.Complete)
+                + " GROUP BY GuidOrder) l ON l.GuidOrder = o.Guid", "GROUP BY " + groups + " ORDER BY " + groups).Tables[0];
+            return Sql.Typed(Sql.Typed(t, typeof(int), "Orders"), typeof(decimal), "AvgMinutes");
         }
 
         /// <summary>Shipped quantity and average stock price of the stock-outs of the period.</summary>
@@ -224,7 +209,7 @@ namespace SQLServerImp
         {
             DataTable t = Connection.Query("SELECT " + columns + ", SUM(s.TradeValue) AS OutValue, AVG(s.StorageAvg) AS StorageAvg FROM StorageOutInfo s JOIN GameAccountPartInfo a ON a.Guid = s.GuidGameAccountPart"
                 + " WHERE s.CreateTime >= @p0 AND s.CreateTime < @p1 GROUP BY " + groups + " ORDER BY " + groups, start, end).Tables[0];
-            return SaleSql.Typed(t, typeof(decimal), "OutValue", "StorageAvg");
+            return Sql.Typed(t, typeof(decimal), "OutValue", "StorageAvg");
         }
     }
 }

@@ -24,19 +24,19 @@ namespace SQLServerImp
         public DataTable GetStorageStat(string gamecode)
         {
             // the web users' storage on each server of the game
-            return new SysSql().And("GameServerCode LIKE {0} || '%'", gamecode).Table("SELECT GameServerCode, COUNT(DISTINCT GuidUser) AS UserCount,"
+            return new Sql().And("GameServerCode LIKE {0} || '%'", gamecode).Table("SELECT GameServerCode, COUNT(DISTINCT GuidUser) AS UserCount,"
                 + " TOTAL(GameServerStroageValue) AS StorageValue, IFNULL(AVG(GameServerStoragePrice), 0.0) AS StoragePrice FROM UserWebGameServer",
                 "GROUP BY GameServerCode ORDER BY GameServerCode");
         }
 
         public DataSet GetUserInfo(Hashtable wherelist)
         {
-            return new SysSql().Equal(wherelist).Set("SELECT * FROM UserWebInfo");
+            return new Sql().Equal(wherelist).Set("SELECT * FROM UserWebInfo");
         }
 
         public DataSet GetUserInfoByGuidList(List<Guid> list)
         {
-            return new SysSql().In("GuidUser", list).Set("SELECT * FROM UserWebInfo");
+            return new Sql().In("GuidUser", list).Set("SELECT * FROM UserWebInfo");
         }
 
         public DataSet GetUserWebInfoByGuids(string ids)
@@ -68,7 +68,7 @@ namespace SQLServerImp
             // "Gamecode" picks the servers of a game: their codes begin with it
             Hashtable where = (Hashtable)wherelist.Clone();
             where.Remove(Model.ARule.UserWebGameServer.Gamecode);
-            return new SysSql().Equal(where).AndIf("GameServerCode LIKE {0} || '%'", wherelist[Model.ARule.UserWebGameServer.Gamecode]).Set("SELECT * FROM UserWebGameServer");
+            return new Sql().Equal(where).AndIf("GameServerCode LIKE {0} || '%'", wherelist[Model.ARule.UserWebGameServer.Gamecode]).Set("SELECT * FROM UserWebGameServer");
         }
 
         public DataSet SelectUserWebInfoList(Hashtable wherelist)
@@ -94,10 +94,9 @@ namespace SQLServerImp
         public DataSet SelectViewUserInfoWithSort(Hashtable wherelist, out int recordcount, int PageSize, int PageIndex, int sortCol)
         {
             // one page (PageIndex counts from 1) in the order of the sortCol-th column (0: newest first)
-            SysSql sql = ViewWebUserWhere(wherelist);
-            recordcount = Convert.ToInt32(sql.Table("SELECT COUNT(*) FROM ViewWebUserInfo").Rows[0][0]);
-            return sql.Set("SELECT * FROM ViewWebUserInfo", "ORDER BY " + (sortCol > 0 ? sortCol.ToString() : "CreateTime DESC")
-                + (PageSize > 0 ? " LIMIT " + PageSize + " OFFSET " + (Math.Max(PageIndex, 1) - 1) * PageSize : string.Empty));
+            DataSet set = ViewWebUserWhere(wherelist).Page("SELECT *", "FROM ViewWebUserInfo", sortCol > 0 ? sortCol.ToString() : "CreateTime DESC", PageSize, PageIndex - 1, out recordcount);
+            Sql.Typed(set.Tables[0]);
+            return set;
         }
 
         public DataSet SelectViewWebUserInfo(Hashtable wherelist, int count)
@@ -137,9 +136,9 @@ namespace SQLServerImp
         /// server codes (GameServerStorageGameCode, or GameCode) pick the users storing on them (a
         /// single code as a prefix).
         /// </summary>
-        private static SysSql ViewWebUserWhere(Hashtable wherelist)
+        private static Sql ViewWebUserWhere(Hashtable wherelist)
         {
-            SysSql sql = new SysSql();
+            Sql sql = new Sql();
             Hashtable where = new Hashtable();
             foreach (DictionaryEntry e in wherelist)
             {
@@ -149,7 +148,7 @@ namespace SQLServerImp
                 else if (key == "GameServerStorageGameCode" || key == "GameCode")
                 {
                     if (e.Value is string) sql.AndIf("UserLoginGuid IN (SELECT GuidUser FROM UserWebGameServer WHERE GameServerCode LIKE {0} || '%')", e.Value);
-                    else if (e.Value != null) sql.AndList("UserLoginGuid IN (SELECT GuidUser FROM UserWebGameServer WHERE GameServerCode IN ({0}))", (IEnumerable)e.Value);
+                    else if (e.Value != null) sql.List("UserLoginGuid IN (SELECT GuidUser FROM UserWebGameServer WHERE GameServerCode IN ({0}))", (IEnumerable)e.Value);
                 }
                 else where[key == "WebSite" ? "WebSiteMark" : key == "QQ" ? "MSNQQ" : key == "UserTypes" ? "UserType" : key] = e.Value;
             }

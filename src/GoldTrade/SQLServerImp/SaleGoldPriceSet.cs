@@ -37,10 +37,8 @@ namespace SQLServerImp
         public IList<SalePrice> GetGoldPriceByWebAndGame(Dictionary<string, object> dic)
         {
             // The prices the sets of a site give a server (or its whole game).
-            List<object> args = new List<object>();
-            string where = SaleSql.Where(new Hashtable(dic), args, "WebSiteMark", "g.WebsiteMark = {0}", "GameServerCode", "(g.GameServerCode = {0} OR g.GameServerCode = substr({0}, 1, 3))");
-            return Table.Rows<SalePrice>(SaleSql.Table("SELECT c.Guid, c.GuidProduct, c.SaleProductPrice, g.WebsiteMark AS WebSiteMark, g.GameServerCode FROM SalePriceConfig c"
-                + " JOIN SaleGoldPriceSet g ON g.Guid = c.ConfigGuid" + where + " ORDER BY g.CreateTime", args));
+            return Table.Rows<SalePrice>(new Sql().Equal(dic, "WebSiteMark", "g.WebsiteMark = {0}", "GameServerCode", "(g.GameServerCode = {0} OR g.GameServerCode = substr({0}, 1, 3))")
+                .Query("SELECT c.Guid, c.GuidProduct, c.SaleProductPrice, g.WebsiteMark AS WebSiteMark, g.GameServerCode FROM SalePriceConfig c JOIN SaleGoldPriceSet g ON g.Guid = c.ConfigGuid", "ORDER BY g.CreateTime").Tables[0]);
         }
 
         public IList<SalePriceConfig> GetProductPrice(Guid guidconfig)
@@ -51,12 +49,11 @@ namespace SQLServerImp
         public DataTable GoldPriceUpdateAnalysis(Dictionary<string, object> dic)
         {
             // How often each site changed each server's price in the period, and the range it moved in.
-            List<object> args = new List<object>();
-            string where = SaleSql.Where(new Hashtable(dic), args, "StartTime", "CreateTime >= {0}", "EndTime", "CreateTime < {0}", "WebSiteMark", "WebSiteMark IN ({0})");
-            DataTable t = SaleSql.Table("SELECT WebSiteMark, GameServerCode, COUNT(*) AS Updates, MIN(NewPrice) AS MinPrice, MAX(NewPrice) AS MaxPrice,"
+            DataTable t = new Sql().Equal(dic, "StartTime", "CreateTime >= {0}", "EndTime", "CreateTime < {0}", "WebSiteMark", "WebSiteMark IN ({0})")
+                .Query("SELECT WebSiteMark, GameServerCode, COUNT(*) AS Updates, MIN(NewPrice) AS MinPrice, MAX(NewPrice) AS MaxPrice,"
                 + " (SELECT l.NewPrice FROM GoldSalePriceUpdateLog l WHERE l.WebSiteMark = u.WebSiteMark AND l.GameServerCode = u.GameServerCode ORDER BY l.CreateTime DESC LIMIT 1) AS LastPrice"
-                + " FROM GoldSalePriceUpdateLog u" + where + " GROUP BY WebSiteMark, GameServerCode ORDER BY WebSiteMark, GameServerCode", args);
-            return SaleSql.Typed(SaleSql.Typed(t, typeof(int), "Updates"), typeof(decimal), "MinPrice", "MaxPrice", "LastPrice");
+                + " FROM GoldSalePriceUpdateLog u", "GROUP BY WebSiteMark, GameServerCode ORDER BY WebSiteMark, GameServerCode").Tables[0];
+            return Sql.Typed(Sql.Typed(t, typeof(int), "Updates"), typeof(decimal), "MinPrice", "MaxPrice", "LastPrice");
         }
 
         public bool GoldPriceUpdateLog(GoldSalePriceUpdateLog log)
@@ -68,8 +65,7 @@ namespace SQLServerImp
 
         public IList<Model.SaleGoldPriceSet> Search(Dictionary<Model.SaleGoldPriceSet.Value, object> d)
         {
-            List<object> args = new List<object>();
-            return Table.Rows<Model.SaleGoldPriceSet>(SaleSql.Table("SELECT * FROM SaleGoldPriceSet" + SaleSql.Where(new Hashtable(d), args) + " ORDER BY CreateTime", args));
+            return Table.Rows<Model.SaleGoldPriceSet>(new Sql().Equal(d).Query("SELECT * FROM SaleGoldPriceSet", "ORDER BY CreateTime").Tables[0]);
         }
 
         public bool Update(ConfigPriceSetEntity entity)

@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Data;
 using System.Linq;
-using DAL.Database;
 using Arguments;
 using Arguments.Returns;
 using DAL.Database;
@@ -19,10 +18,8 @@ namespace SQLServerImp
 
         public DataSet AlphaPaymentInfoGet(string userEmail, string orderCode)
         {
-            List<object> args = new List<object>();
-            string where = SaleSql.Where(new Hashtable { { "Email", userEmail }, { "Code", orderCode } }, args,
-                "Email", "(o.Email = {0} OR p.PriceEmail = {0})", "Code", "o.Code = {0}");
-            return Connection.Query("SELECT p.*, o.Code, o.Email, o.Status, o.SaleTotalPrice FROM PaymentPaypal p JOIN SaleOrderInfo o ON o.Guid = p.GuidOrder" + where + " ORDER BY p.PriceTime DESC", args.ToArray());
+            return new Sql().Equal(new Hashtable { { "Email", userEmail }, { "Code", orderCode } }, "Email", "(o.Email = {0} OR p.PriceEmail = {0})", "Code", "o.Code = {0}")
+                .Query("SELECT p.*, o.Code, o.Email, o.Status, o.SaleTotalPrice FROM PaymentPaypal p JOIN SaleOrderInfo o ON o.Guid = p.GuidOrder", "ORDER BY p.PriceTime DESC");
         }
 
         public bool DeleteSaleOrderNote(Guid noteguid)
@@ -85,9 +82,7 @@ namespace SQLServerImp
 
         public DataTable GetPaymentList(List<Guid> guidlist)
         {
-            List<object> args = new List<object>();
-            string where = SaleSql.Where(new Hashtable { { "GuidOrder", guidlist } }, args);
-            return SaleSql.Table("SELECT Guid, GuidOrder, PriceStatus FROM PaymentPaypal" + where + " ORDER BY PriceTime", args);
+            return new Sql().In("GuidOrder", guidlist).Query("SELECT Guid, GuidOrder, PriceStatus FROM PaymentPaypal", "ORDER BY PriceTime").Tables[0];
         }
 
         public DataSet GetSaleOrderByPriceId(string priceid)
@@ -101,7 +96,7 @@ namespace SQLServerImp
         public DataTable GetSaleOrderTotalValueFormGameCode(int state)
         {
             // the coin of the sale orders in that state, a server
-            return new SysSql().And("Status = {0}", state).Table("SELECT GameServerCode, TOTAL(SaleTotalValue) AS TotalValue FROM SaleOrderInfo", "GROUP BY GameServerCode");
+            return new Sql().And("Status = {0}", state).Table("SELECT GameServerCode, TOTAL(SaleTotalValue) AS TotalValue FROM SaleOrderInfo", "GROUP BY GameServerCode");
         }
 
         public List<SaleOrderInfo> GetUnUsualSaleOrders(Dictionary<string, object> condition)
@@ -110,12 +105,10 @@ namespace SQLServerImp
             Hashtable filter = new Hashtable();
             foreach (KeyValuePair<string, object> e in condition)
                 filter[e.Key] = e.Key == "IP" && e.Value != null
-                    ? e.Value.ToString().Trim('(', ')').Split(new[] { "','" }, StringSplitOptions.None).Select(s => s.Trim('\'').Replace("''", "'")).ToArray()
+                    ? Sql.Literals(e.Value)
                     : e.Value;
-            List<object> args = new List<object>();
-            string where = SaleSql.Where(filter, args, "IP", "o.CreateIP IN ({0})", "StartTime", "o.CreateTime >= {0}", "EndTime", "o.CreateTime < {0}",
-                "Status", "o.Status IN ({0})", "WebSiteMark", "o.WebSiteMark = {0}", "GameServerCode", "o.GameServerCode = {0}");
-            return Table.Rows<SaleOrderInfo>(SaleSql.Table("SELECT o.* FROM SaleOrderInfo o" + where + " ORDER BY o.CreateTime", args));
+            return Table.Rows<SaleOrderInfo>(new Sql().Equal(filter, "IP", "o.CreateIP IN ({0})", "StartTime", "o.CreateTime >= {0}", "EndTime", "o.CreateTime < {0}",
+                "Status", "o.Status IN ({0})", "WebSiteMark", "o.WebSiteMark = {0}", "GameServerCode", "o.GameServerCode = {0}").Query("SELECT o.* FROM SaleOrderInfo o", "ORDER BY o.CreateTime").Tables[0]);
         }
 
         public bool GoldCharacterLogAdd(CharacterLog log)
@@ -125,10 +118,8 @@ namespace SQLServerImp
 
         public DataTable GoldCharacterLogAnalyse(Dictionary<string, object> dic)
         {
-            List<object> args = new List<object>();
-            string where = SaleSql.Where(new Hashtable(dic), args, CharacterLogTerms);
-            return SaleSql.Typed(SaleSql.Table("SELECT l.OperateUserCode, l.OperateUserName, COUNT(*) AS LogCount, COUNT(DISTINCT l.OrderGuid) AS OrderCount FROM CharacterLog l"
-                + where + " GROUP BY l.OperateUserCode, l.OperateUserName ORDER BY LogCount DESC", args), typeof(int), "LogCount", "OrderCount");
+            return Sql.Typed(new Sql().Equal(dic, CharacterLogTerms).Query("SELECT l.OperateUserCode, l.OperateUserName, COUNT(*) AS LogCount, COUNT(DISTINCT l.OrderGuid) AS OrderCount FROM CharacterLog l",
+                "GROUP BY l.OperateUserCode, l.OperateUserName ORDER BY LogCount DESC").Tables[0], typeof(int), "LogCount", "OrderCount");
         }
 
         public DataTable GoldCharacterLogSearch(GoldSaleCharacterLogQuery args, out int count)
@@ -136,17 +127,12 @@ namespace SQLServerImp
             Hashtable filter = new Hashtable { { "StartTime", args.StartTime == DateTime.MinValue ? null : (object)args.StartTime },
                 { "EndTime", args.EndTime == DateTime.MinValue ? null : (object)args.EndTime }, { "CharacterName", args.CharacterName },
                 { "OrderCode", args.OrderCode }, { "GameServerCode", args.GameServerCode }, { "OperateUserCode", args.OperateUserCode } };
-            List<object> values = new List<object>();
-            string where = SaleSql.Where(filter, values, CharacterLogTerms);
-            int pages;
-            return SaleSql.Page("l.*", "FROM CharacterLog l" + where, "l.CreateTime DESC", values, args.PageSize, args.PageIndex, out count, out pages).Tables[0];
+            return new Sql().Equal(filter, CharacterLogTerms).Page("SELECT l.*", "FROM CharacterLog l", "l.CreateTime DESC", args.PageSize, args.PageIndex, out count).Tables[0];
         }
 
         public DataTable GoldCharacterLogSearchByUser(Dictionary<string, object> dic)
         {
-            List<object> args = new List<object>();
-            string where = SaleSql.Where(new Hashtable(dic), args, CharacterLogTerms);
-            return SaleSql.Table("SELECT l.* FROM CharacterLog l" + where + " ORDER BY l.CreateTime DESC", args);
+            return new Sql().Equal(dic, CharacterLogTerms).Query("SELECT l.* FROM CharacterLog l", "ORDER BY l.CreateTime DESC").Tables[0];
         }
 
         public bool GoldSaleOrderStatusUpdateWS(Hashtable arg)
@@ -200,10 +186,10 @@ namespace SQLServerImp
 
         public DataSet OldOrderDataList(Hashtable parameter, out int recordcount, out int count, int pagesize, int pageindex)
         {
-            List<object> args = new List<object>();
             // The paging keys are no filter.
-            string where = SaleSql.Where(parameter, args, "PageSize", null, "PageCount", null);
-            return SaleSql.Page("*", "FROM OldSaleOrderInfo" + where, "CreateTime DESC", args, pagesize, pageindex, out recordcount, out count);
+            DataSet set = new Sql().Equal(parameter, "PageSize", null, "PageCount", null).Page("SELECT *", "FROM OldSaleOrderInfo", "CreateTime DESC", pagesize, pageindex, out recordcount);
+            count = Sql.Pages(recordcount, pagesize);
+            return set;
         }
 
         public Dictionary<string, object> OldPlayerOrderAnalyse(Dictionary<string, object> dic)
@@ -230,10 +216,8 @@ namespace SQLServerImp
 
         public DataSet OrderStatByStatus(Hashtable hashargs)
         {
-            List<object> args = new List<object>();
-            string where = SaleSql.Where(Normalize(hashargs), args, OrderTerms(true, true));
-            DataSet set = Connection.Query("SELECT o.Status AS status, COUNT(*) AS totalcount FROM SaleOrderInfo o" + where + " GROUP BY o.Status", args.ToArray());
-            SaleSql.Typed(set.Tables[0], typeof(int), "status", "totalcount");
+            DataSet set = new Sql().Equal(Normalize(hashargs), OrderTerms(true, true)).Query("SELECT o.Status AS status, COUNT(*) AS totalcount FROM SaleOrderInfo o", "GROUP BY o.Status");
+            Sql.Typed(set.Tables[0], typeof(int), "status", "totalcount");
             return set;
         }
 
@@ -277,11 +261,10 @@ namespace SQLServerImp
         public DataTable PaymentListGet(List<Guid> guidlist, bool boo)
         {
             // boo keeps only the first payment of each order.
-            List<object> args = new List<object>();
-            string where = SaleSql.Where(new Hashtable { { "GuidOrder", guidlist } }, args, "GuidOrder", "p.GuidOrder IN ({0})");
-            if (boo) where += " AND p.PriceTime = (SELECT MIN(f.PriceTime) FROM PaymentPaypal f WHERE f.GuidOrder = p.GuidOrder)";
-            return SaleSql.Table("SELECT p.*, o.Code, o.WebSiteMark, o.GameServerCode, o.Status, o.SaleTotalPrice, o.SaleTotalValue FROM PaymentPaypal p JOIN SaleOrderInfo o ON o.Guid = p.GuidOrder"
-                + where + " ORDER BY p.PriceTime", args);
+            Sql sql = new Sql().In("p.GuidOrder", guidlist);
+            if (boo) sql.And("p.PriceTime = (SELECT MIN(f.PriceTime) FROM PaymentPaypal f WHERE f.GuidOrder = p.GuidOrder)");
+            return sql.Query("SELECT p.*, o.Code, o.WebSiteMark, o.GameServerCode, o.Status, o.SaleTotalPrice, o.SaleTotalValue FROM PaymentPaypal p JOIN SaleOrderInfo o ON o.Guid = p.GuidOrder",
+                "ORDER BY p.PriceTime").Tables[0];
         }
 
         public DataTable SaleGoldYield(DateTime StartTime, DateTime EndTime, Guid ManagerGuid, string CouponCode)
@@ -300,7 +283,7 @@ namespace SQLServerImp
                 sql += " AND o.CouponCode = @p" + args.Count;
                 args.Add(CouponCode);
             }
-            return SaleSql.Table(sql + " ORDER BY o.CreateTime", args);
+            return Connection.Query(sql + " ORDER BY o.CreateTime", args.ToArray()).Tables[0];
         }
 
         public bool SaleOrderAdd(GoldSaleOrder order, IList<SaleOrderProduct> Product)
@@ -324,10 +307,8 @@ namespace SQLServerImp
 
         public DataTable SaleOrderSearch(Hashtable hashargs, ref int sumCount, int PageSize, int PageIndex)
         {
-            List<object> args = new List<object>();
-            string where = SaleSql.Where(hashargs, args, "GameServerCode", "o.GameServerCode = {0}", "WebSiteMark", "o.WebSiteMark IN ({0})", "OrderTime", "o.CreateTime >= {0}");
-            int pages;
-            return SaleSql.Page("o.Code, o.Fullname, o.CreateTime, o.SaleTotalValue", "FROM SaleOrderInfo o" + where, "o.CreateTime DESC", args, PageSize, PageIndex, out sumCount, out pages).Tables[0];
+            return new Sql().Equal(hashargs, "GameServerCode", "o.GameServerCode = {0}", "WebSiteMark", "o.WebSiteMark IN ({0})", "OrderTime", "o.CreateTime >= {0}")
+                .Page("SELECT o.Code, o.Fullname, o.CreateTime, o.SaleTotalValue", "FROM SaleOrderInfo o", "o.CreateTime DESC", PageSize, PageIndex, out sumCount).Tables[0];
         }
 
         public DataSet SearchBF2009SaleOrderInfoList(Hashtable hs, ref int recordcount, ref int count, int PageSize, int PageIndex, bool flag, bool flag2)
@@ -342,10 +323,9 @@ namespace SQLServerImp
 
         public DataTable SearchOrderLog(Dictionary<string, object> dic)
         {
-            List<object> args = new List<object>();
-            string where = SaleSql.Where(new Hashtable(dic), args, "StartTime", "l.CreateTime >= {0}", "EndTime", "l.CreateTime < {0}", "Content", "l.LogConetent LIKE '%' || {0} || '%'",
-                "UserCode", "l.CreateUserCode = {0}", "UserName", "l.CreateUsername = {0}", "OrderCode", "o.Code = {0}", "OrderStatus", "l.OrderStatus IN ({0})", "WebSiteMark", "o.WebSiteMark IN ({0})");
-            return SaleSql.Table("SELECT l.*, o.Code, o.WebSiteMark, o.GameServerCode FROM SaleOrderLog l JOIN SaleOrderInfo o ON o.Guid = l.GuidOrder" + where + " ORDER BY l.CreateTime", args);
+            return new Sql().Equal(dic, "StartTime", "l.CreateTime >= {0}", "EndTime", "l.CreateTime < {0}", "Content", "l.LogConetent LIKE '%' || {0} || '%'",
+                "UserCode", "l.CreateUserCode = {0}", "UserName", "l.CreateUsername = {0}", "OrderCode", "o.Code = {0}", "OrderStatus", "l.OrderStatus IN ({0})", "WebSiteMark", "o.WebSiteMark IN ({0})")
+                .Query("SELECT l.*, o.Code, o.WebSiteMark, o.GameServerCode FROM SaleOrderLog l JOIN SaleOrderInfo o ON o.Guid = l.GuidOrder", "ORDER BY l.CreateTime").Tables[0];
         }
 
         public DataSet SearchSaleOrderInfoList(Hashtable hs, ref int recordcount, ref int count, int PageSize, int PageIndex, bool flag, bool flag2)
@@ -362,12 +342,12 @@ namespace SQLServerImp
         {
             // Other orders sharing an e-mail, IP or character with the given ones: 0 none, 1 some, 2 some not yet checked.
             List<object> args = new List<object>();
-            string list = SaleSql.Where(new Hashtable { { "Guid", guidlist } }, args, "Guid", "Guid IN ({0})");
+            string list = new Sql(args).In("Guid", guidlist).Where;
             if (list == string.Empty) return 0;
             string given = "SELECT Email, CreateIP, CharacterName FROM SaleOrderInfo" + list;
-            DataTable t = SaleSql.Table("SELECT o.Status FROM SaleOrderInfo o WHERE o.Guid NOT IN (SELECT Guid FROM SaleOrderInfo" + list + ") AND ("
+            DataTable t = Connection.Query("SELECT o.Status FROM SaleOrderInfo o WHERE o.Guid NOT IN (SELECT Guid FROM SaleOrderInfo" + list + ") AND ("
                 + "o.Email IN (SELECT Email FROM (" + given + ") WHERE IFNULL(Email, '') <> '') OR o.CreateIP IN (SELECT CreateIP FROM (" + given + ") WHERE IFNULL(CreateIP, '') <> '')"
-                + " OR o.CharacterName IN (SELECT CharacterName FROM (" + given + ") WHERE IFNULL(CharacterName, '') <> ''))", args);
+                + " OR o.CharacterName IN (SELECT CharacterName FROM (" + given + ") WHERE IFNULL(CharacterName, '') <> ''))", args.ToArray()).Tables[0];
             if (t.Rows.Count == 0) return 0;
             foreach (DataRow row in t.Rows)
             {
@@ -390,7 +370,7 @@ namespace SQLServerImp
 
         public DataTable SelectAutoChecking(string Email)
         {
-            return SaleSql.Table("SELECT Guid, Code, Status, CreateTime, SaleTotalValue, SaleTotalPrice FROM SaleOrderInfo WHERE Email = @p0 ORDER BY CreateTime DESC", new List<object> { Email });
+            return Connection.Query("SELECT Guid, Code, Status, CreateTime, SaleTotalValue, SaleTotalPrice FROM SaleOrderInfo WHERE Email = @p0 ORDER BY CreateTime DESC", Email).Tables[0];
         }
 
         public DataSet SelectBF2009SaleOrderInfoList(Hashtable hs, ref int recordcount, ref int count, int PageSize, int PageIndex, bool flag, bool flag2)
@@ -405,14 +385,12 @@ namespace SQLServerImp
 
         public DataSet SelectOldDataLogList(Hashtable ht)
         {
-            List<object> args = new List<object>();
-            return Connection.Query("SELECT * FROM OldSaleOrderLog" + SaleSql.Where(ht, args), args.ToArray());
+            return new Sql().Equal(ht).Query("SELECT * FROM OldSaleOrderLog");
         }
 
         public DataSet SelectOldDataProductList(Hashtable ht)
         {
-            List<object> args = new List<object>();
-            return Connection.Query("SELECT * FROM OldSaleOrderProduct" + SaleSql.Where(ht, args), args.ToArray());
+            return new Sql().Equal(ht).Query("SELECT * FROM OldSaleOrderProduct");
         }
 
         public DataSet SelectOldPaymentPaypalList(Hashtable ht)
@@ -447,10 +425,8 @@ namespace SQLServerImp
             Hashtable filter = new Hashtable { { "Status", status }, { "CreateTime_Start", start }, { "CreateTime_End", end } };
             if (user != null && user.WebSiteMarkList != null) filter["WebSiteMarkList"] = user.WebSiteMarkList;
             if (user != null && user.GameAndServerList != null) filter["GameServerCodeList"] = user.GameAndServerList;
-            List<object> args = new List<object>();
-            string where = SaleSql.Where(filter, args, OrderTerms(true, true));
             List<Guid> list = new List<Guid>();
-            foreach (DataRow row in SaleSql.Table("SELECT o.Guid FROM SaleOrderInfo o" + where + " ORDER BY o.CreateTime", args).Rows)
+            foreach (DataRow row in new Sql().Equal(filter, OrderTerms(true, true)).Query("SELECT o.Guid FROM SaleOrderInfo o", "ORDER BY o.CreateTime").Tables[0].Rows)
                 list.Add((Guid)row["Guid"]);
             return list;
         }
@@ -501,9 +477,7 @@ namespace SQLServerImp
         public DataSet SelectSaleOrderLogList(Hashtable hash)
         {
             // A deleted log keeps its row with State -1.
-            List<object> args = new List<object>();
-            string where = SaleSql.Where(hash, args);
-            return Connection.Query("SELECT * FROM SaleOrderLog" + (where == string.Empty ? " WHERE" : where + " AND") + " IFNULL(State, 0) >= 0 ORDER BY CreateTime", args.ToArray());
+            return new Sql().Equal(hash).And("IFNULL(State, 0) >= 0").Query("SELECT * FROM SaleOrderLog", "ORDER BY CreateTime");
         }
 
         public DataSet SelectSaleOrderNoteList(Hashtable ht)
@@ -513,7 +487,7 @@ namespace SQLServerImp
 
         public DataSet SelectSaleOrderNoteListByType(int[] type)
         {
-            return new SysSql().In("NoteType", type).Set("SELECT * FROM SaleOrderNote");
+            return new Sql().In("NoteType", type).Set("SELECT * FROM SaleOrderNote");
         }
 
         public DataSet SelectSaleOrderProductList(Hashtable ht)
@@ -565,9 +539,9 @@ namespace SQLServerImp
             DataSet set = new DataSet();
             const string sums = "COUNT(*) AS OrderCount, IFNULL(SUM(SaleTotalValue), 0) AS SaleValue, IFNULL(SUM(SaleTotalPrice), 0) AS SalePrice FROM SaleOrderInfo WHERE WebSiteMark = @p0 AND CreateTime >= @p1 AND CreateTime < @p2 AND Status = @p3";
             int done = (int)Arguments.Named.SaleOrderStatus.Complete;
-            set.Tables.Add(SaleSql.Typed(Part(Connection.Query("SELECT substr(CreateTime, 1, 10) AS Day, " + sums + " GROUP BY substr(CreateTime, 1, 10) ORDER BY Day", sitemark, datetime, nextmonth, done).Tables[0]), typeof(int), "OrderCount"));
-            set.Tables.Add(SaleSql.Typed(Part(Connection.Query("SELECT substr(CreateTime, 1, 7) AS Month, " + sums + " GROUP BY substr(CreateTime, 1, 7) ORDER BY Month", sitemark, mbefore, datetime, done).Tables[0]), typeof(int), "OrderCount"));
-            foreach (DataTable t in set.Tables) SaleSql.Typed(t, typeof(decimal), "SaleValue", "SalePrice");
+            set.Tables.Add(Sql.Typed(Part(Connection.Query("SELECT substr(CreateTime, 1, 10) AS Day, " + sums + " GROUP BY substr(CreateTime, 1, 10) ORDER BY Day", sitemark, datetime, nextmonth, done).Tables[0]), typeof(int), "OrderCount"));
+            set.Tables.Add(Sql.Typed(Part(Connection.Query("SELECT substr(CreateTime, 1, 7) AS Month, " + sums + " GROUP BY substr(CreateTime, 1, 7) ORDER BY Month", sitemark, mbefore, datetime, done).Tables[0]), typeof(int), "OrderCount"));
+            foreach (DataTable t in set.Tables) Sql.Typed(t, typeof(decimal), "SaleValue", "SalePrice");
             return set;
         }
 
@@ -587,9 +561,9 @@ namespace SQLServerImp
             // given total and the lock otherwise; an empty lock status is 0, as the old server
             // converted it.
             if (htValue[Model.ARule.SaleOrderInfo.LockStatus] as string == string.Empty) htValue[Model.ARule.SaleOrderInfo.LockStatus] = 0;
-            return SaleSql.Update("SaleOrderInfo", htValue, orderguid, "OrderStatus", "Status", "OrderKind", "OrderType", "WebSiteMarkList", "WebSiteMark",
+            return Table.Update<SaleOrderInfo>(Sql.Columns(htValue, "OrderStatus", "Status", "OrderKind", "OrderType", "WebSiteMarkList", "WebSiteMark",
                 "GameServerCodeList", "GameServerCode", "GameServerIDList", "GameServerID",
-                "OrderGivenValue", "GivenValue", "OperationLockUserCode", "LockUserCode", "OperationLockUserName", "LockUserName");
+                "OrderGivenValue", "GivenValue", "OperationLockUserCode", "LockUserCode", "OperationLockUserName", "LockUserName"), orderguid);
         }
 
         public bool UpdateSaleOrderLog(Hashtable ht, Guid logguid)
@@ -704,7 +678,7 @@ namespace SQLServerImp
                 string key = e.Key.ToString();
                 object value = e.Value;
                 if (value is bool && !(bool)value) continue;
-                if (value is string && (key == "Status" || key == "OrderStatus" || key == "ADType" || key == "ListIp")) value = SaleSql.Split(value);
+                if (value is string && (key == "Status" || key == "OrderStatus" || key == "ADType" || key == "ListIp")) value = Sql.Split(value);
                 if (key == "BonusValue" || key == "IsVip")
                 {
                     string flag = value == null ? null : value.ToString();
@@ -720,12 +694,10 @@ namespace SQLServerImp
 
         private static DataSet OrderPage(IDictionary hs, bool exactEmail, bool exactCoupon, int pageSize, int pageIndex, ref int recordcount, ref int count)
         {
-            List<object> args = new List<object>();
-            string where = SaleSql.Where(Normalize(hs), args, OrderTerms(exactEmail, exactCoupon));
-            int records, pages;
-            DataSet set = SaleSql.Page("o.*", "FROM SaleOrderInfo o" + where, "o.CreateTime DESC", args, pageSize, pageIndex, out records, out pages);
+            int records;
+            DataSet set = new Sql().Equal(Normalize(hs), OrderTerms(exactEmail, exactCoupon)).Page("SELECT o.*", "FROM SaleOrderInfo o", "o.CreateTime DESC", pageSize, pageIndex, out records);
             recordcount = records;
-            count = pages;
+            count = Sql.Pages(records, pageSize);
             return set;
         }
 
@@ -742,8 +714,8 @@ namespace SQLServerImp
                 where += " AND o.WebSiteMark = @p" + args.Count;
                 args.Add(sitemark);
             }
-            return SaleSql.Table("SELECT DISTINCT o.Guid, o.Code, o.Email, o.Fullname, o.CharacterName, o.CreateIP, o.GameServerCode, o.WebSiteMark, o.SaleTotalValue, o.SaleTotalPrice, o.CreateTime, o.Status"
-                + " FROM SaleOrderInfo o LEFT JOIN PaymentPaypal p ON p.GuidOrder = o.Guid WHERE " + where + " ORDER BY o.CreateTime DESC", args);
+            return Connection.Query("SELECT DISTINCT o.Guid, o.Code, o.Email, o.Fullname, o.CharacterName, o.CreateIP, o.GameServerCode, o.WebSiteMark, o.SaleTotalValue, o.SaleTotalPrice, o.CreateTime, o.Status"
+                + " FROM SaleOrderInfo o LEFT JOIN PaymentPaypal p ON p.GuidOrder = o.Guid WHERE " + where + " ORDER BY o.CreateTime DESC", args.ToArray()).Tables[0];
         }
 
         /// <summary>The same history over the power-leveling orders, in the columns of History.</summary>
@@ -751,8 +723,8 @@ namespace SQLServerImp
         {
             List<object> args = new List<object>();
             string where = HistoryWhere(ht, args, phone, "o.CharacterName", "o.ClientIP", "o.Email", "o.PlayerFullname", "o.PhoneNumber", "o.PhoneNumber");
-            return SaleSql.Table("SELECT DISTINCT o.Guid, o.Code, o.Email, o.PlayerFullname AS Fullname, o.CharacterName, o.ClientIP AS CreateIP, o.GameServerCode, o.WebSiteMark,"
-                + " o.TotalPrice AS SaleTotalPrice, o.CreateTime, o.Status FROM PLOrderInfo o LEFT JOIN PaymentPaypal p ON p.GuidOrder = o.Guid WHERE " + where + " ORDER BY o.CreateTime DESC", args);
+            return Connection.Query("SELECT DISTINCT o.Guid, o.Code, o.Email, o.PlayerFullname AS Fullname, o.CharacterName, o.ClientIP AS CreateIP, o.GameServerCode, o.WebSiteMark,"
+                + " o.TotalPrice AS SaleTotalPrice, o.CreateTime, o.Status FROM PLOrderInfo o LEFT JOIN PaymentPaypal p ON p.GuidOrder = o.Guid WHERE " + where + " ORDER BY o.CreateTime DESC", args.ToArray()).Tables[0];
         }
 
         private static string HistoryWhere(IDictionary ht, List<object> args, bool phone, string character, string ip, string email, string fullname, string phoneOne, string phoneTwo)

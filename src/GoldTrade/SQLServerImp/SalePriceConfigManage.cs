@@ -61,11 +61,10 @@ namespace SQLServerImp
         public DataTable GetSaleProductList(List<string> sitelist, List<string> gamelist, Guid configguid)
         {
             // The sites' products of the games with the gift the configuration adds to each.
-            List<object> args = new List<object> { configguid };
-            string where = SaleSql.Where(new Hashtable { { "WebSiteMark", sitelist }, { "GameCode", gamelist } }, args, "WebSiteMark", "s.WebSiteMark IN ({0})", "GameCode", "s.GameCode IN ({0})");
-            DataTable t = SaleSql.Table("SELECT s.Guid AS ProductGuid, s.ProductName, s.ProductValue, s.WebSiteMark, s.GameCode, g.ConfigGuid, IFNULL(g.GiftValue, 0) AS GiftValue FROM SaleProductInfo s"
-                + " LEFT JOIN SaleGoldConfigGiftInfo g ON g.ProductGuid = s.Guid AND g.ConfigGuid = @p0" + where + " ORDER BY s.WebSiteMark, s.GameCode, s.ProductIndex", args);
-            return SaleSql.Typed(t, typeof(decimal), "GiftValue");
+            Sql sql = new Sql().In("s.WebSiteMark", sitelist).In("s.GameCode", gamelist);
+            DataTable t = sql.Query("SELECT s.Guid AS ProductGuid, s.ProductName, s.ProductValue, s.WebSiteMark, s.GameCode, g.ConfigGuid, IFNULL(g.GiftValue, 0) AS GiftValue FROM SaleProductInfo s"
+                + " LEFT JOIN SaleGoldConfigGiftInfo g ON g.ProductGuid = s.Guid AND g.ConfigGuid = " + sql.Param(configguid), "ORDER BY s.WebSiteMark, s.GameCode, s.ProductIndex").Tables[0];
+            return Sql.Typed(t, typeof(decimal), "GiftValue");
         }
 
         public bool GoldConfigAdd(GoldPriceConfigEntity _entity)
@@ -96,10 +95,9 @@ namespace SQLServerImp
 
         public DataSet SelectViewSalePriceAndProduct_Config(Hashtable ht)
         {
-            List<object> args = new List<object>();
-            string where = SaleSql.Where(ht, args, "GAMECODE", "s.GameCode = {0}", "GAMESERVERCODE", "c.GameServerCode = {0}", "WEBSITEMARK", "c.WebSiteMark = {0}", "CONFIGGUID", "c.ConfigGuid = {0}");
-            return Connection.Query("SELECT c.GameServerCode, c.Guid, c.GuidProduct, s.ProductIndex, s.ProductName, s.ProductRatio, s.ProductStatus, s.ProductValue, c.SaleProductPrice, s.ServerBonusGuid, c.WebSiteMark"
-                + " FROM SalePrice2 c JOIN SaleProductInfo s ON s.Guid = c.GuidProduct" + where + " ORDER BY s.ProductIndex, s.ProductValue", args.ToArray());
+            return new Sql().Equal(ht, "GAMECODE", "s.GameCode = {0}", "GAMESERVERCODE", "c.GameServerCode = {0}", "WEBSITEMARK", "c.WebSiteMark = {0}", "CONFIGGUID", "c.ConfigGuid = {0}")
+                .Query("SELECT c.GameServerCode, c.Guid, c.GuidProduct, s.ProductIndex, s.ProductName, s.ProductRatio, s.ProductStatus, s.ProductValue, c.SaleProductPrice, s.ServerBonusGuid, c.WebSiteMark"
+                + " FROM SalePrice2 c JOIN SaleProductInfo s ON s.Guid = c.GuidProduct", "ORDER BY s.ProductIndex, s.ProductValue");
         }
 
         public bool UpdateGoldConfigGiftInfo(IList<SaleGoldConfigGiftInfo> giftlist)

@@ -36,8 +36,8 @@ namespace SQLServerImp
             List<object> args = new List<object> { SiteFather, site };
             string game = string.IsNullOrEmpty(gameCode) ? string.Empty : " AND f.GameCode = @p2";
             if (game != string.Empty) args.Add(gameCode);
-            foreach (SaleProductInfo product in Table.Rows<SaleProductInfo>(SaleSql.Table("SELECT f.* FROM SaleProductInfo f WHERE f.WebSiteMark = @p0" + game
-                + " AND NOT EXISTS (SELECT 1 FROM SaleProductInfo c WHERE c.WebSiteMark = @p1 AND c.GameCode = f.GameCode AND c.ProductName = f.ProductName AND c.ProductValue = f.ProductValue)", args)))
+            foreach (SaleProductInfo product in Table.Rows<SaleProductInfo>(Connection.Query("SELECT f.* FROM SaleProductInfo f WHERE f.WebSiteMark = @p0" + game
+                + " AND NOT EXISTS (SELECT 1 FROM SaleProductInfo c WHERE c.WebSiteMark = @p1 AND c.GameCode = f.GameCode AND c.ProductName = f.ProductName AND c.ProductValue = f.ProductValue)", args.ToArray()).Tables[0]))
             {
                 Guid father = product.Guid;
                 product.Guid = Guid.NewGuid();
@@ -124,9 +124,7 @@ namespace SQLServerImp
         /// </summary>
         public DataSet PriceConfigGet(List<string> siteguidlist)
         {
-            List<object> args = new List<object>();
-            string where = siteguidlist == null || siteguidlist.Count == 0 ? string.Empty : SaleSql.Where(new Hashtable { { "WebSiteMark", siteguidlist } }, args);
-            return Connection.Query("SELECT * FROM SaleGoldPriceConfig" + where + " ORDER BY Priority", args.ToArray());
+            return new Sql().In("WebSiteMark", siteguidlist == null || siteguidlist.Count == 0 ? null : siteguidlist).Query("SELECT * FROM SaleGoldPriceConfig", "ORDER BY Priority");
         }
 
         /// <summary>
@@ -173,34 +171,28 @@ namespace SQLServerImp
 
         public DataSet SelectSaleCouponInfoList(Hashtable h)
         {
-            List<object> args = new List<object>();
-            return Connection.Query("SELECT * FROM SaleCouponInfo" + SaleSql.Where(h, args, CouponTerms("WebSiteMark = {0}")) + " ORDER BY CreateTime DESC", args.ToArray());
+            return new Sql().Equal(h, CouponTerms("WebSiteMark = {0}")).Query("SELECT * FROM SaleCouponInfo", "ORDER BY CreateTime DESC");
         }
 
         public DataSet SelectSalePriceList(Hashtable ht)
         {
-            List<object> args = new List<object>();
-            return Connection.Query("SELECT * FROM SalePrice" + SaleSql.Where(ht, args, "WEB_SITE", "WebSiteMark = {0}", "GAME_CODE", "substr(GameServerCode, 1, 3) = {0}"), args.ToArray());
+            return new Sql().Equal(ht, "WEB_SITE", "WebSiteMark = {0}", "GAME_CODE", "substr(GameServerCode, 1, 3) = {0}").Query("SELECT * FROM SalePrice");
         }
 
         public DataSet SelectSalePriceRelationList(Hashtable ht)
         {
-            List<object> args = new List<object>();
-            return Connection.Query("SELECT * FROM SalePriceRelation" + SaleSql.Where(ht, args, RelationTerms) + " ORDER BY CreateTime", args.ToArray());
+            return new Sql().Equal(Sql.Columns(ht, RelationColumns)).Query("SELECT * FROM SalePriceRelation", "ORDER BY CreateTime");
         }
 
         public DataSet SelectSalePriceSpecialList(Hashtable ht)
         {
-            List<object> args = new List<object>();
-            return Connection.Query("SELECT * FROM SalePriceSpecial" + SaleSql.Where(ht, args, "GameCode", "substr(GameServerCode, 1, 3) = {0}", "GameServerCode", NextOrLast("GameServerCode", ht), "NextOrLast", null)
-                + " ORDER BY length(GameServerCode) DESC", args.ToArray());
+            return new Sql().Equal(ht, "GameCode", "substr(GameServerCode, 1, 3) = {0}", "GameServerCode", NextOrLast("GameServerCode", ht), "NextOrLast", null)
+                .Query("SELECT * FROM SalePriceSpecial", "ORDER BY length(GameServerCode) DESC");
         }
 
         public DataSet SelectSaleProductBonusList(Hashtable ht)
         {
-            List<object> args = new List<object>();
-            return Connection.Query("SELECT * FROM SaleProductBonus" + SaleSql.Where(ht, args, "GameServerCode", NextOrLast("GameServerCode", ht), "NextOrLast", null)
-                + " ORDER BY length(GameServerCode) DESC, BaseValues", args.ToArray());
+            return new Sql().Equal(ht, "GameServerCode", NextOrLast("GameServerCode", ht), "NextOrLast", null).Query("SELECT * FROM SaleProductBonus", "ORDER BY length(GameServerCode) DESC, BaseValues");
         }
 
         public DataSet SelectSaleProductInfoList(Hashtable ht)
@@ -211,28 +203,22 @@ namespace SQLServerImp
         public DataSet SelectSiteSaleCouponInfoList(Hashtable h)
         {
             // The site list: enabled coupons, a site matching any mark of the coupon's comma list.
-            List<object> args = new List<object>();
-            string where = SaleSql.Where(h, args, CouponTerms("(',' || WebSiteMark || ',') LIKE '%,' || {0} || ',%'"));
-            return Connection.Query("SELECT * FROM SaleCouponInfo" + (where == string.Empty ? " WHERE" : where + " AND") + " CouponEnable > 0 ORDER BY CreateTime DESC", args.ToArray());
+            return new Sql().Equal(h, CouponTerms("(',' || WebSiteMark || ',') LIKE '%,' || {0} || ',%'")).And("CouponEnable > 0").Query("SELECT * FROM SaleCouponInfo", "ORDER BY CreateTime DESC");
         }
 
         public DataSet SelectViewSalePriceAndProduct(Hashtable childht)
         {
-            List<object> args = new List<object>();
-            string where = SaleSql.Where(childht, args, ViewTerms);
-            return Connection.Query("SELECT p.GameServerCode, p.Guid, p.GuidProduct, s.ProductIndex, s.ProductName, s.ProductRatio, s.ProductStatus, s.ProductValue, p.SaleProductPrice, s.ServerBonusGuid, p.WebSiteMark"
-                + " FROM SalePrice p JOIN SaleProductInfo s ON s.Guid = p.GuidProduct" + where + " ORDER BY s.ProductIndex, s.ProductValue", args.ToArray());
+            return new Sql().Equal(childht, ViewTerms).Query("SELECT p.GameServerCode, p.Guid, p.GuidProduct, s.ProductIndex, s.ProductName, s.ProductRatio, s.ProductStatus, s.ProductValue, p.SaleProductPrice, s.ServerBonusGuid, p.WebSiteMark"
+                + " FROM SalePrice p JOIN SaleProductInfo s ON s.Guid = p.GuidProduct", "ORDER BY s.ProductIndex, s.ProductValue");
         }
 
         public DataSet SelectViewSalePriceAndProduct_Peer(Hashtable ht)
         {
             // A child site of a price relation sells at its father site's prices times the site ratio.
-            List<object> args = new List<object>();
-            string where = SaleSql.Where(ht, args, "SITE_MARK", "r.SiteChild = {0}", "GAME_CODE", "s.GameCode = {0}", "GAMESERVER_CODE", "p.GameServerCode = {0}", "PRICE_RATIO", "s.ProductRatio = {0}");
-            DataSet set = Connection.Query("SELECT p.GameServerCode, p.Guid, p.GuidProduct, s.ProductIndex, s.ProductName, s.ProductRatio, s.ProductStatus, s.ProductValue,"
+            DataSet set = new Sql().Equal(ht, "SITE_MARK", "r.SiteChild = {0}", "GAME_CODE", "s.GameCode = {0}", "GAMESERVER_CODE", "p.GameServerCode = {0}", "PRICE_RATIO", "s.ProductRatio = {0}").Query("SELECT p.GameServerCode, p.Guid, p.GuidProduct, s.ProductIndex, s.ProductName, s.ProductRatio, s.ProductStatus, s.ProductValue,"
                 + " p.SaleProductPrice * r.SiteRatio AS SaleProductPrice, s.ServerBonusGuid, r.SiteChild AS WebSiteMark FROM SalePriceRelation r JOIN SalePrice p ON p.WebSiteMark = r.SiteFather"
-                + " AND (IFNULL(r.GameServerCode, '') = '' OR substr(p.GameServerCode, 1, 3) = r.GameServerCode) JOIN SaleProductInfo s ON s.Guid = p.GuidProduct" + where + " ORDER BY s.ProductIndex, s.ProductValue", args.ToArray());
-            SaleSql.Typed(set.Tables[0], typeof(decimal), "SaleProductPrice");
+                + " AND (IFNULL(r.GameServerCode, '') = '' OR substr(p.GameServerCode, 1, 3) = r.GameServerCode) JOIN SaleProductInfo s ON s.Guid = p.GuidProduct", "ORDER BY s.ProductIndex, s.ProductValue");
+            Sql.Typed(set.Tables[0], typeof(decimal), "SaleProductPrice");
             return set;
         }
 
@@ -244,12 +230,12 @@ namespace SQLServerImp
         public bool UpdateSaleCouponInfo(Hashtable h, Guid Guid)
         {
             // IsUse marks the coupon used.
-            return SaleSql.Update("SaleCouponInfo", h, Guid, "IsUse", "Used");
+            return Table.Update<SaleCouponInfo>(Sql.Columns(h, "IsUse", "Used"), Guid);
         }
 
         public bool UpdateSalePriceRelation(Hashtable ht, Guid Guid)
         {
-            return SaleSql.Update("SalePriceRelation", ht, Guid, RelationColumns);
+            return Table.Update<SalePriceRelation>(Sql.Columns(ht, RelationColumns), Guid);
         }
 
         public bool UpdateSalePriceSpecial(Hashtable ht, Guid Guid)
@@ -271,8 +257,6 @@ namespace SQLServerImp
             "GAMESERVER_CODE", "p.GameServerCode = {0}", "GAMESERVERCODE", "p.GameServerCode = {0}", "PRICE_RATIO", "s.ProductRatio = {0}", "PRODUCT_GUID", "p.GuidProduct = {0}", "CONFIGGUID", null };
 
         private static readonly string[] RelationColumns = { "SITE_FATHER", "SiteFather", "SITE_CHILD", "SiteChild", "SITE_RATIO", "SiteRatio", "GAME_CODE", "GameServerCode", "WEBSITE_MARK", "WebSiteMark" };
-
-        private static readonly string[] RelationTerms = { "SITE_FATHER", "SiteFather = {0}", "SITE_CHILD", "SiteChild = {0}", "SITE_RATIO", "SiteRatio = {0}", "GAME_CODE", "GameServerCode = {0}", "WEBSITE_MARK", "WebSiteMark = {0}" };
 
         private static string[] CouponTerms(string site)
         {

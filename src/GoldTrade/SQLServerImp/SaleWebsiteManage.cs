@@ -58,7 +58,7 @@ namespace SQLServerImp
         {
             // the caller sends the time range under CreateTime (start) and FeedbackContent (end); the
             // web user's name comes from his login
-            return new SysSql().AndIf("f.WebSiteMark = {0}", m_Hashtable[ARule.WebSiteFeedback.WebSiteMark])
+            return new Sql().AndIf("f.WebSiteMark = {0}", m_Hashtable[ARule.WebSiteFeedback.WebSiteMark])
                 .AndIf("f.CreateTime >= {0}", m_Hashtable[ARule.WebSiteFeedback.CreateTime]).AndIf("f.CreateTime <= {0}", m_Hashtable[ARule.WebSiteFeedback.FeedbackContent])
                 .AndIf("f.GuidUserWeb = {0}", GuidUserWeb == Guid.Empty ? null : (object)GuidUserWeb)
                 .Set("SELECT f.CreateIP, f.WebSiteMark, f.FeedbackUsername, f.CreateTime, f.FeedbackName, f.FeedbackContent, f.FeedbackPost, f.Guid, f.GuidUserWeb,"
@@ -71,7 +71,7 @@ namespace SQLServerImp
             Hashtable where = (Hashtable)htArgs.Clone();
             where.Remove(ARule.WebSiteFeedback.TimeStart);
             where.Remove(ARule.WebSiteFeedback.TimeEnd);
-            return new SysSql().Equal(where).AndIf("CreateTime >= {0}", htArgs[ARule.WebSiteFeedback.TimeStart])
+            return new Sql().Equal(where).AndIf("CreateTime >= {0}", htArgs[ARule.WebSiteFeedback.TimeStart])
                 .AndIf("CreateTime <= {0}", htArgs[ARule.WebSiteFeedback.TimeEnd]).Set("SELECT * FROM WebSiteFeedback");
         }
 

@@ -87,9 +87,9 @@ namespace SQLServerImp
         /// </summary>
         public DataTable SearchAccountInfo(Hashtable ht)
         {
-            CRMSql q = new CRMSql();
+            Sql q = new Sql();
             foreach (DictionaryEntry e in ht)
-                q.Where((Model.SearchAccountInfo.Member)e.Key == Model.SearchAccountInfo.Member.GameServerCode ? "Guid IN (SELECT SearchAccountGuid FROM ServerCodeAccount WHERE GameServerCode = {0})" : "[" + e.Key + "] = {0}", e.Value);
+                q.And((Model.SearchAccountInfo.Member)e.Key == Model.SearchAccountInfo.Member.GameServerCode ? "Guid IN (SELECT SearchAccountGuid FROM ServerCodeAccount WHERE GameServerCode = {0})" : "[" + e.Key + "] = {0}", e.Value);
             return q.Query("SELECT * FROM SearchAccountInfo", "ORDER BY AccountName").Tables[0];
         }
 
@@ -115,7 +115,7 @@ namespace SQLServerImp
         {
             Hashtable columns = (Hashtable)ht.Clone();
             columns.Remove(Model.SearchAccountInfo.Member.Guid);
-            return new CRMSql().Where("Guid = {0}", ht[Model.SearchAccountInfo.Member.Guid]).Update("SearchAccountInfo", columns) > 0;
+            return new Sql().And("Guid = {0}", ht[Model.SearchAccountInfo.Member.Guid]).Update("SearchAccountInfo", columns) > 0;
         }
 
         /// <summary>
@@ -143,9 +143,9 @@ namespace SQLServerImp
 
         private static DataTable Servers(string code, Guid account)
         {
-            CRMSql q = new CRMSql();
-            if (!string.IsNullOrEmpty(code)) q.Where("s.GameServerCode = {0}", code);
-            if (account != Guid.Empty) q.Where("s.SearchAccountGuid = {0}", account);
+            Sql q = new Sql();
+            if (!string.IsNullOrEmpty(code)) q.And("s.GameServerCode = {0}", code);
+            if (account != Guid.Empty) q.And("s.SearchAccountGuid = {0}", account);
             return q.Query(AccountServers, "ORDER BY s.GameServerCode, a.AccountName").Tables[0];
         }
     }

@@ -36,7 +36,7 @@ namespace SQLServerImp
 
         public IList<GameServerExtendConfig> SelectGameServerExtendConfigList(Hashtable ht)
         {
-            return Table.Rows<GameServerExtendConfig>(new StockFilter(ht, "GameCode", "GameServerCode LIKE {0} || '%'")
+            return Table.Rows<GameServerExtendConfig>(new Sql().Equal(ht, "GameCode", "GameServerCode LIKE {0} || '%'")
                 .Query("SELECT * FROM GameServerExtendConfig", "ORDER BY GameServerCode").Tables[0]);
         }
 
@@ -47,7 +47,7 @@ namespace SQLServerImp
 
         public DataSet SelectStockChannelInfoList(Hashtable ht)
         {
-            return new StockFilter(ht, "CreateTimeComparerStart", "CreateTime >= {0}", "CreateTimeComparerEnd", "CreateTime <= {0}")
+            return new Sql().Equal(ht, "CreateTimeComparerStart", "CreateTime >= {0}", "CreateTimeComparerEnd", "CreateTime <= {0}")
                 .Query("SELECT * FROM StockChannelInfo", "ORDER BY CreateTime DESC");
         }
 
@@ -65,7 +65,7 @@ namespace SQLServerImp
         {
             // The orders waiting to be booked in (keys: StockOrderInfo columns), each with the stock of the
             // character that receives it.
-            return new StockFilter(ht, "GameServerCode", "o.GameServerCode = {0}", "Status", "o.Status = {0}", "WebSiteMark", "o.WebSiteMark = {0}")
+            return new Sql().Equal(ht, "GameServerCode", "o.GameServerCode = {0}", "Status", "o.Status = {0}", "WebSiteMark", "o.WebSiteMark = {0}")
                 .Query("SELECT o.Guid, o.Code, o.GameServerCode, o.WebSiteMark, o.Status, o.StockTotalValue, o.StockTotalPrice, o.GuidGameAccountPart,"
                     + " p.CharacterName, p.StorageValue FROM StockOrderInfo o JOIN GameAccountPartInfo p ON p.Guid = o.GuidGameAccountPart", "ORDER BY o.CreateTime").Tables[0];
         }

@@ -1,7 +1,5 @@
 using System;
-using System.Collections.Generic;
 using System.Data;
-using DAL.Database;
 using DAL.Database.SqlServe;
 
 namespace SQLServerImp
@@ -13,11 +11,8 @@ namespace SQLServerImp
         /// </summary>
         public DataSet SelectStockOrderValueFromServerCode(int[] state)
         {
-            List<object> args = new List<object>();
-            DataTable table = Connection.Query("SELECT GameServerCode, SUM(StockTotalValue) AS StockValue FROM StockOrderInfo WHERE "
-                + Table.In("Status", state, args) + " GROUP BY GameServerCode", args.ToArray()).Tables[0];
-            DataSet set = new DataSet();
-            set.Tables.Add(Table.Decimal(table, "StockValue"));
+            DataSet set = new Sql().In("Status", state).Query("SELECT GameServerCode, SUM(StockTotalValue) AS StockValue FROM StockOrderInfo", "GROUP BY GameServerCode");
+            Sql.Typed(set.Tables[0], typeof(decimal), "StockValue");
             return set;
         }
     }

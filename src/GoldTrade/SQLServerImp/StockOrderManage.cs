@@ -28,8 +28,8 @@ namespace SQLServerImp
         /// </summary>
         public DataTable GetCreateUser(List<Guid> _orderguidlist)
         {
-            return new StockFilter(null).Add("l.GuidOrder = {0}", _orderguidlist).Query("SELECT l.GuidOrder, l.CreateUsername FROM StockOrderLog l",
-                "AND l.CreateTime = (SELECT MIN(CreateTime) FROM StockOrderLog WHERE GuidOrder = l.GuidOrder)").Tables[0];
+            return new Sql().In("l.GuidOrder", _orderguidlist).And("l.CreateTime = (SELECT MIN(CreateTime) FROM StockOrderLog WHERE GuidOrder = l.GuidOrder)")
+                .Query("SELECT l.GuidOrder, l.CreateUsername FROM StockOrderLog l").Tables[0];
         }
 
         public Dictionary<Guid, string> GetOrderCreateUser(List<Guid> _orderguid)
@@ -43,10 +43,8 @@ namespace SQLServerImp
         public Dictionary<Guid, string> GetSaleOrderCreateUser(List<Guid> _guidlist)
         {
             // Who created each order: the writer of its first log ("[系统]" for a site order).
-            List<object> args = new List<object>();
-            string where = SaleSql.Where(new Hashtable { { "GuidOrder", _guidlist } }, args, "GuidOrder", "l.GuidOrder IN ({0})");
             Dictionary<Guid, string> result = new Dictionary<Guid, string>();
-            foreach (DataRow row in SaleSql.Table("SELECT l.GuidOrder, l.CreateUsername FROM SaleOrderLog l" + where + " ORDER BY l.CreateTime", args).Rows)
+            foreach (DataRow row in new Sql().In("l.GuidOrder", _guidlist).Query("SELECT l.GuidOrder, l.CreateUsername FROM SaleOrderLog l", "ORDER BY l.CreateTime").Tables[0].Rows)
                 if (!result.ContainsKey((Guid)row["GuidOrder"])) result.Add((Guid)row["GuidOrder"], row["CreateUsername"] + string.Empty);
             return result;
         }
@@ -82,9 +80,7 @@ namespace SQLServerImp
 
         public bool PaymentCheckSet(IList<GoldStockOrderHandleArgs> argsList, Named.StockOrderStatus PaymentCheck)
         {
-            StockFilter filter = new StockFilter(null);
-            string set = "UPDATE StockOrderInfo SET Status = " + filter.Param(PaymentCheck);
-            return filter.Add("Guid = {0}", argsList.Select(a => a.OrderGuid)).Execute(set) > 0;
+            return new Sql().In("Guid", argsList.Select(a => a.OrderGuid)).Update("StockOrderInfo", new Hashtable { { "Status", PaymentCheck } }) > 0;
         }
 
         /// <summary>
@@ -92,9 +88,7 @@ namespace SQLServerImp
         /// </summary>
         public bool PaymentSet(IList<GoldStockOrderHandleArgs> argsList, Named.StockOrderStatus Payment)
         {
-            StockFilter filter = new StockFilter(null);
-            string set = "UPDATE StockOrderInfo SET Status = " + filter.Param(Payment) + ", PayTime = " + filter.Param(DateTime.UtcNow.AddHours(8));
-            return filter.Add("Guid = {0}", argsList.Select(a => a.OrderGuid)).Execute(set) > 0;
+            return new Sql().In("Guid", argsList.Select(a => a.OrderGuid)).Update("StockOrderInfo", new Hashtable { { "Status", Payment }, { "PayTime", DateTime.UtcNow.AddHours(8) } }) > 0;
         }
 
         public StockOrderInfo SelectStockOrderInfo(Guid orderguid)
@@ -104,7 +98,7 @@ namespace SQLServerImp
 
         public DataSet SelectStockOrderInfoList(Hashtable _queryht)
         {
-            return new StockFilter(_queryht, OrderTerms).Query("SELECT * FROM StockOrderInfo", "ORDER BY CreateTime DESC");
+            return new Sql().Equal(_queryht, OrderTerms).Query("SELECT * FROM StockOrderInfo", "ORDER BY CreateTime DESC");
         }
 
         /// <summary>
@@ -113,9 +107,7 @@ namespace SQLServerImp
         /// </summary>
         public DataSet SelectStockOrderInfoList(Hashtable _queryht, out int recordcount, int PageSize, int PageIndex)
         {
-            StockFilter filter = new StockFilter(_queryht, OrderTerms);
-            recordcount = Convert.ToInt32(filter.Query("SELECT COUNT(*) FROM StockOrderInfo", string.Empty).Tables[0].Rows[0][0]);
-            return filter.Query("SELECT * FROM StockOrderInfo", "ORDER BY CreateTime DESC LIMIT " + filter.Param(PageSize) + " OFFSET " + filter.Param((PageIndex - 1) * PageSize));
+            return new Sql().Equal(_queryht, OrderTerms).Page("SELECT *", "FROM StockOrderInfo", "CreateTime DESC", PageSize, PageIndex - 1, out recordcount);
         }
 
         public DataSet SelectStockOrderLogList(Hashtable _queryht)
@@ -132,7 +124,7 @@ namespace SQLServerImp
         {
             // GetList reads the remark, time and quantity under the names Comments, DisableTime and
             // StorageRealValue.
-            return new StockFilter(ht, "GameServerCode", "p.GameServerCode = {0}", "StockOrderCode", "o.Code = {0}", "StockOrderGuid", "i.GuidOrder = {0}",
+            return new Sql().Equal(ht, "GameServerCode", "p.GameServerCode = {0}", "StockOrderCode", "o.Code = {0}", "StockOrderGuid", "i.GuidOrder = {0}",
                 "TimeStart", "i.CreateTime >= {0}", "TimeEnd", "i.CreateTime <= {0}", "Type", "i.StorageType = {0}", "UserName", "i.CreateUsername = {0}",
                 "WebSiteMark", "o.WebSiteMark = {0}", "GuidGameAccountPart", "i.GuidGameAccountPart = {0}", "Status", "i.Status = {0}")
                 .Query("SELECT i.*, i.Remark AS Comments, i.CreateTime AS DisableTime, i.TradeValue AS StorageRealValue FROM StorageInInfo i"
@@ -146,7 +138,7 @@ namespace SQLServerImp
 
         public DataTable SelectViewStockOrderInfoList(Hashtable hash)
         {
-            return new StockFilter(hash, OrderTerms).Query("SELECT * FROM ViewStockOrderInfo", "ORDER BY CreateTime DESC").Tables[0];
+            return new Sql().Equal(hash, OrderTerms).Query("SELECT * FROM ViewStockOrderInfo", "ORDER BY CreateTime DESC").Tables[0];
         }
 
         public bool UpdateStockOrderInfo(Hashtable _Hashtable, Guid Guid)

@@ -90,7 +90,7 @@ namespace SQLServerImp
 
         public DataSet SelectStockAvgPrice(Hashtable ht)
         {
-            return new StockFilter(ht, "GameCode", GameCodeTerm).Query("SELECT GameServerCode, StoragePriceAvg, StorageValue FROM GameAccountPartInfo", string.Empty);
+            return new Sql().Equal(ht, "GameCode", GameCodeTerm).Query("SELECT GameServerCode, StoragePriceAvg, StorageValue FROM GameAccountPartInfo");
         }
 
         public DataSet SelectStockGameInfoList(Hashtable ht)
@@ -100,18 +100,18 @@ namespace SQLServerImp
 
         public DataSet SelectStockGameServerInfoList(Hashtable ht)
         {
-            return new StockFilter(ht, "GameCode", GameCodeTerm).Query("SELECT * FROM StockGameServerInfo", "ORDER BY GameServerCode");
+            return new Sql().Equal(ht, "GameCode", GameCodeTerm).Query("SELECT * FROM StockGameServerInfo", "ORDER BY GameServerCode");
         }
 
         public DataSet SelectStockPriceList(Dictionary<string, List<string>> d)
         {
             // Keys are StockValuePrice columns (WebSiteMark, GameServerCode), each with its values.
-            return new StockFilter(d).Query("SELECT * FROM StockValuePrice", "ORDER BY WebSiteMark, GameServerCode");
+            return new Sql().Equal(d).Query("SELECT * FROM StockValuePrice", "ORDER BY WebSiteMark, GameServerCode");
         }
 
         public DataSet SelectStockValuePriceList(Hashtable ht)
         {
-            return new StockFilter(ht, "GameCode", GameCodeTerm).Query("SELECT * FROM StockValuePrice", "ORDER BY GameServerCode");
+            return new Sql().Equal(ht, "GameCode", GameCodeTerm).Query("SELECT * FROM StockValuePrice", "ORDER BY GameServerCode");
         }
 
         public void StockUpdateValue(string websitemark, string gameservercode, decimal value)

@@ -45,7 +45,7 @@ namespace SQLServerImp
 
         public DataTable search(Dictionary<StorageHandleLog.Value, object> where)
         {
-            return new StockFilter(new Hashtable(where), "StartTime", "StartTime >= {0}", "EndTime", "EndTime <= {0}", "OrderST", "OrderTime >= {0}",
+            return new Sql().Equal(where, "StartTime", "StartTime >= {0}", "EndTime", "EndTime <= {0}", "OrderST", "OrderTime >= {0}",
                 "OrderET", "OrderTime <= {0}", "StatusList", "Status = {0}").Query("SELECT * FROM StorageHandleLog", "ORDER BY CreateTime DESC").Tables[0];
         }
     }

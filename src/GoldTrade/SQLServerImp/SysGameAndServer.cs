@@ -55,7 +55,7 @@ namespace SQLServerImp
         public DataSet SelectGameServerInfoLists(Hashtable table)
         {
             // the servers of a game: their codes begin with the game code
-            SysSql sql = new SysSql();
+            Sql sql = new Sql();
             if (table.ContainsKey(Model.ARule.GameServerInfo.Code)) sql.And("Code LIKE {0} || '%'", table[Model.ARule.GameServerInfo.Code]);
             return sql.Set("SELECT * FROM GameServerInfo");
         }

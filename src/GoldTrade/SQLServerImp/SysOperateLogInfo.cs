@@ -22,11 +22,11 @@ namespace SQLServerImp
         public DataSet SelectLogHandleInfoList(Hashtable ht, ref int pageCount, int pageSize, int pagePrve)
         {
             // one page (pagePrve counts from 1) of the newest entries; pageCount is the number of pages
-            SysSql sql = new SysSql().Equal(ht);
-            int count = Convert.ToInt32(sql.Table("SELECT COUNT(*) FROM LogHandleInfo").Rows[0][0]);
-            pageCount = pageSize <= 0 ? 1 : (count + pageSize - 1) / pageSize;
-            return pageSize <= 0 ? sql.Set("SELECT * FROM LogHandleInfo", "ORDER BY CreateTime DESC")
-                : sql.Set("SELECT * FROM LogHandleInfo", "ORDER BY CreateTime DESC LIMIT " + pageSize + " OFFSET " + (Math.Max(pagePrve, 1) - 1) * pageSize);
+            int count;
+            DataSet set = new Sql().Equal(ht).Page("SELECT *", "FROM LogHandleInfo", "CreateTime DESC", pageSize, pagePrve - 1, out count);
+            pageCount = pageSize <= 0 ? 1 : Sql.Pages(count, pageSize);
+            Sql.Typed(set.Tables[0]);
+            return set;
         }
     }
 }

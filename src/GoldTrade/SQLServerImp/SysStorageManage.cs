@@ -42,32 +42,32 @@ namespace SQLServerImp
 
         public DataTable GetHeFeiStorageValue()
         {
-            return StockFilter.Decimal(Connection.Query("SELECT GameServerCode, COALESCE(SUM(StorageValue), 0) AS sumstorage FROM GameAccountPartInfo"
-                + " WHERE FormType = 2 GROUP BY GameServerCode").Tables[0], "sumstorage");
+            return Sql.Typed(Connection.Query("SELECT GameServerCode, COALESCE(SUM(StorageValue), 0) AS sumstorage FROM GameAccountPartInfo"
+                + " WHERE FormType = 2 GROUP BY GameServerCode").Tables[0], typeof(decimal), "sumstorage");
         }
 
         public DataSet GetStocks(List<Guid> listGuid)
         {
-            return new StockFilter(null).Add("Guid = {0}", listGuid).Query("SELECT * FROM GameAccountPartInfo", string.Empty);
+            return new Sql().In("Guid", listGuid).Query("SELECT * FROM GameAccountPartInfo");
         }
 
         public decimal[] GetStorageStat(string GameServerCode, int FormType)
         {
-            return Stat(new StockFilter(null).Add("GameServerCode = {0}", GameServerCode).Add("FormType = {0}", Form(FormType)));
+            return Stat(new Sql().AndIf("GameServerCode = {0}", GameServerCode).And("FormType = {0}", Form(FormType)));
         }
 
         public decimal[] GetStorageStat(string GameServerCode)
         {
-            return Stat(new StockFilter(null).Add("GameServerCode = {0}", GameServerCode));
+            return Stat(new Sql().AndIf("GameServerCode = {0}", GameServerCode));
         }
 
         /// <summary>
         /// The stock of the matching characters: [0] the quantity, [1] its average price weighted by
         /// quantity (0 when there is no stock).
         /// </summary>
-        private static decimal[] Stat(StockFilter filter)
+        private static decimal[] Stat(Sql filter)
         {
-            DataRow row = filter.Query("SELECT COALESCE(SUM(StorageValue), 0), COALESCE(SUM(StorageValue * StoragePriceAvg), 0) FROM GameAccountPartInfo", string.Empty).Tables[0].Rows[0];
+            DataRow row = filter.Query("SELECT COALESCE(SUM(StorageValue), 0), COALESCE(SUM(StorageValue * StoragePriceAvg), 0) FROM GameAccountPartInfo").Tables[0].Rows[0];
             decimal value = Convert.ToDecimal(row[0]);
             return new decimal[] { value, value == 0 ? 0 : Math.Round(Convert.ToDecimal(row[1]) / value, 4) };
         }
@@ -80,8 +80,8 @@ namespace SQLServerImp
 
         public DataTable GetTotalStoreByAccount(GameAccountInfo act)
         {
-            return StockFilter.Decimal(Connection.Query("SELECT GameServerCode, COALESCE(SUM(StorageValue), 0) AS StorageValue FROM GameAccountPartInfo"
-                + " WHERE GuidGameAccount = @p0 GROUP BY GameServerCode", act.Guid).Tables[0], "StorageValue");
+            return Sql.Typed(Connection.Query("SELECT GameServerCode, COALESCE(SUM(StorageValue), 0) AS StorageValue FROM GameAccountPartInfo"
+                + " WHERE GuidGameAccount = @p0 GROUP BY GameServerCode", act.Guid).Tables[0], typeof(decimal), "StorageValue");
         }
 
         public int GoldCheckLogAdd(GoldCheckLog goldchecklog)
@@ -186,12 +186,12 @@ namespace SQLServerImp
         {
             Hashtable where = new Hashtable(ht);
             where["FormType"] = Form(where["FormType"]);
-            return new StockFilter(where).Query("SELECT * FROM GameAccountPartInfo", "ORDER BY [Index]");
+            return new Sql().Equal(where).Query("SELECT * FROM GameAccountPartInfo", "ORDER BY [Index]");
         }
 
         public IList<StorageCheckInfo> SelectStorageCheckInfoList(Hashtable ht)
         {
-            return Table.Rows<StorageCheckInfo>(new StockFilter(ht, "CreateUser", "CreateUsername = {0}", "CheckStatus", "Status = {0}",
+            return Table.Rows<StorageCheckInfo>(new Sql().Equal(ht, "CreateUser", "CreateUsername = {0}", "CheckStatus", "Status = {0}",
                 "CreateTime1", "CreateTime >= {0}", "CreateTime2", "CreateTime <= {0}").Query("SELECT * FROM StorageCheckInfo", "ORDER BY CreateTime DESC").Tables[0]);
         }
 
@@ -199,7 +199,7 @@ namespace SQLServerImp
         {
             // The stock a server holds over all its game account parts.
             DataSet set = DAL.Database.Connection.Query("SELECT @p0 AS GameServerCode, IFNULL(SUM(StorageValue), 0) AS StorageValue FROM GameAccountPartInfo WHERE GameServerCode = @p0", GameServerCode);
-            SaleSql.Typed(set.Tables[0], typeof(decimal), "StorageValue");
+            Sql.Typed(set.Tables[0], typeof(decimal), "StorageValue");
             return set;
         }
 
@@ -208,20 +208,20 @@ namespace SQLServerImp
         /// </summary>
         public DataSet SelectStorageValueFromGameServerCode()
         {
-            DataSet set = new DataSet();
-            set.Tables.Add(Table.Decimal(DAL.Database.Connection.Query("SELECT GameServerCode, SUM(StorageValue) AS StorageValue FROM GameAccountPartInfo GROUP BY GameServerCode").Tables[0], "StorageValue"));
+            DataSet set = DAL.Database.Connection.Query("SELECT GameServerCode, SUM(StorageValue) AS StorageValue FROM GameAccountPartInfo GROUP BY GameServerCode");
+            Sql.Typed(set.Tables[0], typeof(decimal), "StorageValue");
             return set;
         }
 
         public DataSet SelectViewGameAccountPartInfo(Hashtable ht)
         {
-            return new StockFilter(ht).Query("SELECT p.*, a.AccountName, a.AccountStatus, a.CreateTime, a.CreateUsername AS CreateUserName FROM GameAccountPartInfo p"
+            return new Sql().Equal(ht).Query("SELECT p.*, a.AccountName, a.AccountStatus, a.CreateTime, a.CreateUsername AS CreateUserName FROM GameAccountPartInfo p"
                 + " LEFT JOIN GameAccountInfo a ON a.Guid = p.GuidGameAccount", "ORDER BY p.[Index]");
         }
 
         public DataSet SelectViewOutStorageListTable(Hashtable hash)
         {
-            return new StockFilter(hash, "AccountPartGuid", "GuidGameAccountPart = {0}", "OperateUser", "UserName = {0}", "OrderTimeStart", "SaleOrderTime >= {0}",
+            return new Sql().Equal(hash, "AccountPartGuid", "GuidGameAccountPart = {0}", "OperateUser", "UserName = {0}", "OrderTimeStart", "SaleOrderTime >= {0}",
                 "OrderTimeEnd", "SaleOrderTime <= {0}", "SaleOrderGuid", "GuidOrder = {0}", "TimeStart", "StorageOutTime >= {0}", "TimeEnd", "StorageOutTime <= {0}",
                 "Type", "OrderType = {0}").Query("SELECT * FROM ViewOutStorageListTable", "ORDER BY StorageOutTime DESC");
         }
@@ -229,14 +229,14 @@ namespace SQLServerImp
         public DataSet SelectWebSiteFlowStats(Dictionary<string, object> select)
         {
             // StartTime/EndTime bound TimePoint
-            return new SysSql().Range("TimePoint", select).Equal(select, "", "WebSiteMark", "OperatorName").Set("SELECT * FROM WebSiteFlowStats", "ORDER BY TimePoint");
+            return new Sql().Range("TimePoint", select).Pick(select, "WebSiteMark", "OperatorName").Set("SELECT * FROM WebSiteFlowStats", "ORDER BY TimePoint");
         }
 
         public DataTable StoragePartInfoSerach(Dictionary<string, object> _dic)
         {
             // Keys are columns of the characters and their accounts (GameServerCode, CharacterName,
             // AccountName, ...).
-            return new StockFilter(_dic).Query("SELECT * FROM (SELECT p.*, a.AccountName, a.GameCode FROM GameAccountPartInfo p LEFT JOIN GameAccountInfo a ON a.Guid = p.GuidGameAccount)",
+            return new Sql().Equal(_dic).Query("SELECT * FROM (SELECT p.*, a.AccountName, a.GameCode FROM GameAccountPartInfo p LEFT JOIN GameAccountInfo a ON a.Guid = p.GuidGameAccount)",
                 "ORDER BY GameServerCode, [Index]").Tables[0];
         }
 

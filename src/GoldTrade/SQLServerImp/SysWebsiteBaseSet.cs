@@ -178,7 +178,7 @@ namespace SQLServerImp
         public DataSet SelectSiteGameInfoList(string websitemark, IList<string> GameAndServerList)
         {
             // only the games in the operator's list (held in lower case)
-            return new SysSql().And("WebSiteMark = {0}", websitemark).In("LOWER(GameCode)", GameAndServerList).Set("SELECT * FROM ViewSiteGameInfo");
+            return new Sql().And("WebSiteMark = {0}", websitemark).In("LOWER(GameCode)", GameAndServerList).Set("SELECT * FROM ViewSiteGameInfo");
         }
 
         public WebSiteBaseInfo SelectWebSiteBaseInfo(Guid baseguid)
@@ -189,7 +189,7 @@ namespace SQLServerImp
         public DataSet SelectWebSiteBaseInfoList(Hashtable htable)
         {
             // the BLL names the site filter "SiteMark"
-            return new SysSql().AndIf("WebSiteMark = {0}", htable["SiteMark"]).Set("SELECT * FROM WebSiteBaseInfo");
+            return new Sql().AndIf("WebSiteMark = {0}", htable["SiteMark"]).Set("SELECT * FROM WebSiteBaseInfo");
         }
 
         public WebSiteCDK SelectWebSiteCDK(Guid guid)
@@ -224,7 +224,7 @@ namespace SQLServerImp
 
         public DataSet SelectWebSiteManageList(Hashtable ht)
         {
-            return new SysSql().Equal(ht).Set("SELECT * FROM WebSiteManage");
+            return new Sql().Equal(ht).Set("SELECT * FROM WebSiteManage");
         }
 
         public WebSiteNewsInfo SelectWebSiteNewsInfo(Guid newsguid)
@@ -240,7 +240,7 @@ namespace SQLServerImp
         public DataSet SelectWebSiteNewsInfoList(Hashtable ht, int pagesize, int pagestart, int pageend, ref int pagesum)
         {
             // rows pagestart to pageend (counting from 1) of the newest news; pagesum is the number of pages
-            SysSql sql = new SysSql().Equal(ht);
+            Sql sql = new Sql().Equal(ht);
             int count = Convert.ToInt32(sql.Table("SELECT COUNT(*) FROM WebSiteNewsInfo").Rows[0][0]);
             pagesum = pagesize <= 0 ? 1 : (count + pagesize - 1) / pagesize;
             return sql.Set("SELECT * FROM WebSiteNewsInfo", "ORDER BY NewsTime DESC LIMIT " + Math.Max(pageend - pagestart + 1, 0) + " OFFSET " + Math.Max(pagestart - 1, 0));
@@ -360,7 +360,7 @@ namespace SQLServerImp
         public void UserWebGameServerStorageChecked(List<Guid> guidList, Guid UserGuid, string GameCode)
         {
             // the user's servers of the game that were not just set are dropped
-            new SysSql().And("GuidUser = {0}", UserGuid).And("GameServerCode LIKE {0} || '%'", GameCode).In("Guid", guidList, true).Execute("DELETE FROM UserWebGameServer");
+            new Sql().And("GuidUser = {0}", UserGuid).And("GameServerCode LIKE {0} || '%'", GameCode).In("Guid", guidList, true).Execute("DELETE FROM UserWebGameServer");
         }
 
         public bool WebSiteGameSet(string mark, IList<WebSiteGame> webgamelist)

@@ -45,7 +45,7 @@ namespace SQLServerImp
         public DataSet getSaleOrderEmail(string[] TaskMarks)
         {
             // the sites' orders still waiting for payment that have had no mail yet
-            return new SysSql().In("WebSiteMark", TaskMarks).And("Status = {0}", Arguments.Named.SaleOrderStatus.WaitPayment)
+            return new Sql().In("WebSiteMark", TaskMarks).And("Status = {0}", Arguments.Named.SaleOrderStatus.WaitPayment)
                 .And("Guid NOT IN (SELECT OrderGuid FROM SaleOrderEmailInfo WHERE OrderGuid IS NOT NULL)").Set("SELECT * FROM SaleOrderInfo");
         }
     }

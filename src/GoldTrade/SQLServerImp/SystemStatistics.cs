@@ -1,5 +1,6 @@
 using System;
 using DAL.Database;
+using DAL.Database.SqlServe;
 using System.Collections;
 using System.Collections.Generic;
 using System.Data;
@@ -11,7 +12,7 @@ namespace SQLServerImp
         public DataTable GetB2BCanOutStorage(Dictionary<string, object> _dic)
         {
             // a server of the game: its B2B storage, the coin sold since salest and the coin set aside
-            return SysSql.Typed(Connection.Query("SELECT p.GameServerCode, TOTAL(p.StorageValue) AS StorageValue,"
+            return Sql.Typed(Connection.Query("SELECT p.GameServerCode, TOTAL(p.StorageValue) AS StorageValue,"
                 + " (SELECT TOTAL(SaleTotalValue) FROM SaleOrderInfo s WHERE s.GameServerCode = p.GameServerCode AND s.CreateTime >= @p1) AS SaleTotalValue,"
                 + " (SELECT TOTAL(AdjustedValue) FROM B2BAdjustedData a WHERE a.GameServerCode = p.GameServerCode) AS AjustedData"
                 + " FROM GameAccountPartInfo p WHERE p.IsB2B = 1 AND p.GameServerCode LIKE @p0 || '%' GROUP BY p.GameServerCode ORDER BY p.GameServerCode",
@@ -21,7 +22,7 @@ namespace SQLServerImp
         public DataTable GetGoldOrderInfoByStorageOutOperate(Hashtable where)
         {
             // the sale orders the operator sent out of storage in the range, with the coin sent
-            return new SysSql().And("o.CreateUsername = {0}", where["operater"]).And("o.CreateTime >= {0}", where["starttime"]).And("o.CreateTime <= {0}", where["endtime"])
+            return new Sql().And("o.CreateUsername = {0}", where["operater"]).And("o.CreateTime >= {0}", where["starttime"]).And("o.CreateTime <= {0}", where["endtime"])
                 .Table("SELECT s.Guid, s.Code, s.WebSiteMark, s.GameServerCode, s.CharacterName, s.SaleTotalValue, s.SaleTotalPrice, s.Status, o.CreateTime AS StorageOutTime,"
                 + " o.TradeValue FROM StorageOutInfo o JOIN SaleOrderInfo s ON s.Guid = o.GuidOrder", "ORDER BY o.CreateTime");
         }
@@ -29,28 +30,28 @@ namespace SQLServerImp
         public DataTable GetGoldSaleStatisticsBySite(Hashtable where)
         {
             // each site's sale orders of the range: their number, coin and price
-            return new SysSql().Range("CreateTime", where).Table("SELECT WebSiteMark, COUNT(*) AS SaleCount, TOTAL(SaleTotalValue) AS SaleTotalValue,"
+            return new Sql().Range("CreateTime", where).Table("SELECT WebSiteMark, COUNT(*) AS SaleCount, TOTAL(SaleTotalValue) AS SaleTotalValue,"
                 + " TOTAL(SaleTotalPrice) AS SaleTotalPrice FROM SaleOrderInfo", "GROUP BY WebSiteMark ORDER BY WebSiteMark");
         }
 
         public DataTable GetSaoHuoStockData(DateTime time, DateTime time2)
         {
             // the coin bought a server in the range
-            return new SysSql().And("CreateTime >= {0}", time).And("CreateTime <= {0}", time2).Table("SELECT GameServerCode, COUNT(*) AS OrderCount,"
+            return new Sql().And("CreateTime >= {0}", time).And("CreateTime <= {0}", time2).Table("SELECT GameServerCode, COUNT(*) AS OrderCount,"
                 + " TOTAL(StockTotalValue) AS StockTotalValue, TOTAL(StockTotalPrice) AS StockTotalPrice FROM StockOrderInfo", "GROUP BY GameServerCode ORDER BY GameServerCode");
         }
 
         public DataTable GetStorageInTendsData(DateTime time, DateTime time2)
         {
             // the coin taken into storage a day, and its price a coin
-            return new SysSql().And("CreateTime >= {0}", time).And("CreateTime <= {0}", time2).Table("SELECT SUBSTR(CreateTime, 1, 10) AS Day, TOTAL(StorageInValue) AS StorageInValue,"
+            return new Sql().And("CreateTime >= {0}", time).And("CreateTime <= {0}", time2).Table("SELECT SUBSTR(CreateTime, 1, 10) AS Day, TOTAL(StorageInValue) AS StorageInValue,"
                 + " IFNULL(TOTAL(StorageInValue * StorageInAvg) / TOTAL(StorageInValue), 0.0) AS StorageInAvg FROM StorageInInfo", "GROUP BY SUBSTR(CreateTime, 1, 10) ORDER BY Day");
         }
 
         public DataTable GetStorageOutValueAndPrice(DateTime time, DateTime time2)
         {
             // the coin sent out of storage a server, and its cost
-            return new SysSql().And("o.CreateTime >= {0}", time).And("o.CreateTime <= {0}", time2).Table("SELECT p.GameServerCode, TOTAL(o.TradeValue) AS OutValue,"
+            return new Sql().And("o.CreateTime >= {0}", time).And("o.CreateTime <= {0}", time2).Table("SELECT p.GameServerCode, TOTAL(o.TradeValue) AS OutValue,"
                 + " TOTAL(o.TradeValue * o.StorageAvg) AS OutCost FROM StorageOutInfo o JOIN GameAccountPartInfo p ON p.Guid = o.GuidGameAccountPart",
                 "GROUP BY p.GameServerCode ORDER BY p.GameServerCode");
         }
@@ -58,7 +59,7 @@ namespace SQLServerImp
         public DataTable GetStorageValueAndPricAvg(DateTime time, DateTime time2)
         {
             // the coin taken into storage a server in the range, and its average price
-            return new SysSql().And("i.CreateTime >= {0}", time).And("i.CreateTime <= {0}", time2).Table("SELECT p.GameServerCode, TOTAL(i.StorageInValue) AS StorageValue,"
+            return new Sql().And("i.CreateTime >= {0}", time).And("i.CreateTime <= {0}", time2).Table("SELECT p.GameServerCode, TOTAL(i.StorageInValue) AS StorageValue,"
                 + " IFNULL(TOTAL(i.StorageInValue * i.StorageInAvg) / TOTAL(i.StorageInValue), 0.0) AS PriceAvg FROM StorageInInfo i JOIN GameAccountPartInfo p ON p.Guid = i.GuidGameAccountPart",
                 "GROUP BY p.GameServerCode ORDER BY p.GameServerCode");
         }

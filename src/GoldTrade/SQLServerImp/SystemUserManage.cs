@@ -35,8 +35,8 @@ namespace SQLServerImp
         public bool DeleteRole(List<Guid> m_Guid)
         {
             foreach (string table in new string[] { "RoleModuleRelation", "RoleSiteRaletion", "RoleGameServerRelation", "UserRoleRelation" })
-                new SysSql().In("GuidRole", m_Guid).Execute("DELETE FROM " + table);
-            return new SysSql().In("Guid", m_Guid).Execute("DELETE FROM RoleInfo") > 0;
+                new Sql().List("GuidRole IN ({0})", m_Guid).Execute("DELETE FROM " + table);
+            return new Sql().List("Guid IN ({0})", m_Guid).Execute("DELETE FROM RoleInfo") > 0;
         }
         public bool DeleteRole(Guid m_Guid)
         {
@@ -59,7 +59,7 @@ namespace SQLServerImp
         }
         public bool DeleteUserSystemInfo(List<Guid> Guid)
         {
-            return new SysSql().In("Guid", Guid).Execute("DELETE FROM UserSystemInfo") > 0;
+            return new Sql().List("Guid IN ({0})", Guid).Execute("DELETE FROM UserSystemInfo") > 0;
         }
 
         public string GetPassWordByUserEmail(string userEmail, string username, string webSiteMark, int num)
@@ -183,7 +183,7 @@ namespace SQLServerImp
 
         public DataSet SelectUserByDeptList(IList<Guid> guidlist)
         {
-            return new SysSql().In("GuidDept", guidlist).Set("SELECT * FROM UserSystemInfo");
+            return new Sql().In("GuidDept", guidlist).Set("SELECT * FROM UserSystemInfo");
         }
         public DataSet SelectUserByDeptList(List<Guid> guidlist)
         {
@@ -212,17 +212,17 @@ namespace SQLServerImp
 
         public DataSet SelectViewRoleGameServerRelation(Hashtable ht)
         {
-            return new SysSql().Equal(ht).Set("SELECT * FROM ViewRoleGameServerRelation");
+            return new Sql().Equal(ht).Set("SELECT * FROM ViewRoleGameServerRelation");
         }
 
         public DataSet SelectViewRoleSiteRaletion(Hashtable ht)
         {
-            return new SysSql().Equal(ht).Set("SELECT * FROM ViewRoleSiteRaletion");
+            return new Sql().Equal(ht).Set("SELECT * FROM ViewRoleSiteRaletion");
         }
 
         public DataSet SelectViewUserRoleRelation(Hashtable ht)
         {
-            return new SysSql().Equal(ht).Set("SELECT * FROM ViewUserRoleRelation");
+            return new Sql().Equal(ht).Set("SELECT * FROM ViewUserRoleRelation");
         }
 
         public bool UpdateDeptInfo(Hashtable ht, Guid Guid)
@@ -254,7 +254,7 @@ namespace SQLServerImp
 
         public int UpdateUserLoginCheck(Hashtable ht, Guid userGuid)
         {
-            return new SysSql().And("UserInfoGuid = {0}", userGuid).Update("SysUserLoginCheck", ht);
+            return new Sql().And("UserInfoGuid = {0}", userGuid).Update("SysUserLoginCheck", ht);
         }
 
         public bool UpdateUserSystemInfo(Hashtable ht, Guid Guid)

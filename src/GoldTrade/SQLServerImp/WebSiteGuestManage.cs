@@ -32,9 +32,9 @@ namespace SQLServerImp
             string site = string.IsNullOrEmpty(query.WebSiteMark) ? string.Empty : " AND g.WebSiteMark = @p3";
             if (site != string.Empty) args.Add(query.WebSiteMark);
             string orders = "FROM SaleOrderInfo o WHERE o.WebSiteMark = g.WebSiteMark AND substr(o.CreateTime, 1, 10) = substr(g.Date, 1, 10)";
-            DataTable t = SaleSql.Table("SELECT g.WebSiteMark, g.Date, g.VisitorsCount, g.VisitorsIPCount, (SELECT COUNT(*) " + orders + ") AS Orders,"
-                + " (SELECT COUNT(*) " + orders + " AND o.Status = @p2) AS CompletedOrders FROM WebSiteGuestInfo g WHERE g.Date >= @p0 AND g.Date < @p1" + site + " ORDER BY g.Date, g.WebSiteMark", args);
-            return SaleSql.Typed(t, typeof(int), "Orders", "CompletedOrders");
+            DataTable t = DAL.Database.Connection.Query("SELECT g.WebSiteMark, g.Date, g.VisitorsCount, g.VisitorsIPCount, (SELECT COUNT(*) " + orders + ") AS Orders,"
+                + " (SELECT COUNT(*) " + orders + " AND o.Status = @p2) AS CompletedOrders FROM WebSiteGuestInfo g WHERE g.Date >= @p0 AND g.Date < @p1" + site + " ORDER BY g.Date, g.WebSiteMark", args.ToArray()).Tables[0];
+            return Sql.Typed(t, typeof(int), "Orders", "CompletedOrders");
         }
 
         public IList<WebSiteGuestLog> SearchWebSiteGuestLog(Guid guestguid)
@@ -69,9 +69,7 @@ namespace SQLServerImp
 
         public DataTable WebSiteGuestSearch(Dictionary<WebSiteGuestInfo.Value, object> dic)
         {
-            List<object> args = new List<object>();
-            return SaleSql.Table("SELECT * FROM WebSiteGuestInfo" + SaleSql.Where(new Hashtable(dic), args, "StartTime", "Date >= {0}", "EndTime", "Date < {0}", "WebSiteMark", "WebSiteMark IN ({0})")
-                + " ORDER BY Date, WebSiteMark", args);
+            return new Sql().Equal(dic, "StartTime", "Date >= {0}", "EndTime", "Date < {0}", "WebSiteMark", "WebSiteMark IN ({0})").Query("SELECT * FROM WebSiteGuestInfo", "ORDER BY Date, WebSiteMark").Tables[0];
         }
     }
 }

@@ -37,16 +37,7 @@ namespace DAL.Database.SqlServe
 
         private static bool Update(Type type, IDictionary values, Guid guid)
         {
-            if (values.Count == 0) return false;
-            List<object> args = new List<object>();
-            List<string> sets = new List<string>();
-            foreach (DictionaryEntry e in values)
-            {
-                sets.Add("[" + e.Key + "] = @p" + args.Count);
-                args.Add(e.Value);
-            }
-            args.Add(guid);
-            return Connection.Execute("UPDATE [" + type.Name + "] SET " + string.Join(", ", sets) + " WHERE Guid = @p" + (args.Count - 1), args.ToArray()) > 0;
+            return new Sql().And("Guid = {0}", guid).Update(type.Name, values) > 0;
         }
 
         public static bool Delete<T>(Guid guid)
@@ -66,50 +57,9 @@ namespace DAL.Database.SqlServe
         /// </summary>
         public static DataSet List<T>(IDictionary where)
         {
-            List<object> args = new List<object>();
-            List<string> terms = new List<string>();
-            if (where != null)
-                foreach (DictionaryEntry e in where)
-                {
-                    if (e.Value == null || e.Value as string == string.Empty) continue;
-                    if (e.Value is IEnumerable && !(e.Value is string))
-                    {
-                        terms.Add(In("[" + e.Key + "]", (IEnumerable)e.Value, args));
-                        continue;
-                    }
-                    terms.Add("[" + e.Key + "] = @p" + args.Count);
-                    args.Add(e.Value);
-                }
-            string sql = "SELECT * FROM [" + typeof(T).Name + "]" + (terms.Count > 0 ? " WHERE " + string.Join(" AND ", terms) : "");
-            DataSet set = Connection.Query(sql, args.ToArray());
+            DataSet set = new Sql().Equal(where).Query("SELECT * FROM [" + typeof(T).Name + "]");
             set.Tables[0].TableName = typeof(T).Name;
             return set;
-        }
-
-        /// <summary>
-        /// "column IN (@pN, ...)" for the values, which are appended to args; no values match no row.
-        /// </summary>
-        public static string In(string column, IEnumerable values, List<object> args)
-        {
-            List<string> names = new List<string>();
-            foreach (object value in values)
-            {
-                names.Add("@p" + args.Count);
-                args.Add(value);
-            }
-            return names.Count == 0 ? "0 = 1" : column + " IN (" + string.Join(", ", names) + ")";
-        }
-
-        /// <summary>
-        /// A copy of the table whose named columns hold decimals (SQLite hands sums and other
-        /// computed columns back as double or long).
-        /// </summary>
-        public static DataTable Decimal(DataTable table, params string[] columns)
-        {
-            DataTable typed = table.Clone();
-            foreach (string column in columns) typed.Columns[column].DataType = typeof(decimal);
-            foreach (DataRow row in table.Rows) typed.ImportRow(row);
-            return typed;
         }
 
         public static List<T> Rows<T>(DataTable table) where T : new()
