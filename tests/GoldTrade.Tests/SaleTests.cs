@@ -226,15 +226,46 @@ namespace GoldTrade.Tests
             GoldSaleOrder order = NewOrder("auto", "013,006", 100, 5);
             Order.Value.Add(order, null);
             Assert.True(Order.Value.PaymentPaypalSet(Payment(order.Guid, 5, "Completed"), null));
+            // The buyer has no browser language, so the check does not pass and the order stays paid.
+            Assert.Equal("接口付款 自动验证未通过", AutoCheckLog(order.Guid));
+            Assert.Equal((int)SaleOrderStatus.WaitProcess, Status(order.Guid));
+        }
+
+        private string AutoCheckLog(Guid order)
+        {
             string log = null;
             for (int i = 0; i < 300 && log == null; i++)
             {
                 Thread.Sleep(20);
-                log = Db.Scalar(db.File, "SELECT LogConetent FROM SaleOrderLog WHERE GuidOrder = @p0", order.Guid) as string;
+                log = Db.Scalar(db.File, "SELECT LogConetent FROM SaleOrderLog WHERE GuidOrder = @p0", order) as string;
             }
-            // The buyer has no browser language, so the check does not pass and the order stays paid.
-            Assert.Equal("接口付款 自动验证未通过", log);
-            Assert.Equal((int)SaleOrderStatus.WaitProcess, Status(order.Guid));
+            return log;
+        }
+
+        [Fact]
+        public void TheAutomaticCheckPassesOnlyWhenThePhoneLookupFindsTheBuyersCity()
+        {
+            Db.Exec(db.File, "INSERT INTO SystemMoneyRate (Guid, MoneyName, MoneyRate) VALUES (@p0, 'USA', 1)", Guid.NewGuid());
+            using (Stubs.TelLocator locator = new Stubs.TelLocator())
+            {
+                Db.SetAppSetting("TelLocatorUrl", locator.Url);
+                foreach (string phone in new[] { "(212) 555-0147", "(646) 555-0147" })
+                {
+                    GoldSaleOrder order = NewOrder("tel" + phone.Substring(1, 3), "004,001", 100, 5);
+                    order.PhoneOne = phone;
+                    order.BrowserLanguage = "EN";
+                    order.CreateIP = "66.1.2.3";
+                    order.FromUrl = "http://www.google.com/search?q=gold";
+                    Order.Value.Add(order, null);
+                    Db.Exec(db.File, "INSERT INTO UserWebInfo (Guid, Email, Country, City, ZipCode) VALUES (@p0, @p1, 'USA', 'New York', '10001')", Guid.NewGuid(), order.Email);
+                    PaymentPaypal payment = Payment(order.Guid, 5, "Completed");
+                    payment.PriceEmailChecked = 1;
+                    Order.Value.PaymentPaypalSet(payment, null);
+                    bool known = phone.StartsWith("(212");
+                    Assert.Equal(known ? "接口付款 自动验证通过" : "接口付款 自动验证未通过", AutoCheckLog(order.Guid));
+                    Assert.Equal((int)(known ? SaleOrderStatus.发货中 : SaleOrderStatus.WaitProcess), Status(order.Guid));
+                }
+            }
         }
 
         [Fact]

@@ -267,12 +267,11 @@ namespace BLL.Gold.Sale
                 }
 
                 // Last gate: the user's city (trimmed, lower-cased) must equal the city parsed
-                // from the phone lookup. The parsed city is not lower-cased, so any uppercase
-                // letter in the lookup text causes a mismatch.
+                // from the phone lookup.
                 string cityuser = userinfo.City.Trim().ToLower();  //获取用户设定的城市
                 string orderPhone = autoCheckOrders.PhoneOne.Trim();  //获取用户电话答案
                 string strTel = TelLocatorQuery.QueryTel(orderPhone);  //获取电话函所
-                string cityTel = getTelCity(strTel);     // 获取电话函所所在城市
+                string cityTel = getTelCity(strTel).ToLower();     // 获取电话函所所在城市
                 if (cityuser != cityTel)  //如果城市和电话函所不符合
                 {
                     return false;      // 返回否
