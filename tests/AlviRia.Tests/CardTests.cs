@@ -101,6 +101,19 @@ namespace AlviRia.Tests
         }
 
         [Fact]
+        public void UnlossMovesTheBalanceToTheFrozenAmount()
+        {
+            decimal[] c = db.Issue("C510", "陈十");
+            string msg = "", push = "";
+            decimal ret = 0, card = 0, back = 0;
+            new BllFundInOut().ProcChgAcc("E01", DateTime.Now, c[0], 50, 1, 0, 0, 1, 1, 21, 0, ref msg, ref ret);
+            new BllCustLoss().CustLoss(c[0], "", "E01", 1, 0, 1, ref msg, ref ret);
+            new BllCustUnloss().CustUnLoss("C510", "E01", DateTime.Now, c[0], c[1], 50, 1, ref push, 0, 3, 0, 1, ref card, ref msg, ref ret, 21);
+            Assert.True(new BllCustWriteOff().WriteOffCustomers_NoCard("E01", DateTime.Now, c[0], 0, 0, 0, 1, 1, 21, 0, ref back, ref msg, ref ret));
+            Assert.Equal(50m, back);
+        }
+
+        [Fact]
         public void FundInAndOutKeepTheBalance()
         {
             decimal[] c = db.Issue("C600", "郑七");

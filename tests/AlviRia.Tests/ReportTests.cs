@@ -64,6 +64,19 @@ namespace AlviRia.Tests
         }
 
         [Fact]
+        public void ARepeatShiftRunKeepsOneLogRow()
+        {
+            const string day = "2023-03-03";
+            decimal ret = 0;
+            string msg = "";
+            new Report().STTermpayment(day, "E02", ref ret, ref msg);
+            new Report().STTermDayBan(day, "E02", ref ret, ref msg);
+            Report log = new Report();
+            log.Log_Query("E02", List("000"), day, day, 0, 1);
+            Assert.Single(log.Termds.Tables[0].Rows);
+        }
+
+        [Fact]
         public void ShiftPreviewsBeforeTheDay()
         {
             const string day = "2023-03-02";

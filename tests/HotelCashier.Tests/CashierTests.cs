@@ -102,6 +102,16 @@ namespace HotelCashier.Tests
 		}
 
 		[Fact]
+		public void SettleWithCheckOutLeavesInAGuestWhoStillOwes()
+		{
+			string a = db.Guest("102");
+			Post(a, "2000", "10");
+			Post(a, "2000", "20", folio: "2");
+			Assert.Equal(0, Settle(a, "9000", "10", "1")[0]);
+			Assert.Equal("I", bll.GetGstStatusBLL(a, "0", ""));
+		}
+
+		[Fact]
 		public void PreSettleCanBeTakenBack()
 		{
 			string a = db.Guest("102");

@@ -76,6 +76,13 @@ namespace MelmeRix.Tests
         }
 
         [Fact]
+        public void BlankIDCardsAndDocCodesAreNoDuplicates()
+        {
+            NewEmployee("吴十", "", "", 16);
+            NewEmployee("郑十", " ", "", 16);
+        }
+
+        [Fact]
         public void EmployeeRecordsAreKeptAndGoWithTheEmployee()
         {
             int id = NewEmployee("赵六", "E4", "D4", 13);

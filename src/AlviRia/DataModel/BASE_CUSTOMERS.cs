@@ -220,7 +220,7 @@ namespace AlviRia.DataModel
 		#region 挂失卡换新卡
 		/// <summary>
 		/// Gives a lost card's customer a new card of the same key batch (account number + 1) and
-		/// back to status 1; the old card stays on the black list and ODDFARE is frozen until
+		/// back to status 1; the old card stays on the black list and ODDFARE moves to FREEZEFARE until
 		/// PROC_ADDFREEZEFARE adds it to the new card.
 		/// </summary>
 		public void PROC_UNLOSS(string OUTID, string EMPCODE, string OPDT, decimal CUSTOMERID, decimal OLDCARDNO, decimal ODDFARE, decimal CARDSN,
@@ -252,7 +252,8 @@ namespace AlviRia.DataModel
 				}
 				CARDNO = NextCardNo(db, Math.Floor(OLDCARDNO / 65536));
 				string opdt = DbHelper.Time(OPDT);
-				db.Exec("UPDATE BASE_CUSTOMERS SET FREEZEFARE=FREEZEFARE+@p1, OPCOUNT=@p2 WHERE CUSTOMERID=@p0", CUSTOMERID, ODDFARE, OPCOUNT);
+				db.Exec("UPDATE BASE_CUSTOMERS SET SUMFARE=SUMFARE-@p1, ODDFARE=ODDFARE-@p1, FREEZEFARE=FREEZEFARE+@p1, OPCOUNT=@p2 WHERE CUSTOMERID=@p0",
+					CUSTOMERID, ODDFARE, OPCOUNT);
 				Issue(db, CUSTOMERID, CARDNO, Convert.ToDecimal(c["CARDSN"]) + 1, opdt, EMPCODE, TERMID, RESTORE, "404", "303", null, OLDCARDNO, ODDFARE);
 				db.Commit();
 				IFPUSHFARE = c["IFPUSHFARE"].ToString();

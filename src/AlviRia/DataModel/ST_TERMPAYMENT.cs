@@ -19,13 +19,14 @@ namespace AlviRia.DataModel
 			ST_DEPTPAYMENT_DAY.Preview(DaySelect, STATDATE, DPTCODE, STATSN, ref MSG, ref RESULT, ref ds);
 		}
 
-		/// <summary>Stores the terminal shift statistics of a day (again, replacing a run of the same shift) and logs the run.</summary>
+		/// <summary>Stores the terminal shift statistics of a day (again, replacing a run of the same shift and its log row) and logs the run.</summary>
 		public void SPCCENSE_ST_TERMPAYMENT(string STATDATE, string DPTCODE, decimal STATSN, decimal IFDAY, string EMPCODE, ref string MSG, ref decimal RESULT)
 		{
 			string day = DbHelper.Day(STATDATE);
 			using (DbHelper db = new DbHelper())
 			{
 				db.Exec("DELETE FROM ST_TERMPAYMENT WHERE STATDATE=@p0 AND STATSN=@p1 AND (@p2='000' OR DPTCODE=@p2)", day, STATSN, DPTCODE);
+				db.Exec("DELETE FROM ST_DEPT_LOG WHERE STATDATE=@p0 AND STATSN=@p1 AND DPTCODE=@p2 AND STATTYPE=1", day, STATSN, DPTCODE);
 				int terms = db.Exec("INSERT INTO ST_TERMPAYMENT (" + Columns + ") SELECT x.*, @p4 FROM (" + DaySelect + ") x",
 					day, DbHelper.DayAfter(STATDATE), DPTCODE, STATSN, EMPCODE);
 				ST_DEPT_LOG.Add(db, DPTCODE, day, STATSN, 1, terms, 0, EMPCODE, 100, EMPCODE);

@@ -685,13 +685,13 @@ namespace DA
 			return Settle(strAcct, strRegister, strAcctType, strRoom, strFolio, strTransCodeList, strAmountList, strReferList, strRemarksList, strSerialList, strClerk, 1, strCompleteDate);
 		}
 
-		/// <summary>Settles; with strPresettleCheckout "1" the account is checked out as well.</summary>
+		/// <summary>Settles; with strPresettleCheckout "1" the account is checked out as well once nothing is left to pay.</summary>
 		public int[] inCashierSettleDA(string strAcct, string strRegister, string strAcctType, string strRoom, string strFolio, string strTransCodeList,
 			string strAmountList, string strReferList, string strRemarksList, string strType, string strSerialList, string strSelectDebit, string strSelectDeposit,
 			string strSelectPayment, string strPresettlermfee, string strpresettlermfee, string strPresettleCheckout, string strClerk, string strUserID)
 		{
 			int[] code = Settle(strAcct, strRegister, strAcctType, strRoom, strFolio, strTransCodeList, strAmountList, strReferList, strRemarksList, strSerialList, strClerk, 0, "");
-			if (code[0] == 0 && strPresettleCheckout == "1")
+			if (code[0] == 0 && strPresettleCheckout == "1" && Math.Abs(Balance(strAcct, strAcctType, "")) <= 0.005)
 				Exec("UPDATE Account SET Status='O',DptDate=@p2 WHERE Acct=@p0 AND AcctType=@p1", strAcct, strAcctType, Today());
 			return code;
 		}

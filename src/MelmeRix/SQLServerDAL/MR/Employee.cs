@@ -19,9 +19,9 @@ namespace MelmeRix.SQLServerDAL.MR
 		/// </summary>
 		private int Duplicate(MelmeRix.Model.MR.Employee model)
 		{
-			if (Convert.ToInt32(DbHelperSQL.GetSingle("select count(1) from Employee where IDCard=@p0 and EmpID<>@p1", model.IDCard, model.EmpID)) > 0)
+			if (Convert.ToInt32(DbHelperSQL.GetSingle("select count(1) from Employee where IDCard=@p0 and trim(IDCard)<>'' and EmpID<>@p1", model.IDCard, model.EmpID)) > 0)
 				return 2;
-			if (Convert.ToInt32(DbHelperSQL.GetSingle("select count(1) from Employee where DocCode=@p0 and EmpID<>@p1", model.DocCode, model.EmpID)) > 0)
+			if (Convert.ToInt32(DbHelperSQL.GetSingle("select count(1) from Employee where DocCode=@p0 and trim(DocCode)<>'' and EmpID<>@p1", model.DocCode, model.EmpID)) > 0)
 				return 3;
 			return 0;
 		}
