@@ -95,7 +95,7 @@ namespace BLL
         /// <returns></returns>
         public static ArrayList FindGS(string str)
         {
-            Regex r = new Regex(@"F\d\s*[(][^)]+[)]");
+            Regex r = new Regex(@"F\d+\s*[(][^)]+[)]");
             ArrayList list = new ArrayList();
             foreach (Match m in r.Matches(str))
             {

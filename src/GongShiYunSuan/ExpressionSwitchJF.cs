@@ -144,7 +144,7 @@ public class ExpressionSwitchJF:IExpressionSwitch
     public ArrayList FindGS(string str)
     {
         //匹配F1(...)，F10(...)
-        Regex reg = new Regex(@"F\d\s*[(][^)]+[)]");
+        Regex reg = new Regex(@"F\d+\s*[(][^)]+[)]");
         ArrayList arrList = new ArrayList();
 
         foreach (Match m in reg.Matches(str))

@@ -288,7 +288,8 @@ namespace GongShiYunSuan
                 //减
                 case TokenType.Minus:
                     ObjectExpression minus;
-                    minus = this.ParseMinusOperator();
+                    this.MoveNext();
+                    minus = new MinusOperator(new GongShiValueExpression(new WordExpression("0")), this.ParseSimpleExpression());
                     expression = minus;
                     break;
                 //乘

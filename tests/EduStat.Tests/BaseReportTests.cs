@@ -115,6 +115,23 @@ namespace EduStat.Tests
         }
 
         [Fact]
+        public void CombinedSchoolWithSpendingRowsIsSplitAndBalanced()
+        {
+            _db.AddSchool("SP1", "1101", "30600", "23", "4121", "完中");
+            const string key = "POID, PDQDM, PXXDM, PLSGXDM, PXXLBDM, PSJLX";
+            _db.Exec("INSERT INTO T_JB2_1_2010 (" + key + ", PXSS_NCS, PXSS_NMS, PBCZL_WQZX_NCGZS, PBCZL_WQZX_NMGZS) VALUES ('SP1', '1101', '30600', '23', '4121', '00', 120, 120, 40, 40)");
+            _db.Exec("INSERT INTO T_JB2_3_2010 (" + key + ", PFL, PX1, PX2, PX3, PX4, PX5) VALUES ('SP1', '1101', '30600', '23', '4121', '00', '1', 1000, 1000, 1000, 600, 400)");
+            string[] tables = { "T_XX_2010", "T_JB2_1_2010", "T_JB2_2_2010", "T_JB2_3_2010", "T_JB2_4_2010" };
+            DataSet ds = new OleDataAcc(ConstString.p_sConn).GetDataSet(Array.ConvertAll(tables, t => "select * from " + t + " where POID = 'SP1'"), tables);
+            DataTable jb1 = ds.Tables[1], jb3 = ds.Tables[3];
+            jb1.PrimaryKey = new[] { jb1.Columns["POID"], jb1.Columns["PXXLBDM"], jb1.Columns["PSJLX"] };
+            jb3.PrimaryKey = new[] { jb3.Columns["POID"], jb3.Columns["PFL"], jb3.Columns["PXXLBDM"], jb3.Columns["PSJLX"] };
+            clsAutoSplit.SplitData(ds, BaseTabe.JB2, "1:0.8|1:0.6", "4121", "POID,PXXLBDM,PSJLX,PFL,PXSS_NCS,PXSS_NMS", "2010", false);
+            // the senior part's items 4 and 5 take 80/104 (461, 307) and its totals are rebuilt from them; the junior part takes the rest
+            Assert.Equal("768|232", jb3.Rows.Find(new object[] { "SP1", "1", "4131", "10" })["PX1"] + "|" + jb3.Rows.Find(new object[] { "SP1", "1", "4111", "10" })["PX1"]);
+        }
+
+        [Fact]
         public void RuralSeniorSchoolsGetTheirAveragesRecomputed()
         {
             _db.AddSchool("NC1", "1101", "30500", "23", "4122", "农村完中");

@@ -29,7 +29,7 @@ namespace EduStat.Tests
             AddRegion("DQ1101", "1101", "东城区");
             // field definitions: every report table of 2010, in the order clsJBExplain reads them
             string[] pupils = { "PXSS_NCS", "PXSS_NMS" }, spending = { "PSP_BGF", "PSP_QT" }, items = { "PX1", "PX2" };
-            foreach (string j in new[] { "J1_1", "J1_3", "J1_4", "J2_1", "J2_3", "J2_4", "J3_1", "J3_3", "J3_4", "J4", "J5", "JBBC1", "JBBC2" })
+            foreach (string j in new[] { "J1_1", "J1_3", "J1_4", "J2_1", "J3_1", "J4", "J5", "JBBC1", "JBBC2" })
             {
                 string[] cols = j.EndsWith("_1") ? pupils : j.EndsWith("_3") ? spending : items;
                 Field(j, "X1", cols[0]);
@@ -40,6 +40,9 @@ namespace EduStat.Tests
                 for (int i = 1; i <= 17; i++) Field(j, "X" + i, "PX" + i);
                 for (int i = 1; i <= 7; i++) Field(j, "F" + i, "PF" + i);
             }
+            // the spending tables' items, which the automatic split rebalances
+            foreach (string j in new[] { "J2_3", "J2_4", "J3_3", "J3_4" })
+                for (int i = 1; i <= (j == "J2_3" ? 38 : j == "J3_3" ? 37 : 12); i++) Field(j, "X" + i, "PX" + i);
             Field("JBBC3", "X1", "PQTPXJGCZBK");
 
             // Shandong (37) with two cities, whose final report rows the range calculations read

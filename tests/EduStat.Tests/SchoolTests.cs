@@ -132,5 +132,13 @@ namespace EduStat.Tests
             Assert.True(more.deleteSchool("2010", "", new[] { "M1" }));
             Assert.Null(clsEntityXX.Get_XXbyOID(2010, "M1"));
         }
+
+        [Fact]
+        public void DeleteSchoolFromModificationLibrary()
+        {
+            _db.Exec("INSERT INTO XG_T_XX_2010 (POID, PDQDM, PXXDM, PXXMC) VALUES ('M3', '33', '30003', '修改库学校'); INSERT INTO XG_T_JB2_1_2010 (POID) VALUES ('M3')");
+            Assert.True(new clsMoreData().deleteSchool("2010", "XG_", new[] { "M3" }));
+            Assert.Equal(0L, _db.Scalar("SELECT (SELECT COUNT(*) FROM XG_T_XX_2010 WHERE POID = 'M3') + (SELECT COUNT(*) FROM XG_T_JB2_1_2010 WHERE POID = 'M3')"));
+        }
     }
 }

@@ -81,6 +81,12 @@ namespace EduStat.Tests
         }
 
         [Fact]
+        public void FunctionsNumberedAboveNineAreFound()
+        {
+            Assert.Equal("{0} > 0", Squeeze(new clsJiaoYanGongShi().GetGongshiFarmatString("F(F12(T_JB1_1,PXSS_NCS,1)>0)")));
+        }
+
+        [Fact]
         public void SchoolsFailingAFormulaAreListed()
         {
             _db.Exec("DELETE FROM T_JB_JY_2010; DELETE FROM T_JB_JY_YSGS_2010");

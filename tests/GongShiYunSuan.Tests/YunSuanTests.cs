@@ -59,6 +59,12 @@ namespace GongShiYunSuan.Tests
         }
 
         [Fact]
+        public void LeadingMinusNegatesTheOperand()
+        {
+            Assert.Equal(-2m, YunSuan.TestYuanSuanDecimal("-5 + 3"));
+        }
+
+        [Fact]
         public void DataReadFallsBackToZero()
         {
             // an empty field reads "0", a row or a parameter beyond the data reads 0
