@@ -21,3 +21,11 @@ CREATE TABLE G_S_Diagnosis (DiagnosisCode TEXT, DiagnosisName TEXT, PhoneticCode
 CREATE TABLE LOG_System_Temp (LOGTYPE TEXT, LOGVALUE TEXT, MEMO TEXT, OperDate TEXT, HospitalID TEXT, StepCurrent INTEGER, StepLength INTEGER);
 CREATE TABLE Log_Info_Temp (PatientID TEXT, AdmissionID TEXT, VisitNo TEXT, Name TEXT, TableName TEXT, LogType TEXT, OldValue TEXT, NewValue TEXT,
   Memo TEXT, Operator TEXT, OperDate TEXT, ClientIP TEXT, HospitalID TEXT);
+CREATE TABLE Pat_Order (PatientID TEXT, AdmissionID INTEGER, OrderNo INTEGER, OrderSubNo INTEGER, RepeatFlag TEXT, OrderClass TEXT, OrderCode TEXT, Dosage REAL,
+  DosageUnit TEXT, Administration TEXT, Frequency TEXT, Schedule TEXT, FreqCounter INTEGER, FreqInterval INTEGER, FreqIntervalUnit TEXT, StartDate TEXT,
+  Duration INTEGER, DurationUnit TEXT, HospitalID TEXT);
+CREATE TABLE G_S_Administration (Administration TEXT, OrderPrnForm TEXT);
+CREATE TABLE Clinic_Item (ClinicClass TEXT, ClinicCode TEXT, ClinicName TEXT, HospitalID TEXT);
+CREATE TABLE Pat_In_Hospital (PatientID TEXT, AdmissionID INTEGER, RoomBedNo TEXT, HospitalID TEXT);
+CREATE TABLE Pat_Master_Info (PatientID TEXT, Name TEXT, Sex TEXT, Birthday TEXT, Nation TEXT, HospitalID TEXT);
+CREATE TABLE G_S_Nation (NationCode TEXT, NationName TEXT);

@@ -115,6 +115,17 @@ namespace CourseElect.Tests
         }
 
         [Fact]
+        public void LessonPagesSortByAddDate()
+        {
+            B_lesson l = new B_lesson();
+            l.addlesson(new T_lesson { lsName = "New", lsNum = "D2024", addDate = new DateTime(2024, 1, 1) });
+            l.addlesson(new T_lesson { lsName = "Old", lsNum = "D2023", addDate = new DateTime(2023, 12, 1) });
+            string nums = "";
+            foreach (DataRow row in l.GetLessionDataSet(100, 0).Tables[0].Rows) nums += row["lsNum"] + ",";
+            Assert.Matches("D2023,.*D2024,", nums);
+        }
+
+        [Fact]
         public void LessonOpenings()
         {
             B_lessonOpen o = new B_lessonOpen();

@@ -68,6 +68,28 @@ namespace Hospital.Tests
         }
 
         [Fact]
+        public void PrintTemplateLookupLeavesTheDatabaseWritable()
+        {
+            Db.Exec(db, "insert into printModel values ('病历','病历A','b.frx','医保','1','1')");
+            Assert.Equal("b.frx", PrintModel.GetPrtMPathByName("病历", "病历", "医保", "1"));
+            SystemLog.WriteSystemLog("提示", "after print", "", "6");
+            Assert.Equal(1L, Db.Scalar(db, "select count(*) from LOG_System_Temp where HospitalID='6'"));
+        }
+
+        [Fact]
+        public void PrintOrderCountsTheTimesGivenOnThePrintDay()
+        {
+            Db.Exec(db, "insert into G_S_Administration values ('口服','长期'); insert into Clinic_Item values ('A','M1','阿莫西林','5'); insert into G_S_Nation values ('01','汉族');"
+                + " insert into Pat_Master_Info values ('P5','张三','男','2000-12-31','01','5'); insert into Pat_In_Hospital values ('P5',1,'3-12','5')");
+            Db.Exec(db, "insert into Pat_Order (PatientID,AdmissionID,OrderNo,OrderSubNo,OrderClass,OrderCode,Administration,Schedule,FreqCounter,FreqInterval,FreqIntervalUnit,StartDate,Duration,DurationUnit,HospitalID) values"
+                + " ('P5',1,1,1,'A','M1','口服','08-12-16',NULL,NULL,NULL,'2024-05-01 09:00:00',NULL,NULL,'5'),('P5',1,2,1,'A','M1','口服','08-12-16',NULL,NULL,NULL,'2024-05-02 10:00:00',NULL,NULL,'5'),"
+                + " ('P5',1,3,1,'A','M1','口服','',1,8,'小时','2024-05-01 10:00:00',1,'日','5'),('P5',1,4,1,'A','M1','口服','08',NULL,NULL,NULL,'2024-04-20 08:00:00',3,'日','5')");
+            DataTable dt = PrintModel.GetPrintOrder("长期", "2024-05-02 15:30", "", "", "5", "1");
+            Assert.Equal(new[] { 3, 2, 1, 0 }, Array.ConvertAll(dt.Select(), r => Convert.ToInt32(r["TimeCount"])));
+            Assert.Equal(new object[] { "阿莫西林", "3-12", "汉族", DateTime.Now.Year - 2000L }, new[] { dt.Rows[0]["ClinicName"], dt.Rows[0]["RoomBedNo"], dt.Rows[0]["NationName"], dt.Rows[0]["Age"] });
+        }
+
+        [Fact]
         public void PrintSampleXmlIsFilledFromTheHospitalsConfiguration()
         {
             Db.Exec(db, "insert into G_B_obill_invoice_class values ('01','西药费','1'),('02','检查费','2')");

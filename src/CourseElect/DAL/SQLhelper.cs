@@ -1,6 +1,7 @@
 using System;
 using System.Configuration;
 using System.Data;
+using System.Globalization;
 using System.Reflection;
 using System.Text.RegularExpressions;
 using Mono.Data.Sqlite;
@@ -25,6 +26,10 @@ namespace DAL
             SqliteCommand cmd = conn.CreateCommand();
             // T-SQL allows "delete T where ..."; SQLite needs "delete from T"
             cmd.CommandText = Regex.Replace(sql, @"^\s*delete\s+(?!from\s)", "delete from ", RegexOptions.IgnoreCase);
+            // a date written as Convert.ToString(DateTime) is stored as 'yyyy-MM-dd HH:mm:ss', so that it sorts as a date
+            // (SQL Server's datetime columns parsed it)
+            cmd.CommandText = Regex.Replace(cmd.CommandText, "'(?:[^']|'')*'", m => DateTime.TryParseExact(m.Value.Trim('\''), "G", CultureInfo.CurrentCulture, DateTimeStyles.None, out DateTime date)
+                ? "'" + date.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture) + "'" : m.Value);
             cmd.CommandType = (CommandType)type;
             return cmd;
         }

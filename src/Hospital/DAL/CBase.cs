@@ -95,20 +95,11 @@ namespace DAL
         }
 
         /// <summary>
-        /// 执行查询，返回DataReader（关闭DataReader时关闭连接）
+        /// 执行查询，返回DataReader（读入DataTable后即关闭连接，未关闭的DataReader不锁数据库）
         /// </summary>
         public static IDataReader ExecuteReader(string sql)
         {
-            SqliteConnection conn = Open(null);
-            try
-            {
-                return Command(conn, sql).ExecuteReader(CommandBehavior.CloseConnection);
-            }
-            catch
-            {
-                conn.Close();
-                throw;
-            }
+            return myDataTable(sql).CreateDataReader();
         }
 
         /// <summary>

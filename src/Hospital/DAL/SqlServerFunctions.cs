@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using Mono.Data.Sqlite;
 
@@ -17,6 +18,7 @@ namespace DAL
             SqliteFunction.RegisterFunction(typeof(CharIndex));
             SqliteFunction.RegisterFunction(typeof(DateDiff));
             SqliteFunction.RegisterFunction(typeof(ConvertTo));
+            SqliteFunction.RegisterFunction(typeof(OrderTimes));
         }
 
         private static bool IsNullValue(object value)
@@ -69,15 +71,58 @@ namespace DAL
                 DateTime start = ToDate(args[1]), end = ToDate(args[2]);
                 switch (Convert.ToString(args[0]).ToLowerInvariant())
                 {
-                    case "yy":
+                    case "yy": case "yyyy": case "year":
                         return end.Year - start.Year;
-                    case "mm":
+                    case "mm": case "m": case "month":
                         return (end.Year - start.Year) * 12 + end.Month - start.Month;
-                    case "dd":
+                    case "dd": case "d": case "day":
                         return (int)(end.Date - start.Date).TotalDays;
                     default:
                         throw new ArgumentException("datediff: unsupported datepart " + args[0]);
                 }
+            }
+        }
+
+        /// <summary>
+        /// FGetOrderTimeNew(start, start, printDate, schedule, freqCounter, freqInterval, freqIntervalUnit, duration, durationUnit):
+        /// how many times an order is given on printDate's day, counting only times from start until start + duration
+        /// (when given): the times of day in schedule ('08-12-16', hours or HH:mm), or with no schedule freqCounter times
+        /// every freqInterval freqIntervalUnit from start on. The second argument repeats the start and is not used.
+        /// </summary>
+        [SqliteFunction(Name = "FGetOrderTimeNew", Arguments = 9, FuncType = FunctionType.Scalar)]
+        private class OrderTimes : SqliteFunction
+        {
+            public override object Invoke(object[] args)
+            {
+                if (IsNullValue(args[0]) || IsNullValue(args[2])) return DBNull.Value;
+                DateTime start = ToDate(args[0]), day = ToDate(args[2]).Date;
+                DateTime end = IsNullValue(args[7]) || Convert.ToDouble(args[7]) == 0 ? DateTime.MaxValue : Add(start, Convert.ToDouble(args[7]), args[8]);
+                List<DateTime> times = new List<DateTime>();
+                string schedule = Convert.ToString(args[3]).Trim();
+                if (schedule != "")
+                {
+                    foreach (string time in schedule.Split(new[] { '-', ',', ';', '/', ' ' }, StringSplitOptions.RemoveEmptyEntries))
+                        times.Add(day + (time.Contains(":") ? TimeSpan.Parse(time, CultureInfo.InvariantCulture) : TimeSpan.FromHours(int.Parse(time))));
+                }
+                else if (!IsNullValue(args[4]) && !IsNullValue(args[5]))
+                {
+                    long every = (Add(start, Convert.ToDouble(args[5]), args[6]) - start).Ticks / Convert.ToInt64(args[4]);
+                    for (DateTime time = start.AddTicks(Math.Max(0, ((day - start).Ticks + every - 1) / every) * every); time < day.AddDays(1); time = time.AddTicks(every))
+                        times.Add(time);
+                }
+                return times.FindAll(time => time >= start && time < end).Count;
+            }
+
+            /// <summary>date + n units: 分/minute, 时/hour, 周/week, 月/month, 年/year, else days (日/天/day)</summary>
+            private static DateTime Add(DateTime date, double n, object unit)
+            {
+                string u = Convert.ToString(unit).ToLowerInvariant();
+                if (u.Contains("分") || u.StartsWith("mi")) return date.AddMinutes(n);
+                if (u.Contains("时") || u.StartsWith("h")) return date.AddHours(n);
+                if (u.Contains("周") || u.StartsWith("w")) return date.AddDays(7 * n);
+                if (u.Contains("月") || u.StartsWith("mo")) return date.AddMonths((int)n);
+                if (u.Contains("年") || u.StartsWith("y")) return date.AddYears((int)n);
+                return date.AddDays(n);
             }
         }
 

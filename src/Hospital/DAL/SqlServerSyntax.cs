@@ -6,7 +6,7 @@ namespace DAL
 {
     /// <summary>
     /// Turns the SQL Server (T-SQL) forms that the HIS SQL is written in into SQLite's:
-    /// 'alias'=expr, + between strings, select top n, (nolock), isnull(a,b), datediff(dd,...), convert(varchar(n),...),
+    /// 'alias'=expr, + between strings, select top n, (nolock), isnull(a,b), dbo.f(...), datediff(dd,...), convert(varchar(n),...),
     /// and (select x ... for xml path('')). Everything else passes unchanged.
     /// </summary>
     internal static class SqlServerSyntax
@@ -30,6 +30,10 @@ namespace DAL
                 else if (w == "isnull" && Is(t, n, "("))
                 {
                     t[i] = "ifnull";
+                }
+                else if (w.StartsWith("dbo.") && Is(t, n, "("))
+                {
+                    t[i] = t[i].Substring(4);
                 }
                 else if (w == "datediff" && Is(t, n, "("))
                 {
