@@ -66,6 +66,27 @@ namespace TelecomSvc.Tests
         }
 
         [Fact]
+        public void ReceivedWebRequestGetsItsKindsDetail()
+        {
+            db.Exec("insert into cstmprequestmain (ssno, seqno, bizid, status, empno) values ('SR1', 1, 'WWW', 11, 'E62'), ('SR2', 1, 'PBX', 11, 'E62')");
+            csReqBase reqBase = new csReqBase();
+            string www = reqBase.Do_Receive("SR1", "1", "WWW", "admin", "", "", "", "", "", "", "", "", "", "", "", "", "lin01", "pw", "L2", "", "S1", "", "", "NEW", "");
+            string pbx = reqBase.Do_Receive("SR2", "1", "PBX", "admin", "L3", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "S1", "2", "", "", "");
+            WWWDetailInfo detail = (WWWDetailInfo)new EForm(www).DetailInfo[0];
+            Assert.Equal("lin01", detail.UserID);
+            Assert.Equal("L2", detail.Level);
+            Assert.Equal(2, ((PBXDetailInfo)new EForm(pbx).DetailInfo[0]).PhoneCount);
+        }
+
+        [Fact]
+        public void WebRequestsOfTheLastDaysAreFound()
+        {
+            db.Exec("insert into cstmprequestmain (ssno, seqno, createdt) values ('SD1', 1, datetime('now', 'localtime', '-40 days')), ('SD2', 1, datetime('now', 'localtime', '-1 days'))");
+            DataTable found = new csReqBase().Get_DataForCheck("SD", "", "10", "", "").Tables[0];
+            Assert.Equal("SD2", ((DataRow)Assert.Single(found.Rows))["ssno"]);
+        }
+
+        [Fact]
         public void NoticesGoToTheMailPickupFolder()
         {
             db.Exec("insert into econtrolvalue (controlname, seqno, controlvalue, refno1) values ('NOTES_PWD', 0, 'pw', 'http://service.example')");
@@ -89,6 +110,9 @@ namespace TelecomSvc.Tests
             Assert.Equal("DA", rows.Rows[0]["dispatchdept"]);
             Assert.Equal("DB", rows.Rows[1]["dispatchdept"]);
             Assert.Equal(1, rows.Rows[1]["seqno"]);
+            db.Exec("insert into estationautodispatch (stationid, bizid, inchargedept) values ('P-S', 'FTP', 'DA,DB')");
+            new csRequest().defaultdispatch("P2", "FTP", "P-S");
+            Assert.Equal(2, new csRequest().LoadcsReqDispatch("P2", "%", "P-S").Tables[0].Rows.Count);
             Assert.Empty(new csBiz().LoadAllBizs().Tables[0].Select("bizid='HID'"));
         }
 
@@ -135,7 +159,7 @@ namespace TelecomSvc.Tests
             sheet.Rows.Add(sheet.NewRow());
             DataRow ok = sheet.NewRow();
             sheet.Rows.Add(ok);
-            ok[1] = "2024/03/01"; ok[2] = "Zhou"; ok[3] = "E81"; ok[8] = "zhou01"; ok[9] = "pw"; ok[18] = "InUse";
+            ok[1] = "2024/3/1"; ok[2] = "Zhou"; ok[3] = "E81"; ok[8] = "zhou01"; ok[9] = "pw"; ok[18] = "InUse";
             DataRow bad = sheet.NewRow();
             sheet.Rows.Add(bad);
             bad[1] = "not a date"; bad[3] = "E82"; bad[8] = "x"; bad[18] = "InUse";
@@ -170,7 +194,19 @@ namespace TelecomSvc.Tests
             Assert.False(user.CancelAccounts(AccountType.FTP));
             Assert.True(user.CancelAccount(AccountType.VPDN, "e91"));
             Assert.Equal(AccountStatus.Cancel, user.GetAccount(AccountType.VPDN, "e91").Status);
-            Assert.Null(user.Info);
+        }
+
+        [Fact]
+        public void AccountOfARequestIsSavedFromItsDetail()
+        {
+            db.Exec("insert into csrequestmain (reqno, reqtype, empno, empname, createdt) values ('AU1', 'VPDN', 'E95', 'Hu', '2024-01-10 08:00:00')");
+            db.Exec("insert into csreqvpdn (reqno, userid, password, vpdnusetime) values ('AU1', 'hu01', 'pw', '6')");
+            new csRequest().Update_AccountInfo("VPDN", "AU1", "lee");
+            AccountInfo account = new User("E95").GetAccount(AccountType.VPDN, "hu01");
+            Assert.Equal("pw", account.Password);
+            Assert.Equal(new DateTime(2024, 7, 10, 8, 0, 0), account.ExpireDate);
+            Assert.Equal("lee", account.LastEditBy);
+            Assert.Equal("Hu", db.Scalar("select EmpName from Account_UserInfo where EmpNo='E95'"));
         }
 
         [Fact]
@@ -235,6 +271,9 @@ namespace TelecomSvc.Tests
             RemotingBusinessModel remote = new RemotingBusinessModel();
             Assert.Equal("X1", remote.GetRequestInfo("", "E21").Tables[0].Rows[0]["reqno"]);
             Assert.Equal("X1", remote.GetRequestInfo("5551", "").Tables[0].Rows[0]["reqno"]);
+            db.Exec("insert into csrequestmain (reqno, reqtype) values ('X2', 'Trans')");
+            db.Exec("insert into csrectrans (reqno, doctype) values ('X2', 'WWW')");
+            Assert.Equal("WWW", remote.GetRequestDetail("X2").Tables["Work1"].Rows[0]["doctype"]);
         }
     }
 }

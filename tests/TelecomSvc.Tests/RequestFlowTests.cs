@@ -95,6 +95,14 @@ namespace TelecomSvc.Tests
             Assert.Equal("too expensive", new SignNode(req.ReqNo, 1).SignRemark);
             Assert.Equal(SignNode.ESignAction.Refused, new SignNode(req.ReqNo, 1).SignAction);
             Assert.False(new EForm(req.ReqNo).SignFlow.IsAllCompleted);
+            // the next round: kim appends admin after him, and the request goes on to admin
+            node.Signer = "kim";
+            admin.Append(node, new EForm(req.ReqNo));
+            admin.CompleteAssign(new EForm(req.ReqNo), "S1");
+            node.Signer = "admin";
+            new Operator("kim").Append(node, new EForm(req.ReqNo));
+            new Operator("kim").Append("admin decides", new EForm(req.ReqNo));
+            Assert.Equal("admin", new BasicInfo(req.ReqNo).Signer);
         }
 
         [Fact]
@@ -189,6 +197,14 @@ namespace TelecomSvc.Tests
             Assert.Equal("w1", new WLANDetailInfo("R1").UserID);
             Assert.Equal("NEW", new SMSDetailInfo("R1").Operation);
             Assert.Throws<Exception>(() => new WWWDetailInfo("R1"));
+        }
+
+        [Fact]
+        public void RequestsOfKindsWithoutDetailOpenPastReceived()
+        {
+            db.Exec("insert into csrequestmain (reqno, reqtype, status) values ('K1', 'EmailWWW', 19), ('K2', 'Receive', 19), ('K3', 'Task', 19)");
+            foreach (string reqNo in new[] { "K1", "K2", "K3" })
+                Assert.Null(new EForm(reqNo).DetailInfo);
         }
 
         [Fact]

@@ -115,7 +115,7 @@ namespace BLL.CS
 			if (null != dstTemp)
 			{
 				// Assumes the primary-key load returns at least one table.
-				dtTableBasic = dstTemp.Tables[0];
+				dtTableBasic.Merge(dstTemp.Tables[0]);
 
 				dstReturns.Tables.Add(dtTableBasic);
                                 						
@@ -134,7 +134,7 @@ namespace BLL.CS
 					case "ConCall":
 						dstTemp = new csRequest().LoadcsReqConCall(f_strReqno);
 						break;
-					case "EMail":
+					case "Email":
 						objParam.Add("@trantype","ONE");
 						objParam.Add("@reqno",f_strReqno);
 						
@@ -216,11 +216,11 @@ namespace BLL.CS
 				// Reset before the Work section adds its own parameters.
 				objParam.Clear();
 
-				// For an unmatched type dstTemp still holds the basic set, whose first table is
-				// already in dstReturns, so Add would throw.
+				// For an unmatched type dstTemp still holds the basic set, so Sort gets a copy of
+				// Basic.
 				if (null != dstTemp)
 				{
-					dtTableSort = dstTemp.Tables[0];
+					dtTableSort.Merge(dstTemp.Tables[0]);
 
 					dstReturns.Tables.Add(dtTableSort);
                 								
@@ -229,7 +229,7 @@ namespace BLL.CS
 				// dstSortChild.
 				if (null != dstSortChild && dstSortChild.Tables.Count > 0)
 				{
-					dtTableSortChild = dstSortChild.Tables[0];
+					dtTableSortChild.Merge(dstSortChild.Tables[0]);
 
 					dstReturns.Tables.Add(dtTableSortChild);
                                
@@ -240,7 +240,7 @@ namespace BLL.CS
 
 				if (null != dstTemp)
 				{
-					dtTableDispatch = dstTemp.Tables[0];
+					dtTableDispatch.Merge(dstTemp.Tables[0]);
 
 					dstReturns.Tables.Add(dtTableDispatch);
                                
@@ -260,7 +260,7 @@ namespace BLL.CS
 
 						if (null != dstTemp)
 						{
-							dtTableWork1 = dstTemp.Tables[0];
+							dtTableWork1.Merge(dstTemp.Tables[0]);
 
 							dstReturns.Tables.Add(dtTableWork1);
 							
@@ -275,7 +275,7 @@ namespace BLL.CS
 
 						if (null != dstTemp)
 						{
-							dtTableWork2 = dstTemp.Tables[0];
+							dtTableWork2.Merge(dstTemp.Tables[0]);
 
 							dstReturns.Tables.Add(dtTableWork2);
 							
@@ -291,7 +291,7 @@ namespace BLL.CS
 
 						if (null != dstTemp)
 						{
-							dtTableWork3 = dstTemp.Tables[0];
+							dtTableWork3.Merge(dstTemp.Tables[0]);
 
 							dstReturns.Tables.Add(dtTableWork3);
 							
@@ -306,7 +306,7 @@ namespace BLL.CS
 
 						if (null != dstTemp)
 						{
-							dtTableWork4 = dstTemp.Tables[0];
+							dtTableWork4.Merge(dstTemp.Tables[0]);
 
 							dstReturns.Tables.Add(dtTableWork4);
 							
@@ -324,7 +324,7 @@ namespace BLL.CS
 
 						if (null != dstTemp)
 						{
-							dtTableWork5 = dstTemp.Tables[0];
+							dtTableWork5.Merge(dstTemp.Tables[0]);
 
 							dstReturns.Tables.Add(dtTableWork5);
 							
@@ -336,13 +336,13 @@ namespace BLL.CS
 
 						if (null != dstTemp)
 						{
-							dtTableWork1 = dstTemp.Tables[0];
+							dtTableWork1.Merge(dstTemp.Tables[0]);
 
 							dstReturns.Tables.Add(dtTableWork1);
 							
 						}
 						break;
-					case "EMail":
+					case "Email":
 						objParam.Add("@trantype","ONE");
 						objParam.Add("@reqno",f_strReqno);
 
@@ -350,7 +350,7 @@ namespace BLL.CS
 
 						if (null != dstTemp)
 						{
-							dtTableWork1 = dstTemp.Tables[0];
+							dtTableWork1.Merge(dstTemp.Tables[0]);
 
 							dstReturns.Tables.Add(dtTableWork1);
 							
@@ -364,7 +364,7 @@ namespace BLL.CS
 
 						if (null != dstTemp)
 						{
-							dtTableWork1 = dstTemp.Tables[0];
+							dtTableWork1.Merge(dstTemp.Tables[0]);
 
 							dstReturns.Tables.Add(dtTableWork1);
 							
@@ -378,7 +378,7 @@ namespace BLL.CS
 
 						if (null != dstTemp)
 						{
-							dtTableWork1 = dstTemp.Tables[0];
+							dtTableWork1.Merge(dstTemp.Tables[0]);
 
 							dstReturns.Tables.Add(dtTableWork1);
 							
@@ -395,7 +395,7 @@ namespace BLL.CS
 
 						if (null != dstTemp)
 						{
-							dtTableWork1 = dstTemp.Tables[0];
+							dtTableWork1.Merge(dstTemp.Tables[0]);
 
 							dstReturns.Tables.Add(dtTableWork1);
 							
@@ -410,7 +410,7 @@ namespace BLL.CS
 
 						if (null != dstTemp)
 						{
-							dtTableWork2 = dstTemp.Tables[0];
+							dtTableWork2.Merge(dstTemp.Tables[0]);
 
 							dstReturns.Tables.Add(dtTableWork2);
 							
@@ -425,7 +425,7 @@ namespace BLL.CS
 
 						if (null != dstTemp)
 						{
-							dtTableWork1 = dstTemp.Tables[0];
+							dtTableWork1.Merge(dstTemp.Tables[0]);
 
 							dstReturns.Tables.Add(dtTableWork1);
 							
@@ -445,7 +445,7 @@ namespace BLL.CS
 
 						if (null != dstTemp)
 						{
-							dtTableWork1 = dstTemp.Tables[0];
+							dtTableWork1.Merge(dstTemp.Tables[0]);
 
 							dstReturns.Tables.Add(dtTableWork1);
 							
@@ -453,7 +453,7 @@ namespace BLL.CS
 
 						if (null != dstTemp4)
 						{
-							dtTableWork2 = dstTemp4.Tables[0];
+							dtTableWork2.Merge(dstTemp4.Tables[0]);
 
 							dstReturns.Tables.Add(dtTableWork2);
 							
@@ -468,7 +468,7 @@ namespace BLL.CS
 
 						if (null != dstTemp)
 						{
-							dtTableWork1 = dstTemp.Tables[0];
+							dtTableWork1.Merge(dstTemp.Tables[0]);
 
 							dstReturns.Tables.Add(dtTableWork1);
 							
@@ -483,7 +483,7 @@ namespace BLL.CS
 
 						if (null != dstTemp)
 						{
-							dtTableWork1 = dstTemp.Tables[0];
+							dtTableWork1.Merge(dstTemp.Tables[0]);
 
 							dstReturns.Tables.Add(dtTableWork1);
 							
@@ -502,7 +502,7 @@ namespace BLL.CS
 
 				if (null != dstTemp)
 				{
-					dtTableLog = dstTemp.Tables[0];
+					dtTableLog.Merge(dstTemp.Tables[0]);
 
 					dstReturns.Tables.Add(dtTableLog);
                                

@@ -801,7 +801,7 @@ namespace BLL.CS
                         parameter.Add("@times", times);
                         parameter.Add("@status", "2");
                         parameter.Add("@dispatchdept", ds_bizdept.Tables[0].Rows[0]["inchargedept"].ToString());
-                        p_colParam.Add("@stationid", stationid);
+                        parameter.Add("@stationid", stationid);
                         new csRequest().Save("csreqdispatchsave_sp", parameter);
                         parameter.Clear();
                     }
@@ -817,7 +817,7 @@ namespace BLL.CS
                             parameter.Add("@times", times);
                             parameter.Add("@status", "2");
                             parameter.Add("@dispatchdept", empt[i]);
-                            p_colParam.Add("@stationid", stationid);
+                            parameter.Add("@stationid", stationid);
                             new csRequest().Save("csreqdispatchsave_sp", parameter);
                             parameter.Clear();
                             seqno++;

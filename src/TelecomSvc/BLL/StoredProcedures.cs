@@ -55,7 +55,7 @@ namespace BLL
             { "csTmpReqBasicSel_sp|SSNO", "select * from cstmprequestmain where ssno=@ssno order by seqno" },
             { "csTmpReqBasicSel_sp|ID", "select * from cstmprequestmain where ssno=@ssno order by seqno" },
             { "csTmpReqBasicSel_sp|SEARCH", "select * from cstmprequestmain where ifnull(ssno, '') like ifnull(@ssno, '') || '%' and ifnull(bizid, '') like ifnull(@reqtype, '') || '%' and ifnull(empno, '') like ifnull(@empno, '') || '%' " +
-                "and (ifnull(@status, '') = '' or status = @status) and (ifnull(@datediff, '') = '' or julianday('now', 'localtime') - julianday(createdt) <= @datediff) order by ssno, seqno" },
+                "and (ifnull(@status, '') = '' or status = @status) and (ifnull(@datediff, '') = '' or julianday('now', 'localtime') - julianday(createdt) <= cast(@datediff as real)) order by ssno, seqno" },
             { "csTmpReqBasicSel_sp|STATUSSEARCH", "select t.*, m.status as reqstatus from cstmprequestmain t left join csrequestmain m on m.reqno=t.reqno where (t.ssno=@ssno or t.reqno=@reqno) and ifnull(t.bizid, '') like ifnull(@reqtype, '') || '%' order by t.ssno, t.seqno" },
             { "cstmpreqtranssel_sp|ALL", "select count(*) as Total from cstmprequestmain where status=11 and @docount=1; select * from cstmprequestmain where status=11 and ifnull(@docount, 0)<>1 order by ssno, seqno" },
             { "cstmpreqcommnetsel_sp|SEARCH", "select * from cstmpreqcommnet where ssno=@ssno order by seqno" },
@@ -63,7 +63,16 @@ namespace BLL
             { "csreqsmstemplatesel_sp|SEARCH", "select * from csreqsmstemplate where ssno=@ssno" },
             { "csReqReceiveSave_sp|RECEIVE", "insert into csrequestmain (reqno, reqtype, ssno, dreceive, empno, empname, area, factory, bu, reqdept, location, phone, email, mobilephone, feecode, status, createby, createdt, lasteditby, lasteditdt, approveby, stationidfrom, stationiddispatch) " +
                 "select @reqno, bizid, ssno, 1, empno, empname, area, factory, bu, reqdept, location, phone, email, mobilephone, feecode, @status, @lasteditby, " + Now + ", @lasteditby, " + Now + ", @approveby, stationid, ifnull(@stationiddispatchlst, stationiddispatch) from cstmprequestmain where ssno=@ssno and seqno=@seqno; " +
-                "update cstmprequestmain set reqno=@reqno, status=12, lasteditby=@lasteditby, lasteditdt=" + Now + " where ssno=@ssno and seqno=@seqno" },
+                "update cstmprequestmain set reqno=@reqno, status=12, lasteditby=@lasteditby, lasteditdt=" + Now + " where ssno=@ssno and seqno=@seqno; " +
+                // the kind's detail row, from the values sent for it
+                "insert into csreqwww (reqno, userid, password, reqlevel, status, remark, lasteditby, lasteditdt) select @reqno, @wwwuserid, @wwwpwd, @wwwlevel, @reqcategory, @reqnote, @lasteditby, " + Now + " where upper(@bizid)='WWW'; " +
+                "insert into csreqpbx (reqno, reqlevel, fee, reqnote, phonecount, lasteditby, lasteditdt) select @reqno, @pbxlevel, @pbxmoney, @pbxremark, ifnull(@phonecount, 0), @lasteditby, " + Now + " where upper(@bizid)='PBX'; " +
+                "insert into csreqvoip (reqno, category, reqtype, userid, fee, lasteditby, lasteditdt) select @reqno, ifnull(@voipcategory, ''), '', @voipuserid, @voipfee, @lasteditby, " + Now + " where upper(@bizid)='VOIP'; " +
+                "insert into csreqvconf (reqno, meetdate, lasteditby, lasteditdt) select @reqno, @vconfmeetdate, @lasteditby, " + Now + " where upper(@bizid)='VCONF'; " +
+                "insert into csreqemail (reqno, account1, account2, lasteditby, lasteditdt) select @reqno, @internetid, @notesid, @lasteditby, " + Now + " where upper(@bizid)='EMAIL'; " +
+                "insert into csreqvpdn (reqno, lasteditby, lasteditdt) select @reqno, @lasteditby, " + Now + " where upper(@bizid)='VPDN'; " +
+                "insert into csreqftp (reqno, lasteditby, lasteditdt) select @reqno, @lasteditby, " + Now + " where upper(@bizid)='FTP'; " +
+                "insert into csreqsms (reqno, lasteditby, lasteditdt) select @reqno, @lasteditby, " + Now + " where upper(@bizid)='SMS'" },
             { "sp_transfer_tmpdata|TRANSFER", "insert into csreqcommnet (reqno, seqno, reqcategory, reqitem, description, unit, qty, lasteditby, lasteditdt) select t.reqno, c.seqno, c.reqcategory, c.reqitem, c.description, c.unit, ifnull(c.qty, 0), t.lasteditby, " + Now + " " +
                 "from cstmpreqcommnet c join cstmprequestmain t on t.ssno=c.ssno where c.ssno=@ssno and upper(@reqtype)='COMMNET' and t.reqno is not null" },
             { "sp_transfer_tmpdata|GETRETURNID", "update cstmprequestmain set bgid=@bgid where ssno=@ssno" },
@@ -126,6 +135,7 @@ namespace BLL
                 "insert into csrectrans (reqno, doctype, docstatus, isfinishser, serperson, sertime, isfinishpro, properson, protime, lasteditby, lasteditdt) select @reqno, @doctype, @docstatus, @isfinishser, @serperson, @sertime, @isfinishpro, @properson, @protime, @lasteditby, " + Now + " where changes()=0" },
             { "csrectranssave_sp|EDITPRO", "update csrectrans set docstatus=@docstatus, isfinishpro=@isfinishpro, properson=@properson, protime=@protime, lasteditby=@lasteditby, lasteditdt=" + Now + " where reqno=@reqno and doctype=@doctype; " +
                 "insert into csrectrans (reqno, doctype, docstatus, isfinishpro, properson, protime, lasteditby, lasteditdt) select @reqno, @doctype, @docstatus, @isfinishpro, @properson, @protime, @lasteditby, " + Now + " where changes()=0" },
+            { "csrectranssel_sp|ONE", "select * from csrectrans where reqno=@reqno and doctype like @doctype" },
             { "csrectranssave_sp|EDITPRO2", "update csrectrans set docstatus=@docstatus, isfinishpro=@isfinishpro, properson=@properson, protime=@protime, lasteditby=@lasteditby, lasteditdt=" + Now + " where reqno=@reqno and doctype=@doctype" },
             // sign-off
             { "SignNodesSel_sp|ONE", "select * from signnodes where reqno=@reqno and seqno=@seqno" },
@@ -158,6 +168,10 @@ namespace BLL
             { "csreqsmssel_sp", "select * from csreqsms where reqno=@reqno" },
             { "csreqshortnosel_sp|ONE", "select * from csreqshortno where reqno=@reqno and mobilephone=@mobilephone" },
             { "csreqshortnosel_sp|BYREQNO", "select * from csreqshortno where reqno=@reqno order by mobilephone" },
+            // EmailWWW, Receive and Task requests are received into no detail table and have no detail class: no rows
+            { "csreqEmailWWWsel_sp", "select null as reqno where 0" },
+            { "csreqReceivesel_sp", "select null as reqno where 0" },
+            { "csreqTasksel_sp", "select null as reqno where 0" },
             // service kinds, categories and e-sheets
             { "csbizdeftsel_sp|ONE", "select * from csbizdeft where bizid=@bizid" },
             { "csbizcategorysel_sp|CATEGORYNAMESEL", "select categoryid, categoryname from csbizcategory where bizid=@bizid and (@lngver is null or lngver=@lngver) order by sortno" },
@@ -226,7 +240,13 @@ namespace BLL
                 "update Account_Detail set EmpNo=@empno, ReqNo=@reqno, Password=@password, Status='InUse', StartDate=@startdate, ExpireDate=@expiredate, Remark=@accounremark, LastEditBy=@lasteditby, LastEditDt=" + Now + " where AccountId=@accountid and AccountType=@accounttype collate nocase; " +
                 "insert into Account_Detail (AccountId, AccountType, EmpNo, ReqNo, Password, Status, StartDate, ExpireDate, Remark, CreateDt, CreateBy, LastEditDt, LastEditBy) " +
                 "select @accountid, @accounttype, @empno, @reqno, @password, 'InUse', @startdate, @expiredate, @accounremark, " + Now + ", @createby, " + Now + ", @lasteditby where changes()=0" },
-            { "AccountManagementProcess_sp|CancelAccount", "update Account_Detail set Status='Cancel', LastEditBy=@lasteditby, LastEditDt=" + Now + " where AccountId=@accountid and AccountType=@accounttype collate nocase" },
+            { "account_update_sp", "insert or ignore into Account_UserInfo (EmpNo, CreateBy, createdt) select EmpNo, @lasteditby, " + Now + " from " + RequestAccount + " a; " +
+                "update Account_UserInfo set EmpName=a.EmpName, Area=a.Area, Factory=a.Factory, BG=a.Bu, Bu=a.Bu, Department=a.Department, FeeCode=a.FeeCode, BUCode='', Duty=a.Duty, longevity=a.longevity, " +
+                "Email=a.Email, Ext=a.Ext, MobilePhone=a.MobilePhone, Remark=a.UserRemark, LastEditBy=@lasteditby, LastEditDt=" + Now + " from " + RequestAccount + " a where Account_UserInfo.EmpNo=a.EmpNo; " +
+                "update Account_Detail set EmpNo=a.EmpNo, ReqNo=@reqno, Password=a.Password, Status='InUse', StartDate=a.StartDate, ExpireDate=a.ExpireDate, Remark=a.Remark, LastEditBy=@lasteditby, LastEditDt=" + Now +
+                " from " + RequestAccount + " a where Account_Detail.AccountId=a.AccountId and Account_Detail.AccountType=@reqtype collate nocase; " +
+                "insert into Account_Detail (AccountId, AccountType, EmpNo, ReqNo, Password, Status, StartDate, ExpireDate, Remark, CreateDt, CreateBy, LastEditDt, LastEditBy) " +
+                "select AccountId, @reqtype, EmpNo, @reqno, Password, 'InUse', StartDate, ExpireDate, Remark, " + Now + ", @lasteditby, " + Now + ", @lasteditby from " + RequestAccount + " a where changes()=0" },
             { "account_basicinfosel_sp|SelAccountSingly", "select * from Account_Detail where EmpNo=@empno order by AccountType, AccountId" },
             { "Account_logSave_sp|NEW", "insert into Account_Log (AccountID, seqno, accounttype, logaction, logdetail, logby, logdt) values (@accountid, @seqno, @accounttype, @logaction, @logdetail, @logby, " + Now + ")" },
         };
@@ -237,13 +257,33 @@ namespace BLL
             "update Account_UserInfo set EmpName=@empname, Area=@area, Factory=@factory, BG=@bg, Bu=@bu, Department=@department, FeeCode=@feecode, BUCode=@bucode, Duty=@duty, " +
             "longevity=@longevity, Email=@email, Ext=@ext, MobilePhone=@mobilephone, Remark=@remark, LastEditBy=@lasteditby, LastEditDt=" + Now + " where EmpNo=@empno; ";
 
+        /// <summary>
+        /// The account that request @reqno of kind @reqtype gives, as BasicInfo.NeedAccountAction takes it from the kind's detail
+        /// (the employee number when it names none, as EForm.RecordNewAccount does), with the requester's fields that RecordNewAccount sends.
+        /// </summary>
+        private const string RequestAccount = "(select m.empno as EmpNo, m.empname as EmpName, m.area as Area, m.factory as Factory, m.bu as Bu, m.reqdept as Department, m.feecode as FeeCode, " +
+            "m.jobgrade as Duty, m.entitle as longevity, m.email as Email, m.phone as Ext, m.mobilephone as MobilePhone, m.note as UserRemark, ifnull(nullif(trim(d.id), ''), m.empno) as AccountId, " +
+            "d.pw as Password, d.remark as Remark, case when d.months is not null then m.createdt end as StartDate, datetime(m.createdt, '+' || d.months || ' months') as ExpireDate from csrequestmain m join (" +
+            "select reqno, userid as id, password as pw, remark, null as months from csreqwww where upper(@reqtype)='WWW' " +
+            "union all select reqno, replace(account1, '@corpmail.example', ''), '', reqnote, null from csreqemail where upper(@reqtype)='EMAIL' " +
+            "union all select reqno, userid, password, reqnote, ifnull(vpdnusetime, '') from csreqvpdn where upper(@reqtype)='VPDN' " +
+            "union all select reqno, userid, password, reqnote, null from csreqftp where upper(@reqtype)='FTP' and upper(reqcategory)='NEW' " +
+            "union all select reqno, userid, '', reqnote, null from csreqpbx where upper(@reqtype)='PBX' and upper(category)='BIZC-001' " +
+            "union all select reqno, userid, password, reqnote, null from csreqvoip where upper(@reqtype)='VOIP' and upper(reqtype)='NEW' " +
+            "union all select reqno, smsaccount, smspwd, reqnote, null from csreqsms where upper(@reqtype)='SMS' and upper(reqcategory)='NEW') d on d.reqno=m.reqno where m.reqno=@reqno limit 1)";
+
+        /// <summary>The apply date as the import reads it (y/M/d or y-M-d, with or without leading zeros), written yyyy-MM-dd.</summary>
+        private const string ApplyDate = "case when ifnull(@applydate, '') = '' then null else printf('%04d-%02d-%02d', " + Dashed + ", substr(" + Dashed + ", instr(" + Dashed + ", '-') + 1), " +
+            "substr(" + Dashed + ", instr(" + Dashed + ", '-') + instr(substr(" + Dashed + ", instr(" + Dashed + ", '-') + 1), '-') + 1)) end";
+        private const string Dashed = "replace(@applydate, '/', '-')";
+
         /// <summary>The imported account (of type @trantype), added or brought up to date; the apply date starts it.</summary>
         private static string DetailSave(string accountId, string password)
         {
-            return "update Account_Detail set EmpNo=@empno, Password=" + password + ", Status=@status, StartDate=nullif(replace(@applydate, '/', '-'), ''), Remark=@remark, LastEditBy=@lasteditby, LastEditDt=" + Now +
+            return "update Account_Detail set EmpNo=@empno, Password=" + password + ", Status=@status, StartDate=" + ApplyDate + ", Remark=@remark, LastEditBy=@lasteditby, LastEditDt=" + Now +
                 " where AccountId=" + accountId + " and AccountType=@trantype collate nocase; " +
                 "insert into Account_Detail (AccountId, AccountType, EmpNo, ReqNo, Password, Status, StartDate, Remark, CreateDt, CreateBy, LastEditDt, LastEditBy) " +
-                "select " + accountId + ", @trantype, @empno, '', " + password + ", @status, nullif(replace(@applydate, '/', '-'), ''), @remark, " + Now + ", @createby, " + Now + ", @lasteditby where changes()=0";
+                "select " + accountId + ", @trantype, @empno, '', " + password + ", @status, " + ApplyDate + ", @remark, " + Now + ", @createby, " + Now + ", @lasteditby where changes()=0";
         }
 
         /// <summary>

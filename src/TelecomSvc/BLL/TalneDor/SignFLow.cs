@@ -116,6 +116,12 @@ namespace BLL.TalneDor
         public void Append(string SignRemark, string OperatorID)
         {
             SaveAction(CurrentNodeOf(OperatorID), SignNode.ESignAction.Appended, SignRemark, null, OperatorID);
+            if (CurrentNode != null)
+            {
+                BasicInfo basicInfo = new BasicInfo(_ReqNo);
+                basicInfo.Signer = CurrentNode.Signer;
+                basicInfo.Update(OperatorID);
+            }
         }
 
         /// <summary>Adds a node to sign after the present ones.</summary>
