@@ -1365,7 +1365,7 @@ CREATE VIEW ViewSaleHistoryOrder AS
     SELECT o.Guid, o.Code, o.BrowserLanguage, o.CreateIP, o.Email, o.GameServerCode, o.OrderRate, o.PhoneOne, o.SaleTotalPrice, o.SaleTotalValue,
         (SELECT SUM(p.Price) FROM PaymentPaypal p WHERE p.GuidOrder = o.Guid) AS Price
     FROM SaleOrderInfo o;
-CREATE VIEW ViewStockOrderInfo AS SELECT * FROM StockOrderInfo;
+CREATE VIEW ViewStockOrderInfo AS SELECT o.*, i.Comments FROM StockOrderInfo o LEFT JOIN UserWebInfo i ON i.GuidUser = o.GuidUser;
 CREATE TABLE WOWAccountInfo (
     Guid UNIQUEIDENTIFIER PRIMARY KEY
 );
@@ -1401,7 +1401,6 @@ CREATE TABLE WebSiteFeedback (
     FeedbackUsername NVARCHAR(200),
     Guid UNIQUEIDENTIFIER PRIMARY KEY,
     GuidUserWeb UNIQUEIDENTIFIER,
-    Username NVARCHAR(200),
     WebSiteMark NVARCHAR(200),
     WebUserName NVARCHAR(200)
 );

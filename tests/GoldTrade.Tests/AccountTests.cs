@@ -210,6 +210,17 @@ namespace GoldTrade.Tests
         }
 
         [Fact]
+        public void SaleOrderAddedWithoutAPhoneIsEdited()
+        {
+            Entity.Account account = NewAccount("SALE-3", "SAL-03");
+            BLL.Account.Account.Add(account, User);
+            AccountSaleOrder order = SaleOrder.OrderInfoSelect(SellOrder(account, "AS-SALE-3").Guid);
+            order.Phone = "555-0101";
+            Assert.True(SaleOrder.Edit(order, User));
+            Assert.Equal("555-0101", SaleOrder.OrderInfoSelect(order.Guid).Phone);
+        }
+
+        [Fact]
         public void SaleOrderStatusRulesRefuseWrongMoves()
         {
             Entity.Account account = NewAccount("SALE-2", "SAL-02");

@@ -123,6 +123,7 @@ namespace GoldTrade.Tests
             PlayerInfo moved = Player.GetInfo(player.Guid);
             Assert.Equal(after, moved.ManageGuid);
             Assert.Equal("newmgr", moved.ManageName);
+            Assert.False(Player.SetPlayerConvertSuccess(new VisitCheckHandleArgs { VisitCheckID = pending.Pid, Remark = name }, User));
             Assert.Equal(4L, Db.Scalar(db.File, "SELECT COUNT(*) FROM SysRemindInfo WHERE RemindDescription LIKE @p0", "%" + name + "%"));
         }
 

@@ -78,6 +78,14 @@ namespace GoldTrade.Tests
         }
 
         [Fact]
+        public void LoggedInUserSeesItsServersAndSitesWhateverTheirCase()
+        {
+            SysTests.AddUser("plcase", "pw", 1, "G1,EU-Kazzak");
+            PLOrder order = NewOrder("Siteplcase", Status.PayNeedCheck);
+            Assert.Contains(Order.GetNewList(BLL.Sys.User.GetUser("plcase", "pw")), o => o.Guid == order.Guid);
+        }
+
+        [Fact]
         public void AssignedOrderRunsThroughItsStudioToFinished()
         {
             PLOrder order = NewOrder("pl-flow", Status.PayNeedCheck);

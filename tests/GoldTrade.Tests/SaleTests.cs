@@ -317,6 +317,26 @@ namespace GoldTrade.Tests
         }
 
         [Fact]
+        public void AutomaticShippingListsTheStockOrders()
+        {
+            StockOrderInfo stock = new StockOrderInfo { Guid = Guid.NewGuid(), WebSiteMark = "ship2", GameServerCode = "013,009", CharacterName = "Seller", StockTotalValue = 40 };
+            Assert.True(BLL.Gold.Stock.Order.Add(ref stock, User()));
+            Assert.Equal("Seller", AutoShpt.GetStockOrderList(new Hashtable { { "Guid", stock.Guid } }).Single().Remark);
+        }
+
+        [Fact]
+        public void AutomaticStockOrderMadeAProblemTakesItsGoldOffTheSaleOrder()
+        {
+            GoldSaleOrder order = NewOrder("ship3", "013,010", 100, 5);
+            Order.Value.Add(order, null);
+            Db.Exec(db.File, "UPDATE SaleOrderInfo SET GivenValue = 50 WHERE Guid = @p0", order.Guid);
+            StockOrderInfo stock = new StockOrderInfo { Guid = Guid.NewGuid(), WebSiteMark = "ship3", GameServerCode = "013,010", SaleOrderCode = order.Code, StockTotalValue = 40 };
+            Assert.True(BLL.Gold.Stock.Order.Add(ref stock, User()));
+            Assert.True(AutoShpt.SetProb(stock, User()));
+            Assert.Equal(10m, Convert.ToDecimal(Db.Scalar(db.File, "SELECT GivenValue FROM SaleOrderInfo WHERE Guid = @p0", order.Guid)));
+        }
+
+        [Fact]
         public void PricesFollowProductsRelationsAndPriceSets()
         {
             SaleProductInfo product = new SaleProductInfo { Guid = Guid.NewGuid(), WebSiteMark = "father", GameCode = "021", ProductName = "500 gold", ProductValue = 500, ProductRatio = 1, ProductStatus = 1 };

@@ -102,6 +102,7 @@ namespace GoldTrade.Tests
 
             Assert.True(Order.OfferSendSet(order.Guid));
             Assert.True(Order.InStorage(new StorageInInfo { Guid = Guid.NewGuid(), GuidOrder = order.Guid, TradeValue = 1000, TradePrice = 600, FormType = 1 }, User));
+            Assert.Equal(1000m, StorageIn.GetList(new StorageInQuery { StockOrderGuid = order.Guid }, User).Single().TradeValue);
             GameAccountPartInfo stored = Account.GetAccountPartInfo(part, User);
             Assert.Equal(1100m, stored.StorageValue);
             Assert.Equal(Math.Round((100 * 0.5m + 600) / 1100, 4), Math.Round(stored.StoragePriceAvg, 4));
@@ -203,6 +204,16 @@ namespace GoldTrade.Tests
             Assert.Equal("", stored.LockUserName);
             Assert.Contains(Order.GetLogList(order.Guid), l => l.LogContent.StartsWith("签收订单"));
             Assert.Equal("cangku01", Order.GetOrderCreateUser(new List<Guid> { order.Guid })[order.Guid]);
+        }
+
+        [Fact]
+        public void DesktopStockCachesLoadTheNewOrders()
+        {
+            StockOrderInfo order = NewOrder(Code(), 10);
+            BLL.Common.RunAtForm = true;
+            try { BLL.CacheManager.Init_Stock(); }
+            finally { BLL.Common.RunAtForm = false; }
+            Assert.Contains(Order.GetNewList(null), o => o.Guid == order.Guid);
         }
 
         [Fact]

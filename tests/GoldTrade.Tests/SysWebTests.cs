@@ -134,6 +134,7 @@ namespace GoldTrade.Tests
 
             WebSiteFeedback found = Assert.Single(Comment.GetFeedbackList(new FeedBackListQuery { WebSiteMark = "web8", TimeStart = new DateTime(2023, 5, 1) }));
             Assert.Equal("sorry", found.FeedbackPost);
+            Assert.Equal("kefu", found.FeedbackUsername);
             Assert.Empty(Comment.GetFeedbackList(new FeedBackListQuery { WebSiteMark = "web8", TimeStart = new DateTime(2023, 6, 1) }));
             FeedBackListQuery query = new FeedBackListQuery { WebSiteMark = "web8", TimeStart = new DateTime(2023, 5, 1), TimeEnd = new DateTime(2023, 5, 3), GuidUserWeb = login.Guid };
             Assert.Equal("gina", Assert.Single(Info.SelectWebSiteFeedbackAndUserList(query)).WebUserName);

@@ -524,9 +524,16 @@ namespace SQLServerImp
             }
         }
 
+        /// <summary>
+        /// The order, its null text read as "" (Edit trims each field).
+        /// </summary>
         public AccountSaleOrderInfo AccountSaleOrderSelect(Guid Guid)
         {
-            return Table.Select<AccountSaleOrderInfo>(Guid);
+            AccountSaleOrderInfo info = Table.Select<AccountSaleOrderInfo>(Guid);
+            if (info != null)
+                foreach (System.Reflection.PropertyInfo p in typeof(AccountSaleOrderInfo).GetProperties())
+                    if (p.PropertyType == typeof(string) && p.CanWrite && p.GetValue(info, null) == null) p.SetValue(info, string.Empty, null);
+            return info;
         }
 
         public AccountSaleOrderInfo AccountSaleOrderSelect(Guid guid, bool flag)

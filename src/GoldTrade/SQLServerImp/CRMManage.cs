@@ -614,9 +614,15 @@ namespace SQLServerImp
             return new Sql().And("ManageGuid = {0}", ManageGuid).Update("PlayerInfo", Sql.Columns(ht, PlayerColumns)) > 0;
         }
 
+        /// <summary>
+        /// A checked record takes the Checked value as its Status too, so a manager change is no
+        /// longer pending (Status -1).
+        /// </summary>
         public bool UpdateVisitPictureInfo(Hashtable ht, int VisitCheckId)
         {
-            return new Sql().And("Pid = {0}", VisitCheckId).Update("VisitCheckInfo", Sql.Columns(ht, VisitColumns)) > 0;
+            Hashtable columns = Sql.Columns(ht, VisitColumns);
+            if (columns.ContainsKey("Checked")) columns["Status"] = columns["Checked"];
+            return new Sql().And("Pid = {0}", VisitCheckId).Update("VisitCheckInfo", columns) > 0;
         }
 
         public Dictionary<string, object> UserGuidGetByEmail(string Email, string PriceEmail, ref Guid guidPlayer)

@@ -24,7 +24,8 @@ namespace SQLServerImp
 
         public DataSet GetStockOrder(Hashtable ht)
         {
-            return new Sql().Equal(ht).Query("SELECT * FROM StockOrderInfo", "ORDER BY CreateTime");
+            // AutoShpt reads the player's character name as playCharacterName.
+            return new Sql().Equal(ht).Query("SELECT *, CharacterName AS playCharacterName FROM StockOrderInfo", "ORDER BY CreateTime");
         }
 
         public GameServerAutoBuy SelectGameServerAutobuy(string gameServerCode)

@@ -67,11 +67,11 @@ namespace SQLServerImp
 
         public DataSet SelectWebSiteFeedbackList(Hashtable htArgs)
         {
-            // TimeStart and TimeEnd bound CreateTime
+            // TimeStart and TimeEnd bound CreateTime; Username is the replying operator
             Hashtable where = (Hashtable)htArgs.Clone();
             where.Remove(ARule.WebSiteFeedback.TimeStart);
             where.Remove(ARule.WebSiteFeedback.TimeEnd);
-            return new Sql().Equal(where).AndIf("CreateTime >= {0}", htArgs[ARule.WebSiteFeedback.TimeStart])
+            return new Sql().Equal(where, "Username", "FeedbackUsername = {0}").AndIf("CreateTime >= {0}", htArgs[ARule.WebSiteFeedback.TimeStart])
                 .AndIf("CreateTime <= {0}", htArgs[ARule.WebSiteFeedback.TimeEnd]).Set("SELECT * FROM WebSiteFeedback");
         }
 
@@ -92,7 +92,8 @@ namespace SQLServerImp
 
         public bool UpdateWebSiteFeedback(Hashtable m_Hashtable, Guid m_Guid)
         {
-            return Table.Update<WebSiteFeedback>(m_Hashtable, m_Guid);
+            // the replying operator (Username) is kept as FeedbackUsername, which the lists read
+            return Table.Update<WebSiteFeedback>(Sql.Columns(m_Hashtable, "Username", "FeedbackUsername"), m_Guid);
         }
 
         public bool UpdateWebSiteVoteInfo(Hashtable ht, Guid Guid)

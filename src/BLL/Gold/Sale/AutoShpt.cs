@@ -851,9 +851,8 @@ namespace BLL.Gold.Sale
 
                     Model.SaleOrderInfo salorderinfo = orderList[0];
                     System.Collections.Hashtable ht = new System.Collections.Hashtable();
-                    // The negated stock quantity is passed as the GivenValue entry for this sale
-                    // order.
-                    ht.Add(Model.ARule.SaleOrderInfo.GivenValue, -StockOrder.StockTotalValue);
+                    // The stock quantity is taken back off the sale order's given amount.
+                    ht.Add(Model.ARule.SaleOrderInfo.GivenValue, salorderinfo.GivenValue - StockOrder.StockTotalValue);
                     int orderstatus = salorderinfo.Status;
                     // Only WaitSend goes back to WaitPayment. Any other status is written back
                     // unchanged.

@@ -34,10 +34,14 @@ namespace DAL.Database.SqlServe
             return this;
         }
 
-        /// <summary>Adds the term when the value is set; a list value turns "= {0}" into "IN ({0})".</summary>
+        /// <summary>
+        /// Adds the term when the value is set; a list value turns "= {0}" into "IN ({0})". Text
+        /// " = {0}" and " IN ({0})" compare without case, as SQL Server does.
+        /// </summary>
         internal Sql AndIf(string term, object value)
         {
             if (value == null || value is DBNull || value as string == string.Empty) return this;
+            if (Text(value) && !term.Contains(" COLLATE ")) term = term.Replace(" = {0}", " COLLATE NOCASE = {0}").Replace(" IN ({0})", " COLLATE NOCASE IN ({0})");
             IEnumerable list = value is string ? null : value as IEnumerable;
             return list == null ? And(term, value) : List(term.Replace("= {0}", "IN ({0})"), list);
         }
@@ -50,10 +54,17 @@ namespace DAL.Database.SqlServe
             return this;
         }
 
-        /// <summary>column IN (values), or NOT IN; a null list adds nothing.</summary>
+        /// <summary>column IN (values), or NOT IN, text compared without case; a null list adds nothing.</summary>
         internal Sql In(string column, IEnumerable values, bool not = false)
         {
-            return values == null ? this : List(column + (not ? " NOT IN ({0})" : " IN ({0})"), values, not ? "1 = 1" : "0 = 1");
+            return values == null ? this : List(column + (Text(values) ? " COLLATE NOCASE" : "") + (not ? " NOT IN ({0})" : " IN ({0})"), values, not ? "1 = 1" : "0 = 1");
+        }
+
+        /// <summary>Whether the value is text, or a list of text.</summary>
+        private static bool Text(object value)
+        {
+            IEnumerable list = value is string ? null : value as IEnumerable;
+            return list == null ? value is string : list.Cast<object>().Any() && list.Cast<object>().All(v => v is string);
         }
 
         /// <summary>
