@@ -273,9 +273,9 @@ namespace BLL
             "union all select reqno, smsaccount, smspwd, reqnote, null from csreqsms where upper(@reqtype)='SMS' and upper(reqcategory)='NEW') d on d.reqno=m.reqno where m.reqno=@reqno limit 1)";
 
         /// <summary>The apply date as the import reads it (y/M/d or y-M-d, with or without leading zeros), written yyyy-MM-dd.</summary>
-        private const string ApplyDate = "case when ifnull(@applydate, '') = '' then null else printf('%04d-%02d-%02d', " + Dashed + ", substr(" + Dashed + ", instr(" + Dashed + ", '-') + 1), " +
-            "substr(" + Dashed + ", instr(" + Dashed + ", '-') + instr(substr(" + Dashed + ", instr(" + Dashed + ", '-') + 1), '-') + 1)) end";
+        private const string ApplyDate = "case when ifnull(@applydate, '') = '' then null else printf('%04d-%02d-%02d', " + Dashed + ", " + MonthDay + ", substr(" + MonthDay + ", instr(" + MonthDay + ", '-') + 1)) end";
         private const string Dashed = "replace(@applydate, '/', '-')";
+        private const string MonthDay = "substr(" + Dashed + ", instr(" + Dashed + ", '-') + 1)";
 
         /// <summary>The imported account (of type @trantype), added or brought up to date; the apply date starts it.</summary>
         private static string DetailSave(string accountId, string password)
