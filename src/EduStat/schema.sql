@@ -76,6 +76,7 @@ CREATE TABLE T_XTSZ (
   PDWMC VARCHAR(100),
   PDQDM CHAR(8) COLLATE RTRIM
 );
+INSERT INTO T_XTSZ (PDM, PDWMC, PDQDM) VALUES ('2010', '', '');
 -- the same school list in the modification library (clsMoreData, table prefix XG_)
 CREATE TABLE XG_T_XX_2010 (
   POID VARCHAR(40) PRIMARY KEY,

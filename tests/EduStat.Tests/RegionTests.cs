@@ -70,7 +70,6 @@ namespace EduStat.Tests
         [Fact]
         public void SetUpRegionIsSavedAndRead()
         {
-            _db.Exec("INSERT INTO T_XTSZ (PDM, PDWMC, PDQDM) VALUES ('2010', '', '')");
             Assert.True(clsEntityDQ.UpdateDqSetUpInfo("1101", "东城区", "2010"));
             Assert.Equal("1101", clsEntityDQ.GetSetUpDqdm("2010"));
         }
