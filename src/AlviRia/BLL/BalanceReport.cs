@@ -597,18 +597,25 @@ namespace AlviRia.BLL
                 throw (new Exception(ex.Message));
             }
 
-            // Row 0 column 2 decides whether the bank section appears at all. When it is zero or
-            // less, neither the line nor its details are written.
-            if (decimal.Parse(ds1.Tables[0].Rows[0][2].ToString()) > 0)
+            decimal bankNo = 0;
+            decimal bankMn = 0;
+            for (int i = 0; i < ds1.Tables[0].Rows.Count; i++)
+            {
+                bankNo = bankNo + decimal.Parse(ds1.Tables[0].Rows[i][1].ToString());
+                bankMn = bankMn + decimal.Parse(ds1.Tables[0].Rows[i][2].ToString());
+            }
+
+            // The summed amount over all rows decides whether the bank section appears at all.
+            // When it is zero or less, neither the line nor its details are written.
+            if (bankMn > 0)
             {
                 row = IncomeTable.NewRow();
                 j = j + 1;
                 row["NAME1"] = ConvertNumberToChinese(j) + "、银行圈存";
-                row["RECORDNO1"] = ds1.Tables[0].Rows[0][1].ToString();
-                decSavingAmount = decSavingAmount + decimal.Parse(ds1.Tables[0].Rows[0][2].ToString());
-                // Unlike the other lines, this amount is copied as it arrives and is not formatted
-                // to two decimals.
-                row["RECORDMN1"] = ds1.Tables[0].Rows[0][2].ToString();
+                row["RECORDNO1"] = bankNo.ToString();
+                decSavingAmount = decSavingAmount + bankMn;
+                // Unlike the other lines, this amount is not formatted to two decimals.
+                row["RECORDMN1"] = bankMn.ToString();
                 IncomeTable.Rows.Add(row);
 
                 k = 0;
