@@ -55,9 +55,9 @@ namespace AlviRia.BLL
 					// Only the first customer with this OUTID is checked.
 					myCustInfo = (BASE_CUSTOMERSInfo)arrayEnumerator.Current;
 
-					// The batch number is the card number divided by 65536, rounded to the nearest
+					// The batch number is the card number divided by 65536, rounded down to an
 					// integer: 196608 / 65536 = 3.
-					BatNum = Convert.ToInt32(CardNo/65536);
+					BatNum = Convert.ToInt32(Math.Floor(CardNo/65536));
 
 					REC_BLLT myBllt = new REC_BLLT();
 					REC_BLLTInfo MyBlltInfo = new REC_BLLTInfo();
