@@ -215,7 +215,7 @@ namespace AlviRia.BLL
 								fltVDeptInfo = (V_DEPTInfo)fltEnum.Current;
 								if (fltVDeptInfo.SERVERID!= ServerID)
 								{
-									break;
+									continue;
 								}
 							}
 						}
