@@ -22,8 +22,8 @@ namespace AlviRia.BLL
         /// </summary>
         private decimal ACustomerid;
         /// <summary>
-        /// Total of the last cardholder looked up. Stays at the earlier value if a cardholder has
-        /// no row in the totals set.
+        /// Total of the last cardholder looked up. Zero if a cardholder has no row in the totals
+        /// set.
         /// </summary>
         private decimal ConsumeTotal;
         private string Acccode;
@@ -159,6 +159,7 @@ namespace AlviRia.BLL
                 // correct.
                 if (ACustomerid != Customerid)
                 {
+                    ConsumeTotal = 0;
                     for (int j = 0; j < ds1.Tables[0].Rows.Count; j++)
                     {
                         if (Customerid == decimal.Parse(ds1.Tables[0].Rows[j][0].ToString()))
@@ -168,8 +169,7 @@ namespace AlviRia.BLL
                     }
                 }
                 ACustomerid = Customerid;
-                // If the totals set lacks this customer, the previous customer's total is written
-                // here.
+                // If the totals set lacks this customer, zero is written here.
                 dr["CONSUMETOTAL"] = ConsumeTotal;
                 AnalyTable.Rows.Add(dr);
             }
