@@ -241,16 +241,20 @@ namespace AlviRia.BLL
 						dr["MEAL2"] = int.Parse(dr["MEAL2"].ToString()) + int.Parse(ds.Tables[0].Rows[i]["MEAL2"].ToString());
 						dr["MEAL3"] = int.Parse(dr["MEAL3"].ToString()) + int.Parse(ds.Tables[0].Rows[i]["MEAL3"].ToString());
 						dr["Eaters"] = int.Parse(dr["Eaters"].ToString()) + int.Parse(ds.Tables[0].Rows[i]["Eaters"].ToString());
-						// AveEat, AveCard and EatRate are averaged pairwise with the running
-						// value, not as a true mean, and the value starts at 0. With one row of 10
-						// the result is (0+10)/2 = 5. With rows 10 and 20 it is ((0+10)/2+20)/2 =
-						// 12.5. AveEat is rounded to 2 places and EatRate to 4.
-						dr["AveEat"] = decimal.Round((decimal.Parse(dr["AveEat"].ToString()) + decimal.Parse(ds.Tables[0].Rows[i]["AveEat"].ToString()))/2,2);
-						// The sum is divided as an int before the cast, so it truncates. For
-						// example, (3+4)/2 gives 3, and the round to 0 places changes nothing.
-						dr["AveCard"] =decimal.Round((decimal)((int.Parse(dr["AveCard"].ToString()) + int.Parse(ds.Tables[0].Rows[i]["AveCard"].ToString()))/2),0);
+						// AveEat, AveCard and EatRate are summed here and divided by the row
+						// count after the loop, giving a true mean. AveEat is rounded to 2
+						// places, AveCard to 0 and EatRate to 4.
+						dr["AveEat"] = decimal.Parse(dr["AveEat"].ToString()) + decimal.Parse(ds.Tables[0].Rows[i]["AveEat"].ToString());
+						dr["AveCard"] =int.Parse(dr["AveCard"].ToString()) + int.Parse(ds.Tables[0].Rows[i]["AveCard"].ToString());
 						dr["AvePeople"] = int.Parse(dr["AvePeople"].ToString()) + int.Parse(ds.Tables[0].Rows[i]["AvePeople"].ToString());
-						dr["EatRate"] =	decimal.Round((decimal.Parse(dr["EatRate"].ToString()) + decimal.Parse(ds.Tables[0].Rows[i]["EatRate"].ToString()))/2,4);
+						dr["EatRate"] =	decimal.Parse(dr["EatRate"].ToString()) + decimal.Parse(ds.Tables[0].Rows[i]["EatRate"].ToString());
+					}
+					if(ds.Tables[0].Rows.Count > 0)
+					{
+						int n = ds.Tables[0].Rows.Count;
+						dr["AveEat"] = decimal.Round(decimal.Parse(dr["AveEat"].ToString())/n,2);
+						dr["AveCard"] = decimal.Round(decimal.Parse(dr["AveCard"].ToString())/n,0);
+						dr["EatRate"] = decimal.Round(decimal.Parse(dr["EatRate"].ToString())/n,4);
 					}
 					// Clear empties the rows of every table in the set, including the shared
 					// TempTable. Later fetches therefore start from an empty table, even though
