@@ -231,8 +231,8 @@ namespace AlviRia.BLL
 
                 try
                 {
-                    // Queries only this department's own terminals. Only the first returned row is
-                    // used for the "own department" row.
+                    // Queries only this department's own terminals. All returned rows are summed
+                    // into the "own department" row.
                     SDD.RPT_TERMRECSTATDS(SDate, EDate, DeptCode, strMealType,
                         ref tempds, ref BALAMT, ref DYAMT);
                 }
@@ -255,6 +255,17 @@ namespace AlviRia.BLL
                     ONEDep["CASHNO"] = int.Parse(tempds.Tables[0].Rows[0]["CASHNO"].ToString());
                     ONEDep["TotalMN"] = decimal.Parse(tempds.Tables[0].Rows[0]["TotalMN"].ToString());
                     ONEDep["TotalNO"] = int.Parse(tempds.Tables[0].Rows[0]["TotalNO"].ToString());
+                    for (int i = 1; i < tempds.Tables[0].Rows.Count; i++)
+                    {
+                        ONEDep["TERMID"] = ONEDep["TERMID"].ToString() + tempds.Tables[0].Rows[i]["TERMID"].ToString();
+                        ONEDep["TERMNAME"] = ONEDep["TERMNAME"].ToString() + tempds.Tables[0].Rows[i]["TERMNAME"].ToString();
+                        ONEDep["PAYMN"] = decimal.Parse(ONEDep["PAYMN"].ToString()) + decimal.Parse(tempds.Tables[0].Rows[i]["PAYMN"].ToString());
+                        ONEDep["PAYNO"] = int.Parse(ONEDep["PAYNO"].ToString()) + int.Parse(tempds.Tables[0].Rows[i]["PAYNO"].ToString());
+                        ONEDep["CASHMN"] = decimal.Parse(ONEDep["CASHMN"].ToString()) + decimal.Parse(tempds.Tables[0].Rows[i]["CASHMN"].ToString());
+                        ONEDep["CASHNO"] = int.Parse(ONEDep["CASHNO"].ToString()) + int.Parse(tempds.Tables[0].Rows[i]["CASHNO"].ToString());
+                        ONEDep["TotalMN"] = decimal.Parse(ONEDep["TotalMN"].ToString()) + decimal.Parse(tempds.Tables[0].Rows[i]["TotalMN"].ToString());
+                        ONEDep["TotalNO"] = int.Parse(ONEDep["TotalNO"].ToString()) + int.Parse(tempds.Tables[0].Rows[i]["TotalNO"].ToString());
+                    }
                     DeptDayTable.Rows.Add(ONEDep);
                 }
             }
