@@ -159,6 +159,7 @@ namespace AlviRia.BLL
 		public DataSet BillPayout(ArrayList EmpList,string SDate,string EDate,ref decimal outResult)
 		{
 			
+			TermTable = new DataTable("TermTable");
 			CreatTable();
 			string BalanceMonth="";
 			string BanlanceMonthtb="";
@@ -172,6 +173,8 @@ namespace AlviRia.BLL
 				EMP.Load(EMPInfo);
 				DEPTInfo.DPTCODE=EMPInfo.DPTCODE;
 				DEPT.Load(DEPTInfo);
+				decimal HomeServerId=DEPTInfo.SERVERID;
+				sDptCode_js_p=null;
 				try
 				{
 				// Bank account rows are read by position: 0 is the department code, 1 the bank, 2
@@ -312,7 +315,7 @@ namespace AlviRia.BLL
 				DataView DV1=tds.Tables[0].DefaultView;
 				// Rows for every other server are grouped by server id, producing one line per row
 				// against that area.
-				DV1.RowFilter ="serverid <>" +DEPTInfo.SERVERID;
+				DV1.RowFilter ="serverid <>" +HomeServerId;
 				ArrayList alservid=new ArrayList ();
 										
 				for(int i=0;i<DV1.Count;i++)
@@ -402,6 +405,10 @@ namespace AlviRia.BLL
 			}
 			// The table is added to Termds, which is a field, so the returned DataSet is shared
 			// with this instance.
+			if(Termds.Tables.Contains("TermTable"))
+			{
+				Termds.Tables.Remove("TermTable");
+			}
 			Termds.Tables.Add(TermTable);
 			return Termds;
 		}
