@@ -186,6 +186,7 @@ namespace AlviRia.BLL
             CreatTable();
             DataSet TermDs = new DataSet();
             decimal Result = 0;
+            outResult = 0;
             string EmpCode;
 
             AlviRia.DataModel.ST_EMPPAYMENT STEmp = new AlviRia.DataModel.ST_EMPPAYMENT();
@@ -202,6 +203,7 @@ namespace AlviRia.BLL
                     throw new Exception(er.Message);
                 }
                 FillDs(LocDs, EmpCode);
+                outResult += Result;
             }
             Termds.Tables.Add(TermTable);
 
