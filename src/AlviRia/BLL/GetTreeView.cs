@@ -198,8 +198,8 @@ namespace AlviRia.BLL
             DS.Clear();
             bool Flag = true;
             // Each pass reloads every department and attaches those whose parent is already in the
-            // tree, so a child listed before its parent is placed on a later pass. Only
-            // attachments below the root's direct children start another pass.
+            // tree, so a child listed before its parent is placed on a later pass. Every
+            // attachment starts another pass.
             while (Flag)
             {
                 try
@@ -223,7 +223,10 @@ namespace AlviRia.BLL
                         // Rows whose parent code equals the employee's own department become
                         // direct children of the root.
                         if (DS.Tables[0].Rows[i]["DPTCODE_P"].ToString() == ParentDptCode)
+                        {
                             Root.Nodes.Add(tn);
+                            Flag = true;
+                        }
                         else
                         {
                             TreeNode tn2 = FindInTreeView(DS.Tables[0].Rows[i]["DPTCODE_P"].ToString(), Tree);
@@ -279,7 +282,10 @@ namespace AlviRia.BLL
                     if (FindInTreeView(tn.ID, Tree) == null)
                     {
                         if (DS.Tables[0].Rows[i]["DPTCODE_P"].ToString() == ParentDptCode)
+                        {
                             Root.Nodes.Add(tn);
+                            Flag = true;
+                        }
                         else
                         {
                             TreeNode tn2 = FindInTreeView(DS.Tables[0].Rows[i]["DPTCODE_P"].ToString(), Tree);
@@ -329,7 +335,10 @@ namespace AlviRia.BLL
                     if (FindInTreeView(tn.ID, Tree) == null)
                     {
                         if (DS.Tables[0].Rows[i]["DPTCODE_P"].ToString() == DptCode)
+                        {
                             Root.Nodes.Add(tn);
+                            Flag = true;
+                        }
                         else
                         {
                             TreeNode tn2 = FindInTreeView(DS.Tables[0].Rows[i]["DPTCODE_P"].ToString(), Tree);
@@ -1316,7 +1325,10 @@ namespace AlviRia.BLL
 
                         // "ZZZ" as parent code marks a top-level department.
                         if (Ddt.Rows[i]["DPTCODE_P"].ToString() == "ZZZ")
+                        {
                             Root.Nodes.Add(DTreeNode);
+                            flag = true;
+                        }
                         else
                         {
                             TreeNode tn = FindInTreeView(Ddt.Rows[i]["DPTCODE_P"].ToString(), DeptTree);
