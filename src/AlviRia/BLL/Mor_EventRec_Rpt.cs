@@ -81,6 +81,7 @@ namespace AlviRia.BLL
 		/// <returns>查询后返回的DataSet</returns>
 		public DataSet Cx_GetAllByDept(string deptname,string CxID,String SDate,String EDate,int CXType)
 		{
+			QueryTable=new System.Data.DataTable("QueryTable");
 			DataSet ds=new DataSet();
 			DataSet dsAll=new DataSet();
 			MOD_REC Rec=new MOD_REC();
@@ -103,8 +104,6 @@ namespace AlviRia.BLL
 					QueryTable.Rows.Add(dr);
 				}		
 			}
-			// QueryTable is an instance field and can belong to only one DataSet, so a second call
-			// on the same instance throws here (or at CreatTable first).
 			ds.Tables.Add(QueryTable);
 
 			return ds;
@@ -120,6 +119,7 @@ namespace AlviRia.BLL
 		/// <returns>查询后返回的DataSet</returns>
 		public DataSet CX_GetAll(string CxID,String SDate,String EDate,int CXType)
 		{
+			QueryTable=new System.Data.DataTable("QueryTable");
 			DataSet ds=new DataSet();
 			DataSet dsAll=new DataSet();
 			MOD_REC Rec=new MOD_REC();
