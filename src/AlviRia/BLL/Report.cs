@@ -281,11 +281,13 @@ namespace AlviRia.BLL
 						// This assumes the procedure always returns at least one table in dss2. If
 						// it returns none, Tables[0] throws.
 						dss2.Tables[0].Clear();
-						// These lines overwrite outResult and outMessage with each cashier's code,
-						// so after the loop they describe the last cashier, even if it succeeded
-						// and an earlier one failed.
-						outResult=decTResult;
-						outMessage=TMessage;
+						// The first cashier's code is kept, and later codes replace it only while
+						// every cashier so far has succeeded, so an earlier failure is not hidden.
+						if(i==0||outResult==100)
+						{
+							outResult=decTResult;
+							outMessage=TMessage;
+						}
                     }
 				}
 									
@@ -343,10 +345,13 @@ namespace AlviRia.BLL
 							tempRow["ErrMessage"]=outMessage;
 							ErrTable.Rows.Add(tempRow);
 						}
-						// This repeats the overwrite: after the loop, the out values reflect the
-						// last cashier processed.
-						outResult=iResult;
-						outMessage=Msg;
+						// As in the preview, later codes replace the out values only while every
+						// cashier so far has succeeded.
+						if(i==0||outResult==100)
+						{
+							outResult=iResult;
+							outMessage=Msg;
+						}
                     }
 					// ErrTable is added only when the sign check passes. On the blocked path,
 					// nothing is added to Errds.
@@ -592,16 +597,14 @@ namespace AlviRia.BLL
 				{	
 					DEPTInfo.DPTCODE=DeptCode;
 					DEPT.Load(DEPTInfo);
-					DEPTInfo.DPTCODE=DEPTInfo.DPTCODE_P;
-					DEPT.Load(DEPTInfo);
-					// Prepends the parent's name to the path accumulated in the DptAllName field.
-					// Because the field persists between calls, a new top-level call starts from
-					// the previous result unless it has been cleared elsewhere.
-					DptAllName=DEPTInfo.DPTNAME+"/"+DptAllName;
+					string OwnName=DEPTInfo.DPTNAME;
 
 					// The return value of the recursive call is ignored; the result comes from the
 					// shared DptAllName field.
 					GetAllDptName(DEPTInfo.DPTCODE_P,DeptCode_F);
+					// Appends this department's own name to the path that the recursive call left
+					// in the DptAllName field.
+					DptAllName=DptAllName+"/"+OwnName;
 				}
 			}
 			catch(Exception ex)
