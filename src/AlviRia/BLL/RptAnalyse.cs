@@ -295,7 +295,7 @@ namespace AlviRia.BLL
 			if (CustID!=null)
 			{
 				// For lengths 3, 8 and other unlisted lengths DS stays an empty DataSet, and
-				// DS.Tables[0] then throws.
+				// no name is looked up.
 				switch (CustID.Length)
 				{
 					case 2:
@@ -320,6 +320,10 @@ namespace AlviRia.BLL
 					case 8:
 						break;
 
+				}
+				if (DS.Tables.Count==0)
+				{
+					return CustName;
 				}
 				// If several rows match, the last match wins.
 				for (int i=0;i<DS.Tables[0].Rows.Count;i++)
