@@ -448,9 +448,9 @@ namespace AlviRia.BLL
 				dr["newsubsidyfare"]=0;
 				dr["addfare"]=0;
 				dr["redfare"]=0;
-				// The placeholder row for an empty result also has count 1, so a sum of count
-				// cannot tell an empty month from one change.
-				dr["count"]=1;
+				// The placeholder row for an empty result has count 0, so a sum of count
+				// reports no changes for an empty month.
+				dr["count"]=0;
 				SubsidyMontnPlanChange.Rows.Add(dr);
 			}
 
