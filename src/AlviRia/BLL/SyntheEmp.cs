@@ -654,6 +654,7 @@ namespace AlviRia.BLL
 					dr["EMPNAME"]= GetEmpName(EMPCODE);
 					dr["OPDT"]=  DateTime.Parse(ds.Tables[0].Rows[i][6].ToString());
 					CustomerCount++;
+					OpFare+=decimal.Parse(ds.Tables[0].Rows[i][4].ToString());
 				}
 				if(TableID==9)//自来水营业统计
 				{
