@@ -78,6 +78,7 @@ namespace AlviRia.BLL
 					sCORRECTNO = 0;
 					sCORRECTMN = 0;
 					sTRANSFERMN = 0;
+					sDptCode_js_p = "";
 					DataRow MyRow = PayoutTable.NewRow();
 					// DeptData appends rows for this department and every descendant in the tree,
 					// so the sums below cover the whole subtree.
@@ -146,9 +147,6 @@ namespace AlviRia.BLL
 									MyRow["SENDERACCOUNT"]=ds_js.Tables[0].Rows[m][2].ToString();
 									MyRow["SENDERBANK"]=ds_js.Tables[0].Rows[m][1].ToString();
 
-									// sDptCode_js_p is a field and keeps its value if no row
-									// matches the department, so the second loop may match the
-									// previous department's superior.
 									sDptCode_js_p = ds_js.Tables[0].Rows[m][3].ToString();
 								}
 							}
@@ -646,7 +644,7 @@ namespace AlviRia.BLL
 			{
 				lrStr=lrStr+strB+"佰";
 			}
-			else if(strQ!="零")
+			else if(strQ!="零" && (strS!="零"||strG!="零"))
 			{
 				lrStr+=strB;
 			}
@@ -654,7 +652,7 @@ namespace AlviRia.BLL
 			{
 				lrStr=lrStr+strS+"拾";
 			}
-			else if(strB!="零")
+			else if(strB!="零" && strG!="零")
 			{
 				lrStr+=strS;
 			}
