@@ -109,14 +109,14 @@ namespace BLL.AD
 						using (SqlBulkCopy copy = new SqlBulkCopy(conn))
 						{
 							copy.DestinationTableName = "dbo.ShortNoTotalList";
-							// Bulk-copy errors are swallowed, so the caller cannot tell whether
-							// any numbers were inserted.
+							// Bulk-copy errors are passed on to the caller.
 							try
 							{
 								copy.WriteToServer(dt);
 							}
 							catch
 							{
+								throw;
 							}
 						}
 					}
@@ -202,8 +202,7 @@ namespace BLL.AD
 		private StringCollection GetExistShortNo()
 		{
 			StringCollection col = new StringCollection();
-			// If the query fails, the set stays empty and FillData would generate every number
-			// again.
+			// If the query fails, the error is passed on to the caller.
 			try
 			{
 				string sql = string.Format("SELECT ShortNo FROM ShortNoTotalList (NOLOCK) " +
@@ -220,6 +219,7 @@ namespace BLL.AD
 			}
 			catch
 			{
+				throw;
 			}
 
 			return col;
