@@ -628,7 +628,7 @@ namespace BLL.Account
             if (!(query.GameCode == string.Empty || query.GameCode == null))
                 hash.Add(Model.ARule.AccountInfo.GameAndServerCode, query.GameCode); //添加GameCode ，查询帐号游戏名称（GuidGameCode）
             if (!(query.GameServerCode == string.Empty || query.GameServerCode == null))
-                hash.Add(Model.ARule.AccountInfo.GameAndServerCode, query.GameServerCode); //添加GameServerCode ，查询帐号游戏服务器名称（GuidGameServerCode）
+                hash[Model.ARule.AccountInfo.GameAndServerCode] = query.GameServerCode; //添加GameServerCode ，查询帐号游戏服务器名称（GuidGameServerCode）
             if (!(query.ID == string.Empty || query.ID == null))
                 hash.Add(Model.ARule.AccountInfo.GameId, query.ID);
             if (query.Level != 0)
@@ -723,7 +723,7 @@ namespace BLL.Account
             if (!(query.GameCode == string.Empty || query.GameCode == null))
                 hash.Add(Model.ARule.AccountInfo.GameAndServerCode, query.GameCode); //添加GameCode ，查询帐号游戏名称（GuidGameCode）
             if (!(query.GameServerCode == string.Empty || query.GameServerCode == null))
-                hash.Add(Model.ARule.AccountInfo.GameAndServerCode, query.GameServerCode); //添加GameServerCode ，查询帐号游戏服务器名称（GuidGameServerCode）
+                hash[Model.ARule.AccountInfo.GameAndServerCode] = query.GameServerCode; //添加GameServerCode ，查询帐号游戏服务器名称（GuidGameServerCode）
             if (!(query.ID == string.Empty || query.ID == null))
                 hash.Add(Model.ARule.AccountInfo.GameId, query.ID);
             if (query.Level != 0)
@@ -824,7 +824,7 @@ namespace BLL.Account
             if (!(query.GameCode == string.Empty || query.GameCode == null))
                 hash.Add(Model.ARule.AccountInfo.GameAndServerCode, query.GameCode); //添加GameCode ，查询帐号游戏名称（GuidGameCode）
             if (!(query.GameServerCode == string.Empty || query.GameServerCode == null))
-                hash.Add(Model.ARule.AccountInfo.GameAndServerCode, query.GameServerCode); //添加GameServerCode ，查询帐号游戏服务器名称（GuidGameServerCode）
+                hash[Model.ARule.AccountInfo.GameAndServerCode] = query.GameServerCode; //添加GameServerCode ，查询帐号游戏服务器名称（GuidGameServerCode）
             if (!(query.ID == string.Empty || query.ID == null))
                 hash.Add(Model.ARule.AccountInfo.GameId, query.ID);
             if (query.Level != 0)
@@ -906,7 +906,7 @@ namespace BLL.Account
             if (!(query.GameCode == string.Empty || query.GameCode == null))
                 hash.Add(Model.ARule.AccountInfo.GameAndServerCode, query.GameCode); //添加GameCode ，查询帐号游戏名称（GuidGameCode）
             if (!(query.GameServerCode == string.Empty || query.GameServerCode == null))
-                hash.Add(Model.ARule.AccountInfo.GameAndServerCode, query.GameServerCode); //添加GameServerCode ，查询帐号游戏服务器名称（GuidGameServerCode）
+                hash[Model.ARule.AccountInfo.GameAndServerCode] = query.GameServerCode; //添加GameServerCode ，查询帐号游戏服务器名称（GuidGameServerCode）
             if (!(query.ID == string.Empty || query.ID == null))
                 hash.Add(Model.ARule.AccountInfo.GameId, query.ID);
             if (query.Level != 0)
@@ -982,7 +982,7 @@ namespace BLL.Account
             if (!(query.GameCode == string.Empty || query.GameCode == null))
                 hash.Add(Model.ARule.AccountInfo.GameAndServerCode, query.GameCode); //添加GameCode ，查询帐号游戏名称（GuidGameCode）
             if (!(query.GameServerCode == string.Empty || query.GameServerCode == null))
-                hash.Add(Model.ARule.AccountInfo.GameAndServerCode, query.GameServerCode); //添加GameServerCode ，查询帐号游戏服务器名称（GuidGameServerCode）
+                hash[Model.ARule.AccountInfo.GameAndServerCode] = query.GameServerCode; //添加GameServerCode ，查询帐号游戏服务器名称（GuidGameServerCode）
             if (!(query.ID == string.Empty || query.ID == null))
                 hash.Add(Model.ARule.AccountInfo.GameId, query.ID);
             if (query.Level != 0)
@@ -1083,7 +1083,7 @@ namespace BLL.Account
             if (!(query.GameCode == string.Empty || query.GameCode == null))
                 hash.Add(Model.ARule.AccountInfo.GameAndServerCode, query.GameCode); //添加GameCode ，查询帐号游戏名称（GuidGameCode）
             if (!(query.GameServerCode == string.Empty || query.GameServerCode == null))
-                hash.Add(Model.ARule.AccountInfo.GameAndServerCode, query.GameServerCode); //添加GameServerCode ，查询帐号游戏服务器名称（GuidGameServerCode）
+                hash[Model.ARule.AccountInfo.GameAndServerCode] = query.GameServerCode; //添加GameServerCode ，查询帐号游戏服务器名称（GuidGameServerCode）
             if (!(query.ID == string.Empty || query.ID == null))
                 hash.Add(Model.ARule.AccountInfo.GameId, query.ID);
             if (query.Level != 0)
@@ -1197,7 +1197,7 @@ namespace BLL.Account
             {
                 Model.AccountInfo info = new Model.AccountInfo();
                 info.ID = dt.Rows[i]["ID"] + "";
-                info.CreateInTime = (dt.Rows[i]["CreateInTime"] == null ? DateTime.MinValue : DateTime.Parse(dt.Rows[i]["CreateInTime"] + ""));
+                info.CreateInTime = (dt.Rows[i]["CreateInTime"] == DBNull.Value ? DateTime.MinValue : DateTime.Parse(dt.Rows[i]["CreateInTime"] + ""));
                 list.Add(info);
             }
             return list;
@@ -1234,7 +1234,7 @@ namespace BLL.Account
             if (!(query.GameCode == string.Empty || query.GameCode == null))
                 hash.Add(Model.ARule.AccountInfo.GameAndServerCode, query.GameCode); //添加GameCode ，查询帐号游戏名称（GuidGameCode）
             if (!(query.GameServerCode == string.Empty || query.GameServerCode == null))
-                hash.Add(Model.ARule.AccountInfo.GameAndServerCode, query.GameServerCode); //添加GameServerCode ，查询帐号游戏服务器名称（GuidGameServerCode）
+                hash[Model.ARule.AccountInfo.GameAndServerCode] = query.GameServerCode; //添加GameServerCode ，查询帐号游戏服务器名称（GuidGameServerCode）
             if (!(query.ID == string.Empty || query.ID == null))
                 hash.Add(Model.ARule.AccountInfo.GameId, query.ID);
             if (query.Level != 0)
@@ -1646,7 +1646,7 @@ namespace BLL.Account
                 DataSet _ds = AccountManage.AccountOperationLogSelect(_ht);
                 DataTable _dt = null;
                 if (_ds != null && _ds.Tables.Count > 0) _dt = _ds.Tables[0];
-                for (int i = 0; i < _dt.Rows.Count; i++)
+                for (int i = 0; _dt != null && i < _dt.Rows.Count; i++)
                 {
                     info = new AccountOperationLog();
                     info.Guid = _dt.Rows[i]["Guid"] == DBNull.Value ? Guid.Empty : (Guid)_dt.Rows[i]["Guid"];
