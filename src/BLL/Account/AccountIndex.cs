@@ -199,9 +199,11 @@ namespace BLL.Account {
                 // Each key is a site id, and its value is the numbering list handed to the copy
                 // for that site.
                 IList<AccountIndexInfo> listDefalut = dic[guid];
-                return DAL.AccountIndexManage.IndexListCopy(websiteguid, listDefalut);
+                if (!DAL.AccountIndexManage.IndexListCopy(websiteguid, listDefalut)) {
+                    return false;
+                }
             }
-            return false;
+            return true;
         }
     }
 }
