@@ -161,10 +161,10 @@ namespace BLL.Account
                     Hashtable hashTable = new Hashtable();
                     hashTable.Add(Model.ARule.AccountInfo.出售类型, 2);
                     hashTable.Add(Model.ARule.AccountInfo.可见状态, 1);
-                    // The account is located by the incoming AccountInfoGuid rather than the
-                    // stored one, so a caller that changes the account on the same edit moves the
-                    // new account, not the old one.
-                    bool brt = DAL.AccountManage.AccountUpdate(hashTable, orderinfo.AccountInfoGuid);
+                    // The account is located by the incoming AccountInfoGuid when it is set, else
+                    // by the stored one, so a caller that changes the account on the same edit
+                    // moves the new account, not the old one.
+                    bool brt = DAL.AccountManage.AccountUpdate(hashTable, orderinfo.AccountInfoGuid != Guid.Empty ? orderinfo.AccountInfoGuid : orderinfotmp.AccountInfoGuid);
                     if (!brt)
                         return false;
                     logcontent.Append("  下架帐号   ");
@@ -803,9 +803,9 @@ namespace BLL.Account
             DataTable soldtable = null;
             if (solredset != null && solredset.Tables.Count > 0)
                 soldtable = solredset.Tables[0];
-            // soldtable stays null when no DataSet or table comes back. The row check reads it
-            // directly.
-            if (soldtable.Rows.Count > 0)
+            // soldtable stays null when no DataSet or table comes back, and then the sale type
+            // is treated as unknown.
+            if (soldtable != null && soldtable.Rows.Count > 0)
             {
                 // A DBNull sale type is mapped to -1, meaning unknown, and then treated like any
                 // type other than 3: the sale type is set to 2.
