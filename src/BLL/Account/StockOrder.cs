@@ -187,12 +187,12 @@ namespace BLL.Account
                 hashselect.Add(Model.ARule.AccountStockOrderInfo.PaypalEmail, query.Email);
             if (query.FullName != null && query.FullName != string.Empty)
                 hashselect.Add(Model.ARule.AccountStockOrderInfo.FullName, query.FullName);
-            // GameCode and GameServerCode go under the same key, so Hashtable.Add throws
-            // ArgumentException when both are supplied. Supply only one.
+            // GameCode and GameServerCode go under the same key. When both are supplied,
+            // GameServerCode is used.
             if (query.GameCode != null && query.GameCode != string.Empty)
                 hashselect.Add(Model.ARule.AccountStockOrderInfo.GameServerCode, query.GameCode);
             if (query.GameServerCode != null && query.GameServerCode != string.Empty)
-                hashselect.Add(Model.ARule.AccountStockOrderInfo.GameServerCode, query.GameServerCode);
+                hashselect[Model.ARule.AccountStockOrderInfo.GameServerCode] = query.GameServerCode;
             // Status is passed as the whole array, so the filter can match several statuses at
             // once.
             if (query.Status != null && query.Status.Length > 0)
@@ -269,12 +269,12 @@ namespace BLL.Account
                 hashselect.Add(Model.ARule.AccountStockOrderInfo.PaypalEmail, query.Email);
             if (query.FullName != null && query.FullName != string.Empty)
                 hashselect.Add(Model.ARule.AccountStockOrderInfo.FullName, query.FullName);
-            // As in OrderInfoListSelect, giving both GameCode and GameServerCode adds the same key
-            // twice and throws.
+            // As in OrderInfoListSelect, when both GameCode and GameServerCode are given,
+            // GameServerCode is used.
             if (query.GameCode != null && query.GameCode != string.Empty)
                 hashselect.Add(Model.ARule.AccountStockOrderInfo.GameServerCode, query.GameCode);
             if (query.GameServerCode != null && query.GameServerCode != string.Empty)
-                hashselect.Add(Model.ARule.AccountStockOrderInfo.GameServerCode, query.GameServerCode);
+                hashselect[Model.ARule.AccountStockOrderInfo.GameServerCode] = query.GameServerCode;
             if (query.Status != null && query.Status.Length > 0)
                 hashselect.Add(Model.ARule.AccountStockOrderInfo.Status, query.Status);
             if (query.WebSitemark != null && query.WebSitemark != string.Empty)
