@@ -67,7 +67,7 @@ namespace BLL
                     str = str + "or lsNum like '%" + Esc(lsNum) + "%'";
                 else
                     str = "lsNum like '%" + Esc(lsNum) + "%'";
-            return da.GetDataSet("select * from T_lesson where " + str,1);
+            return da.GetDataSet("select * from T_lesson" + (str != "" ? " where " + str : ""),1);
         }
     }
 }
