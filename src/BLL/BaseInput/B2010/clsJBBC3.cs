@@ -203,11 +203,11 @@ namespace BLL.BaseInput.B2010
             else if (sDQDM.Length == 4)
             {
                 // A four-character code yields a total row under its own code plus one sum per
-                // stored region code; this branch has no prefix filter.
+                // stored region code under that prefix.
                 sql = @"SELECT b.PMC AS PDQMC,a.PDQDM,{lsgx},a.PQTPXJGCZBK 
-                        FROM (select '{dqdm}' as PDQDM,sum(pqtpxjgczbk) as pqtpxjgczbk from t_jbbc3_{year} WHERE 1=1 {qslx} 
+                        FROM (select '{dqdm}' as PDQDM,sum(pqtpxjgczbk) as pqtpxjgczbk from t_jbbc3_{year} WHERE PDQDM LIKE '{dqdm}%' {qslx} 
                         union 
-                        select pdqdm ,sum(pqtpxjgczbk) as pqtpxjgczbk  from t_jbbc3_{year} where 1=1 {qslx} group by pdqdm) a LEFT OUTER JOIN T_DQ_{year} b ON a.PDQDM = b.PDQDM";
+                        select pdqdm ,sum(pqtpxjgczbk) as pqtpxjgczbk  from t_jbbc3_{year} where PDQDM LIKE '{dqdm}%' {qslx} group by pdqdm) a LEFT OUTER JOIN T_DQ_{year} b ON a.PDQDM = b.PDQDM";
             }
             else if (sDQDM == "00")
             {
@@ -250,26 +250,26 @@ namespace BLL.BaseInput.B2010
             }
             else
             {
-                // For other codes the "total" row sums the whole table and the four-character
-                // groups cover all regions, since no prefix filter is used.
+                // For other codes the "total" row and the four-character groups cover only
+                // regions under the given prefix.
                 if (nJC == 1)
                 {
                     sql = @"SELECT b.PMC AS PDQMC,a.PDQDM,{lsgx},a.PQTPXJGCZBK 
-                        FROM (select '{dqdm}' as PDQDM,sum(pqtpxjgczbk) as pqtpxjgczbk from t_jbbc3_{year} WHERE 1=1 {qslx} 
+                        FROM (select '{dqdm}' as PDQDM,sum(pqtpxjgczbk) as pqtpxjgczbk from t_jbbc3_{year} WHERE PDQDM LIKE '{dqdm}%' {qslx} 
                         union 
                         select pdqdm as dqdm,sum(pqtpxjgczbk) as pqtpxjgczbk  from t_jbbc3_{year} WHERE PDQDM = '{dqdm}000000' {qslx}  group by pdqdm  
                         union 
-                        select left(pdqdm,4) as PDQDM,sum(pqtpxjgczbk) as pqtpxjgczbk from t_jbbc3_{year} WHERE PDQDM NOT LIKE '__000000' {qslx} group by left(pdqdm,4) 
+                        select left(pdqdm,4) as PDQDM,sum(pqtpxjgczbk) as pqtpxjgczbk from t_jbbc3_{year} WHERE PDQDM NOT LIKE '__000000' AND PDQDM LIKE '{dqdm}%' {qslx} group by left(pdqdm,4) 
                         ) a LEFT OUTER JOIN T_DQ_{year} b ON a.PDQDM = b.PDQDM";
                 }
                 else
                 {
                     sql = @"SELECT b.PMC AS PDQMC,a.PDQDM,{lsgx},a.PQTPXJGCZBK 
-                        FROM (select '{dqdm}' as PDQDM,sum(pqtpxjgczbk) as pqtpxjgczbk from t_jbbc3_{year} WHERE 1=1 {qslx} 
+                        FROM (select '{dqdm}' as PDQDM,sum(pqtpxjgczbk) as pqtpxjgczbk from t_jbbc3_{year} WHERE PDQDM LIKE '{dqdm}%' {qslx} 
                         union 
-                        select left(pdqdm,4) as PDQDM,sum(pqtpxjgczbk) as pqtpxjgczbk from t_jbbc3_{year} WHERE PDQDM NOT LIKE '__000000' {qslx} group by left(pdqdm,4) 
+                        select left(pdqdm,4) as PDQDM,sum(pqtpxjgczbk) as pqtpxjgczbk from t_jbbc3_{year} WHERE PDQDM NOT LIKE '__000000' AND PDQDM LIKE '{dqdm}%' {qslx} group by left(pdqdm,4) 
                         union 
-                        select pdqdm as dqdm,sum(pqtpxjgczbk) as pqtpxjgczbk  from t_jbbc3_{year} WHERE 1=1 {qslx}  group by pdqdm 
+                        select pdqdm as dqdm,sum(pqtpxjgczbk) as pqtpxjgczbk  from t_jbbc3_{year} WHERE PDQDM LIKE '{dqdm}%' {qslx}  group by pdqdm 
                         ) a LEFT OUTER JOIN T_DQ_{year} b ON a.PDQDM = b.PDQDM";
                 }
             }
