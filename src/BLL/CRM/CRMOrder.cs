@@ -346,9 +346,12 @@ namespace BLL.CRM
 
                         temp.Add(info);
                     }
-                    // Results are keyed by ManageName, so two staff members with the same name
-                    // make Add throw ArgumentException.
-                    result.Add(mf.ManageName, temp);
+                    // Results are keyed by ManageName, so orders of staff members with the same
+                    // name are merged into one list.
+                    if (result.ContainsKey(mf.ManageName))
+                        ((List<CRMOrderInfo>)result[mf.ManageName]).AddRange(temp);
+                    else
+                        result.Add(mf.ManageName, temp);
                 }
             }
             return result;
@@ -445,9 +448,12 @@ namespace BLL.CRM
 
                         temp.Add(info);
                     }
-                    // Staff with no rows are left out. A duplicate ManageName throws
-                    // ArgumentException.
-                    result.Add(mf.ManageName, temp);
+                    // Staff with no rows are left out. Orders under a duplicate ManageName are
+                    // merged into one list.
+                    if (result.ContainsKey(mf.ManageName))
+                        ((List<CRMOrderInfo>)result[mf.ManageName]).AddRange(temp);
+                    else
+                        result.Add(mf.ManageName, temp);
                 }
             }
             return result;

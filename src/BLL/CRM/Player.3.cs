@@ -454,7 +454,10 @@ namespace BLL.CRM
                     ilist.Add(si);
                 }
                 //放入结果字典
-                dicResult.Add(managetemp.ManageName, ilist);
+                if (dicResult.ContainsKey(managetemp.ManageName))
+                    ((List<Model.SaleOrderInfo>)dicResult[managetemp.ManageName]).AddRange(ilist);
+                else
+                    dicResult.Add(managetemp.ManageName, ilist);
             }
             return dicResult;
         }
@@ -617,7 +620,10 @@ namespace BLL.CRM
                     ilist.Add(si);
                 }
                 //放入结果字典
-                dicResult.Add(managetemp.ManageName, ilist);
+                if (dicResult.ContainsKey(managetemp.ManageName))
+                    ((List<Model.SaleOrderInfo>)dicResult[managetemp.ManageName]).AddRange(ilist);
+                else
+                    dicResult.Add(managetemp.ManageName, ilist);
             }
             return dicResult;
         }
