@@ -277,11 +277,10 @@ namespace BLL.CRM
             {
                 crmorder = new CRMOrderStat();
                 crmorder.Gamename = dr["gscode"] == null ? "" : dr["gscode"].ToString();
-                // Only C# null is tested here, not DBNull; a DBNull column gives an empty string,
-                // which makes decimal.Parse throw.
-                crmorder.Ordercount = decimal.Parse(dr["ordercount"] == null ? "0" : dr["ordercount"].ToString());
-                crmorder.Orderamount = decimal.Parse(dr["totalvalue"] == null ? "0" : dr["totalvalue"].ToString());
-                crmorder.Orderprice = decimal.Parse(dr["totalprice"] == null ? "0" : dr["totalprice"].ToString());
+                // A DBNull column is read as zero.
+                crmorder.Ordercount = decimal.Parse(dr["ordercount"] == DBNull.Value ? "0" : dr["ordercount"].ToString());
+                crmorder.Orderamount = decimal.Parse(dr["totalvalue"] == DBNull.Value ? "0" : dr["totalvalue"].ToString());
+                crmorder.Orderprice = decimal.Parse(dr["totalprice"] == DBNull.Value ? "0" : dr["totalprice"].ToString());
                 listStat.Add(crmorder);
             }
 
