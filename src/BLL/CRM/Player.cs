@@ -413,8 +413,8 @@ namespace BLL.CRM
                 flag = CRMOrderPlayerSearch(param);
             }
 
-            // This runs when the search found no customer or the order could not be reloaded.
-            if (!flag)
+            // This runs when the order was reloaded and the search found no customer.
+            if (!flag && info != null)
             {
                 System.Data.DataSet ds = DAL.CRMManager.SelectOrderPayInfo(info);
                 System.Data.DataTable dt = null;
