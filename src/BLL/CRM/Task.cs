@@ -38,9 +38,9 @@ namespace BLL.CRM
                 loginfo.ManageName = user != null ? user.Username : string.Empty;
                 loginfo.CreateTime = DateTime.UtcNow.AddHours(8);
                 loginfo.Status = 1;
-                // user.Username is read without a null check, even though the line above allows a
-                // null user, so a null user throws after the insert has already succeeded.
-                BLL.PlayerLog.Add(loginfo, user.Username);
+                // The manage name set above is reused here, so a null user is logged with an
+                // empty name.
+                BLL.PlayerLog.Add(loginfo, loginfo.ManageName);
             }
             return isSuccess;
 
@@ -96,7 +96,7 @@ namespace BLL.CRM
                 loginfo.ManageName = user != null ? user.Username : string.Empty; 
                 loginfo.CreateTime = DateTime.UtcNow.AddHours(8);
                 loginfo.Status = 1;
-                BLL.PlayerLog.Add(loginfo, user.Username);
+                BLL.PlayerLog.Add(loginfo, loginfo.ManageName);
             }
             return isSuccess;
         }
@@ -120,7 +120,7 @@ namespace BLL.CRM
                 loginfo.ManageName = user != null ? user.Username : string.Empty; 
                 loginfo.CreateTime = DateTime.UtcNow.AddHours(8);
                 loginfo.Status = 1;
-                BLL.PlayerLog.Add(loginfo, user.Username);
+                BLL.PlayerLog.Add(loginfo, loginfo.ManageName);
             }
             return isSuccess;
         }
