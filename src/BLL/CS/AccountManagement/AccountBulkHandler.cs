@@ -77,9 +77,8 @@ namespace BLL.CS.AccountManagement
                         string bg = dr["Bg"] == null ? string.Empty : dr["Bg"].ToString();
                         string dept = dr["Department"] == null ? string.Empty : dr["Department"].ToString();
                         string status = dr["Status"] == null ? string.Empty : dr["Status"].ToString();
-                        // A DBNull CreateDate is not null here, so it reaches Convert.ToDateTime,
-                        // which throws. The whole import then stops with an error.
-                        DateTime createdt = dr["CreateDate"] == null ? DateTime.Now : Convert.ToDateTime(dr["CreateDate"]);
+                        // A null or DBNull CreateDate falls back to the current time.
+                        DateTime createdt = (dr["CreateDate"] == null || dr["CreateDate"] == DBNull.Value) ? DateTime.Now : Convert.ToDateTime(dr["CreateDate"]);
                         string accountId = dr["AccountId"] == null ? string.Empty : dr["AccountId"].ToString();
                         string accountType = dr["AccountType"] == null ? string.Empty : dr["AccountType"].ToString();
                         string remark = dr["Remark"] == null ? string.Empty : dr["Remark"].ToString();
@@ -162,9 +161,9 @@ namespace BLL.CS.AccountManagement
 
                         #region Account_Detail
 
-                        // Account keys are matched on the pair (type, id). Unlike users, new
-                        // accounts are not de-duplicated within a batch, so the same pair twice in
-                        // one input yields two inserted rows.
+                        // Account keys are matched on the pair (type, id). Like users, new
+                        // accounts are de-duplicated within a batch through lstAddAccount, so the
+                        // same pair twice in one input yields one inserted row.
                         bool isAccountExists = AccountManageCache.IsAccountExists(accountType, accountId);
                         bool isAdd = false;
 
@@ -178,7 +177,7 @@ namespace BLL.CS.AccountManagement
 
                             sbUpdateAccountSqls.Append(sqlUpdateAccount);
                         }
-                        else
+                        else if (!lstAddAccount.Contains(accountType.ToUpper() + "," + accountId.ToUpper()))
                         {
                             DataRow dataRowAccount = dtAccount.NewRow();
 
