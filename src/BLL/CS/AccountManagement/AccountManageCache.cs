@@ -14,7 +14,6 @@ namespace BLL.CS.AccountManagement
         private static object empSynObj = new object();
         private static readonly string getAllEmpNo = "SELECT EmpNo FROM dbo.Account_UserInfo(NOLOCK)";
         private static readonly string accountNameCache = "AccountCache";
-        private static object accountSynObj = new object();
         private static readonly string getAllAccount = "SELECT AccountType,AccountId FROM dbo.Account_Detail(NOLOCK)";
         public static bool IsEmpNoExists(string empNo)
         {
@@ -54,7 +53,7 @@ namespace BLL.CS.AccountManagement
         {
             if (HttpContext.Current.Cache[accountNameCache] == null)
             {
-                lock (accountSynObj)
+                lock (empSynObj)
                 {
                     if (HttpContext.Current.Cache[accountNameCache] == null)
                     {
