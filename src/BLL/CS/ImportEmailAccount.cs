@@ -45,11 +45,17 @@ namespace BLL.CS
                         param.Add("@status",dt.Rows[i][16].ToString());
                         param.Add("@applydate", dt.Rows[i][1].ToString());
                         param.Add("@approveby", dt.Rows[i][13].ToString());
-                        // If the procedure throws, Close is skipped, so the next iteration's Open
-                        // runs on a connection that was not closed by this code.
+                        // The connection is closed even if the procedure throws, so the next
+                        // iteration's Open runs on a closed connection.
                         DBConn.Open();
-                        DBConn.ExecuteNonQuery(CommandType.StoredProcedure, "ImportAccountInfo_sp", param);
-                        DBConn.Close();
+                        try
+                        {
+                            DBConn.ExecuteNonQuery(CommandType.StoredProcedure, "ImportAccountInfo_sp", param);
+                        }
+                        finally
+                        {
+                            DBConn.Close();
+                        }
                     }
                     catch (Exception eee)
                     {
