@@ -57,13 +57,16 @@ namespace BLL.CS
 					// Each row is saved on its own, so a row that fails does not undo rows already
 					// imported.
 					DBConn.ExecuteNonQuery(System.Data.CommandType.StoredProcedure,"ImportAccountInfo_sp",qPC);
-					DBConn.Close();
 				}
 				catch(Exception ex)
 				{
 					// The error text goes into column 18 of the failing row and the loop moves on,
 					// so callers find failures by reading that column in the returned table.
 					dt.Rows[n][18]=ex.Message;
+				}
+				finally
+				{
+					DBConn.Close();
 				}
 			}
 			return dt;
