@@ -55,16 +55,19 @@ namespace BLL.CS
 					qCol.Add("@status", dt.Rows[cnt][18].ToString().Trim());
 					qCol.Add("@applydate", dt.Rows[cnt][1].ToString().Trim());
 					qCol.Add("@approveby", dt.Rows[cnt][15].ToString().Trim());
-					// The connection is opened and closed per row; if the call throws, Close is
-					// skipped and the next row opens it again.
+					// The connection is opened and closed per row; it is closed even if the call
+					// throws.
 					DBConn.Open();
 					DBConn.ExecuteNonQuery(CommandType.StoredProcedure, "ImportAccountInfo_sp", qCol);
-					DBConn.Close();
 					
 				}
 				catch(Exception ex)
 				{
 					dt.Rows[cnt][20]=ex.Message;
+				}
+				finally
+				{
+					DBConn.Close();
 				}
 				cnt++;
 			}
