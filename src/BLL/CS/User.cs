@@ -151,9 +151,9 @@ namespace BLL.CS
                 result.Bg = dt.Rows[0]["Bg"] == null ? string.Empty : dt.Rows[0]["Bg"].ToString();
                 result.Bu = dt.Rows[0]["Bu"] == null ? string.Empty : dt.Rows[0]["Bu"].ToString();
                 result.CreateBy = dt.Rows[0]["CreateBy"] == null ? string.Empty : dt.Rows[0]["CreateBy"].ToString();
-                // Convert.ToDateTime throws on DBNull, so an empty date column makes the whole
-                // method return null.
-                result.CreateDt = dt.Rows[0]["CreateDt"] == null ? DateTime.Now : Convert.ToDateTime(dt.Rows[0]["CreateDt"]);
+                // Convert.ToDateTime throws on DBNull, so an empty date column is checked with
+                // IsNull and falls back to DateTime.Now.
+                result.CreateDt = dt.Rows[0].IsNull("CreateDt") ? DateTime.Now : Convert.ToDateTime(dt.Rows[0]["CreateDt"]);
                 result.Department = dt.Rows[0]["Department"] == null ? string.Empty : dt.Rows[0]["Department"].ToString();
                 result.Duty = dt.Rows[0]["Duty"] == null ? string.Empty : dt.Rows[0]["Duty"].ToString();
                 result.Email = dt.Rows[0]["Email"] == null ? string.Empty : dt.Rows[0]["Email"].ToString();
@@ -161,7 +161,7 @@ namespace BLL.CS
                 result.Factory = dt.Rows[0]["Factory"] == null ? string.Empty : dt.Rows[0]["Factory"].ToString();
                 result.FeeCode = dt.Rows[0]["FeeCode"] == null ? string.Empty : dt.Rows[0]["FeeCode"].ToString();
                 result.LastEditBy = dt.Rows[0]["LastEditBy"] == null ? string.Empty : dt.Rows[0]["LastEditBy"].ToString();
-                result.LastEditDt = dt.Rows[0]["LastEditDt"] == null ? DateTime.Now : Convert.ToDateTime(dt.Rows[0]["LastEditDt"]);
+                result.LastEditDt = dt.Rows[0].IsNull("LastEditDt") ? DateTime.Now : Convert.ToDateTime(dt.Rows[0]["LastEditDt"]);
                 result.Longevity = dt.Rows[0]["Longevity"] == null ? string.Empty : dt.Rows[0]["Longevity"].ToString();
                 result.MobilePhone = dt.Rows[0]["MobilePhone"] == null ? string.Empty : dt.Rows[0]["MobilePhone"].ToString();
                 result.Remark = dt.Rows[0]["Remark"] == null ? string.Empty : dt.Rows[0]["Remark"].ToString();
