@@ -659,12 +659,14 @@ namespace BLL.CS
                 string strResultUrl = strUrl + "?empid=" + empno + "&welsazo_num_id=" + ssno + "&money=&ft_flag=";
 
                 System.Net.WebRequest wReq = System.Net.WebRequest.Create(strResultUrl);
-                System.Net.WebResponse wResp = wReq.GetResponse();
-                System.IO.Stream s = wResp.GetResponseStream();
+                using (System.Net.WebResponse wResp = wReq.GetResponse())
+                using (System.IO.Stream s = wResp.GetResponseStream())
                 // Encoding.Default is the server's ANSI code page, so the reply is decoded with
                 // that setting.
-                System.IO.StreamReader sr = new System.IO.StreamReader(s, System.Text.Encoding.Default);
-                strResult = sr.ReadToEnd();
+                using (System.IO.StreamReader sr = new System.IO.StreamReader(s, System.Text.Encoding.Default))
+                {
+                    strResult = sr.ReadToEnd();
+                }
 
                 // Only the exact reply "1" counts as a valid signer. Any extra whitespace or
                 // newline gives false.
@@ -738,10 +740,12 @@ namespace BLL.CS
             // Both the request and the response are synchronous, so the page waits for the
             // sign-off service to answer.
             System.Net.WebRequest wReq = System.Net.WebRequest.Create(strResultInfo);
-            System.Net.WebResponse wResp = wReq.GetResponse();
-            System.IO.Stream s = wResp.GetResponseStream();
-            System.IO.StreamReader sr = new System.IO.StreamReader(s, System.Text.Encoding.Default);
-            strResult = sr.ReadToEnd();
+            using (System.Net.WebResponse wResp = wReq.GetResponse())
+            using (System.IO.Stream s = wResp.GetResponseStream())
+            using (System.IO.StreamReader sr = new System.IO.StreamReader(s, System.Text.Encoding.Default))
+            {
+                strResult = sr.ReadToEnd();
+            }
             return strResult;
         }
 
