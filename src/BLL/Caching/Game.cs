@@ -125,10 +125,13 @@ namespace BLL.Caching
         {
             if (this.cachegamelist.ContainsKey(gameinfo.Guid) == false)
                 return false;
-            // The node is rebuilt from gameinfo, so any server list filled earlier by FillServer
-            // is lost until FillServer runs again.
+            // The node is rebuilt from gameinfo and keeps the server list filled earlier by FillServer.
             this.cachegamelist[gameinfo.Guid] = gameinfo;
-            this.cachegamenodelist[gameinfo.Guid] = new Entity.Game(gameinfo);
+            Entity.Game oldnode = this.cachegamenodelist[gameinfo.Guid] as Entity.Game;
+            Entity.Game newnode = new Entity.Game(gameinfo);
+            if (oldnode != null)
+                newnode.ServerList = oldnode.ServerList;
+            this.cachegamenodelist[gameinfo.Guid] = newnode;
             return true;
         }
 
