@@ -169,8 +169,7 @@ namespace BLL.Caching
             if (null != oldcode)
             {
                 int index = oldcode.IndexOf(',');
-                if (index < 0) return true;
-                CacheManager.GameFillServer(oldcode.Substring(0, index), GetList());
+                if (index >= 0) CacheManager.GameFillServer(oldcode.Substring(0, index), GetList());
             }
             if (null != newcode)
             {
