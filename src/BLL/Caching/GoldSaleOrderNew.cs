@@ -163,10 +163,13 @@ namespace BLL.Caching
         /// </summary>
         internal bool Update(SaleOrderInfo orderinfo)
         {
-            if (!cache.ContainsKey(orderinfo.Guid))
-                return false;
+            lock (cache.SyncRoot)
+            {
+                if (!cache.ContainsKey(orderinfo.Guid))
+                    return false;
 
-            cache[orderinfo.Guid] = orderinfo;
+                cache[orderinfo.Guid] = orderinfo;
+            }
             return true;
         }
 

@@ -119,8 +119,11 @@ namespace BLL.Caching
         /// </summary>
         internal bool Update(Model.SaleOrderInfo orderinfo)
         {
-            if (!cache.ContainsKey(orderinfo.Guid)) return false;
-            cache[orderinfo.Guid] = orderinfo;
+            lock (cache.SyncRoot)
+            {
+                if (!cache.ContainsKey(orderinfo.Guid)) return false;
+                cache[orderinfo.Guid] = orderinfo;
+            }
             return true;
         }
 

@@ -165,9 +165,12 @@ namespace BLL.Caching
         /// <returns></returns>
         internal bool Update(Model.SaleOrderInfo orderinfo)
         {
-            if (!list.ContainsKey(orderinfo.Guid))
-                return false;
-            list[orderinfo.Guid] = orderinfo;
+            lock (list.SyncRoot)
+            {
+                if (!list.ContainsKey(orderinfo.Guid))
+                    return false;
+                list[orderinfo.Guid] = orderinfo;
+            }
             return true;
         }
 

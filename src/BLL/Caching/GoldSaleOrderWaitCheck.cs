@@ -139,12 +139,15 @@ namespace BLL.Caching
         /// <param name="orderinfo"></param>
         internal bool Update(Model.SaleOrderInfo orderinfo)
         {
-            if (cache.ContainsKey(orderinfo.Guid))
+            lock (cache.SyncRoot)
             {
-                // Replaces the stored reference only when the Guid is already cached, so Update
-                // never adds an order.
-                cache[orderinfo.Guid] = orderinfo;
-                return true;
+                if (cache.ContainsKey(orderinfo.Guid))
+                {
+                    // Replaces the stored reference only when the Guid is already cached, so Update
+                    // never adds an order.
+                    cache[orderinfo.Guid] = orderinfo;
+                    return true;
+                }
             }
             return false;
         }

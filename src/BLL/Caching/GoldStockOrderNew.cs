@@ -143,11 +143,14 @@ namespace BLL.Caching
         internal bool Update(Model.ViewStockOrderInfo orderinfo)
         {
             // Update never adds an entry; an order that is not yet cached must go through Insert.
-            if (!cache.ContainsKey(orderinfo.Guid))
-                return false;
+            lock (cache.SyncRoot)
+            {
+                if (!cache.ContainsKey(orderinfo.Guid))
+                    return false;
 
-            //否则更改数据
-            cache[orderinfo.Guid] = orderinfo;
+                //否则更改数据
+                cache[orderinfo.Guid] = orderinfo;
+            }
             return true;
         }
 

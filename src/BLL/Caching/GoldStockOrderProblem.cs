@@ -139,10 +139,13 @@ namespace BLL.Caching
         {
             // Update only replaces an entry that is already cached; an unknown Guid returns false
             // and nothing is added.
-            if (!cache.ContainsKey(orderinfo.Guid))
-                return false;
-            else
-                cache[orderinfo.Guid] = orderinfo;
+            lock (cache.SyncRoot)
+            {
+                if (!cache.ContainsKey(orderinfo.Guid))
+                    return false;
+                else
+                    cache[orderinfo.Guid] = orderinfo;
+            }
             return true;
         }
 
