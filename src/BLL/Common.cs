@@ -183,7 +183,7 @@ namespace BLL
             cs.FlushFinalBlock();
             StringBuilder ret = new StringBuilder();
 
-            return Encoding.Default.GetString(ms.ToArray());
+            return Encoding.GetEncoding("UTF-8").GetString(ms.ToArray());
         }
 
         //DES加密
