@@ -91,6 +91,17 @@ namespace BLL.Common
             sLSGXDM = EscapeSql( sLSGXDM );
             sXXLBDM = EscapeSql( sXXLBDM );
             sXXDM = EscapeSql( sXXDM );
+            if( string.IsNullOrEmpty( sYear ) )
+            {
+                return false;
+            }
+            foreach( char c in sYear )
+            {
+                if( c < '0' || c > '9' )
+                {
+                    return false;
+                }
+            }
             string strSql = "SELECT POID FROM T_JB1_1_" + sYear + " WHERE PDQDM = '" + sDQDM + "' AND PLSGXDM = '" + sLSGXDM + "' AND PXXLBDM = '" + sXXLBDM + "' AND PXXDM = '" + sXXDM + "' " +
                                " UNION   SELECT POID FROM T_JB2_1_" + sYear + " WHERE PDQDM = '" + sDQDM + "' AND PLSGXDM = '" + sLSGXDM + "' AND PXXLBDM = '" + sXXLBDM + "' AND PXXDM = '" + sXXDM + "' " +
                                " UNION   SELECT POID FROM T_JB3_1_" + sYear + " WHERE PDQDM = '" + sDQDM + "' AND PLSGXDM = '" + sLSGXDM + "' AND PXXLBDM = '" + sXXLBDM + "' AND PXXDM = '" + sXXDM + "' ";
