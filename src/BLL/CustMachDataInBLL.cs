@@ -105,7 +105,7 @@ namespace BLL
 
 
 
-            int okFirstRowIndex = 0;
+            int okFirstRowIndex = -1;
 
             int okMaxColmunIndex = 0;
 
@@ -114,7 +114,7 @@ namespace BLL
 
                 // Finds the header cell "客户名称". The inner break leaves only the column loop, so
                 // the outer loop goes on and the last matching row wins. Without a match, data
-                // starts at row 1, column 0.
+                // starts at row 0, column 0.
                 for (int r = 0; r < dsResult.Tables[0].Rows.Count; r++)
                 {
                     for (int c = 0; c < dsResult.Tables[0].Columns.Count; c++)
