@@ -80,14 +80,14 @@ namespace BLL.Customer
                         _attributeset.Add(CustomerInfo.Member.FullName, _newmodel.FullName);
                     if (!_oldmodel.MSN.Trim().Equals(_newmodel.MSN.Trim()))
                         _attributeset.Add(CustomerInfo.Member.MSN, _newmodel.MSN);
-                    // A null stored PayEmail always counts as changed, so the new value is written
-                    // even when it is also null. The comparison ignores leading and trailing
+                    // A null stored or new PayEmail always counts as changed, so the new value is
+                    // written even when both are null. The comparison ignores leading and trailing
                     // spaces, as the other string fields do.
-                    if (_oldmodel.PayEmail == null || !_oldmodel.PayEmail.Trim().Equals(_newmodel.PayEmail.Trim()))
+                    if (_oldmodel.PayEmail == null || _newmodel.PayEmail == null || !_oldmodel.PayEmail.Trim().Equals(_newmodel.PayEmail.Trim()))
                         _attributeset.Add(CustomerInfo.Member.PayEmail, _newmodel.PayEmail);
-                    // Phone follows the same rule as PayEmail: a null stored value is always
+                    // Phone follows the same rule as PayEmail: a null stored or new value is always
                     // treated as changed and sent in the update.
-                    if (_oldmodel.Phone == null || !_oldmodel.Phone.Trim().Equals(_newmodel.Phone.Trim()))
+                    if (_oldmodel.Phone == null || _newmodel.Phone == null || !_oldmodel.Phone.Trim().Equals(_newmodel.Phone.Trim()))
                         _attributeset.Add(CustomerInfo.Member.Phone, _newmodel.Phone);
                     if (!_oldmodel.Remark.Trim().Equals(_newmodel.Remark.Trim()))
                         _attributeset.Add(CustomerInfo.Member.Remark, _newmodel.Remark);
@@ -173,7 +173,7 @@ namespace BLL.Customer
                     _dic.Add(CustomerInfo.Member.WebSiteMark, query.WebSiteMark);
                 if (query.OrderType != null && query.OrderType.Length > 0) 
                     _dic.Add(CustomerInfo.Member.OrderType, query.OrderType);
-                if (!string.IsNullOrEmpty(query.OrderCode.Trim())) 
+                if (query.OrderCode != null && !string.IsNullOrEmpty(query.OrderCode.Trim())) 
                     _dic.Add(CustomerInfo.Member.OrderCode, query.OrderCode);
                 int _total = 0;
                 // _total is the full match count from the data layer, not the size of this page.
