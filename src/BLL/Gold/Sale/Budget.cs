@@ -91,6 +91,7 @@ namespace BLL.Gold.Sale
             ht.Add("WebSite", string.Empty);
             for (int i = 0; i < query.TypeEntity.Count; i++)
             {
+                ht["WebSite"] = string.Empty;
                 if (query.TypeEntity.Count > 0 && query.TypeEntity[i].WebSiteList != null && query.TypeEntity[i].WebSiteList.Count > 0)
                 {
                     ht["WebSite"] = query.TypeEntity[i].WebSiteList;
