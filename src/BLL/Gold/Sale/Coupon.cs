@@ -363,10 +363,9 @@ namespace BLL.Gold.Sale
                             }
                             else
                             {
-                                // A single stored code is compared whole against the caller's
-                                // three-character prefix. It therefore matches only a stored value
-                                // that is exactly those three characters.
-                                if (info.GameServerCode == gameservercode.Substring(0, 3))
+                                // A single stored code is compared by its first three characters
+                                // against the caller's first three, as for a '/' list.
+                                if (info.GameServerCode.StartsWith(gameservercode.Substring(0, 3), StringComparison.Ordinal))
                                 {
                                     result = true;
                                 }
