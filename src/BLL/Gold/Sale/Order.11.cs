@@ -392,9 +392,10 @@ namespace BLL.Gold.Sale
                 && !string.IsNullOrEmpty(sOrder.Code)
                 && (iCode >= 800 || iCode == 525))
             {
-                // The order's own email is copied onto the payment before it is stored. The CRM
-                // player lookup below therefore compares the order email with itself.
-                paymentinfo.PriceEmail = sOrder.Email;
+                // The order's own email fills in the payment email before it is stored, but only
+                // when the payment carries no payer email of its own.
+                if (string.IsNullOrEmpty(paymentinfo.PriceEmail))
+                    paymentinfo.PriceEmail = sOrder.Email;
                 //付款记录
                 if (!SQLServerImp.SaleOrderOperation.Value.InsertPaymentPaypal(paymentinfo))
                     return null;
