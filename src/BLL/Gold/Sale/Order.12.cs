@@ -125,8 +125,10 @@ namespace BLL.Gold.Sale
                 goldorder.LockStatus = (int)Arguments.Named.LockStatus.No_Lock;
                 goldorder.LockUserCode = string.Empty;
                 goldorder.LockUserName = string.Empty;
+                goldorder.Status = (int)Arguments.Named.SaleOrderStatus.payed;
+                goldorder.OrderCheckStatus = (int)Arguments.Named.OrderCheckStatus.No_Check;
                 // The cached copy is updated with the lock cleared, matching what was just written
-                // to the database. Its Status field is not changed here.
+                // to the database. Its Status and check state are set to match as well.
                 CacheManager.GoldSaleOrderNewInsert(goldorder);
 
                 #region  LOG
@@ -172,9 +174,8 @@ namespace BLL.Gold.Sale
                     // For example, "525" becomes "525-已确认到款(Completed)". This is the text that
                     // later fails the "525" check.
                     paymentInfo.Status += "-已确认到款(Completed)";
-                    // This is nullable decimal addition. If either fee is null, the stored fee
-                    // becomes null.
-                    paymentInfo.Handing = paymentInfo.Handing + paymentinfo.Handing;
+                    // A null stored fee counts as zero, so the incoming fee is kept.
+                    paymentInfo.Handing = (paymentInfo.Handing ?? 0) + paymentinfo.Handing;
                     // The parent transaction id is recorded so the payment can later be traced to
                     // the confirming transaction.
                     paymentInfo.ParentTxnId = paymentinfo.PTxnID;
