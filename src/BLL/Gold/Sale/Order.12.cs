@@ -98,11 +98,12 @@ namespace BLL.Gold.Sale
 
                 #region UpdateSaleOrderInfo
                 Hashtable h = new Hashtable();
-                // The order moves to payed and needs checking again. Clearing LockStatus and
-                // LockUserName in the database releases any operator lock.
+                // The order moves to payed and needs checking again. Clearing LockStatus,
+                // LockUserCode and LockUserName in the database releases any operator lock.
                 h.Add(ARule.SaleOrderInfo.Status, (int)Arguments.Named.SaleOrderStatus.payed);
                 h.Add(ARule.SaleOrderInfo.OrderCheckStatus, (int)Arguments.Named.OrderCheckStatus.No_Check);
                 h.Add(ARule.SaleOrderInfo.LockStatus, string.Empty);
+                h.Add(ARule.SaleOrderInfo.LockUserCode, string.Empty);
                 h.Add(ARule.SaleOrderInfo.LockUserName, string.Empty);
                 h.Add(ARule.SaleOrderInfo.RestStatusTime, DocaptureTime);
                 if (!SQLServerImp.SaleOrderOperation.Value.UpdateSaleOrderInfo(h, goldorder.Guid))

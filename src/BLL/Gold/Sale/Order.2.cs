@@ -448,6 +448,10 @@ namespace BLL.Gold.Sale
             if (orderInfo == null)
                 return false;
 
+            // A lock held by another user is replaced only when enforce is set.
+            if (!enforce && !string.IsNullOrEmpty(orderInfo.LockUserCode) && orderInfo.LockUserCode != operater.UserCode)
+                return false;
+
             Hashtable values = new Hashtable();
             values.Add(ARule.SaleOrderInfo.LockStatus, 1);
             values.Add(ARule.SaleOrderInfo.LockUserCode, operater.UserCode);
@@ -884,12 +888,11 @@ namespace BLL.Gold.Sale
             IList<SaleOrderInfo> infolist = CacheManager.GoldSaleOrderNewList;
 
             List<string> gsvalue = new List<string>();
-            // Several requested servers are narrowed to those the operator may see. A single
-            // requested server is used as given, and with none requested all the operator's
-            // servers are used.
+            // Requested servers are narrowed to those the operator may see, and with none
+            // requested all the operator's servers are used.
             if (args.GameServers != null)
             {
-                if (args.GameServers.Length > 1)
+                if (args.GameServers.Length > 0)
                 {
                     gsvalue = Common.UserGameServerFilter(args.GameServers, operater.GameAndServerList);
                 }
@@ -908,19 +911,19 @@ namespace BLL.Gold.Sale
                     if (gsvalue.Contains(infolist[i].GameServerCode))
                     {
                         // scount counts every match, but a match is added only while scount is
-                        // below PageSize; with PageSize 20, at most 19 orders are returned.
+                        // at most PageSize; with PageSize 20, at most 20 orders are returned.
                         scount++;
-                        if (scount < args.PageSize)
+                        if (scount <= args.PageSize)
                             ilso.Add(infolist[i]);
                     }
                 }
             }
 
-            // recordcount is the size of the whole cache, not the number of matches.
-            recordcount = infolist.Count;
-            // count is integer division of the cache size by the matches, for example 100 cached
-            // and 30 matching give 3; no matches gives 0, which avoids dividing by zero.
-            count = scount == 0 ? 0 : recordcount / scount;
+            // recordcount is the number of matches.
+            recordcount = scount;
+            // count is the number of pages needed for the matches, for example 30 matching with
+            // PageSize 20 give 2; no page size gives 0, which avoids dividing by zero.
+            count = args.PageSize <= 0 ? 0 : (recordcount + args.PageSize - 1) / args.PageSize;
             return ilso;
         }
     }
