@@ -35,9 +35,9 @@ namespace BLL.Gold.Sale
 
             if (args.EndTime != DateTime.MinValue)
                 hs.Add(ARule.SaleOrderInfo.CreateTimeTo, args.EndTime);
-            // Finish-time bounds apply only while FindStartTime is earlier than Finishorderto.
+            // Finish-time bounds apply when Finishorderto is unset or FindStartTime is earlier than it.
             // Otherwise both bounds are left out, even when set.
-            if (args.FindStartTime < args.Finishorderto)
+            if (args.Finishorderto == DateTime.MinValue || args.FindStartTime < args.Finishorderto)
             {
                 if (args.Finishorderfrom != DateTime.MinValue)
                     hs.Add(ARule.SaleOrderInfo.Finishorderfrom, args.Finishorderfrom);
@@ -59,9 +59,8 @@ namespace BLL.Gold.Sale
             {
                 if (args.GameServers != null)
                 {
-                    // A non-null GameServers must hold at least one code here, since the else
-                    // branch reads element zero.
-                    if (args.GameServers.Length > 1)
+                    // Without an operator, a single code is added as a string.
+                    if (args.GameServers.Length != 1 || operater != null)
                         hs.Add(ARule.SaleOrderInfo.GameServerCodeList, operater != null ? Common.UserGameServerFilter(args.GameServers, operater.GameAndServerList).ToArray() : args.GameServers);
                     else
                         hs.Add(ARule.SaleOrderInfo.GameServerCodeList, args.GameServers[0]);
@@ -297,11 +296,10 @@ namespace BLL.Gold.Sale
             hs.Add(ARule.SaleOrderInfo.IsTuiJian, args.IsTuiJian);
             if (Common.RunAtForm)
             {
-                // Same rule as in Search: a non-null GameServers needs at least one code, and one
-                // code stays a string.
+                // Same rule as in Search: one code without an operator stays a string.
                 if (args.GameServers != null)
                 {
-                    if (args.GameServers.Length > 1)
+                    if (args.GameServers.Length != 1 || operater != null)
                         hs.Add(ARule.SaleOrderInfo.GameServerCodeList, operater != null ? Common.UserGameServerFilter(args.GameServers, operater.GameAndServerList).ToArray() : args.GameServers);
                     else
                         hs.Add(ARule.SaleOrderInfo.GameServerCodeList, args.GameServers[0]);
