@@ -86,16 +86,16 @@ namespace BLL.Gold.Sale
                     arg.Data.Add(SaleOrderInfo.GameServer, operater != null ? Common.UserGameServerFilter(args.GameServers, operater.GameAndServerList).ToArray() : args.GameServers);
                 else
                 {
-                    // Only a list of two or more servers goes through the operator filter. A
-                    // single requested server is added as given.
-                    if (args.GameServers.Length > 1)
+                    // With an operator, every requested list goes through the operator filter.
+                    // Without one, a single requested server is added as given.
+                    if (args.GameServers.Length != 1 || operater != null)
                         arg.Data.Add(SaleOrderInfo.GameServer, operater != null ? Common.UserGameServerFilter(args.GameServers, operater.GameAndServerList).ToArray() : args.GameServers);
                     else
                         arg.Data.Add(SaleOrderInfo.GameServer, args.GameServers[0]);
                 }
                 // Server names only become numeric ItemIDs when the filter holds a string array. A
-                // single server is stored as a plain string, so the cast gives null and that one
-                // name stays under the GameServer key as a name.
+                // single server added without an operator is stored as a plain string, so the cast
+                // gives null and that one name stays under the GameServer key as a name.
                 tempServers = arg.Data[SaleOrderInfo.GameServer] as string[];
                 if (tempServers != null)
                 {
@@ -475,14 +475,14 @@ namespace BLL.Gold.Sale
             if (args.MinValue > 0)
                 arg.Add(SaleOrderInfo.MinValue, args.MinValue);
 
-            // In the form host, a list of two or more servers is narrowed to the operator's
-            // allowed servers. A single requested server is used as is. With a null list, the
+            // In the form host, a requested list is narrowed to the operator's allowed servers.
+            // Without an operator, a single requested server is used as is. With a null list, the
             // operator's own server list is applied through the filter.
             if (Common.RunAtForm)
             {
                 if (args.GameServers != null)
                 {
-                    if (args.GameServers.Length > 1)
+                    if (args.GameServers.Length != 1 || operater != null)
                         arg.Add(SaleOrderInfo.GameServer, operater != null ? Common.UserGameServerFilter(args.GameServers, operater.GameAndServerList).ToArray() : args.GameServers);
                     else
                         arg.Add(SaleOrderInfo.GameServer, args.GameServers[0]);
