@@ -49,11 +49,11 @@ namespace BLL.Gold.Sale
         }
         public static IList<SaleOrderInfo> GetWaitCheckList(SysUser operater)
         {
-            // These early returns give the new-order list, not the wait-check list filtered below.
+            // These early returns give the whole wait-check list with no filtering.
             if (!Common.RunAtForm)
-                return CacheManager.GoldSaleOrderNewList;
+                return CacheManager.GoldSaleOrderWaitCheckList;
             if (operater == null)
-                return CacheManager.GoldSaleOrderNewList;
+                return CacheManager.GoldSaleOrderWaitCheckList;
             IList<SaleOrderInfo> allneworders = CacheManager.GoldSaleOrderWaitCheckList;
             IList<SaleOrderInfo> neworders = new List<SaleOrderInfo>();
             for (int i = 0; i < allneworders.Count; ++i)
@@ -90,11 +90,11 @@ namespace BLL.Gold.Sale
         /// <returns></returns>
         public static IList<SaleOrderInfo> GetProblemList(SysUser operater)
         {
-            // These early returns give the new-order list, not the problem list filtered below.
+            // These early returns give the whole problem list with no filtering.
             if (!Common.RunAtForm)
-                return CacheManager.GoldSaleOrderNewList;
+                return CacheManager.GoldSaleOrderProblemList;
             if (operater == null)
-                return CacheManager.GoldSaleOrderNewList;
+                return CacheManager.GoldSaleOrderProblemList;
             IList<SaleOrderInfo> allneworders = CacheManager.GoldSaleOrderProblemList;
             IList<SaleOrderInfo> neworders = new List<SaleOrderInfo>();
             for (int i = 0; i < allneworders.Count; ++i)
