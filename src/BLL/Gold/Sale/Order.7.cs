@@ -77,7 +77,8 @@ namespace BLL.Gold.Sale
                 CacheManager.GoldSaleOrderWaitCheckRemove(order.Guid);
 
             // From here order.Status holds the target status. The Sending check below tests the
-            // new status, not the one the order had before.
+            // status the order had before, kept in oldstatus.
+            int oldstatus = order.Status;
             order.Status = (int)status;
             order.LockStatus = 0;
             order.LockUserCode = string.Empty;
@@ -87,9 +88,9 @@ namespace BLL.Gold.Sale
             // this action.
             Trigger.SaleOrderCall(Event.EventType.Add, "Fraud", order);
 
-            // This block runs only when the requested fraud status equals Sending. The sales
+            // This block runs only when the order was Sending before this action. The sales
             // figure is then reduced by the order's total: for a total of 500 it posts -500.
-            if (order.Status == (int)SaleOrderStatus.Sending)
+            if (oldstatus == (int)SaleOrderStatus.Sending)
             {
                 //加库存
                 BLL.Gold.Stock.Product.ValueChange("15995", order.GameServerCode);
