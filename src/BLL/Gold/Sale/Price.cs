@@ -298,7 +298,8 @@ namespace BLL.Gold.Sale
                 // e.g. 100 / 50 = 2. Returns 0 when nothing matches.
                 price = (decimal)dr["SaleProductPrice"] / (decimal)dr["ProductValue"];
             }
-            ds.Dispose();
+            if (ds != null)
+                ds.Dispose();
             return price;
         }
 
