@@ -59,18 +59,24 @@ namespace BLL.Gold.Sale
 
             #region 记录日志
             string logstr = string.Empty;
-            // Only the two count fields are compared, so changes to other fields alone produce no
-            // log text.
+            // The count fields, date and site mark are compared to build the log text.
             if (oldinfo.VisitorsCount != info.VisitorsCount)
             {
                 logstr += "网站访客数量由" + oldinfo.VisitorsCount + "改为" + info.VisitorsCount + ";";
             }
             if (oldinfo.VisitorsIPCount != info.VisitorsIPCount)
             {
-                logstr += "网站访客IP数量由" + oldinfo.VisitorsIPCount + "改为" + info.VisitorsIPCount;
+                logstr += "网站访客IP数量由" + oldinfo.VisitorsIPCount + "改为" + info.VisitorsIPCount + ";";
             }
-            // If neither count changed, the method returns false and nothing is written, even when
-            // other fields differ.
+            if (oldinfo.Date != info.Date)
+            {
+                logstr += "日期由" + oldinfo.Date + "改为" + info.Date + ";";
+            }
+            if (oldinfo.WebSiteMark != info.WebSiteMark)
+            {
+                logstr += "网站标识由" + oldinfo.WebSiteMark + "改为" + info.WebSiteMark + ";";
+            }
+            // If none of these fields changed, the method returns false and nothing is written.
             if (logstr == string.Empty) return false;
             #endregion
 
