@@ -385,7 +385,7 @@ namespace BLL.Gold.Stock
         
         /// <summary>
         /// Marks a channel order Complete. Refused when no client is given, the row is missing or
-        /// it is already Complete; a Problem order can be completed.
+        /// it is already Complete or Invalid; a Problem order can be completed.
         /// </summary>
         public static bool SetComplete(Arguments.GoldStockChannelInfoHandleArgs handleargs)
         {
@@ -393,7 +393,8 @@ namespace BLL.Gold.Stock
 
             StockChannelInfo m_channelinfo = DAL.StockChannel.SelectStockChannelInfo(handleargs.ChannelInfoGuid);
 
-            if (m_channelinfo == null || m_channelinfo.ChannelStatus == (int)StockChannelOrderStatus.OrderComplete) return false;
+            if (m_channelinfo == null || m_channelinfo.ChannelStatus == (int)StockChannelOrderStatus.OrderComplete ||
+                m_channelinfo.ChannelStatus == (int)StockChannelOrderStatus.OrderInvalid) return false;
 
             Hashtable ht = new Hashtable();
             ht.Add(ARule.StockChannelInfo.ChannelStatus, (int)StockChannelOrderStatus.OrderComplete);
