@@ -282,7 +282,7 @@ namespace BLL.Gold.Stock
         /// <returns></returns>
         public static bool Edit(StockOrderInfo orderinfo, SysUser operater)
         {
-            // A null order returns false. Every other path ends in true.
+            // A null order or a failed update returns false. Every other path ends in true.
             if (orderinfo == null) return false;
             Hashtable _Hashtable = new Hashtable();
             if (orderinfo.GuidGameAccountPart != Guid.Empty)
@@ -335,7 +335,7 @@ namespace BLL.Gold.Stock
             // StockOrderType is always written. An unset value on the caller's object will
             // overwrite the stored type with its default.
             _Hashtable.Add(Model.ARule.StockOrderInfo.StockOrderType, orderinfo.StockOrderType);
-            // This flag is set but never read.
+            // This flag is set when the update succeeds and is returned.
             bool _isOrderCountChange = false;
             if (DAL.StockOrder.UpdateStockOrderInfo(_Hashtable, orderinfo.Guid))
             {
@@ -377,7 +377,7 @@ namespace BLL.Gold.Stock
                     #endregion
                 }
             }
-            return true;
+            return _isOrderCountChange;
         }
         /// <summary>
         /// 获取黄金回收订单的详细信息
@@ -446,8 +446,8 @@ namespace BLL.Gold.Stock
 
             #region 相关权限过滤
 
-            // On the form, a single server code is passed through as it is, even if the operator
-            // has no rights to it. A list of several codes, or a null list, is filtered against
+            // On the form, a single server code is passed through as it is only when there is no
+            // operater. Otherwise the codes, or a null list, are filtered against
             // the operator's game and server list.
             if (Common.RunAtForm)
             {
@@ -455,7 +455,7 @@ namespace BLL.Gold.Stock
                 {
                     // One code is sent as a string and several as an array. The data layer is
                     // given two different value types for the same key.
-                    if (args.GameServers.Length > 1)
+                    if (args.GameServers.Length > 1 || operater != null)
                         _queryht.Add(Model.ARule.StockOrderInfo.GameServerCode, operater != null ? Common.UserGameServerFilter(args.GameServers, operater.GameAndServerList).ToArray() : args.GameServers);
                     else
                         _queryht.Add(Model.ARule.StockOrderInfo.GameServerCode, args.GameServers[0]);
@@ -568,7 +568,7 @@ namespace BLL.Gold.Stock
             {
                 if (args.GameServers != null)
                 {
-                    if (args.GameServers.Length > 1)
+                    if (args.GameServers.Length > 1 || operater != null)
                         _queryht.Add(Model.ARule.StockOrderInfo.GameServerCode, operater != null ? Common.UserGameServerFilter(args.GameServers, operater.GameAndServerList).ToArray() : args.GameServers);
                     else
                         _queryht.Add(Model.ARule.StockOrderInfo.GameServerCode, args.GameServers[0]);
