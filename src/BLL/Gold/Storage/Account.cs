@@ -171,10 +171,10 @@ namespace BLL.Gold.Storage
             GameAccountPartInfo partinfo = (GameAccountPartInfo)a["partinfo"];
             if (partinfo == null) return false;
 
-            // A stored character with the same Guid must already exist, even though this method
-            // inserts. Its name and server are needed below to remove the old website links.
+            // A stored character with the same Guid, if any, supplies the name and server used
+            // below to remove the old website links. Otherwise the new character's own are used.
             GameAccountPartInfo oldinfo = DAL.Storage.SelectGameAccountPartInfo(partinfo.Guid);
-            if (oldinfo == null) return false;
+            if (oldinfo == null) oldinfo = partinfo;
 
             IList<string> usingwebsite = (IList<string>)a["usingwebsite"];
 
@@ -332,9 +332,8 @@ namespace BLL.Gold.Storage
             IList<GameAccountPartInfo> list = new List<GameAccountPartInfo>();
             Hashtable ht = new Hashtable();
             ht.Add(ARule.GameAccountPartInfo.GuidGameAccount, account.Guid);
-            // The account's status is sent as the FormType filter, so the same number selects the
-            // characters' form. An account with status 0 sends FormType 0.
-            ht.Add("FormType", account.AccountStatus);
+            // The account's form type is sent as the FormType filter.
+            ht.Add("FormType", account.FormType);
             DataSet set = DAL.Storage.SelectGameAccountPartInfoList(ht);
             if (set == null || set.Tables.Count <= 0) return list;
             DataTable result = set.Tables[0];
