@@ -219,10 +219,9 @@ namespace BLL.Gold.Storage
         {
             if (logguid == Guid.Empty )
                 return null;
-            // GetInfo may return null for an unknown GUID, and the next line reads from it
-            // directly.
+            // GetInfo may return null for an unknown GUID, in which case null is returned.
             StorageHandleLog shLog = GetInfo(logguid);
-            if (!string.IsNullOrEmpty(shLog.LockUserCode) || user == null)
+            if (shLog == null || !string.IsNullOrEmpty(shLog.LockUserCode) || user == null)
                 return null;
             Dictionary<StorageHandleLog.Value, object> updateData = new Dictionary<StorageHandleLog.Value, object>();
             updateData.Add(StorageHandleLog.Value.LockUserCode, user.UserCode);
@@ -256,7 +255,7 @@ namespace BLL.Gold.Storage
             if (logguid == Guid.Empty || user==null)
                 return false;
             StorageHandleLog shLog = GetInfo(logguid);
-            if (shLog.LockUserCode != user.UserCode)
+            if (shLog == null || shLog.LockUserCode != user.UserCode)
                 return false;
             Dictionary<StorageHandleLog.Value, object> updateData = new Dictionary<StorageHandleLog.Value, object>();
             updateData.Add(StorageHandleLog.Value.LockUserCode, string.Empty);
