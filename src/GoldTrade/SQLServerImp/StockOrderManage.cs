@@ -123,12 +123,11 @@ namespace SQLServerImp
 
         public DataSet SelectStorageInInfoList(Hashtable ht)
         {
-            // GetList reads the remark ('' for none), time and quantity under the names Comments,
-            // DisableTime and StorageRealValue.
+            // GetList reads the remark ('' for none) under the name Comments.
             return new Sql().Equal(ht, "GameServerCode", "p.GameServerCode = {0}", "StockOrderCode", "o.Code = {0}", "StockOrderGuid", "i.GuidOrder = {0}",
                 "TimeStart", "i.CreateTime >= {0}", "TimeEnd", "i.CreateTime <= {0}", "Type", "i.StorageType = {0}", "UserName", "i.CreateUsername = {0}",
                 "WebSiteMark", "o.WebSiteMark = {0}", "GuidGameAccountPart", "i.GuidGameAccountPart = {0}", "Status", "i.Status = {0}")
-                .Query("SELECT i.*, IFNULL(i.Remark, '') AS Comments, i.CreateTime AS DisableTime, i.TradeValue AS StorageRealValue FROM StorageInInfo i"
+                .Query("SELECT i.*, IFNULL(i.Remark, '') AS Comments FROM StorageInInfo i"
                     + " LEFT JOIN GameAccountPartInfo p ON p.Guid = i.GuidGameAccountPart LEFT JOIN StockOrderInfo o ON o.Guid = i.GuidOrder", "ORDER BY i.CreateTime DESC");
         }
 

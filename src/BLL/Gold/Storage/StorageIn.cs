@@ -257,20 +257,20 @@ namespace BLL.Gold.Storage
             for (int i = 0; i < dt.Rows.Count; i++)
             {
                 StorageInInfo info = new StorageInInfo();
-                info.CreateTime = dt.Rows[i]["Comments"] != DBNull.Value ? (DateTime)dt.Rows[i]["DisableTime"] : DateTime.MinValue;
-                info.CreateUsername = dt.Rows[i]["Comments"] != DBNull.Value ? dt.Rows[i]["Comments"].ToString() : "";
+                info.CreateTime = dt.Rows[i]["CreateTime"] != DBNull.Value ? (DateTime)dt.Rows[i]["CreateTime"] : DateTime.MinValue;
+                info.CreateUsername = dt.Rows[i]["CreateUsername"] != DBNull.Value ? dt.Rows[i]["CreateUsername"].ToString() : "";
                 info.Guid = dt.Rows[i]["Comments"] != DBNull.Value ? (Guid)dt.Rows[i]["Guid"] : Guid.Empty;
-                info.GuidGameAccountPart = dt.Rows[i]["Comments"] != DBNull.Value ? (Guid)dt.Rows[i]["Guid"] : Guid.Empty;
-                info.GuidOrder = dt.Rows[i]["Comments"] != DBNull.Value ? (Guid)dt.Rows[i]["Guid"] : Guid.Empty;
+                info.GuidGameAccountPart = dt.Rows[i]["GuidGameAccountPart"] != DBNull.Value ? (Guid)dt.Rows[i]["GuidGameAccountPart"] : Guid.Empty;
+                info.GuidOrder = dt.Rows[i]["GuidOrder"] != DBNull.Value ? (Guid)dt.Rows[i]["GuidOrder"] : Guid.Empty;
                 info.Remark = dt.Rows[i]["Comments"] != DBNull.Value ? dt.Rows[i]["Comments"].ToString() : "";
                 info.Status = dt.Rows[i]["Comments"] != DBNull.Value ? (int)dt.Rows[i]["Status"] : 0;
-                info.StorageInAvg = dt.Rows[i]["Comments"] != DBNull.Value ? Convert.ToDecimal(dt.Rows[i]["StorageRealValue"].ToString()) : 0;
-                info.StorageInValue = dt.Rows[i]["Comments"] != DBNull.Value ? Convert.ToDecimal(dt.Rows[i]["StorageRealValue"].ToString()) : 0;
-                info.storageRate = dt.Rows[i]["Comments"] != DBNull.Value ? Convert.ToDecimal(dt.Rows[i]["StorageRealValue"].ToString()) : 0;
-                info.storageRateName = dt.Rows[i]["Comments"] != DBNull.Value ? dt.Rows[i]["Comments"].ToString() : "";
-                info.StorageType = dt.Rows[i]["Comments"] != DBNull.Value ? (int)dt.Rows[i]["Status"] : 0;
-                info.TradePrice = dt.Rows[i]["Comments"] != DBNull.Value ? Convert.ToDecimal(dt.Rows[i]["StorageRealValue"].ToString()) : 0;
-                info.TradeValue = dt.Rows[i]["Comments"] != DBNull.Value ? Convert.ToDecimal(dt.Rows[i]["StorageRealValue"].ToString()) : 0;
+                info.StorageInAvg = dt.Rows[i]["StorageInAvg"] != DBNull.Value ? Convert.ToDecimal(dt.Rows[i]["StorageInAvg"].ToString()) : 0;
+                info.StorageInValue = dt.Rows[i]["StorageInValue"] != DBNull.Value ? Convert.ToDecimal(dt.Rows[i]["StorageInValue"].ToString()) : 0;
+                info.storageRate = dt.Rows[i]["storageRate"] != DBNull.Value ? Convert.ToDecimal(dt.Rows[i]["storageRate"].ToString()) : 0;
+                info.storageRateName = dt.Rows[i]["storageRateName"] != DBNull.Value ? dt.Rows[i]["storageRateName"].ToString() : "";
+                info.StorageType = dt.Rows[i]["StorageType"] != DBNull.Value ? (int)dt.Rows[i]["StorageType"] : 0;
+                info.TradePrice = dt.Rows[i]["TradePrice"] != DBNull.Value ? Convert.ToDecimal(dt.Rows[i]["TradePrice"].ToString()) : 0;
+                info.TradeValue = dt.Rows[i]["TradeValue"] != DBNull.Value ? Convert.ToDecimal(dt.Rows[i]["TradeValue"].ToString()) : 0;
                 returnlist.Add(info);
             }
             dt.Dispose();
