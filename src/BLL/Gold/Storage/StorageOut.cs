@@ -209,9 +209,9 @@ namespace BLL.Gold.Storage
             if (args.Type != null)
                 hash.Add(Model.ARule.ViewOutStorageListTable.Type, args.Type);                                                 //订单类型
             // UserName goes under the same OperateUser key as the filter above; when both are set,
-            // this Hashtable.Add throws ArgumentException for the duplicate key.
+            // the UserName value replaces the earlier one.
             if (args.UserName != null)
-                hash.Add(Model.ARule.ViewOutStorageListTable.OperateUser, args.UserName);                                      //操作员
+                hash[Model.ARule.ViewOutStorageListTable.OperateUser] = args.UserName;                                         //操作员
             if (args.WebSiteMark != null)
                 hash.Add(Model.ARule.ViewOutStorageListTable.WebSiteMark, args.WebSiteMark);                                   //游戏标识
 
