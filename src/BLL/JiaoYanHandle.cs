@@ -79,6 +79,8 @@ namespace BLL
                             sqlstr[i] = "select * from " + tablenames[i] + " WHERE PSJLX <> '10' ORDER BY POID,PFL";
                         }
 
+                        sqlstr[i] = sqlstr[i].Replace(" ORDER BY POID,PFL", " and PFL > '1' ORDER BY POID,PFL");
+
                         hasexisted = true;
                         break;
                     }
