@@ -127,7 +127,10 @@ namespace BLL.Mail
         /// </summary>
         public static List<MailModel.MissionInfo> getSaleSendEmail()
         {
-
+            Model.EmailTask[] tasks;
+            String[] taskMarks;
+            lock (typeof(Email).FullName)
+            {
             if (Tasks == null)
             {
                 Hashtable ht = new Hashtable();
@@ -169,9 +172,12 @@ namespace BLL.Mail
                 }
                 TaskMarks = marks.ToArray();
             }
-            if (Tasks.Length == 0) return null;
+                tasks = Tasks;
+                taskMarks = TaskMarks;
+            }
+            if (tasks.Length == 0) return null;
             // One query for all cached site marks instead of one per task.
-            DataTable dtSale = SQLServerImp.SystemEmailManage.Value.getSaleOrderEmail(TaskMarks).Tables[0];
+            DataTable dtSale = SQLServerImp.SystemEmailManage.Value.getSaleOrderEmail(taskMarks).Tables[0];
             if (dtSale == null || dtSale.Rows.Count == 0) return null;
             // Extra columns let templates use {{SaleValue}} and {{TotalPrice}} alongside the
             // SaleTotal* columns.
@@ -179,7 +185,7 @@ namespace BLL.Mail
             dtSale.Columns.Add("TotalPrice");
             List<MailModel.MissionInfo> list = new List<MissionInfo>();
             // An order whose site has several tasks produces one mission per task.
-            foreach (Model.EmailTask task in Tasks)
+            foreach (Model.EmailTask task in tasks)
             {
                 var v = task;
                 foreach (DataRow sale in dtSale.Rows)
