@@ -628,9 +628,14 @@ namespace BLL.PL
             for (int i = 0; i < dt.Rows.Count; i++)
             {
                 Model.ViewPLClientOrderInfo info = ReadSendOrderRow(dt.Rows[i]);
+                if (operater.ModuleList == null || (!operater.ModuleList.Contains(PLOrderCanSee.ToLower()) &&
+                        !operater.ModuleList.Contains(PLOrderCanEdit.ToLower())))
+                {
+                    info.AccountUserCode = string.Empty;
+                    info.AccountPassword = string.Empty;
+                }
                 // Both the site and the game/server of a row must be in the operator's lists. The
-                // row values are lowercased, so the lists must hold lowercase entries. This list
-                // is not login-masked.
+                // row values are lowercased, so the lists must hold lowercase entries.
                 if (operater.WebSiteMarkList.Contains(info.WebSiteMark.ToLower())
                     && operater.GameAndServerList.Contains(info.GameServerCode.ToLower()))
                     list.Add(info);
@@ -1607,9 +1612,8 @@ namespace BLL.PL
                     LogAdd(orderlog, (operateuser));
                 }
             }
-            // Returns true once the checks pass, whatever the update returned. Triggers and the
-            // log still depend on result.
-            return true;
+            // Returns the update result. Triggers and the log also depend on result.
+            return result;
         }
 
         /// <summary>
@@ -1620,8 +1624,8 @@ namespace BLL.PL
             Model.PLOrderInfo info = DAL.PLGameUserSale.SelectPLOrderInfo(args.OrderGuid);
             if (info == null)
                 return false;
-            if (info.Flag != (int)Arguments.Named.PLOrderStatus.Assigned
-                && info.Flag != (int)Arguments.Named.PLOrderStatus.Completed)
+            if (info.Status != (int)Arguments.Named.PLOrderStatus.Assigned
+                && info.Status != (int)Arguments.Named.PLOrderStatus.Completed)
                 return false;
             if (args.OtherData == null || !(args.OtherData is IList<Model.PLOrderClient>))
                 return false;
