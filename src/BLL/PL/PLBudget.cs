@@ -322,13 +322,6 @@ namespace BLL.PL {
 									cbPrice += cbP;
 									adRate += adR;
 									meritRate += adRate1;
-
-									string gamecode1 = String.Empty;
-									if (dtRate.Columns.Contains("GameCode")) gamecode1 = dtRate.Rows[i1]["GameCode"].ToString();
-									// A game that has orders is dropped from gameCodeL here.
-									// gameCodeL is shared across groups, so a later group's check
-									// on line 162 sees only the codes still left.
-									if (gameCodeL != null && gameCodeL.Contains(gamecode1)) gameCodeL.Remove(gamecode1);
 								}
 
 							}
