@@ -473,9 +473,8 @@ namespace BLL.PL
 						if (drArr[i]["ItemTypeDescribe2"] != DBNull.Value) plItemType.ItemTypeDescribe2 = drArr[i]["ItemTypeDescribe2"].ToString();
 						if (drArr[i]["ItemTypeStatus"] != DBNull.Value) plItemType.ItemTypeStatus = (int)drArr[i]["ItemTypeStatus"];
 						if (drArr[i]["ItemTypeType"] != DBNull.Value) plItemType.ItemTypeType = (int)drArr[i]["ItemTypeType"];
-						// ItemTypeTime is truncated to an int here, while GetProjectList reads it
-						// as a decimal.
-						if (drArr[i]["ItemTypeTime"] != DBNull.Value) plItemType.ItemTypeTime = Convert.ToInt32(drArr[i]["ItemTypeTime"]);
+						// ItemTypeTime is read as a decimal here, as GetProjectList reads it.
+						if (drArr[i]["ItemTypeTime"] != DBNull.Value) plItemType.ItemTypeTime = Convert.ToDecimal(drArr[i]["ItemTypeTime"]);
 						if (drArr[i]["ItemTypeIndex"] != DBNull.Value) plItemType.ItemTypeIndex = Convert.ToInt32(drArr[i]["ItemTypeIndex"]);
 
 						plItemTypeList.Add(plItemType);
