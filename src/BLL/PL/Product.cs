@@ -227,8 +227,9 @@ namespace BLL.PL
 				// Hours outside the order cost rate * PriceRate and hours inside cost the plain
 				// rate, where rate = LevelPrice / LoseHour. Example: 100 total hours, 40 in range,
 				// LevelPrice 10, LoseHour 2, PriceRate 0.5 gives 60*5*0.5 + 40*5 = 350. A LoseHour
-				// of 0 throws DivideByZeroException.
-				itemprice = (itemtime_all - itemtime) * (config.LevelPrice / config.LoseHour) * config.PriceRate + itemtime * (config.LevelPrice / config.LoseHour);
+				// of 0 or less leaves the price at 0 before the lowestPrice floor.
+				if (config.LoseHour > 0)
+					itemprice = (itemtime_all - itemtime) * (config.LevelPrice / config.LoseHour) * config.PriceRate + itemtime * (config.LevelPrice / config.LoseHour);
 				// Price is computed from raw hours before they are rounded up to days. Swapping
 				// these two lines would change the price.
 				itemtime = (int)(itemtime / 24) + ((itemtime % 24) > 0 ? 1 : 0);
