@@ -89,7 +89,7 @@ namespace BLL
                             }
                             if (elSon.Name == "input")
                             {
-                                htmlText += elSon.Value;
+                                htmlText += System.Net.WebUtility.HtmlEncode(elSon.InnerText);
                                 for (int k = 0; k < elSon.Attributes.Count; k++)
                                 {
                                     if (elSon.Attributes[k].Name == "unit")
@@ -117,7 +117,7 @@ namespace BLL
                     }
                     else if (elBody.Name == "input")
                     {
-                        htmlText += elBody.Value;
+                        htmlText += System.Net.WebUtility.HtmlEncode(elBody.InnerText);
                         for (int k = 0; k < elBody.Attributes.Count; k++)
                         {
                             if (elBody.Attributes[k].Name == "unit")
