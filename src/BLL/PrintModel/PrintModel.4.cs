@@ -449,7 +449,7 @@ namespace BLL.PrintModel
             XmlStr += "                        <单价>2300</单价>\\r\\n";
             XmlStr += "                        <设备档案号>ASPX</设备档案号>\\r\\n";
             XmlStr += "                    </记录2>\\r\\n";
-            XmlStr += "                 </Root>\\r\\n";
+            XmlStr += "                 </Root>";
             return XmlStr;
         }
         #endregion 设备入库单----GetXmlInstrmImport
