@@ -356,10 +356,9 @@ namespace BLL.PrintModel
             // is dropped.
             string[] SelFrom = { "Pat_Order po inner join G_S_Administration gsa on po.Administration=gsa.Administration inner join Clinic_Item ci on ci.ClinicClass=OrderClass and ci.ClinicCode=OrderCode and ci.HospitalID=po.HospitalID left join Pat_In_Hospital pih on po.PatientID=pih.PatientID and po.AdmissionID=pih.AdmissionID and po.HospitalID=pih.HospitalID left join Pat_Master_Info pmi on pmi.PatientID=po.PatientID and pmi.HospitalID=po.HospitalID  left join G_S_Nation  on pmi.Nation=G_S_Nation.NationCode" };
             // PrintDate is embedded as a quoted literal in the FGetOrderTimeNew call, with
-            // po.StartDate passed as both of its first two arguments. Age uses SQL Server
-            // datediff(year), which counts year boundaries crossed. For example, a birthday of
-            // 2000-12-31 gives 1 on 2001-01-01.
-            string[] SelSearchItem = new string[] { "po.PatientID", "po.AdmissionID", "po.OrderClass", "po.OrderCode", "ClinicName", "Dosage", "DosageUnit", "po.Administration", "Schedule","dbo.FGetOrderTimeNew(po.StartDate,po.StartDate,'"+SqlText(PrintDate)+"',po.Schedule,po.FreqCounter,po.FreqInterval,po.FreqIntervalUnit,po.Duration,po.DurationUnit) as TimeCount","RoomBedNo","po.RepeatFlag","po.OrderNo","po.OrderSubNo" ,"pmi.Name","pmi.Sex","datediff(year,Birthday,getdate()) as 'Age'","Frequency" ,"G_S_Nation.NationName "};
+            // po.StartDate passed as both of its first two arguments. Age counts full years. For
+            // example, a birthday of 2000-12-31 gives 0 on 2001-01-01.
+            string[] SelSearchItem = new string[] { "po.PatientID", "po.AdmissionID", "po.OrderClass", "po.OrderCode", "ClinicName", "Dosage", "DosageUnit", "po.Administration", "Schedule","dbo.FGetOrderTimeNew(po.StartDate,po.StartDate,'"+SqlText(PrintDate)+"',po.Schedule,po.FreqCounter,po.FreqInterval,po.FreqIntervalUnit,po.Duration,po.DurationUnit) as TimeCount","RoomBedNo","po.RepeatFlag","po.OrderNo","po.OrderSubNo" ,"pmi.Name","pmi.Sex","datediff(year,Birthday,getdate())-case when dateadd(year,datediff(year,Birthday,getdate()),Birthday)>getdate() then 1 else 0 end as 'Age'","Frequency" ,"G_S_Nation.NationName "};
 
             // Any Flag other than "1" adds no conditions at all. The query then returns orders of
             // every print form and hospital, with no date limit.
@@ -372,6 +371,11 @@ namespace BLL.PrintModel
                 // The hospital filter is only applied when Flag is "1". It restricts only po; the
                 // joins already match pih, pmi and ci on po.HospitalID.
                 al.Add("po.HospitalID='" + SqlText(HospitalID) + "'");
+                if (PatientID != "")
+                {
+                    al.Add("po.PatientID='" + SqlText(PatientID) + "'");
+                    al.Add("po.AdmissionID='" + SqlText(AdmissionID) + "'");
+                }
             }
 
             // Rows come back in OrderNo, then OrderSubNo, then StartDate order. This keeps the
