@@ -33,7 +33,7 @@ namespace BLL.PrintModel
         public static DataTable GetPrtMNameByType(string HospitalID)
         {
             DataTable dt = null;
-            string sql = "select * from printModel";
+            string sql = "select * from printModel where HospitalID='" + SqlText(HospitalID) + "'";
             dt = CBase.myDataTable(sql);
             return dt;
         }
@@ -52,9 +52,13 @@ namespace BLL.PrintModel
             if (sdr.Read() == true)
             {
                 path = sdr["PrtMPath"].ToString();
+                sdr.Close();
+                sdr.Dispose();
             }
             else
             {
+                sdr.Close();
+                sdr.Dispose();
                 // This fallback drops the FeeType filter, so an active template with a matching
                 // name is used for any fee type when none exists for the requested one.
                 sql = "select * from printModel where PMType='" + SqlText(PMType) + "'  and prtModelName like '%" + SqlText(PMName) + "%'  and Flag='1'  and Hospitalid='"+SqlText(HospitalID)+"'";
@@ -84,6 +88,7 @@ namespace BLL.PrintModel
             if (sdr.Read() == true)
             {
                 path = sdr["PrtMPath"].ToString();
+                sdr.Close();
             }
             else
             {
@@ -114,6 +119,8 @@ namespace BLL.PrintModel
             if (sdr.Read() == true)
             {
                 path = sdr["PrtMPath"].ToString();
+                sdr.Close();
+                sdr.Dispose();
             }
             else
             {
