@@ -115,7 +115,7 @@ namespace BLL.RangeCalc.Explain
                    return;
                }
                // The array is sized from the count. If rows are added between the COUNT and the
-               // reader, writing past rowCount throws, and the catch leaves _info partly filled.
+               // reader, writing past rowCount throws, and the catch drops _info.
                rowCount=System.Convert.ToInt32(countValue);
                _info=new string[rowCount,4];
                // The last group's end is set here up front, because no later row marks its end.
@@ -149,6 +149,7 @@ namespace BLL.RangeCalc.Explain
            catch(Exception ex)
            {
                clsManageException.ManageException(ex);
+               _info=null;
            }
            finally
            {
@@ -482,6 +483,7 @@ namespace BLL.RangeCalc.Explain
            catch(Exception ex)
            {
                clsManageException.ManageException(ex);
+               _info=null;
            }
            finally
            {

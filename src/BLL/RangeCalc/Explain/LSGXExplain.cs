@@ -51,6 +51,7 @@ namespace BLL.RangeCalc.Explain
            }
            catch(Exception ex)
            {
+               _info=null;
                clsManageException.ManageException(ex);
            }
            finally
@@ -326,6 +327,7 @@ namespace BLL.RangeCalc.Explain
             }
             catch(Exception ex)
             {
+                _info=null;
                 clsManageException.ManageException(ex);
             }
             finally
