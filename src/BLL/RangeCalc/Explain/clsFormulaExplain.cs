@@ -27,6 +27,7 @@ namespace BLL.RangeCalc.Explain
 		public clsFormulaExplain Clone()
 		{
 			clsFormulaExplain zc = new clsFormulaExplain();
+			zc.Field=Field;
 			zc.DQDM=DQDM;
 			zc.DQMC=DQMC;
 			zc.FieldName = FieldName;
