@@ -126,6 +126,7 @@ namespace BLL.RangeCalc.Explain
 			catch (Exception ex)
 			{
 				clsManageException.ManageException(ex);
+				_info = null;
 			}
 			finally
 			{
