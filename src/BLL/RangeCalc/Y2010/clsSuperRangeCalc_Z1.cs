@@ -558,7 +558,7 @@ namespace BLL.RangeCalc.Y2010
                         // rzy1_2 and r2_1 read lsgx 11, and rdf1_2 and r2_2 read lsgx 21, which
                         // match the column-1 and column-2 splits used by r2 and r3.
                         db[i, 1] = x1_2.rzy1_2("f3", out db_ComputeNotNull) + x1_2.rzy1_2("f7", out dc_ComputeNotNull) + x2_2.r2_1("f5", out dd_ComputeNotNull); nn[i, 1] = db_ComputeNotNull || dc_ComputeNotNull || dd_ComputeNotNull;
-                        db[i, 2] = x1_2.rzy1_2("f2", out db_ComputeNotNull) - x1_2.rzy1_2("f3", out dc_ComputeNotNull) + x1_2.rzy1_2("f6", out dd_ComputeNotNull) - x1_2.rzy1_2("f7", out de_ComputeNotNull) + x2_2.r2_2("f5", out df_ComputeNotNull); nn[i, 2] = db_ComputeNotNull || dc_ComputeNotNull || dd_ComputeNotNull || de_ComputeNotNull || df_ComputeNotNull;
+                        db[i, 2] = x1_2.rdf1_2("f2", out db_ComputeNotNull) - x1_2.rdf1_2("f3", out dc_ComputeNotNull) + x1_2.rdf1_2("f6", out dd_ComputeNotNull) - x1_2.rdf1_2("f7", out de_ComputeNotNull) + x2_2.r2_2("f5", out df_ComputeNotNull); nn[i, 2] = db_ComputeNotNull || dc_ComputeNotNull || dd_ComputeNotNull || de_ComputeNotNull || df_ComputeNotNull;
 
                         break;
                     case "14":
