@@ -332,7 +332,7 @@ namespace BLL.RangeCalc
 						else
 						{
 							StringBuilder buu1 = new StringBuilder();
-							buu1.Append('0', DQDM_MAX_LEN - (_RootDQDM.Length + (_GLJC - 1) * 2));
+							buu1.Append('0', Math.Max(0, DQDM_MAX_LEN - (_RootDQDM.Length + (_GLJC - 1) * 2)));
 							strDQDMWherePart = 
 								" PDQDM LIKE '" + EscapeSqlLiteral(_RootDQDM) + "%' "
 								 + @"AND (LEN(RTRIM(PDQDM))<=" + (_RootDQDM.Length + _GLJC * 2).ToString()
