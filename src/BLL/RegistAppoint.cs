@@ -59,6 +59,9 @@ namespace BLL
                     for (int i = 0; i < xmlNodeList.Count; i++)
                     {
                         XmlElement xe = xmlNodeList[i] as XmlElement;
+                        regAppointNo = "";
+                        try
+                        {
 
 
                         regAppointNo = xe["ABOUTID"].InnerText.ToString();   //预约挂号流水号                        
@@ -87,8 +90,6 @@ namespace BLL
                             + SqlText(xe.SelectSingleNode("AboutUserInfor/BIRTHDAY").InnerText) + @"') ;";
 
                         //操作数据库
-                        try
-                        {
                             DAL.CBase.ExecuteNonQuery(strSql);
                             returnMessage = returnMessage + "<ABOUTID State=\"1\">" + regAppointNo + "</ABOUTID>";
                         }
