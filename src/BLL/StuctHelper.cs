@@ -140,7 +140,7 @@ namespace BLL
                 if (this.p_sTableName.Trim() != "" && this.p_sFeild.Trim() != "")
                 {
                     sSQL = "select " + this.p_sFeild.Trim() + " from " + this.p_sTableName.Trim();
-                    if (this._sWhere.Trim() != "")
+                    if (this._sWhere != null && this._sWhere.Trim() != "")
                     {
                         sSQL = sSQL + " " + this._sWhere;
                     }
