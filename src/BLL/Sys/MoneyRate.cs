@@ -145,7 +145,7 @@ namespace BLL.Sys
             }
             SystemMoneyRate baserate = GetRate(basemoney);
             SystemMoneyRate targetrate = GetRate(targetmoney);
-            if (baserate == null || targetrate == null)
+            if (baserate == null || targetrate == null || targetrate.MoneyRate == 0)
             {
                 return 0;
             }
