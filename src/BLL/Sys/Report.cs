@@ -132,8 +132,8 @@ namespace BLL.Sys
 			{
 				String game = string.Empty;
 				// The game code is taken as the first three characters of each cached server code,
-				// or the whole code if it is shorter. Every cached server whose prefix equals
-				// GameCode is selected, whether or not the operator may see it.
+				// or the whole code if it is shorter. Only cached servers whose prefix equals
+				// GameCode and that the operator may see are selected.
 				foreach(GameServerInfo g in CacheManager.GameServerList)
 				{
 					if(g.Code.Length > 3){
@@ -141,7 +141,7 @@ namespace BLL.Sys
 					}else{
 						game = g.Code;
 					}
-					if (!string.IsNullOrEmpty(game) && game == args["GameCode"].ToString())
+					if (!string.IsNullOrEmpty(game) && game == args["GameCode"].ToString() && operater.GameAndServerList.Contains(g.Code))
 					{
 						GameCodes.Add(g.Code);
 					}
@@ -158,6 +158,7 @@ namespace BLL.Sys
 			if (args.ContainsKey("CurrentSite"))
 			{
 				currentsite = args["CurrentSite"].ToString();
+				if (WebCodes == null || !WebCodes.Contains(currentsite)) return null;
 				// With CurrentSite present, the DAL overload that takes one site string is used
 				// instead of the operator's site list.
 				return DAL.Report.GetStorageState(args, GameCodes, currentsite);
@@ -664,8 +665,8 @@ namespace BLL.Sys
                 // that one site keep their raw values.
                 if (s != "Coffee")
                 {
-                    dt.Rows[i]["SaleTotalValue"] = dt.Rows[i]["SaleTotalValue"] == null ? 0 : decimal.Parse(dt.Rows[i]["SaleTotalValue"].ToString()) * coeffee;
-                    dt.Rows[i]["GivenValue"] = dt.Rows[i]["GivenValue"] == null ? 0 : decimal.Parse(dt.Rows[i]["GivenValue"].ToString()) * coeffee;
+                    dt.Rows[i]["SaleTotalValue"] = dt.Rows[i]["SaleTotalValue"] == DBNull.Value ? 0 : decimal.Parse(dt.Rows[i]["SaleTotalValue"].ToString()) * coeffee;
+                    dt.Rows[i]["GivenValue"] = dt.Rows[i]["GivenValue"] == DBNull.Value ? 0 : decimal.Parse(dt.Rows[i]["GivenValue"].ToString()) * coeffee;
                 }
                 // l collects each distinct grouping value once, in first-seen order. That order
                 // becomes the output row order.
@@ -1582,6 +1583,7 @@ namespace BLL.Sys
                             countoneday = 0;
                             costoneday = 0;
                             payoneday = 0;
+                            oldoneday = newoneday;
                         }
 
                         countoneday++;
@@ -1611,6 +1613,7 @@ namespace BLL.Sys
                             countoneday = 0;
                             costoneday = 0;
                             payoneday = 0;
+                            oldoneday = newoneday;
                         }
 
                         countoneday++;
