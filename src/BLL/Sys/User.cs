@@ -60,6 +60,8 @@ namespace BLL.Sys
                 DeptNode findNode = DeptNode.FindNode(CacheManager.DeptNodeList, user.GuidDept);
                 if (findNode == null) { return false; }
                 if (user.GuidDept != UserInfo.GuidDept && !DeptNode.Contains(findNode.Children, UserInfo.GuidDept)) { return false; }
+                UserSystemInfo olduser = DAL.SysUserManage.SelectUserSystemInfo(UserInfo.Guid);
+                if (olduser != null && user.GuidDept != olduser.GuidDept && !DeptNode.Contains(findNode.Children, olduser.GuidDept)) { return false; }
             }
 
             Hashtable ht = new Hashtable();
@@ -101,6 +103,8 @@ namespace BLL.Sys
                 DeptNode findNode = DeptNode.FindNode(CacheManager.DeptNodeList, user.GuidDept);
                 if (findNode == null) { return false; }
                 if (user.GuidDept != UserInfo.GuidDept && !DeptNode.Contains(findNode.Children, UserInfo.GuidDept)) { return false; }
+                UserSystemInfo olduser = DAL.SysUserManage.SelectUserSystemInfo(UserInfo.Guid);
+                if (olduser != null && user.GuidDept != olduser.GuidDept && !DeptNode.Contains(findNode.Children, olduser.GuidDept)) { return false; }
             }
 
             bool result = DAL.SysUserManage.DeleteUserSystemInfo(UserInfo.Guid);
@@ -495,6 +499,7 @@ namespace BLL.Sys
                     DeptNode findNode = DeptNode.FindNode(CacheManager.DeptNodeList, user.GuidDept);
                     if (findNode == null) { return false; }
                     if (deptinfo.DeptCode.IndexOf(findNode.DeptCode) != 0) { return false; }
+                    if (user.GuidDept != deptinfo.Guid && !DeptNode.Contains(findNode.Children, deptinfo.Guid)) { return false; }
                 }
 
                 Hashtable ht = new Hashtable();
@@ -623,6 +628,8 @@ namespace BLL.Sys
                     DeptNode findNode = DeptNode.FindNode(CacheManager.DeptNodeList, user.GuidDept);
                     if (findNode == null) { return false; }
                     if (user.GuidDept != m_RoleInfo.GuidDept && !DeptNode.Contains(findNode.Children, m_RoleInfo.GuidDept)) { return false; }
+                    Model.RoleInfo oldrole = DAL.SysUserManage.SelectRoleInfo(m_RoleInfo.Guid);
+                    if (oldrole != null && user.GuidDept != oldrole.GuidDept && !DeptNode.Contains(findNode.Children, oldrole.GuidDept)) { return false; }
                 }
 
                 if (DAL.SysUserManage.UpdateRole(m_RoleInfo, roleModuleRelation, roleSiteRaletion, roleGameServerRelation))
