@@ -951,9 +951,9 @@ namespace BLL.TalneDor
                             //簡訊通知.
                             if (this.ReqType == EReqType.WWW)
                             {
-                                // An SMS is sent only when no mobile phone is recorded and the
+                                // An SMS is sent only when a mobile phone is recorded and the
                                 // password delivery field contains '1'.
-                                if (string.IsNullOrEmpty(this.MobilePhone))
+                                if (!string.IsNullOrEmpty(this.MobilePhone))
                                 {
                                     WWWDetailInfo info = eform.DetailInfo[0] as WWWDetailInfo;
                                     if (info.PWDGetWay.LastIndexOf('1') >= 0) // 1=> message.
