@@ -172,7 +172,7 @@ namespace BLL.TalneDor
             // throw.
             _Times = Convert.ToInt16(row["times"].ToString().Trim());
             _SeqNo = Convert.ToInt16(row["SeqNo"].ToString().Trim());
-            _DispatchDept = Translate.ToDateTimeString(row["dispatchdept"]);
+            _DispatchDept = row["dispatchdept"].ToString().Trim();
             _ProfinishDt = Translate.ToDateTimeString(row["profinishDt"]);
             _PrefinishDt = Translate.ToDateTimeString(row["prefinishDt"]);
             _DispatchBy = row["dispatchby"].ToString().Trim();
