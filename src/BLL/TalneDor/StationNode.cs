@@ -462,7 +462,7 @@ namespace BLL.TalneDor
         #region VERIFY
 
         /// <summary>
-        /// True as soon as any one department is finished, not only when all are.
+        /// True only when every department is finished; false when there are none.
         /// </summary>
         public bool IsDepartmentsNormalFinish
         {
@@ -471,12 +471,12 @@ namespace BLL.TalneDor
                 DepartmentNode[] DNs = this.DepartmentNodes;
                 for (int i = 0; i < DNs.Length; i++)
                 {
-                    if (DNs[i].Status == DepartmentNode.EDepartmentStatus.DepartmentFinished)
+                    if (DNs[i].Status != DepartmentNode.EDepartmentStatus.DepartmentFinished)
                     {
-                        return true;
+                        return false;
                     }
                 }
-                return false;
+                return DNs.Length > 0;
             }
         }
 
