@@ -333,18 +333,18 @@ namespace BLL {
 
         /// <summary>
         /// Completion callback on a thread-pool thread. EndInvoke must be called once for each
-        /// BeginInvoke. If the handler threw, the exception is rethrown here on the pool thread,
-        /// and ErrorTimes is not touched.
+        /// BeginInvoke. If the handler threw, the exception is caught here on the pool thread,
+        /// and ErrorTimes is increased.
         /// </summary>
-        private static void EndWebSiteInit(IAsyncResult result) { Trigger.CEventItem<HNoReturnDelegate> item = (Trigger.CEventItem<HNoReturnDelegate>)result.AsyncState; item.Handler.EndInvoke(result); }
+        private static void EndWebSiteInit(IAsyncResult result) { Trigger.CEventItem<HNoReturnDelegate> item = (Trigger.CEventItem<HNoReturnDelegate>)result.AsyncState; try { item.Handler.EndInvoke(result); } catch { item.ErrorTimes++; } }
         /// <summary>
         /// Same as EndWebSiteInit, for the insert event's delegate type. The cast must match the
         /// list the item came from.
         /// </summary>
-        private static void EndWebSiteInsert(IAsyncResult result) { Trigger.CEventItem<HNoReturnDelegate<Model.WebSiteInfo>> item = (Trigger.CEventItem<HNoReturnDelegate<Model.WebSiteInfo>>)result.AsyncState; item.Handler.EndInvoke(result); }
-        private static void EndWebSiteUpdate(IAsyncResult result) { Trigger.CEventItem<HNoReturnDelegate<Model.WebSiteInfo>> item = (Trigger.CEventItem<HNoReturnDelegate<Model.WebSiteInfo>>)result.AsyncState; item.Handler.EndInvoke(result); }
-        private static void EndWebSiteDelete(IAsyncResult result) { Trigger.CEventItem<HNoReturnDelegate<Guid>> item = (Trigger.CEventItem<HNoReturnDelegate<Guid>>)result.AsyncState; item.Handler.EndInvoke(result); }
-        private static void EndWebSiteClear(IAsyncResult result) { Trigger.CEventItem<HNoReturnDelegate> item = (Trigger.CEventItem<HNoReturnDelegate>)result.AsyncState; item.Handler.EndInvoke(result); }
+        private static void EndWebSiteInsert(IAsyncResult result) { Trigger.CEventItem<HNoReturnDelegate<Model.WebSiteInfo>> item = (Trigger.CEventItem<HNoReturnDelegate<Model.WebSiteInfo>>)result.AsyncState; try { item.Handler.EndInvoke(result); } catch { item.ErrorTimes++; } }
+        private static void EndWebSiteUpdate(IAsyncResult result) { Trigger.CEventItem<HNoReturnDelegate<Model.WebSiteInfo>> item = (Trigger.CEventItem<HNoReturnDelegate<Model.WebSiteInfo>>)result.AsyncState; try { item.Handler.EndInvoke(result); } catch { item.ErrorTimes++; } }
+        private static void EndWebSiteDelete(IAsyncResult result) { Trigger.CEventItem<HNoReturnDelegate<Guid>> item = (Trigger.CEventItem<HNoReturnDelegate<Guid>>)result.AsyncState; try { item.Handler.EndInvoke(result); } catch { item.ErrorTimes++; } }
+        private static void EndWebSiteClear(IAsyncResult result) { Trigger.CEventItem<HNoReturnDelegate> item = (Trigger.CEventItem<HNoReturnDelegate>)result.AsyncState; try { item.Handler.EndInvoke(result); } catch { item.ErrorTimes++; } }
 
         #region Event - Game - Model.GameInfo
         /// <summary>
