@@ -85,8 +85,8 @@ namespace BLL.Web
             IList<WebSiteVoteInfo> list = new List<WebSiteVoteInfo>();
 
             Hashtable htArgs = new Hashtable();
-            // Only WebSiteMark is sent as a filter; the status parameter is not added to htArgs,
-            // so rows of every status come back.
+            // Only WebSiteMark is sent as a filter; the status parameter is applied to the rows
+            // read back below.
             htArgs.Add(ARule.WebSiteVoteInfo.WebSiteMark, websitemark);
 
             DataTable dt = SysWebsite.SelectWebSiteVoteInfoList(htArgs);
@@ -105,7 +105,8 @@ namespace BLL.Web
                 item.VoteType = dt.Rows[i]["VoteType"] != DBNull.Value ? (int)dt.Rows[i]["VoteType"] : 0;
                 item.WebSiteMark = dt.Rows[i]["WebSiteMark"] != DBNull.Value ? dt.Rows[i]["WebSiteMark"].ToString() : "";
 
-                list.Add(item);
+                if (item.Status == status)
+                    list.Add(item);
             }
             // The table is disposed only after every row has been copied into the list.
             dt.Dispose();
