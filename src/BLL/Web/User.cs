@@ -187,7 +187,7 @@ namespace BLL.Web
             }
             if (userwebinfo != null)
             {
-                if (ologin == null) userweblogin = DAL.SaleGameUser.SelectUserWebLogin(userweblogin.Guid);
+                if (ologin == null) ologin = DAL.SaleGameUser.SelectUserWebLogin(userwebinfo.GuidUser);
                 if (ologin == null) return false;
                 if (userwebinfo.Guid == Guid.Empty) return false;
 
@@ -213,7 +213,7 @@ namespace BLL.Web
                 if (userwebinfo.Address != null) wherelist.Add(ARule.UserWebInfo.Address, userwebinfo.Address);
 
 
-                result &= DAL.SaleGameUser.UpdateUserWebInfo(wherelist, userwebinfo.Guid);
+                result = DAL.SaleGameUser.UpdateUserWebInfo(wherelist, userwebinfo.Guid);
             }
             return result;
         }
@@ -311,6 +311,8 @@ namespace BLL.Web
 
             IList<UserWebLogin> mylist = new List<UserWebLogin>();
             Hashtable wherelist = new Hashtable();
+            if (args != null && !string.IsNullOrEmpty(args.WebSiteMark)) wherelist.Add(ARule.UserWebLogin.WebSiteMark, args.WebSiteMark);
+            if (args != null && !string.IsNullOrEmpty(args.UserName)) wherelist.Add(ARule.UserWebLogin.Username, args.UserName);
 
             DataSet myDs = DAL.SaleGameUser.SelectUserWebLoginList(wherelist);
             if (myDs == null || myDs.Tables.Count <= 0) return mylist;
@@ -833,16 +835,17 @@ namespace BLL.Web
                 wherelist.Add(ARule.ViewWebUserInfo.Country, args.Country);
             }
 
-            if (Common.RunAtForm) wherelist.Add(ARule.ViewWebUserInfo.WebSiteMark, operater != null ? Common.UserWebSiteFilter(args.WebSites, operater.WebSiteMarkList).ToArray() : args.WebSites);
+            string[] webSites = wherelist.ContainsKey(ARule.ViewWebUserInfo.WebSiteMark) ? new string[] { args.WebSiteMark } : args.WebSites;
+            if (Common.RunAtForm) wherelist[ARule.ViewWebUserInfo.WebSiteMark] = operater != null ? Common.UserWebSiteFilter(webSites, operater.WebSiteMarkList).ToArray() : webSites;
             else
-                if (args.WebSites != null && args.WebSites.Length > 0) wherelist.Add(ARule.ViewWebUserInfo.WebSiteMark, args.WebSites);
+                if (args.WebSites != null && args.WebSites.Length > 0 && !wherelist.ContainsKey(ARule.ViewWebUserInfo.WebSiteMark)) wherelist.Add(ARule.ViewWebUserInfo.WebSiteMark, args.WebSites);
 
             
             if (Common.RunAtForm)
             {
                 if (args.GameServerCode != null && args.GameServerCode.Count > 0)
                 {
-                    if (args.GameServerCode.Count > 1)
+                    if (args.GameServerCode.Count > 1 || operater != null)
                         wherelist.Add(ARule.ViewWebUserInfo.GameServerStorageGameCode, operater != null ? Common.UserGameServerFilter(args.GameServerCode, operater.GameAndServerList) : args.GameServerCode);
                     else
                         wherelist.Add(ARule.ViewWebUserInfo.GameServerStorageGameCode, args.GameServerCode[0]);
@@ -972,16 +975,17 @@ namespace BLL.Web
                 wherelist.Add(ARule.ViewWebUserInfo.Country, args.Country);
             }
 
-            if (Common.RunAtForm) wherelist.Add(ARule.ViewWebUserInfo.WebSiteMark, operater != null ? Common.UserWebSiteFilter(args.WebSites, operater.WebSiteMarkList).ToArray() : args.WebSites);
+            string[] webSites = wherelist.ContainsKey(ARule.ViewWebUserInfo.WebSiteMark) ? new string[] { args.WebSiteMark } : args.WebSites;
+            if (Common.RunAtForm) wherelist[ARule.ViewWebUserInfo.WebSiteMark] = operater != null ? Common.UserWebSiteFilter(webSites, operater.WebSiteMarkList).ToArray() : webSites;
             else
-                if (args.WebSites != null && args.WebSites.Length > 0) wherelist.Add(ARule.ViewWebUserInfo.WebSiteMark, args.WebSites);
+                if (args.WebSites != null && args.WebSites.Length > 0 && !wherelist.ContainsKey(ARule.ViewWebUserInfo.WebSiteMark)) wherelist.Add(ARule.ViewWebUserInfo.WebSiteMark, args.WebSites);
 
             
             if (Common.RunAtForm)
             {
                 if (args.GameServerCode != null && args.GameServerCode.Count > 0)
                 {
-                    if (args.GameServerCode.Count > 1)
+                    if (args.GameServerCode.Count > 1 || operater != null)
                         wherelist.Add(ARule.ViewWebUserInfo.GameServerStorageGameCode, operater != null ? Common.UserGameServerFilter(args.GameServerCode, operater.GameAndServerList) : args.GameServerCode);
                     else
                         wherelist.Add(ARule.ViewWebUserInfo.GameServerStorageGameCode, args.GameServerCode[0]);
@@ -1207,7 +1211,8 @@ namespace BLL.Web
                 Hashtable wherelist = new Hashtable();
                 wherelist.Add("UserGuid", userGuid);
                 DataTable dt = DAL.B2BManage.getB2BUser(wherelist);
-                priceSet.PriceConfig = dt.Rows[0]["PriceConfig"] != DBNull.Value ? decimal.Parse(dt.Rows[0]["PriceConfig"].ToString()) : 0;
+                if (dt != null && dt.Rows.Count > 0)
+                    priceSet.PriceConfig = dt.Rows[0]["PriceConfig"] != DBNull.Value ? decimal.Parse(dt.Rows[0]["PriceConfig"].ToString()) : 0;
             }
             return priceSet;
         }
