@@ -945,8 +945,8 @@ namespace BLL
 			workArgs.Add("pamCurrentPage",CurrentPage);
 			workArgs.Add("pamPageSize",PageSize);
 			workArgs.Add("pamIsStateNum",OnlyStateNum);
-			// pamIsShowAll is always sent as 0.
-			workArgs.Add("pamIsShowAll",0);
+			// pamIsShowAll is taken from IsShowAll.
+			workArgs.Add("pamIsShowAll",IsShowAll);
 			string str=od.RunProcedureWithReturn("Re_CURSOR",OracleType.Cursor,ref ds,workArgs,"monthreport.ShowAllMadeReport","pamTotalNum");
 			// long.Parse throws on a null or non-numeric total.
 			TotalNum=long.Parse(str);
