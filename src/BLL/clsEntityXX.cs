@@ -866,8 +866,8 @@ namespace BLL
         /// <param name="id"></param>
         public bool DeleteByOID(string sYear, string sOID)
         {
-            // Only the nine three-part base tables are cleared here. The _4 and JBBC tables used
-            // from 2009 on are not included. The school row is deleted last, after its report
+            // The nine three-part base tables are listed here. From 2009 on, the year's full
+            // report-table list is used instead. The school row is deleted last, after its report
             // rows.
             string[] sqllist = new string[]{
                 "delete from T_Jb1_1_" + sYear + " where poid = '" + SqlText(sOID) + "'",
@@ -881,6 +881,13 @@ namespace BLL
                 "delete from T_Jb3_3_" + sYear + " where poid = '" + SqlText(sOID) + "'",
                 "delete from T_XX_" + sYear + " where poid = '" + SqlText(sOID) + "'"
                 };
+            int nYear;
+            if (int.TryParse(sYear, out nYear) && nYear > 2008)
+            {
+                ArrayList al = GetDeleteXXDMBuGuDingBiao(string.Empty, nYear, sOID);
+                al.Add(sqllist[sqllist.Length - 1]);
+                sqllist = GetSqlArrayFromArrayList(al);
+            }
 
             OleDataAcc da = new OleDataAcc(ConstString.p_sConn);
             da.ExecuteNonQuery(sqllist);
@@ -1697,14 +1704,14 @@ namespace BLL
             {
                 string sqlj1 = string.Empty;
                 // Access stores true as -1, the other databases as 1. The code columns are written
-                // unquoted, so they are sent as numeric literals.
+                // as quoted text literals.
                 if (OleDataAcc.dbType != DBConnInfo.enumConnType.Access)
                 {
-                    sqlj1 = "Update t_xx_" + year + " set PSFJYTG= 1,PXXLBDM=" + dr1["PXXLBDM"].ToString() + ",PLSGXDM=" + dr1["PLSGXDM"].ToString() + ",PDQDM=" + dr1["PDQDM"].ToString() + ",PXXDM='" + SqlText(dr1["PXXDM"].ToString()) + "' where POID = '" + SqlText(dr1["POID"].ToString()) + "'";
+                    sqlj1 = "Update t_xx_" + year + " set PSFJYTG= 1,PXXLBDM='" + SqlText(dr1["PXXLBDM"].ToString()) + "',PLSGXDM='" + SqlText(dr1["PLSGXDM"].ToString()) + "',PDQDM='" + SqlText(dr1["PDQDM"].ToString()) + "',PXXDM='" + SqlText(dr1["PXXDM"].ToString()) + "' where POID = '" + SqlText(dr1["POID"].ToString()) + "'";
                 }
                 else
                 {
-                    sqlj1 = "Update t_xx_" + year + " set PSFJYTG= -1,PXXLBDM=" + dr1["PXXLBDM"].ToString() + ",PLSGXDM=" + dr1["PLSGXDM"].ToString() + ",PDQDM=" + dr1["PDQDM"].ToString() + ",PXXDM='" + SqlText(dr1["PXXDM"].ToString()) + "' where POID = '" + SqlText(dr1["POID"].ToString()) + "'";
+                    sqlj1 = "Update t_xx_" + year + " set PSFJYTG= -1,PXXLBDM='" + SqlText(dr1["PXXLBDM"].ToString()) + "',PLSGXDM='" + SqlText(dr1["PLSGXDM"].ToString()) + "',PDQDM='" + SqlText(dr1["PDQDM"].ToString()) + "',PXXDM='" + SqlText(dr1["PXXDM"].ToString()) + "' where POID = '" + SqlText(dr1["POID"].ToString()) + "'";
                 }
                 al.Add(sqlj1);
             }
@@ -1714,11 +1721,11 @@ namespace BLL
                 string sqlj1 = string.Empty;
                 if (OleDataAcc.dbType != DBConnInfo.enumConnType.Access)
                 {
-                    sqlj1 = "Update t_xx_" + year + " set PSFJYTG= 1,PXXLBDM=" + dr2["PXXLBDM"].ToString() + ",PLSGXDM=" + dr2["PLSGXDM"].ToString() + ",PDQDM=" + dr2["PDQDM"].ToString() + ",PXXDM='" + SqlText(dr2["PXXDM"].ToString()) + "' where POID = '" + SqlText(dr2["POID"].ToString()) + "'";
+                    sqlj1 = "Update t_xx_" + year + " set PSFJYTG= 1,PXXLBDM='" + SqlText(dr2["PXXLBDM"].ToString()) + "',PLSGXDM='" + SqlText(dr2["PLSGXDM"].ToString()) + "',PDQDM='" + SqlText(dr2["PDQDM"].ToString()) + "',PXXDM='" + SqlText(dr2["PXXDM"].ToString()) + "' where POID = '" + SqlText(dr2["POID"].ToString()) + "'";
                 }
                 else
                 {
-                    sqlj1 = "Update t_xx_" + year + " set PSFJYTG= -1,PXXLBDM=" + dr2["PXXLBDM"].ToString() + ",PLSGXDM=" + dr2["PLSGXDM"].ToString() + ",PDQDM=" + dr2["PDQDM"].ToString() + ",PXXDM='" + SqlText(dr2["PXXDM"].ToString()) + "' where POID = '" + SqlText(dr2["POID"].ToString()) + "'";
+                    sqlj1 = "Update t_xx_" + year + " set PSFJYTG= -1,PXXLBDM='" + SqlText(dr2["PXXLBDM"].ToString()) + "',PLSGXDM='" + SqlText(dr2["PLSGXDM"].ToString()) + "',PDQDM='" + SqlText(dr2["PDQDM"].ToString()) + "',PXXDM='" + SqlText(dr2["PXXDM"].ToString()) + "' where POID = '" + SqlText(dr2["POID"].ToString()) + "'";
                 }
                 al.Add(sqlj1);
             }
@@ -1728,11 +1735,11 @@ namespace BLL
                 string sqlj1 = string.Empty;
                 if (OleDataAcc.dbType != DBConnInfo.enumConnType.Access)
                 {
-                    sqlj1 = "Update t_xx_" + year + " set PSFJYTG= 1,PXXLBDM=" + dr3["PXXLBDM"].ToString() + ",PLSGXDM=" + dr3["PLSGXDM"].ToString() + ",PDQDM=" + dr3["PDQDM"].ToString() + ",PXXDM='" + SqlText(dr3["PXXDM"].ToString()) + "' where POID = '" + SqlText(dr3["POID"].ToString()) + "'";
+                    sqlj1 = "Update t_xx_" + year + " set PSFJYTG= 1,PXXLBDM='" + SqlText(dr3["PXXLBDM"].ToString()) + "',PLSGXDM='" + SqlText(dr3["PLSGXDM"].ToString()) + "',PDQDM='" + SqlText(dr3["PDQDM"].ToString()) + "',PXXDM='" + SqlText(dr3["PXXDM"].ToString()) + "' where POID = '" + SqlText(dr3["POID"].ToString()) + "'";
                 }
                 else
                 {
-                    sqlj1 = "Update t_xx_" + year + " set PSFJYTG= -1,PXXLBDM=" + dr3["PXXLBDM"].ToString() + ",PLSGXDM=" + dr3["PLSGXDM"].ToString() + ",PDQDM=" + dr3["PDQDM"].ToString() + ",PXXDM='" + SqlText(dr3["PXXDM"].ToString()) + "' where POID = '" + SqlText(dr3["POID"].ToString()) + "'";
+                    sqlj1 = "Update t_xx_" + year + " set PSFJYTG= -1,PXXLBDM='" + SqlText(dr3["PXXLBDM"].ToString()) + "',PLSGXDM='" + SqlText(dr3["PLSGXDM"].ToString()) + "',PDQDM='" + SqlText(dr3["PDQDM"].ToString()) + "',PXXDM='" + SqlText(dr3["PXXDM"].ToString()) + "' where POID = '" + SqlText(dr3["POID"].ToString()) + "'";
                 }
                 al.Add(sqlj1);
             }
@@ -2166,9 +2173,9 @@ namespace BLL
                     }
                     else//access
                     {
-                        // On Access, the area filter s is not applied, so the sum covers the whole
-                        // table but is reported under sDQDM/sDQMC.
-                        string ssql = "select sum(PBCZL) from t_jb2_1_"+year.ToString()+" where pxxlbdm like '91%'";
+                        // On Access, the area filter s is applied and the sum over that area is
+                        // reported under sDQDM/sDQMC.
+                        string ssql = "select sum(PBCZL) from t_jb2_1_"+year.ToString()+" where pxxlbdm like '91%'" + s;
                         object o = da.GetOnlyOneValue(ssql);
                         if (da.ErroMessage.Trim() != "")
                             throw new Exception(da.ErroMessage);
