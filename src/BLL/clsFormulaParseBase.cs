@@ -40,6 +40,8 @@ namespace BLL
 
                 //一个公式和{}的结束位置
                 end = workString.IndexOf("}", start);
+                if (end < 0)
+                    break;
                 sAfter = workString.Substring(start, (end - start + 1));
                 workAL.Add(sAfter);
                 sAfterTrim = workString.Substring(end + 1);
@@ -102,7 +104,7 @@ namespace BLL
                 if (arrTableNames.Length > 1 && arrTableNames[1].Trim() == "-1")
                 {
                     int sTmpTemp = Convert.ToInt32(sYear) - 1;
-                    RetFomulaData.p_sTableName = RetFomulaData.p_sTableName + "_" + sTmpTemp.ToString();
+                    RetFomulaData.p_sTableName = arrTableNames[0] + "_" + sTmpTemp.ToString();
                 }
                 //去掉已经处理完的部分
                 workString = workString.Substring(end + 1);

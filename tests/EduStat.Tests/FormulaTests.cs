@@ -42,7 +42,7 @@ namespace EduStat.Tests
             Assert.Equal(" WHERE PXXLBDM  in (4111,4131) ", text.p_FormulaInfoList[0].p_FormulaDatas[0].p_sWhere);
 
             TermFormulaInfo term = new clsFormulaParseL().Parse("2010", "FNL{FNG{T_JB2_1:-1;PXSS_NMS}}>0", out error);
-            Assert.Equal("T_JB2_1_2010_2009", term.p_RpliceFormulaInfoList[0].p_FormulaDatas[0].p_sTableName);
+            Assert.Equal("T_JB2_1_2009", term.p_RpliceFormulaInfoList[0].p_FormulaDatas[0].p_sTableName);
             Assert.Throws<Exception>(() => new clsFormulaParseL().Parse("2010", "FNL{FNG{T_JB2_1;X}", out error));
         }
 
