@@ -52,6 +52,8 @@ namespace BLL
                 do
                 {
                     tmpIndex = workString.IndexOf("}", tmpIndex);
+                    if (tmpIndex < 0)
+                        break;
                     sTrim = workString.Substring(tmpIndex + 1);
                     if (sTrim.Trim().IndexOf("}") == 0)
                     {
@@ -119,6 +121,8 @@ namespace BLL
 
                 //一个公式和{}的结束位置
                 end = workString.IndexOf("}", start);
+                if (end < 0)
+                    break;
 
                 //取出公式的开始位置
                 sAfter = workString.Substring(start, (end - start + 1));
