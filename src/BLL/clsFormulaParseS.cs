@@ -48,7 +48,8 @@ namespace BLL
                 }
                 if (m_tmp.Trim() != "")
                     workAL.Add(m_tmp);
-                workString = workString.Substring(i + 2);
+                if (i >= 0)
+                    workString = workString.Substring(i + 2);
 
             }
             while (i >= 0);
