@@ -101,7 +101,7 @@ namespace BLL
                         + ",'" + SqlText(rows[i][5].ToString()) + "')");
                 }
 
-                if (OleDataAcc.dbType == DBConnInfo.enumConnType.SQLServer)
+                if (OleDataAcc.dbType != DBConnInfo.enumConnType.SQLServer)
                 {
                     string temptable2 = "T_TSXXSM_TEMP2";
                     if (acc.TableExist(temptable2))
@@ -158,7 +158,7 @@ namespace BLL
                 if (j + 1 < aTableNames.Count)
                     tableNames += " or ";
             }
-            if (OleDataAcc.dbType == DBConnInfo.enumConnType.SQLServer)
+            if (OleDataAcc.dbType != DBConnInfo.enumConnType.SQLServer)
             {
                 string temptable2 = "T_TSXXSM_TEMP2";
                 if (acc.TableExist(temptable2))
