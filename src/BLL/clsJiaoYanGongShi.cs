@@ -372,6 +372,10 @@ namespace BLL
 					ds.Tables[0].Rows[0]["TableName"] = TableName;
 					ds.Tables[0].Rows[0]["GongshiType"] = (int)JiaoYanType;
 					ds.Tables[0].Rows[0]["YuanGongShi"] = YuanGongShi;
+					if(ShuJuLeiXing!=string.Empty)
+					ds.Tables[0].Rows[0]["SHUJULEIXING"] = ShuJuLeiXing;
+					else
+					 ds.Tables[0].Rows[0]["SHUJULEIXING"] = 0;
 					ds.Tables[0].Rows[0]["SortID"] = SortID;
 					ds.Tables[0].Rows[0]["GONGSHIFORMAT"] = FormatGongShi;
 					ds.Tables[0].Rows[0]["GONGSHIMESSAGEFORMAT"] = FormatMessage;
