@@ -341,7 +341,7 @@ from Pat_Referrals pc inner join Pat_Master_info pf on pc.PatientID=pf.PatientID
                     'DisCount'=isnull(sum(case when DischargeDate>='" + logOnDate + "' and DischargeDate<='" + EscapeSql(StopDate) + @"' then 1 else 0 end),0),
                     'InCount'=isnull(sum(
                     case when (
-                               ((AdmissionDate>'" + logOnDate + "' and AdmissionDate<'" + EscapeSql(StopDate) + "') and DischargeDate>'" + EscapeSql(StopDate) + @"')
+                               ((AdmissionDate>'" + logOnDate + "' and AdmissionDate<'" + EscapeSql(StopDate) + "') and (DischargeDate>'" + EscapeSql(StopDate) + @"' or DischargeDate is null))
                                 or 
                                (DischargeDate is null and AdmissionDate<'" + logOnDate + @"')
                               ) then 1 else 0 end 
