@@ -29,13 +29,12 @@ namespace GatherBLL
         /// </summary>
         public DataTable GetPatAdmissionInfo(string PatientID, string AdmissionID,  string HospitalID)
         {
-            // AgeFomat is the age at admission. It is given in years if the year difference is
-            // above 0, else in months if above 0, else in days. DATEDIFF counts calendar
-            // boundaries crossed, not full periods, so a birth on the last day of a year and an
-            // admission the next day gives "1Y". A birthday after AdmissionDate gives a negative
+            // AgeFomat is the age at admission. It is given in full years if above 0, else in
+            // full months if above 0, else in days, so a birth on the last day of a year and an
+            // admission the next day gives "1D". A birthday after AdmissionDate gives a negative
             // year count, and the CASE then returns null. Each scalar subquery here must return at
             // most one row, or SQL Server raises an error for the whole query.
-            string strSQL = @"select PatientID,AdmissionID,InpNo,'AgeFomat'=(select case when datediff(yy,birthday,AdmissionDate)>0 then cast(datediff(yy,birthday,AdmissionDate) as varchar)+'Y' when datediff(yy,birthday,AdmissionDate)=0 then (case when datediff(mm,birthday,AdmissionDate)>0 then cast(datediff(mm,birthday,AdmissionDate) as varchar)+'M' else cast(datediff(dd,birthday,AdmissionDate) as varchar)+'D' end ) end from pat_master_info mi where mi.PatientID=a.PatientID and mi.HospitalID=a.HospitalID),
+            string strSQL = @"select PatientID,AdmissionID,InpNo,'AgeFomat'=(select case when datediff(yy,birthday,AdmissionDate)-case when dateadd(yy,datediff(yy,birthday,AdmissionDate),birthday)>AdmissionDate then 1 else 0 end>0 then cast(datediff(yy,birthday,AdmissionDate)-case when dateadd(yy,datediff(yy,birthday,AdmissionDate),birthday)>AdmissionDate then 1 else 0 end as varchar)+'Y' when datediff(yy,birthday,AdmissionDate)-case when dateadd(yy,datediff(yy,birthday,AdmissionDate),birthday)>AdmissionDate then 1 else 0 end=0 then (case when datediff(mm,birthday,AdmissionDate)-case when dateadd(mm,datediff(mm,birthday,AdmissionDate),birthday)>AdmissionDate then 1 else 0 end>0 then cast(datediff(mm,birthday,AdmissionDate)-case when dateadd(mm,datediff(mm,birthday,AdmissionDate),birthday)>AdmissionDate then 1 else 0 end as varchar)+'M' else cast(datediff(dd,birthday,AdmissionDate) as varchar)+'D' end ) end from pat_master_info mi where mi.PatientID=a.PatientID and mi.HospitalID=a.HospitalID),
                             Cost,Fee,DischargeMethod,
                             'AdmissionDate'=convert(varchar(25),AdmissionDate,120),AdmissionDept,'AdmissionDeptName'=(select DeptName from G_B_Dept d where d.deptID=AdmissionDept and d.HospitalID='" + SqlText(HospitalID) + @"'),
                             'DischargeDate'=convert(varchar(25),DischargeDate,120),DischargeDept,'DischargeDeptName'=(select DeptName from G_B_Dept d where d.deptID=DischargeDept and d.HospitalID='" + SqlText(HospitalID) + @"'),

@@ -53,7 +53,7 @@ namespace GatherBLL
                               where od.VisitNo='" + SqlText(VisitNo) + @"' and od.HospitalID='" + SqlText(HospitalID) + @"'
                            ) o on r.VisitNo=o.VisitNo and r.RecipeNo=o.RecipeNo and r.No=o.RecipeSubNo and r.HospitalID=o.HospitalID
                            left join
-                           (select RecipeDate,VisitNo,RecipeNo,PatientID,oBillID,DispenseOper,'DispenseOperName'=(select top 1 Name from G_B_Worker w where w.WorkerID=DispenseOper and w.HospitalID=''),'DispenseDate'=convert(varchar(50), DispenseDate, 20),HospitalID 
+                           (select RecipeDate,VisitNo,RecipeNo,PatientID,oBillID,DispenseOper,'DispenseOperName'=(select top 1 Name from G_B_Worker w where w.WorkerID=DispenseOper and w.HospitalID=Drug_Recipe_Master.HospitalID),'DispenseDate'=convert(varchar(50), DispenseDate, 20),HospitalID 
                              from Drug_Recipe_Master where VisitNo='" + SqlText(VisitNo) + @"' and HospitalID='" + SqlText(HospitalID) + @"' and RecipeInOut<4
                            ) d 
                            on r.FeeDate=d.RecipeDate and r.VisitNo=d.VisitNo and r.PatientID=d.PatientID and r.oBillID=d.oBillId and r.RecipeNo=d.RecipeNo and r.HospitalID=d.HospitalID ";
@@ -90,7 +90,7 @@ namespace GatherBLL
             string strSQL = @"select v.VisitNo,RegistID,'RegistDate'=convert(varchar(25),RegistDate,120),TimeSlice,SerialNo,PatientID,PatientName,Sex,Birthday,age,FeeType,Dept,'DeptName'=(select DeptName from G_B_Dept g where g.deptID=Dept and g.HospitalID=v.HospitalID), 
                             DeptSpecial,Doctor,'DoctorName'=(select Name from G_B_Worker w where w.WorkerID=Doctor and w.HospitalID=v.HospitalID),'AdmissionDate'=convert(varchar(25),VisitDate,20),'DischargeDate'='','DischargeMethod'='',
                             'CardNo'=(select CardNo from Card_Master_Info c where c.PatientID=v.PatientID and v.HospitalID=c.HospitalID and c.CardFlag=0),g.HospitalName,
-                            'AgeFomat'=case when datediff(yy,birthday,visitdate)>0 then cast(datediff(yy,birthday,visitdate) as varchar)+'Y' when datediff(yy,birthday,visitdate)=0 then (case when datediff(mm,birthday,visitdate)>0 then cast(datediff(mm,birthday,visitdate) as varchar)+'M' else cast(datediff(dd,birthday,visitdate) as varchar)+'D' end ) end,v.HospitalID,
+                            'AgeFomat'=case when datediff(yy,birthday,visitdate)-case when dateadd(yy,datediff(yy,birthday,visitdate),birthday)>visitdate then 1 else 0 end>0 then cast(datediff(yy,birthday,visitdate)-case when dateadd(yy,datediff(yy,birthday,visitdate),birthday)>visitdate then 1 else 0 end as varchar)+'Y' when datediff(yy,birthday,visitdate)-case when dateadd(yy,datediff(yy,birthday,visitdate),birthday)>visitdate then 1 else 0 end=0 then (case when datediff(mm,birthday,visitdate)-case when dateadd(mm,datediff(mm,birthday,visitdate),birthday)>visitdate then 1 else 0 end>0 then cast(datediff(mm,birthday,visitdate)-case when dateadd(mm,datediff(mm,birthday,visitdate),birthday)>visitdate then 1 else 0 end as varchar)+'M' else cast(datediff(dd,birthday,visitdate) as varchar)+'D' end ) end,v.HospitalID,
                             'BeginVisitDate'=convert(varchar(25),BeginVisitDate,20),'EndVisitDate'=convert(varchar(25),EndVisitDate,20),FeeType,FirstVisitFlag,EmergencyFlag,
                             'ClinicDeptName'=(select ClinicDeptName from G_S_ClinicDept gc inner join G_B_Dept gd on gd.ClinicDeptID=gc.ClinicDeptID where gd.DeptID=v.Dept and gd.HospitalID=v.HospitalID),
                             ti.Cost,ti.Fee,v.HospitalID  
@@ -127,7 +127,7 @@ namespace GatherBLL
         {
             string strSQL = @"select m.OrderDoctor, m.PatientID,m.VisitNo,'DrugClass'=t.OrderClass,'DrugClassName'=t.OrderClassName,d.DrugCode,d.DrugName,d.Price,d.Amount,d.ItemSet,d.Cost,d.Fee,
                             'Dosage'=cast(t.Dosage as decimal(8,2)),t.DosageUnit,t.Administration,t.Frequecy,
-                            m.DispenseOper,'DispenseOperName'=(select Name from G_B_Worker w where w.WorkerID=m.OrderDoctor and w.HospitalID=m.HospitalID),'DispenseDate'=convert(varchar(25),m.DispenseDate,120) from 
+                            m.DispenseOper,'DispenseOperName'=(select Name from G_B_Worker w where w.WorkerID=m.DispenseOper and w.HospitalID=m.HospitalID),'DispenseDate'=convert(varchar(25),m.DispenseDate,120) from 
                             Drug_Recipe_Detail d inner join Drug_Recipe_Master m on m.RecipeDate=d.RecipeDate and m.VisitNo=d.VisitNo and m.RecipeNo=d.RecipeNo and m.HospitalID=d.HospitalID 
                             left join 
                             (
@@ -298,8 +298,7 @@ namespace GatherBLL
             string strSQL = "";
             strSQL = @"select InvoiceClass,'FeeClassName'=(select ClassName from G_B_obill_invoice_class g where g.ClassCode=InvoiceClass and g.HospitalID=d.HospitalID),
                     'SettleDate'=m.FeeDate,'Cost'=sum(d.Cost),'Fee'=sum(d.Fee) from obill_recipe_detail d inner join obill_master m on d.obillId=m.obillId and d.HospitalID=m.HospitalID 
-                    inner join obill_invoice i on i.obillid=d.obillid and i.HospitalID=d.HospitalID 
-                    where d.VisitNo='" + SqlText(VisitNo) + @"' and m.PatientID='" + SqlText(PatientID) + @"' and d.HospitalID='" + SqlText(HospitalID) + @"' and d.Amount>0 and i.FeeFlag=1 group by d.InvoiceClass,d.HospitalID,m.FeeDate ";
+                    where d.VisitNo='" + SqlText(VisitNo) + @"' and m.PatientID='" + SqlText(PatientID) + @"' and d.HospitalID='" + SqlText(HospitalID) + @"' and d.Amount>0 and exists(select 1 from obill_invoice i where i.obillid=d.obillid and i.HospitalID=d.HospitalID and i.FeeFlag=1) group by d.InvoiceClass,d.HospitalID,m.FeeDate ";
             try
             {
                 dt = CBase.myDataTable(strSQL);

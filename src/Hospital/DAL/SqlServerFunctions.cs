@@ -17,6 +17,7 @@ namespace DAL
             SqliteFunction.RegisterFunction(typeof(Len));
             SqliteFunction.RegisterFunction(typeof(CharIndex));
             SqliteFunction.RegisterFunction(typeof(DateDiff));
+            SqliteFunction.RegisterFunction(typeof(DateAdd));
             SqliteFunction.RegisterFunction(typeof(ConvertTo));
             SqliteFunction.RegisterFunction(typeof(OrderTimes));
         }
@@ -80,6 +81,30 @@ namespace DAL
                     default:
                         throw new ArgumentException("datediff: unsupported datepart " + args[0]);
                 }
+            }
+        }
+
+        /// <summary>dateadd(part, n, date): date moved by n years or months, as text 'yyyy-MM-dd HH:mm:ss'</summary>
+        [SqliteFunction(Name = "dateadd", Arguments = 3, FuncType = FunctionType.Scalar)]
+        private class DateAdd : SqliteFunction
+        {
+            public override object Invoke(object[] args)
+            {
+                if (IsNullValue(args[1]) || IsNullValue(args[2])) return DBNull.Value;
+                DateTime date = ToDate(args[2]);
+                int n = Convert.ToInt32(args[1]);
+                switch (Convert.ToString(args[0]).ToLowerInvariant())
+                {
+                    case "yy": case "yyyy": case "year":
+                        date = date.AddYears(n);
+                        break;
+                    case "mm": case "m": case "month":
+                        date = date.AddMonths(n);
+                        break;
+                    default:
+                        throw new ArgumentException("dateadd: unsupported datepart " + args[0]);
+                }
+                return date.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture);
             }
         }
 

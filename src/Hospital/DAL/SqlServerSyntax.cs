@@ -6,7 +6,7 @@ namespace DAL
 {
     /// <summary>
     /// Turns the SQL Server (T-SQL) forms that the HIS SQL is written in into SQLite's:
-    /// 'alias'=expr, + between strings, select top n, (nolock), isnull(a,b), dbo.f(...), datediff(dd,...), convert(varchar(n),...),
+    /// 'alias'=expr, + between strings, select top n, (nolock), isnull(a,b), dbo.f(...), datediff(dd,...), dateadd(dd,...), convert(varchar(n),...),
     /// and (select x ... for xml path('')). Everything else passes unchanged.
     /// </summary>
     internal static class SqlServerSyntax
@@ -35,7 +35,7 @@ namespace DAL
                 {
                     t[i] = t[i].Substring(4);
                 }
-                else if (w == "datediff" && Is(t, n, "("))
+                else if ((w == "datediff" || w == "dateadd") && Is(t, n, "("))
                 {
                     t[nn] = "'" + t[nn] + "'";
                 }
