@@ -233,54 +233,63 @@ namespace GongShiYunSuan
                     break;
                 //＞
                 case TokenType.DaYu:
+                    this.MoveNext();
                     ObjectExpression dayu;
                     dayu = this.ParseDaYuOperator();
                     expression = dayu;
                     break;
                 //＜
                 case TokenType.XiaoYu:
+                    this.MoveNext();
                     ObjectExpression xiaoyu;
                     xiaoyu = this.ParseAddOperator();
                     expression = xiaoyu;
                     break;
                 //≥
                 case TokenType.DaYuDengYu:
+                    this.MoveNext();
                     ObjectExpression dayudengyu;
                     dayudengyu = this.ParseAddOperator();
                     expression = dayudengyu;
                     break;
                 //≤
                 case TokenType.XiaoYuDengYu:
+                    this.MoveNext();
                     ObjectExpression xiaoyudengyu;
                     xiaoyudengyu = this.ParseAddOperator();
                     expression = xiaoyudengyu;
                     break;
                 //==
                 case TokenType.DengYu:
+                    this.MoveNext();
                     ObjectExpression dengyu;
                     dengyu = this.ParseAddOperator();
                     expression = dengyu;
                     break;
                 //!=
                 case TokenType.BuDengYu:
+                    this.MoveNext();
                     ObjectExpression bdengyu;
                     bdengyu = this.ParseAddOperator();
                     expression = bdengyu;
                     break;
                 //∈
                 case TokenType.ShuYu:
+                    this.MoveNext();
                     ObjectExpression shuyu;
                     shuyu = this.ParseAddOperator();
                     expression = shuyu;
                     break;
                 //≮
                 case TokenType.BuShuYu:
+                    this.MoveNext();
                     ObjectExpression bushuyu;
                     bushuyu = this.ParseAddOperator();
                     expression = bushuyu;
                     break;
                 //加
                 case TokenType.Add:
+                    this.MoveNext();
                     ObjectExpression add;
                     add = this.ParseAddOperator();
                     expression = add;
@@ -294,12 +303,14 @@ namespace GongShiYunSuan
                     break;
                 //乘
                 case TokenType.Multi:
+                    this.MoveNext();
                     ObjectExpression multi;
                     multi = this.ParseMultiOperator();
                     expression = multi;
                     break;
                 //除
                 case TokenType.Div:
+                    this.MoveNext();
                     ObjectExpression devi;
                     devi = this.ParseDivOperator();
                     expression = devi;
