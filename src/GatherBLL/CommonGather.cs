@@ -59,12 +59,13 @@ namespace GatherBLL
         /// <returns></returns>
         public string GetRanDom()
         {
-            System.Random r = new Random();
             // Next's upper bound is exclusive, so the result is always two digits, 10 through 98.
-            // A fresh Random per call is seeded from the clock, so calls close together can return
-            // the same number.
-            return r.Next(10, 99).ToString();
+            lock (random)
+            {
+                return random.Next(10, 99).ToString();
+            }
         }
+        private static readonly Random random = new Random();
 
         /// <summary>
         /// 获取公共文档头

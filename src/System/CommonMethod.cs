@@ -5,17 +5,25 @@ namespace System
 {
     public class CommonMethod
     {
+        private static readonly Random signCodeRandom = new Random();
+
         /// <summary>
         /// 取得10位单号编码
         /// </summary>
         /// <param name="codeType">单名前二位</param>
         public static string GetSignCode(string codeType)
         {
-            // Each DateTime.Now call reads the clock separately, so the parts can straddle a
-            // second or hour boundary. The hour has no zero padding, and Random yields 1 to 98, so
+            // The clock is read once, so all parts describe the same moment.
+            // The hour has no zero padding, and Random yields 1 to 98, so
             // the length varies: prefix "PO" at 9:05:07 gives "PO202401019" + "0507-42".
-            string rtResult = codeType + DateTime.Now.ToString("yyyyMMdd") + DateTime.Now.Hour.ToString()
-                              + DateTime.Now.ToString("mmss") + "-" + new Random().Next(1, 99);
+            DateTime now = DateTime.Now;
+            int rndValue;
+            lock (signCodeRandom)
+            {
+                rndValue = signCodeRandom.Next(1, 99);
+            }
+            string rtResult = codeType + now.ToString("yyyyMMdd") + now.Hour.ToString()
+                              + now.ToString("mmss") + "-" + rndValue;
             return rtResult;
         }
         /// <summary>
