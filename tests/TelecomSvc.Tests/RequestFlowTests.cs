@@ -59,6 +59,12 @@ namespace TelecomSvc.Tests
             Assert.Equal(StationNode.EStationStatus.Processing, ef.StationNodes[0].Status);
             DepartmentNode dept = ef.StationNodes[0].DepartmentNodes[0];
             Assert.Equal(DepartmentNode.EDepartmentStatus.EngineerProcessing, dept.Status);
+            // the station's departments are finished only when all of them are
+            db.Exec("insert or ignore into csdepartment (deptid, stationid, deptname) values ('D2', 'S1', 'Lines')");
+            ef.StationNodes[0].DispatchDepartment(new DepartmentNode("D2"), dept.Times, "admin", false);
+            new DepartmentNode(ef.ReqNo, "D1").SetStatus(DepartmentNode.EDepartmentStatus.EngineerFinished, "kim");
+            new DepartmentNode(ef.ReqNo, "D1").SetStatus(DepartmentNode.EDepartmentStatus.DepartmentFinished, "kim");
+            Assert.False(new StationNode(ef.ReqNo, "S1").IsDepartmentsNormalFinish);
             // a short number is due on the 1st of a coming month
             Assert.Equal(1, Convert.ToDateTime(dept.DueDate).Day);
             Assert.True(Convert.ToDateTime(dept.DueDate) > DateTime.Now);
@@ -110,6 +116,7 @@ namespace TelecomSvc.Tests
         {
             EForm ef = FileAndSign(BasicInfo.EReqType.WWW,
                 "insert into csreqwww (reqno, userid, password, pwgetway, remark) values (@p0, 'wang01', 'pw1', '1', 'new')");
+            db.Exec("update csrequestmain set mobilephone='13900000002' where reqno=@p0", ef.ReqNo);
             DepartmentNode dept = ef.StationNodes[0].DepartmentNodes[0];
             // WWW is not dispatched to an engineer automatically
             Assert.Equal(DepartmentNode.EDepartmentStatus.WaitDispatchEngineer, dept.Status);
