@@ -83,6 +83,11 @@ namespace AlviRia.Tests
             Assert.True(bll.InsertCustDept(ds, 1, 3, 1, 4));
             Assert.True(bll.InsertCustDept(ds, 2, 3, 1, 4));
             Assert.Equal("英语系", bll.GetByDeptCode("0201").DPNAME2);
+            t.Rows.Clear();
+            t.Rows.Add("计算机学院", "");
+            t.Rows.Add("新闻学院", "");
+            Assert.True(bll.InsertCustDept(ds, 1, 3, 2, 4));
+            Assert.Equal(1L, db.Scalar("SELECT COUNT(*) FROM BASE_CUSTDEPT WHERE DPNAME1='新闻学院'"));
             t.Rows[0][0] = "不存在学院";
             Assert.Contains("上级部门未找到", Assert.Throws<System.Exception>(() => bll.InsertCustDept(ds, 2, 3, 1, 4)).Message);
         }

@@ -89,6 +89,8 @@ namespace AlviRia.Tests
             Assert.Equal(5m, terms.Rows[0]["PAYMN"]);
             Assert.Equal(40m, new Report().ViewDptCard(day, "E02", List("004"), ref msg, ref ret).Tables[0].Rows[0]["SAVMN"]);
             Assert.Equal(40m, new Report().ViewEmpBanByEmpcode(day, List("E01"), 1, ref ret, ref msg).Tables[0].Rows[0]["SAVMN"]);
+            new Report().ViewEmpBanByEmpcode(day, List("NOBODY", "E01"), 1, ref ret, ref msg);
+            Assert.Equal(101m, ret);
             Report bad = new Report();
             bad.ViewTermPayment(day, "E02", List("999"), 1, ref ret, ref msg);
             Assert.Equal(101m, ret);
@@ -164,12 +166,18 @@ namespace AlviRia.Tests
             decimal saving = 0, payout = 0;
             new BalanceReport().IncomePayout(D, D, ref saving, ref payout);
             Assert.Equal(180m, saving);
+            const string day = "2023-03-05";
+            db.Record(cust, "103", 50, 20, 21, "004", "E01", day);
+            db.Record(cust, "103", 30, 21, 21, "004", "E02", day);
+            new BalanceReport().IncomePayout(day, day, ref saving, ref payout);
+            Assert.Equal(80m, saving);
             DataTable bill = new BillManage().IncomePayout(-1, D, D);
             Assert.Equal("100.00", bill.Select("NAME1='一、现金充值'")[0]["RECORDMN1"]);
             TranssferRpt tr = new TranssferRpt();
             tr.BillPayout(List("003"), D, D);
             DataRow t = tr.BillDS.Tables[0].Rows[0];
             Assert.Equal(new object[] { "18.00", "壹拾捌元整", "一餐厅", "食堂" }, new[] { t["TRANSFERMN"], t["MTRANSFERMN"], t["SENDER"], t["RECEIVER"] });
+            Assert.Equal("壹仟元整", tr.ToUpper(1000m));
             EmpBillReport eb = new EmpBillReport();
             Assert.Contains("E01", eb.GetAllEmp(D, D, "E02", List("000")).ToArray());
             DataTable emp = new EmpBillReport().BillPayout(List("E01"), D, D, ref payout).Tables[0];
