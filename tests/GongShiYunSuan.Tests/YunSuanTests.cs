@@ -65,6 +65,18 @@ namespace GongShiYunSuan.Tests
         }
 
         [Fact]
+        public void LeadingPlusKeepsTheOperand()
+        {
+            Assert.Equal(2m, YunSuan.TestYuanSuanDecimal("+5 - 3"));
+        }
+
+        [Fact]
+        public void WordsBeginningWithAKeywordStayWhole()
+        {
+            Assert.True(YunSuan.TestYuanSuanBool("orange ∈ {apple,orange}"));
+        }
+
+        [Fact]
         public void DataReadFallsBackToZero()
         {
             // an empty field reads "0", a row or a parameter beyond the data reads 0
