@@ -50,6 +50,8 @@ namespace EduStat.Tests
             Assert.Equal("东城区", all.Rows[1]["PDQMC"]);
             DataTable sums = bc3.GetDataWithGL("00", 1, enumQSLX.ZhongYang).Tables[0];
             Assert.Equal(40m, Convert.ToDecimal(sums.Select("PDQDM = '11'")[0]["PQTPXJGCZBK"]));
+            // a four-character code: its total and rows cover that region only
+            Assert.Equal(2m, Convert.ToDecimal(((DataRow)Assert.Single(bc3.GetDataWithGL("1101", 1, enumQSLX.NoCare).Tables[0].Rows))["PQTPXJGCZBK"]));
 
             // a region and affiliation given twice: the import is refused with a message
             bool ok = true;

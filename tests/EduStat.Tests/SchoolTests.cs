@@ -47,9 +47,11 @@ namespace EduStat.Tests
             Assert.Equal("DCDYZX", clsEntityXX.Get_XXbyOID(2010, xx.P_OID).PPYSZM);
             Assert.Equal("30009|00", _db.Scalar("SELECT PXXDM || '|' || PSJLX FROM T_JB2_1_2010 WHERE POID = @p0", xx.P_OID));
 
+            _db.Exec("INSERT INTO T_JB1_4_2010 (POID, PDQDM, PXXDM, PLSGXDM, PXXLBDM, PSJLX, PFL, PX1) VALUES (@p0, '1101', '30009', '23', '4111', '11', '2', 1)", xx.P_OID);
             Assert.True(xx.DeleteByOID("2010", xx.P_OID));
             Assert.Null(clsEntityXX.Get_XXbyOID(2010, xx.P_OID));
             Assert.Equal(0L, _db.Scalar("SELECT COUNT(*) FROM T_JB2_1_2010 WHERE POID = @p0", xx.P_OID));
+            Assert.Equal(0L, _db.Scalar("SELECT COUNT(*) FROM T_JB1_4_2010 WHERE POID = @p0", xx.P_OID));
         }
 
         [Fact]
