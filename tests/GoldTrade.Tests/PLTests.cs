@@ -95,6 +95,8 @@ namespace GoldTrade.Tests
             Assert.All(Order.GetOrder(order.Guid, User()).Product, p => Assert.True(p.Assigned));
             Assert.Contains(Order.GetSendOrderList(new SysUser(new UserSystemInfo()) { WebSiteMarkList = new[] { "pl-flow" }, GameAndServerList = new[] { "g1" } }),
                 v => v.ClientOrderGuid == client.Guid);
+            Assert.True(Order.UpdateClientPrice(new PLOrderHandleArgs { OrderGuid = order.Guid, OtherData = new List<PLOrderClient> { new PLOrderClient { Guid = client.Guid, PaymentPrice = 250 } } }, User()));
+            Assert.Equal(250m, Order.GetClientOrderInfo(client.Guid).PaymentPrice);
 
             PLOrderHandleArgs args = new PLOrderHandleArgs { OrderGuid = order.Guid, ClientOrderGuid = client.Guid, ClientGuid = Guid.NewGuid(), Remark = "A" };
             Assert.False(Order.ClientBegin(args, null));

@@ -315,6 +315,7 @@ namespace GoldTrade.Tests
             Assert.True(Channel.SetValidate(new GoldStockChannelInfoHandleArgs { ChannelInfoGuid = small.Guid }, User));
             Assert.False(Channel.SetValidate(new GoldStockChannelInfoHandleArgs { ChannelInfoGuid = small.Guid }, User));
             Assert.True(Channel.SetInvalid(new GoldStockChannelInfoHandleArgs { ChannelInfoGuid = big.Guid }, User));
+            Assert.False(Channel.SetComplete(new GoldStockChannelInfoHandleArgs { ClientGuid = client, ChannelInfoGuid = big.Guid }));
             Assert.Equal(200m, given());
             Assert.Equal("设置成功!", Channel.SetToSending(new SaleOrderInfo { Guid = sale }, User));
             Assert.Equal((int)Named.SaleOrderStatus.Sending, (int)Scalar("SELECT Status FROM SaleOrderInfo WHERE Guid = @p0", sale));
@@ -394,6 +395,7 @@ namespace GoldTrade.Tests
             Assert.True(StorageIn.Edit(arrival, User));
             Assert.Equal("checked", StorageIn.GetInfo(arrival.Guid).Remark);
             Assert.Single(StorageIn.GetList(new StorageInQuery { AccountPartGuid = part }, User));
+            Assert.Equal(120m, StorageIn.GetList(new StorageInQuery { AccountPartGuid = part }, User).Single().TradePrice);
 
             Assert.True(StorageIn.Disable(arrival, User));
             Assert.False(StorageIn.Disable(arrival, User));
@@ -437,6 +439,10 @@ namespace GoldTrade.Tests
             Assert.True(Account.AccountPartEdit(new Dictionary<string, object> { { "partinfo", info }, { "usingwebsite", new List<string> { Site } } }, User));
             Assert.Empty(sites());
             Assert.Equal(70m, Account.GetStorageValue(server));
+
+            GameAccountPartInfo fresh = new GameAccountPartInfo { Guid = Guid.NewGuid(), GuidGameAccount = account.Guid, CharacterName = "Second", GameServerCode = server, PartStatus = 1, IsB2B = 1, FormType = 1 };
+            Assert.True(Account.AccountPartAdd(new Dictionary<string, object> { { "partinfo", fresh }, { "usingwebsite", new List<string> { Site } } }, User));
+            Assert.Equal("Second", Account.GetAccountPartInfo(fresh.Guid, User).CharacterName);
         }
 
         [Fact]
