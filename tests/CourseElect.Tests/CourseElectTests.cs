@@ -112,6 +112,7 @@ namespace CourseElect.Tests
             Assert.Equal(l.GetLessionCount(), l.GetLessionName().Tables[0].Rows.Count);
             Assert.Equal(l.GetLessionDataSet(10, 0).Tables[0].Rows[1]["lsNum"], l.GetLessionDataSet(1, 1).Tables[0].Rows[0]["lsNum"]);
             Assert.Equal(2, l.searchByName("Page1", "PG2").Tables[0].Rows.Count);
+            Assert.Equal(l.GetLessionCount(), l.searchByName("", "").Tables[0].Rows.Count);
         }
 
         [Fact]

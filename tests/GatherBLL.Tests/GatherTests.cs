@@ -75,6 +75,8 @@ namespace GatherBLL.Tests
             Assert.Equal("门诊待定", Text(doc, "//Record/Medicals/Medical/VisitResult"));
             Assert.Equal("36", Text(doc, "//Record/Pays/Pay/PayTotal"));
             Assert.Contains("咽痛2天", Text(doc, "//Record/BaseInfo/MainMes"));
+            Db.Exec(db, "insert into Regist_Visit (VisitNo,PatientID,Birthday,VisitDate,HospitalID) values ('V7','P7','2023-12-20','2024-01-10 09:00:00','1')");
+            Assert.Equal("21D", PatoMedicService.GetInstance().GetoPatVisit("V7", "P7", "1").Rows[0]["AgeFomat"]);
         }
 
         [Fact]

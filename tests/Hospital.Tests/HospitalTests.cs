@@ -86,7 +86,9 @@ namespace Hospital.Tests
                 + " ('P5',1,3,1,'A','M1','口服','',1,8,'小时','2024-05-01 10:00:00',1,'日','5'),('P5',1,4,1,'A','M1','口服','08',NULL,NULL,NULL,'2024-04-20 08:00:00',3,'日','5')");
             DataTable dt = PrintModel.GetPrintOrder("长期", "2024-05-02 15:30", "", "", "5", "1");
             Assert.Equal(new[] { 3, 2, 1, 0 }, Array.ConvertAll(dt.Select(), r => Convert.ToInt32(r["TimeCount"])));
-            Assert.Equal(new object[] { "阿莫西林", "3-12", "汉族", DateTime.Now.Year - 2000L }, new[] { dt.Rows[0]["ClinicName"], dt.Rows[0]["RoomBedNo"], dt.Rows[0]["NationName"], dt.Rows[0]["Age"] });
+            Assert.Equal(new object[] { "阿莫西林", "3-12", "汉族", DateTime.Now.Year - (DateTime.Now.Date < new DateTime(DateTime.Now.Year, 12, 31) ? 2001L : 2000L) }, new[] { dt.Rows[0]["ClinicName"], dt.Rows[0]["RoomBedNo"], dt.Rows[0]["NationName"], dt.Rows[0]["Age"] });
+            Db.Exec(db, "insert into Pat_Order (PatientID,AdmissionID,OrderNo,OrderSubNo,OrderClass,OrderCode,Administration,Schedule,StartDate,HospitalID) values ('P6',1,5,1,'A','M1','口服','08','2024-05-01 08:00:00','5')");
+            Assert.Equal(4, PrintModel.GetPrintOrder("长期", "2024-05-02 15:30", "P5", "1", "5", "1").Rows.Count);
         }
 
         [Fact]
@@ -145,6 +147,9 @@ namespace Hospital.Tests
             // an unknown card books for patient 0
             Assert.Contains("<ABOUTID State=\"1\">A3</ABOUTID>", RegistAppoint.InsertRegistAppoint(Appointment("H001", "A3", "NOCARD")));
             Assert.Equal(0L, Db.Scalar(db, "select PatientID from Regist_Appoint where OuterAppointNo='A3'"));
+            // an item that can't be read is reported as failed after the ones booked
+            string reply = RegistAppoint.InsertRegistAppoint(Appointment("H001", "A4", "C100").Replace("</AboutInfors>", "<AboutInfor><ABOUTID>A5</ABOUTID></AboutInfor></AboutInfors>"));
+            Assert.Matches("<ABOUTID State=\"1\">A4</ABOUTID><ABOUTID State=\"0\"[^>]*>A5</ABOUTID>", reply);
             Assert.Contains("<result code=\"2\"", RegistAppoint.GetAppointState("not xml"));
         }
 
