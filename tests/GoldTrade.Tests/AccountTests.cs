@@ -162,7 +162,7 @@ namespace GoldTrade.Tests
         [Fact]
         public void IndexNumbersPickTheAccountsOfASite()
         {
-            Guid site = Guid.NewGuid(), copy = Guid.NewGuid();
+            Guid site = Guid.NewGuid(), copy = Guid.NewGuid(), copy2 = Guid.NewGuid();
             List<AccountIndexInfo> index = new List<AccountIndexInfo>();
             for (int i = 1; i <= 3; i++)
             {
@@ -175,8 +175,9 @@ namespace GoldTrade.Tests
 
             Assert.Equal(new[] { "IDX-2", "IDX-3" }, AccountIndex.GetAccountListByIndex(site, 1, 3).Select(a => a.RealID));
             Assert.Equal(3, AccountIndex.List(new AccountIndexQuery { ID = "IDX-", WebSiteGuidList = new List<string> { site.ToString() } }).Rows.Count);
-            Assert.True(AccountIndex.AccountIndexListCopy(new Dictionary<Guid, IList<AccountIndexInfo>> { { copy, index } }));
+            Assert.True(AccountIndex.AccountIndexListCopy(new Dictionary<Guid, IList<AccountIndexInfo>> { { copy, index }, { copy2, index } }));
             Assert.Equal(3, AccountIndex.GetAccountIndexListBySite(copy).Count);
+            Assert.Equal(3, AccountIndex.GetAccountIndexListBySite(copy2).Count);
             Assert.True(AccountIndex.Delete(index[1].Guid));
             Assert.Null(AccountIndex.GetAccountListByIndex(site, 2, 2));
         }
@@ -313,6 +314,7 @@ namespace GoldTrade.Tests
             CustomerResultEntity found = CustomerManage.SearchCustomer(new CustomerQuery { CharacterName = "Carlos", OrderCode = "CO-1", PageSize = 10, PageIndex = 1 });
             Assert.Equal("Lyon", found.List.Single().City);
             Assert.Equal(1, found.Total);
+            Assert.Equal(1, CustomerManage.SearchCustomer(new CustomerQuery { CharacterName = "Carlos", PageSize = 10, PageIndex = 1 }).Total);
             Assert.Equal(3, CustomerManage.GetCharacterByCustomer(customer.Guid).Single().Profession);
             Assert.Equal(9m, CustomerManage.GetOrderByCustomer(customer.Guid).Single().TotalPrice);
             Assert.Null(CustomerManage.SearchCustomer(new CustomerQuery { OrderCode = "CO-none" }));

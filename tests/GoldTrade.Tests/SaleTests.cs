@@ -187,6 +187,7 @@ namespace GoldTrade.Tests
                 order.Product = new List<SaleOrderProduct> { new SaleOrderProduct { ProductName = "250 gold", ProductNumber = 250, ProductPrice = 11 } };
                 Assert.True(Order.Value.Edit(order, User()));
                 Assert.True(Order.Value.Lock(order.Guid, User(), false));
+                Assert.False(Order.Value.Lock(order.Guid, new SysUser(new UserSystemInfo { Username = "other", UserCode = "K02" }), false));
                 Assert.False(Order.Value.UnLock(order.Guid, new SysUser(new UserSystemInfo { Username = "other", UserCode = "K02" })));
                 Assert.True(Order.Value.UnLock(order.Guid, User()));
 
@@ -197,6 +198,18 @@ namespace GoldTrade.Tests
                 Assert.Contains(logs, l => l.LogConetent.StartsWith("修改订单基本信息:原邮件为:edit@example.com;"));
                 Assert.True(Order.Value.DeleteSaleOrderLog(logs[0].Guid, User()));
                 Assert.Equal(logs.Count - 1, Order.Value.GetLogList(order.Guid, DateTime.MinValue).Count);
+            });
+        }
+
+        [Fact]
+        public void OrdersSetToWaitForTheCheckAreInTheWaitCheckList()
+        {
+            AtForm(() =>
+            {
+                GoldSaleOrder order = NewOrder("waitcheck", "013,013", 100, 5);
+                Order.Value.Add(order, null);
+                Assert.True(Order.Value.SetWaitCheck(Handle(order.Guid), User()));
+                Assert.Contains(Order.GetWaitCheckList(null), o => o.Guid == order.Guid);
             });
         }
 
