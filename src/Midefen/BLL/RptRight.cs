@@ -29,7 +29,6 @@ namespace Midefen.BLL
 		public bool RemoveRole(short id)
 		{
 			Midefen.DAL.RptRight rptRightDal = new Midefen.DAL.RptRight();
-			ArrayList  rightList = new ArrayList();
 			// Any positive count succeeds here, unlike the other updates, which require exactly
 			// one row.
 			if (rptRightDal.Delete(id)<=0)
@@ -39,7 +38,6 @@ namespace Midefen.BLL
 		public bool UpdateRoleRight(short id,string right)
 		{
 			Midefen.DAL.RptRight rptRightDal = new Midefen.DAL.RptRight();
-			ArrayList  rightList = new ArrayList();
 			if (rptRightDal.Update(id,right)!=1)
 				return false;
 			return true;
@@ -76,7 +74,6 @@ namespace Midefen.BLL
 		public bool UpdateRole(short id,string descripion)
 		{
 			Midefen.DAL.RptRight rptRightDal = new Midefen.DAL.RptRight();
-			ArrayList  rightList = new ArrayList();			
 			if (rptRightDal.UpdateRole(id,descripion)!=1)
 				return false;
 			return true;
@@ -99,7 +96,6 @@ namespace Midefen.BLL
 		public bool AddUserRole(int id,short rightId)
 		{
 			Midefen.DAL.RptRight rptRightDal = new Midefen.DAL.RptRight();
-			ArrayList  rightList = new ArrayList();			
 			if (rptRightDal.Create(id,rightId)!=1)
 				return false;	
 			return true;
