@@ -10,7 +10,7 @@ namespace DA
 	public class IntegreatedQueryDA : DaBase
 	{
 		private const string Nights = "sum(julianday(ifnull(a.DptDate,date('now','localtime')))-julianday(a.ArrDate))";
-		private const string RoomNights = " FROM Trans t JOIN TransCfg c ON c.TransCode=t.TransCode WHERE c.RoomFee=1 AND t.Mark=0";
+		private const string DayRoomFeeFrom = " FROM Trans t JOIN TransCfg c ON c.TransCode=t.TransCode WHERE c.RoomFee=1 AND t.Mark=0";
 
 		private static int Len(string strType)
 		{
@@ -95,14 +95,14 @@ namespace DA
 		{
 			return Query("SELECT substr(t.MemoDate,1,7) AS Month,count(DISTINCT t.Room||t.MemoDate) AS RoomNights,round(count(DISTINCT t.Room||t.MemoDate)*100.0/" +
 				"((SELECT count(*) FROM Room)*(julianday(date(substr(t.MemoDate,1,7)||'-01','+1 month'))-julianday(substr(t.MemoDate,1,7)||'-01'))),2) AS Rate,sum(t.Debit) AS Income"
-				+ RoomNights + " AND t.MemoDate>=substr(@p0,1,10) AND t.MemoDate<=substr(@p1,1,10) GROUP BY substr(t.MemoDate,1,7) ORDER BY Month", strStarDate, strCurentDate);
+				+ DayRoomFeeFrom + " AND t.MemoDate>=substr(@p0,1,10) AND t.MemoDate<=substr(@p1,1,10) GROUP BY substr(t.MemoDate,1,7) ORDER BY Month", strStarDate, strCurentDate);
 		}
 
 		/// <summary>Per day from the start to the current date: room nights sold, occupancy in percent and room income.</summary>
 		public DataSet GetRoomRentRateDayAnalyseDA(string strStarDate, string strCurentDate)
 		{
 			return Query("SELECT t.MemoDate AS Day,count(DISTINCT t.Room) AS RoomNights,round(count(DISTINCT t.Room)*100.0/(SELECT count(*) FROM Room),2) AS Rate,sum(t.Debit) AS Income"
-				+ RoomNights + " AND t.MemoDate>=substr(@p0,1,10) AND t.MemoDate<=substr(@p1,1,10) GROUP BY t.MemoDate ORDER BY Day", strStarDate, strCurentDate);
+				+ DayRoomFeeFrom + " AND t.MemoDate>=substr(@p0,1,10) AND t.MemoDate<=substr(@p1,1,10) GROUP BY t.MemoDate ORDER BY Day", strStarDate, strCurentDate);
 		}
 	}
 }
