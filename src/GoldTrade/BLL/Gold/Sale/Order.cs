@@ -3,7 +3,7 @@ using static Arguments.Named;
 namespace BLL.Gold.Sale
 {
     /// <summary>
-    /// The shorter SentMail forms that Order.cs and Order.5.cs call: no task name and no delay.
+    /// The shorter SentMail forms that Order.cs and Order.StatusListsAndPayments.cs call: no task name and no delay.
     /// </summary>
     public partial class Order
     {
