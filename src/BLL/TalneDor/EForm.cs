@@ -264,15 +264,15 @@ namespace BLL.TalneDor
         /// </summary>
         public void DispatchStation(StationNode SN, string OperatorID, bool IsAutoDispatchDepartment, bool IsAutoDispatchEngineer)
         {
-            bool isNewSN = false;
+            bool isDispatched = false;
             for (int i = 0; i < this.StationNodes.Length; i++)
             {
                 if (this.StationNodes[i].StationID == SN.StationID)
                 {
-                    isNewSN = true;
+                    isDispatched = true;
                 }
             }
-            if (!isNewSN)
+            if (!isDispatched)
             {
                 QueryParameterCollection Para = new QueryParameterCollection();
                 Para.Add("@trantype", "NEW");
@@ -319,15 +319,15 @@ namespace BLL.TalneDor
         /// </summary>
         public void UnDispatchStation(StationNode SN, string OperatorID)
         {
-            bool isNewSN = false;
+            bool isDispatched = false;
             for (int i = 0; i < this.StationNodes.Length; i++)
             {
                 if (this.StationNodes[i].StationID == SN.StationID)
                 {
-                    isNewSN = true;
+                    isDispatched = true;
                 }
             }
-            if (isNewSN)
+            if (isDispatched)
             {
                 // The log entry is written before the delete, so it is kept even if the delete
                 // fails.
