@@ -506,18 +506,17 @@ namespace BLL.TalneDor
             if (this.StationID == DN.StationID)
             {
                 //檢查重複分派：重複則拋出異常
-                bool IsCanbeDispatch = false;
+                bool IsDispatched = false;
                 for (int i = 0; i < DepartmentNodes.Length; i++)
                 {
-                    // A department already present in the same round counts as a duplicate,
-                    // despite the flag's name.
+                    // A department already present in the same round counts as a duplicate.
                     if (DepartmentNodes[i].DepartmentID == DN.DepartmentID && DepartmentNodes[i].Times == Times)
                     {
-                        IsCanbeDispatch = true;
+                        IsDispatched = true;
                     }
                 }
 
-                if (!IsCanbeDispatch)
+                if (!IsDispatched)
                 {
                     BasicInfo.InsertReqLog(ReqNo, "Dispatch Deparment " + DN.DepartmentID, "添加作業部門", OperatorID);
                     #region Insert 數據
