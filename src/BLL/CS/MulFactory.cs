@@ -38,12 +38,11 @@ namespace BLL.CS
 			return ds;
 		}
 		
-		//2 获得工号logonname所负责的station		
-		//	2.1如果该工号是管理员Administrator, 获得表estation全部stationid
-		//2.2 如果不是管理员,获得登陆者的所在所有的stationid,入stationid下拉列表
+		//获得工号logonname所负责的station		
+		//	如果该工号是管理员Administrator, 获得表estation全部stationid
+		//如果不是管理员,获得登陆者的所在所有的stationid,入stationid下拉列表
 		public static System.Data.DataSet get_Stationid(string logonname, bool isAdmin)
 		{
-			//2.1
 			QueryParameterCollection qCol=new QueryParameterCollection();
 			string Spname;
 			// Non-admins get only stations they are linked to; admins get every station from a
@@ -67,11 +66,11 @@ namespace BLL.CS
 				return null;
 		}
 
-		//3 获得下一操作者的部门列表,如果logonname当前stationid下是主管,即获得stationid下所有部门
+		//获得下一操作者的部门列表,如果logonname当前stationid下是主管,即获得stationid下所有部门
 		public static System.Data.DataSet get_DeptidOfStation(string logonname, string stationid, bool isAdmin)
 		{
-			     //3.2 如果是管理员Administrator, 获得指定stationid下全部部门
-			//3.3 找某一stationid下的所有部门deptid,入下一操作者部门下拉列表 
+			     //如果是管理员Administrator, 获得指定stationid下全部部门
+			//找某一stationid下的所有部门deptid,入下一操作者部门下拉列表 
 			QueryParameterCollection qCol=new QueryParameterCollection();
 			string spname;
 			if(!isAdmin)
@@ -94,8 +93,8 @@ namespace BLL.CS
 				return null;
 		}
 		
-		//5 用户默认进入站点设定,如果该工号下有stationid,就选择默认站点
-		//5.1 获得缺省station
+		//用户默认进入站点设定,如果该工号下有stationid,就选择默认站点
+		//获得缺省station
 		public static string get_DefaultStation(string logonname, bool isAdmin)
 		{
 			if(!isAdmin)
@@ -401,7 +400,7 @@ namespace BLL.CS
 			return ds;
 		}
 
-		//20.1  stationid 结案
+		//stationid 结案
 		public static void stationFinish(string reqno, string stationid)
 		{
 			QueryParameterCollection qCol=new QueryParameterCollection();
@@ -411,7 +410,7 @@ namespace BLL.CS
 			(new csRequest()).Save("estationfunctionsave_sp", qCol);
 		}
 		//:::::::::::::::::::::::::::::------修改signnodes behaviour----::::::::::::::::::::::::
-		//------1 添加estationdespatch记录
+		//------添加estationdespatch记录
 		public static void AddStationDispatchRecord(string reqno, string stationid)
 		{
 			QueryParameterCollection qCol=new QueryParameterCollection();
@@ -422,7 +421,7 @@ namespace BLL.CS
 			qCol.Add("@status", "9"); //开单
 			(new csRequest()).Save("estationdispatchsave_sp", qCol);
 		}
-		//-----2.0 修改estationdespatch记录
+		//-----修改estationdespatch记录
 		public static void EditStationDispatchRecord(string reqno, string stationid, string status)
 		{
 			QueryParameterCollection qCol=new QueryParameterCollection();
