@@ -146,17 +146,17 @@ namespace AlviRia.BLL
 			if (CXType==(int)CustomerActType.CAT_CHECK_RECV)
 			{
 				CreatTable((int)8);//预存款退款申请
-				FillDSAll(dsTemp,(int)9);				
+				FillDSAll(dsTemp,(int)CustomerActType.CAT_CHECK_RECV);				
 			}
 			if (CXType==(int)CustomerActType.CAT_CHG_CUST_STATUS)
 			{
-				CreatTable((int)10);//变坏帐
-				FillDSAll(dsTemp,(int)10);				
+				CreatTable((int)CustomerActType.CAT_CHG_CUST_STATUS);//变坏帐
+				FillDSAll(dsTemp,(int)CustomerActType.CAT_CHG_CUST_STATUS);				
 			}
 			if (CXType==(int)CustomerActType.CAT_TMP_CHG_CUST_STATUS)
 			{
-				CreatTable((int)11);//坏帐申请
-				FillDSAll(dsTemp,(int)11);				
+				CreatTable((int)CustomerActType.CAT_TMP_CHG_CUST_STATUS);//坏帐申请
+				FillDSAll(dsTemp,(int)CustomerActType.CAT_TMP_CHG_CUST_STATUS);				
 			}
 			// The returned DataSet owns QueryTable from here on, which is another reason the
 			// instance cannot serve a second query.
