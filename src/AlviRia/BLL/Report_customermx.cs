@@ -145,7 +145,7 @@ namespace AlviRia.BLL
 			}
 			if (CXType==(int)CustomerActType.CAT_CHECK_RECV)
 			{
-				CreatTable((int)8);//预存款退款申请
+				CreatTable(8);//预存款退款申请
 				FillDSAll(dsTemp,(int)CustomerActType.CAT_CHECK_RECV);				
 			}
 			if (CXType==(int)CustomerActType.CAT_CHG_CUST_STATUS)

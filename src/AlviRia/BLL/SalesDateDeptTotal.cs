@@ -221,7 +221,7 @@ namespace AlviRia.BLL
 						NewRow["PAYNO"]=int.Parse(NewRow["PAYNO"].ToString())+int.Parse(DayStatDS.Tables[0].Rows[i]["PAYNO"].ToString());
 						NewRow["PAYMN"]=decimal.Parse(NewRow["PAYMN"].ToString())+decimal.Parse(DayStatDS.Tables[0].Rows[i]["PAYMN"].ToString());	
 						NewRow["MNGMN"]=decimal.Parse(NewRow["MNGMN"].ToString())+decimal.Parse(DayStatDS.Tables[0].Rows[i]["MNGMN"].ToString());	
-						NewRow["CORRECTNO"]=(decimal)int.Parse(NewRow["CORRECTNO"].ToString())+decimal.Parse(DayStatDS.Tables[0].Rows[i]["CORRECTNO"].ToString());	
+						NewRow["CORRECTNO"]=int.Parse(NewRow["CORRECTNO"].ToString())+decimal.Parse(DayStatDS.Tables[0].Rows[i]["CORRECTNO"].ToString());	
 						NewRow["CORRECTMN"]=decimal.Parse(NewRow["CORRECTMN"].ToString())+decimal.Parse(DayStatDS.Tables[0].Rows[i]["CORRECTMN"].ToString());	
 						NewRow["TrueMN"]=decimal.Parse(NewRow["TrueMN"].ToString())+decimal.Parse(DayStatDS.Tables[0].Rows[i]["TrueMN"].ToString());	
 					}
