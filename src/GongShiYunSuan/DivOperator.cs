@@ -23,15 +23,15 @@ namespace GongShiYunSuan
         /// </summary>
         public override object Evaluate(IYunSuanDataRead read)
         {
-            decimal divisor = Convert.ToDecimal(this.Left.Evaluate(read));
-            decimal dividend = Convert.ToDecimal(this.Right.Evaluate(read));
-            if (dividend == 0)
+            decimal dividend = Convert.ToDecimal(this.Left.Evaluate(read));
+            decimal divisor = Convert.ToDecimal(this.Right.Evaluate(read));
+            if (divisor == 0)
             {
                 return 0;
             }
             else
             {
-                return divisor / dividend;
+                return dividend / divisor;
             }
         }
 
