@@ -39,7 +39,7 @@ namespace BLL.Common
             // Weighted average with weight 8 for the CZ column and 4 for the MZ column. For
             // example, CZ 100 and MZ 40 give (800 + 160) / 12 = 80. A null in either column counts
             // as 0.
-            decimal nPJS = ((decimal)(nCZ * 8) + (decimal)(nMZ * 4)) / 12;
+            decimal nPJS = ((nCZ * 8) + (nMZ * 4)) / 12;
 
             if (nPJS < 0)
             {
