@@ -324,19 +324,19 @@ namespace BLL.RangeCalc
 					{
 						if (_RootDQDM == "00")
 						{
-							StringBuilder buu = new StringBuilder();
-							buu.Append('0', DQDM_MAX_LEN - ((_GLJC - 1) * 2));
+							StringBuilder zeroBuilder = new StringBuilder();
+							zeroBuilder.Append('0', DQDM_MAX_LEN - ((_GLJC - 1) * 2));
 							strDQDMWherePart = " (LEN(RTRIM(PDQDM))<=" + (_GLJC * 2).ToString()
-								+ @" OR PDQDM LIKE '%" + buu + @"') ";
+								+ @" OR PDQDM LIKE '%" + zeroBuilder + @"') ";
 						}
 						else
 						{
-							StringBuilder buu1 = new StringBuilder();
-							buu1.Append('0', Math.Max(0, DQDM_MAX_LEN - (_RootDQDM.Length + (_GLJC - 1) * 2)));
+							StringBuilder zeroBuilder = new StringBuilder();
+							zeroBuilder.Append('0', Math.Max(0, DQDM_MAX_LEN - (_RootDQDM.Length + (_GLJC - 1) * 2)));
 							strDQDMWherePart = 
 								" PDQDM LIKE '" + EscapeSqlLiteral(_RootDQDM) + "%' "
 								 + @"AND (LEN(RTRIM(PDQDM))<=" + (_RootDQDM.Length + _GLJC * 2).ToString()
-								+ @" OR PDQDM LIKE '%" + buu1 + @"') ";
+								+ @" OR PDQDM LIKE '%" + zeroBuilder + @"') ";
 						}
 					}
 					else
