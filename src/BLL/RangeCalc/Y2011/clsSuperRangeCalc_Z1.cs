@@ -95,9 +95,9 @@ namespace BLL.RangeCalc.Y2011
                     aDQDM.Add(dr.GetString(2));
                 }
             }
-            catch (Exception E666)
+            catch (Exception ex)
             {
-                CommonLib.clsManageException.ManageException(E666);
+                CommonLib.clsManageException.ManageException(ex);
             }
             finally
             {
