@@ -17,9 +17,9 @@ namespace BLL
                 return (V_ShowClassInf)da.GetObject("select * from V_ShowClassIntro where classID=" + Id(ClassID),1,"Model.V_ShowClassInf");
 
             }
-        public V_teacherInf ShowteacherInfBy(string ClassID)
+        public V_teacherInf ShowteacherInfBy(string tcID)
         {
-            return (V_teacherInf)da.GetObject("select * from V_teacherInf where tcID=" +Id(ClassID),1,"Model.V_teacherInf");  
+            return (V_teacherInf)da.GetObject("select * from V_teacherInf where tcID=" +Id(tcID),1,"Model.V_teacherInf");  
         }
     }
 }
