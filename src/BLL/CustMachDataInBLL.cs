@@ -107,7 +107,7 @@ namespace BLL
 
             int okFirstRowIndex = -1;
 
-            int okMaxColmunIndex = 0;
+            int okFirstColumnIndex = 0;
 
             try
             {
@@ -122,7 +122,7 @@ namespace BLL
                         if (dsResult.Tables[0].Rows[r][c].ToString().Trim().Equals("客户名称"))
                         {
                             okFirstRowIndex = r;
-                            okMaxColmunIndex = c;
+                            okFirstColumnIndex = c;
                             break;
                         }
                     }
@@ -138,9 +138,9 @@ namespace BLL
                 {
                     System.Data.DataRow dr = tableResult.NewRow();
 
-                    for (int c = okMaxColmunIndex; c < okMaxColmunIndex + 27; c++)
+                    for (int c = okFirstColumnIndex; c < okFirstColumnIndex + 27; c++)
                     {
-                        dr[c - okMaxColmunIndex] = dsResult.Tables[0].Rows[r][c].ToString();
+                        dr[c - okFirstColumnIndex] = dsResult.Tables[0].Rows[r][c].ToString();
                     }
                     tableResult.Rows.Add(dr);
                 }
