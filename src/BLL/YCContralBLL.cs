@@ -33,10 +33,10 @@ namespace BLL
             int strTOTAL = 0;
             // Runs to 8 inclusive: index 8 is the total row, so the arrays are never read at that
             // index.
-            for (int Iin = 0; Iin <= 8; Iin++)
+            for (int Iin = 0; Iin <= strRQST.Length; Iin++)
             {
                 System.Data.DataRow tableRow = tableRQ.NewRow();
-                if (Iin == 8)
+                if (Iin == strRQST.Length)
                 {
                     tableRow[0] = "";
                     tableRow[1] = "";
