@@ -12,9 +12,8 @@ namespace BLL
         {
             StringBuilder strjs = new StringBuilder();
             strjs.Append("var " + tableName + " = [ \r\n");
-            DataRow dr;
-            foreach (DataRow dr_loopVariable in dt.Rows)
-            { dr = dr_loopVariable;
+            foreach (DataRow dr in dt.Rows)
+            {
                 strjs.Append("    { ");
                 foreach (DataColumn dc in dt.Columns)
                 {
