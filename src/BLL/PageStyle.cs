@@ -340,7 +340,6 @@ namespace BLL
         {
             DataTable jobtable = new DataTable();
             RecordCount = 0;
-            CBase cBase = new CBase();
             System.Text.StringBuilder sbstr = new System.Text.StringBuilder();
             sbstr.Append(" select ");
             sbstr.Append(pp.ReturnFields);

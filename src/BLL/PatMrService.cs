@@ -11,7 +11,6 @@ namespace BLL
         /// <returns>整个病历Xml内容。</returns>
         public static string GetMrXml(string PatientID, string AdmissionID, string MRClass, string MRThemeClass,string VisitNo,string HospitalID)
         {
-            DAL.CBase db = new DAL.CBase();
             try
             {
                 string mrXml = "";
