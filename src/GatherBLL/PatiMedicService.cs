@@ -219,7 +219,7 @@ namespace GatherBLL
             return sb.ToString();
         }
 
-        public string GetOrderComponent(DataTable dtDrug)
+        public string GetOrderComponent(DataTable dtOrder)
         {
             StringBuilder sb = new StringBuilder();
             sb.Append("<component><section>");
@@ -228,9 +228,9 @@ namespace GatherBLL
             sb.Append("<tr><th>长临嘱</th><th>医嘱类别</th><th>医嘱名称</th><th>用量</th><th>用药方法</th><th>执行频率</th><th>执行时刻</th><th>开单医生</th><th>起用时间</th><th>停止医生</th><th>停止时间</th></tr>");
 
             DataRow dr = null;
-            for (int i = 0; i < dtDrug.Rows.Count; i++)
+            for (int i = 0; i < dtOrder.Rows.Count; i++)
             {
-                dr = dtDrug.Rows[i];
+                dr = dtOrder.Rows[i];
                 // RepeatFlag "1" marks a standing order; any other value, including empty, is
                 // shown as a temporary order, and only standing orders show stop doctor and stop
                 // date, others get "-".

@@ -162,7 +162,7 @@ namespace GatherBLL
             return _sb.ToString();
         }
 
-        public string GetOrderComponent(DataTable dtDrug)
+        public string GetOrderComponent(DataTable dtOrder)
         {
             StringBuilder _sb = new StringBuilder();
             _sb.Append("<component><section>");
@@ -170,9 +170,9 @@ namespace GatherBLL
             _sb.Append("<text><table>");
             _sb.Append("<tr><th>医嘱类别</th><th>医嘱名称</th><th>用量</th><th>用药方法</th><th>执行频率</th><th>执行时刻</th><th>开单医生</th></tr>");
             DataRow _row = null;
-            for (int i = 0; i < dtDrug.Rows.Count; i++)
+            for (int i = 0; i < dtOrder.Rows.Count; i++)
             {
-                _row = dtDrug.Rows[i];
+                _row = dtOrder.Rows[i];
                 _sb.Append("<tr><td>" + _row["ClassName"].ToString() + "</td>" +
                            "<td>" + _row["OrderText"].ToString() + "</td>" +
                            "<td>" + _row["Dosage"].ToString().Trim() + _row["DosageUnit"].ToString().Trim() + "</td>" +
