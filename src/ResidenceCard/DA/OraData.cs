@@ -18,7 +18,7 @@ namespace DA
 	/// </summary>
 	public class OraData
 	{
-		private readonly Hashtable a = new Hashtable(StringComparer.OrdinalIgnoreCase);
+		private readonly Hashtable arguments = new Hashtable(StringComparer.OrdinalIgnoreCase);
 		private SqliteConnection conn;
 		private string output;
 
@@ -81,9 +81,9 @@ namespace DA
 
 		private DataTable Run(Hashtable args, string procName, string cursorName)
 		{
-			a.Clear();
+			arguments.Clear();
 			foreach (DictionaryEntry e in args)
-				a[e.Key.ToString()] = e.Value is string && ((string)e.Value).Length == 0 ? null : e.Value;
+				arguments[e.Key.ToString()] = e.Value is string && ((string)e.Value).Length == 0 ? null : e.Value;
 			output = null;
 			using (conn = new SqliteConnection(ConfigurationManager.AppSettings["ConnStr"]))
 			{
@@ -153,7 +153,7 @@ namespace DA
 				case "TRCPCSQUERY.COMBINQUERY":
 					return Page(CardSelect + " WHERE 1=1" + Cond("pamsubcode", "c.SubCode") + Cond("pampcscode", "c.PcsCode") + Cond("pamcardstate", "c.CardState")
 						+ Cond("pamslreason", "c.SlReason") + Cond("pamgettype", "c.GetType") + Cond("pammadetype", "c.MadeType")
-						+ (a["pamisbl"] != null && I("pamisbl") >= 0 ? " AND c.IsBL=@pamisbl" : "") + Range("begintime", "endtime", "c.MadeDate") + " ORDER BY c.CardNo");
+						+ (arguments["pamisbl"] != null && I("pamisbl") >= 0 ? " AND c.IsBL=@pamisbl" : "") + Range("begintime", "endtime", "c.MadeDate") + " ORDER BY c.CardNo");
 				case "TRCADMINQUERYIFNO.SIMPLEPRINTQUERY": return Page(CardSelect + Where(PrintFields) + " AND c.Printed=0 ORDER BY c.CardNo");
 				case "TRCADMINQUERYIFNO.SIMPLEREPRINTQUERY": return Page(CardSelect + Where(PrintFields) + " AND c.RePrint=1 ORDER BY c.CardNo");
 				case "TRCADMINQUERYIFNO.COMBINPRINTQUERY":
@@ -173,8 +173,8 @@ namespace DA
 				case "ADMINQUERYIFNO.CHANGECARDTYPE": return Need(Exec("UPDATE Card SET Special=@pamdirection WHERE Slnumber=@pamslnumber"), "no such card");
 				case "TRCADMINQUERYIFNO.CHANGECARDTYPE":
 					int d = I("pamdirection");
-					a["pamfrom"] = Field(new string[] { "TRC1", "TRC2", "MAG1", "MAG1" }, d - 1);
-					a["pamto"] = d < 3 ? "MAG1" : d == 3 ? "TRC1" : "TRC2";
+					arguments["pamfrom"] = Field(new string[] { "TRC1", "TRC2", "MAG1", "MAG1" }, d - 1);
+					arguments["pamto"] = d < 3 ? "MAG1" : d == 3 ? "TRC1" : "TRC2";
 					return Need(Exec("UPDATE Card SET CardType=@pamto WHERE PackNo=@pampackno AND CardNo=@pamtrcno AND CardType=@pamfrom"), "no such card of that type");
 				case "TRCADMINQUERYIFNO.SETREPRINT":
 					return Need(Exec("UPDATE Card SET RePrint=1,RePrintMan=@pamcreatman,RePrintTime=" + Now + " WHERE PackNo=@pampackno AND CardNo=@pamtrcno"), "no such card");
@@ -196,9 +196,9 @@ namespace DA
 					return Table(PackSelect + " WHERE k.CmdName IS NULL" + Cond("pamsubcode", "k.SubCode") + Cond("pampcscode", "k.PcsCode")
 						+ Range("pambegintime", "pamendtime", "k.PackTime") + " ORDER BY k.PackTime" + (I("pampacknum") > 0 ? " LIMIT " + I("pampacknum") : ""));
 				case "TASKMAN.MAKECOMMANDLIST":
-					a["pamday"] = DateTime.Now.ToString("yyyyMMdd");
-					output = S("pamsubcode") + a["pamday"] + (Int("SELECT count(*) FROM Task WHERE CmdName LIKE @pamsubcode||@pamday||'%'") + 1).ToString("000");
-					a["pamcommandname"] = output;
+					arguments["pamday"] = DateTime.Now.ToString("yyyyMMdd");
+					output = S("pamsubcode") + arguments["pamday"] + (Int("SELECT count(*) FROM Task WHERE CmdName LIKE @pamsubcode||@pamday||'%'") + 1).ToString("000");
+					arguments["pamcommandname"] = output;
 					return Do("INSERT INTO Task (CmdName,SubCode,Operator,CreateTime) VALUES (@pamcommandname,@pamsubcode,@pamoperator," + Now + ")");
 				case "TASKMAN.INSERTCOMMAND":
 					Need(Int("SELECT count(*) FROM Task WHERE CmdName=@pamcommandname AND IsAllowed=0"), "no open task");
@@ -295,12 +295,12 @@ namespace DA
 		#region helpers
 		private string S(string key)
 		{
-			return a[key] == null ? null : Convert.ToString(a[key], CultureInfo.InvariantCulture);
+			return arguments[key] == null ? null : Convert.ToString(arguments[key], CultureInfo.InvariantCulture);
 		}
 
 		private int I(string key)
 		{
-			return a[key] == null ? 0 : Convert.ToInt32(a[key]);
+			return arguments[key] == null ? 0 : Convert.ToInt32(arguments[key]);
 		}
 
 		/// <summary>Fails the procedure (as an Oracle application error) when nothing was found to change.</summary>
@@ -337,7 +337,7 @@ namespace DA
 			{
 				DateTime day;
 				if (S(key) == null) continue;
-				if (DateTime.TryParse(S(key), out day)) a[key] = day.ToString("yyyy-MM-dd");
+				if (DateTime.TryParse(S(key), out day)) arguments[key] = day.ToString("yyyy-MM-dd");
 				sql += " AND substr(" + field + ",1,10)" + (key == begin ? ">=" : "<=") + "substr(@" + key + ",1,10)";
 			}
 			return sql;
@@ -345,15 +345,15 @@ namespace DA
 
 		private DataTable Set(string setType)
 		{
-			a["pamsettype"] = setType;
+			arguments["pamsettype"] = setType;
 			return Table("SELECT Code,Name,Other FROM Org WHERE SetType=@pamsettype AND (@subcode IS NULL OR Other=@subcode) ORDER BY Code");
 		}
 
 		/// <summary>The alarms of a package's kind, by unit (all for 全部) and host (all for 0).</summary>
 		private string Alarms(string proc)
 		{
-			a["pamkind"] = proc.StartsWith("TRC") ? "TRC" : "FSU";
-			a["pametype"] = proc.StartsWith("TRC") ? "TRCERRORTYPE" : "ERRORTYPE";
+			arguments["pamkind"] = proc.StartsWith("TRC") ? "TRC" : "FSU";
+			arguments["pametype"] = proc.StartsWith("TRC") ? "TRCERRORTYPE" : "ERRORTYPE";
 			return "SELECT a.*,e.Name AS ErrorName FROM Alarm a LEFT JOIN Org e ON e.SetType=@pametype AND e.Code=a.ErrorCode WHERE a.Kind=@pamkind"
 				+ Cond("pamsubcode", "a.SubCode") + (S("pampcscode") == "0" ? "" : Cond("pampcscode", "a.PcsCode"));
 		}
@@ -374,7 +374,7 @@ namespace DA
 			cmd.CommandText = sql;
 			foreach (Match m in Regex.Matches(sql, @"@(\w+)"))
 				if (!cmd.Parameters.Contains(m.Value))
-					cmd.Parameters.AddWithValue(m.Value, a[m.Groups[1].Value] ?? DBNull.Value);
+					cmd.Parameters.AddWithValue(m.Value, arguments[m.Groups[1].Value] ?? DBNull.Value);
 			return cmd;
 		}
 
