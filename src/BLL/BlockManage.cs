@@ -67,8 +67,8 @@ namespace BLL
 			param[0].Value = producer;
 			param[1].Value = type;
 
-			DataTable getPartVSConsumeBllData=DBUtility.SqlHelper.ExecuteDataset(CommandType.Text,sql,param).Tables[0];
-			return getPartVSConsumeBllData;
+			DataTable dtResult=DBUtility.SqlHelper.ExecuteDataset(CommandType.Text,sql,param).Tables[0];
+			return dtResult;
 		}
 	}
 }
