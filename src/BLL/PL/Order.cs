@@ -289,7 +289,7 @@ namespace BLL.PL
                 info.Status = dt.Rows[i]["Status"] != DBNull.Value ? (int)dt.Rows[i]["Status"] : 0;
                 // TotalPrice goes through string conversion, so it follows current-culture decimal
                 // parsing.
-                info.TotalPrice = dt.Rows[i]["TotalPrice"] != DBNull.Value ? Convert.ToDecimal(dt.Rows[i]["TotalPrice"].ToString()) : (decimal)0;
+                info.TotalPrice = dt.Rows[i]["TotalPrice"] != DBNull.Value ? Convert.ToDecimal(dt.Rows[i]["TotalPrice"].ToString()) : 0;
                 info.WebSiteMark = dt.Rows[i]["WebSiteMark"] != DBNull.Value ? dt.Rows[i]["WebSiteMark"].ToString() : "";
                 info.SysUserCode = dt.Rows[i]["SysUserCode"] != DBNull.Value ? dt.Rows[i]["SysUserCode"].ToString() : "";
                 info.SysUserName = dt.Rows[i]["SysUserName"] != DBNull.Value ? dt.Rows[i]["SysUserName"].ToString() : "";
@@ -349,7 +349,7 @@ namespace BLL.PL
                 info.PlayerEndTime = dt.Rows[i]["PlayerEndTime"] != DBNull.Value ? (DateTime)dt.Rows[i]["PlayerEndTime"] : DateTime.MinValue;
                 info.PlayerFullname = dt.Rows[i]["PlayerFullname"] != DBNull.Value ? dt.Rows[i]["PlayerFullname"].ToString() : "";
                 info.Status = dt.Rows[i]["Status"] != DBNull.Value ? (int)dt.Rows[i]["Status"] : 0;
-                info.TotalPrice = dt.Rows[i]["TotalPrice"] != DBNull.Value ? Convert.ToDecimal(dt.Rows[i]["TotalPrice"].ToString()) : (decimal)0;
+                info.TotalPrice = dt.Rows[i]["TotalPrice"] != DBNull.Value ? Convert.ToDecimal(dt.Rows[i]["TotalPrice"].ToString()) : 0;
                 info.WebSiteMark = dt.Rows[i]["WebSiteMark"] != DBNull.Value ? dt.Rows[i]["WebSiteMark"].ToString() : "";
                 info.SysUserCode = dt.Rows[i]["SysUserCode"] != DBNull.Value ? dt.Rows[i]["SysUserCode"].ToString() : "";
                 info.SysUserName = dt.Rows[i]["SysUserName"] != DBNull.Value ? dt.Rows[i]["SysUserName"].ToString() : "";
@@ -406,7 +406,7 @@ namespace BLL.PL
                 info.PlayerEndTime = dt.Rows[i]["PlayerEndTime"] != DBNull.Value ? (DateTime)dt.Rows[i]["PlayerEndTime"] : DateTime.MinValue;
                 info.PlayerFullname = dt.Rows[i]["PlayerFullname"] != DBNull.Value ? dt.Rows[i]["PlayerFullname"].ToString() : "";
                 info.Status = dt.Rows[i]["Status"] != DBNull.Value ? (int)dt.Rows[i]["Status"] : 0;
-                info.TotalPrice = dt.Rows[i]["TotalPrice"] != DBNull.Value ? Convert.ToDecimal(dt.Rows[i]["TotalPrice"].ToString()) : (decimal)0;
+                info.TotalPrice = dt.Rows[i]["TotalPrice"] != DBNull.Value ? Convert.ToDecimal(dt.Rows[i]["TotalPrice"].ToString()) : 0;
                 info.WebSiteMark = dt.Rows[i]["WebSiteMark"] != DBNull.Value ? dt.Rows[i]["WebSiteMark"].ToString() : "";
                 info.SysUserCode = dt.Rows[i]["SysUserCode"] != DBNull.Value ? dt.Rows[i]["SysUserCode"].ToString() : "";
                 info.SysUserName = dt.Rows[i]["SysUserName"] != DBNull.Value ? dt.Rows[i]["SysUserName"].ToString() : "";
@@ -464,7 +464,7 @@ namespace BLL.PL
                 info.PlayerEndTime = dt.Rows[i]["PlayerEndTime"] != DBNull.Value ? (DateTime)dt.Rows[i]["PlayerEndTime"] : DateTime.MinValue;
                 info.PlayerFullname = dt.Rows[i]["PlayerFullname"] != DBNull.Value ? dt.Rows[i]["PlayerFullname"].ToString() : "";
                 info.Status = dt.Rows[i]["Status"] != DBNull.Value ? (int)dt.Rows[i]["Status"] : 0;
-                info.TotalPrice = dt.Rows[i]["TotalPrice"] != DBNull.Value ? Convert.ToDecimal(dt.Rows[i]["TotalPrice"].ToString()) : (decimal)0;
+                info.TotalPrice = dt.Rows[i]["TotalPrice"] != DBNull.Value ? Convert.ToDecimal(dt.Rows[i]["TotalPrice"].ToString()) : 0;
                 info.WebSiteMark = dt.Rows[i]["WebSiteMark"] != DBNull.Value ? dt.Rows[i]["WebSiteMark"].ToString() : "";
                 info.SysUserCode = dt.Rows[i]["SysUserCode"] != DBNull.Value ? dt.Rows[i]["SysUserCode"].ToString() : "";
                 info.SysUserName = dt.Rows[i]["SysUserName"] != DBNull.Value ? dt.Rows[i]["SysUserName"].ToString() : "";
@@ -508,7 +508,7 @@ namespace BLL.PL
                 info.ClientOrderStatus = dt.Rows[i]["ClientOrderStatus"] != DBNull.Value ? (int)dt.Rows[i]["ClientOrderStatus"] : 0;
                 // Prices in the view are cast straight to decimal, so the columns must be decimal
                 // typed.
-                info.ClientPrice = dt.Rows[i]["ClientPrice"] != DBNull.Value ? (decimal)dt.Rows[i]["ClientPrice"] : (decimal)0;
+                info.ClientPrice = dt.Rows[i]["ClientPrice"] != DBNull.Value ? (decimal)dt.Rows[i]["ClientPrice"] : 0;
                 info.ClientReport = dt.Rows[i]["ClientReport"] != DBNull.Value ? dt.Rows[i]["ClientReport"].ToString() : string.Empty;
                 info.ClientTime = dt.Rows[i]["ClientTime"] != DBNull.Value ? (DateTime)dt.Rows[i]["ClientTime"] : DateTime.MinValue;
                 info.ClientUserName = dt.Rows[i]["ClientUserName"] != DBNull.Value ? dt.Rows[i]["ClientUserName"].ToString() : string.Empty;
@@ -526,19 +526,19 @@ namespace BLL.PL
                 info.OrderFlag = dt.Rows[i]["OrderFlag"] != DBNull.Value ? (int)dt.Rows[i]["OrderFlag"] : 0;
                 info.OrderGrade = dt.Rows[i]["OrderGrade"] != DBNull.Value ? (int)dt.Rows[i]["OrderGrade"] : 0;
                 info.OrderZone = dt.Rows[i]["OrderZone"] != DBNull.Value ? dt.Rows[i]["OrderZone"].ToString() : string.Empty;
-                info.PaymentPrice = dt.Rows[i]["PaymentPrice"] != DBNull.Value ? (decimal)dt.Rows[i]["PaymentPrice"] : (decimal)0;
+                info.PaymentPrice = dt.Rows[i]["PaymentPrice"] != DBNull.Value ? (decimal)dt.Rows[i]["PaymentPrice"] : 0;
                 info.PayMethod = dt.Rows[i]["PayMethod"] != DBNull.Value ? dt.Rows[i]["PayMethod"].ToString() : string.Empty;
                 info.PlayerBeginTime = dt.Rows[i]["PlayerBeginTime"] != DBNull.Value ? (DateTime)dt.Rows[i]["PlayerBeginTime"] : DateTime.MinValue;
                 info.PlayerEndTime = dt.Rows[i]["PlayerEndTime"] != DBNull.Value ? (DateTime)dt.Rows[i]["PlayerEndTime"] : DateTime.MinValue;
                 info.PlayerFullname = dt.Rows[i]["PlayerFullname"] != DBNull.Value ? dt.Rows[i]["PlayerFullname"].ToString() : string.Empty;
                 info.Status = dt.Rows[i]["Status"] != DBNull.Value ? (int)dt.Rows[i]["Status"] : 0;
-                info.TotalPrice = dt.Rows[i]["TotalPrice"] != DBNull.Value ? (decimal)dt.Rows[i]["TotalPrice"] : (decimal)0;
+                info.TotalPrice = dt.Rows[i]["TotalPrice"] != DBNull.Value ? (decimal)dt.Rows[i]["TotalPrice"] : 0;
                 info.WebSiteMark = dt.Rows[i]["WebSiteMark"] != DBNull.Value ? dt.Rows[i]["WebSiteMark"].ToString() : string.Empty;
                 info.CreateTime = dt.Rows[i]["CreateTime"] != DBNull.Value ? (DateTime)dt.Rows[i]["CreateTime"] : DateTime.MinValue;
                 info.AccountUserCode = dt.Rows[i]["AccountUserCode"] != DBNull.Value ? dt.Rows[i]["AccountUserCode"].ToString() : string.Empty;
                 info.AccountPassword = dt.Rows[i]["AccountPassword"] != DBNull.Value ? dt.Rows[i]["AccountPassword"].ToString() : string.Empty;
                 info.OrderCode = dt.Rows[i]["OrderCode"] != DBNull.Value ? dt.Rows[i]["OrderCode"].ToString() : string.Empty;
-                info.OtherPrice = dt.Rows[i]["OtherPrice"] != DBNull.Value ? (decimal)dt.Rows[i]["OtherPrice"] : (decimal)0;
+                info.OtherPrice = dt.Rows[i]["OtherPrice"] != DBNull.Value ? (decimal)dt.Rows[i]["OtherPrice"] : 0;
                 info.LocalPriceTime = dt.Rows[i]["LocalPriceTime"] != DBNull.Value ? (DateTime)dt.Rows[i]["LocalPriceTime"] : DateTime.MinValue;
 
                 // The masking rule here differs from CheckPower. A null user is also masked, so
@@ -683,7 +683,7 @@ namespace BLL.PL
             info.ClientLimitTime = row["ClientLimitTime"] != DBNull.Value ? (int)row["ClientLimitTime"] : 0;
             info.ClientOrderGuid = row["ClientOrderGuid"] != DBNull.Value ? (Guid)row["ClientOrderGuid"] : Guid.Empty;
             info.ClientOrderStatus = row["ClientOrderStatus"] != DBNull.Value ? (int)row["ClientOrderStatus"] : 0;
-            info.ClientPrice = row["ClientPrice"] != DBNull.Value ? (decimal)row["ClientPrice"] : (decimal)0;
+            info.ClientPrice = row["ClientPrice"] != DBNull.Value ? (decimal)row["ClientPrice"] : 0;
             info.ClientReport = row["ClientReport"] != DBNull.Value ? row["ClientReport"].ToString() : string.Empty;
             info.ClientTime = row["ClientTime"] != DBNull.Value ? (DateTime)row["ClientTime"] : DateTime.MinValue;
             info.ClientUserName = row["ClientUserName"] != DBNull.Value ? row["ClientUserName"].ToString() : string.Empty;
@@ -701,13 +701,13 @@ namespace BLL.PL
             info.OrderFlag = row["OrderFlag"] != DBNull.Value ? (int)row["OrderFlag"] : 0;
             info.OrderGrade = row["OrderGrade"] != DBNull.Value ? (int)row["OrderGrade"] : 0;
             info.OrderZone = row["OrderZone"] != DBNull.Value ? row["OrderZone"].ToString() : string.Empty;
-            info.PaymentPrice = row["PaymentPrice"] != DBNull.Value ? (decimal)row["PaymentPrice"] : (decimal)0;
+            info.PaymentPrice = row["PaymentPrice"] != DBNull.Value ? (decimal)row["PaymentPrice"] : 0;
             info.PayMethod = row["PayMethod"] != DBNull.Value ? row["PayMethod"].ToString() : string.Empty;
             info.PlayerBeginTime = row["PlayerBeginTime"] != DBNull.Value ? (DateTime)row["PlayerBeginTime"] : DateTime.MinValue;
             info.PlayerEndTime = row["PlayerEndTime"] != DBNull.Value ? (DateTime)row["PlayerEndTime"] : DateTime.MinValue;
             info.PlayerFullname = row["PlayerFullname"] != DBNull.Value ? row["PlayerFullname"].ToString() : string.Empty;
             info.Status = row["Status"] != DBNull.Value ? (int)row["Status"] : 0;
-            info.TotalPrice = row["TotalPrice"] != DBNull.Value ? (decimal)row["TotalPrice"] : (decimal)0;
+            info.TotalPrice = row["TotalPrice"] != DBNull.Value ? (decimal)row["TotalPrice"] : 0;
             info.WebSiteMark = row["WebSiteMark"] != DBNull.Value ? row["WebSiteMark"].ToString() : string.Empty;
             info.CreateTime = row["CreateTime"] != DBNull.Value ? (DateTime)row["CreateTime"] : DateTime.MinValue;
             info.AccountUserCode = row["AccountUserCode"] != DBNull.Value ? row["AccountUserCode"].ToString() : string.Empty;
@@ -716,7 +716,7 @@ namespace BLL.PL
             info.SysUserName = row["SysUserName"] != DBNull.Value ? row["SysUserName"].ToString() : string.Empty;
             info.OrderCode = row["OrderCode"] != DBNull.Value ? row["OrderCode"].ToString() : string.Empty;
             info.CharacterName = row["CharacterName"] != DBNull.Value ? row["CharacterName"].ToString() : string.Empty;
-            info.OtherPrice = row["OtherPrice"] != DBNull.Value ? (decimal)row["OtherPrice"] : (decimal)0;
+            info.OtherPrice = row["OtherPrice"] != DBNull.Value ? (decimal)row["OtherPrice"] : 0;
             // AssignTime is set here but not by the inline mapping in GetClientOrderSendingList.
             info.AssignTime = row["AssignTime"] != DBNull.Value ? (DateTime)row["AssignTime"] : DateTime.MinValue;
             return info;
@@ -1481,7 +1481,7 @@ namespace BLL.PL
             ht.Add(Model.ARule.PLOrderClient.PaymentPrice, temp["payvalue"]);
             // Type 1 marks this client order's products as unassigned again. A parse or update
             // failure returns false before the client row is written.
-            if (temp["type"] == (decimal)1)
+            if (temp["type"] == 1)
             {
                 string[] productstring = cinfo.GuidProducts.Split(',');
                 IList<Guid> productlist = new List<Guid>();
@@ -2098,7 +2098,7 @@ namespace BLL.PL
                 info.ClientComments = dt.Rows[i]["ClientComments"] != DBNull.Value ? dt.Rows[i]["ClientComments"].ToString() : "";
                 info.ClientEndTime = dt.Rows[i]["ClientEndTime"] != DBNull.Value ? (DateTime)dt.Rows[i]["ClientEndTime"] : DateTime.MinValue;
                 info.ClientLimitTime = dt.Rows[i]["ClientLimitTime"] != DBNull.Value ? (int)dt.Rows[i]["ClientLimitTime"] : 0;
-                info.ClientPrice = dt.Rows[i]["ClientPrice"] != DBNull.Value ? Convert.ToDecimal(dt.Rows[i]["ClientPrice"].ToString()) : (decimal)0;
+                info.ClientPrice = dt.Rows[i]["ClientPrice"] != DBNull.Value ? Convert.ToDecimal(dt.Rows[i]["ClientPrice"].ToString()) : 0;
                 info.ClientReport = dt.Rows[i]["ClientReport"] != DBNull.Value ? dt.Rows[i]["ClientReport"].ToString() : "";
                 info.ClientTime = dt.Rows[i]["ClientTime"] != DBNull.Value ? (DateTime)dt.Rows[i]["ClientTime"] : DateTime.MinValue;
                 info.ClientUserName = dt.Rows[i]["ClientUserName"] != DBNull.Value ? dt.Rows[i]["ClientUserName"].ToString() : "";
@@ -2108,12 +2108,12 @@ namespace BLL.PL
                 info.GuidOrder = dt.Rows[i]["GuidOrder"] != DBNull.Value ? (Guid)dt.Rows[i]["GuidOrder"] : Guid.Empty;
                 info.GuidProducts = dt.Rows[i]["GuidProducts"] != DBNull.Value ? dt.Rows[i]["GuidProducts"].ToString() : "";
                 info.ItemContent = dt.Rows[i]["ItemContent"] != DBNull.Value ? dt.Rows[i]["ItemContent"].ToString() : "";
-                info.PaymentPrice = dt.Rows[i]["PaymentPrice"] != DBNull.Value ? Convert.ToDecimal(dt.Rows[i]["PaymentPrice"].ToString()) : (decimal)0;
+                info.PaymentPrice = dt.Rows[i]["PaymentPrice"] != DBNull.Value ? Convert.ToDecimal(dt.Rows[i]["PaymentPrice"].ToString()) : 0;
                 info.Status = dt.Rows[i]["Status"] != DBNull.Value ? (int)dt.Rows[i]["Status"] : 0;
                 info.OrderCode = dt.Rows[i]["OrderCode"] != DBNull.Value ? dt.Rows[i]["OrderCode"].ToString() : string.Empty;
                 info.Grade = dt.Rows[i]["Grade"] != DBNull.Value ? dt.Rows[i]["Grade"].ToString() : string.Empty;
                 info.GameServerCode = dt.Rows[i]["GameServerCode"] != DBNull.Value ? dt.Rows[i]["GameServerCode"].ToString() : string.Empty;
-                info.OtherPrice = dt.Rows[i]["OtherPrice"] != DBNull.Value ? Convert.ToDecimal(dt.Rows[i]["OtherPrice"]) : (decimal)0;
+                info.OtherPrice = dt.Rows[i]["OtherPrice"] != DBNull.Value ? Convert.ToDecimal(dt.Rows[i]["OtherPrice"]) : 0;
                 list.Add(info);
             }
             dt.Dispose();
@@ -2143,7 +2143,7 @@ namespace BLL.PL
                 info.ClientComments = dt.Rows[i]["ClientComments"] != DBNull.Value ? dt.Rows[i]["ClientComments"].ToString() : "";
                 info.ClientEndTime = dt.Rows[i]["ClientEndTime"] != DBNull.Value ? (DateTime)dt.Rows[i]["ClientEndTime"] : DateTime.MinValue;
                 info.ClientLimitTime = dt.Rows[i]["ClientLimitTime"] != DBNull.Value ? (int)dt.Rows[i]["ClientLimitTime"] : 0;
-                info.ClientPrice = dt.Rows[i]["ClientPrice"] != DBNull.Value ? Convert.ToDecimal(dt.Rows[i]["ClientPrice"].ToString()) : (decimal)0;
+                info.ClientPrice = dt.Rows[i]["ClientPrice"] != DBNull.Value ? Convert.ToDecimal(dt.Rows[i]["ClientPrice"].ToString()) : 0;
                 info.ClientReport = dt.Rows[i]["ClientReport"] != DBNull.Value ? dt.Rows[i]["ClientReport"].ToString() : "";
                 info.ClientTime = dt.Rows[i]["ClientTime"] != DBNull.Value ? (DateTime)dt.Rows[i]["ClientTime"] : DateTime.MinValue;
                 info.ClientUserName = dt.Rows[i]["ClientUserName"] != DBNull.Value ? dt.Rows[i]["ClientUserName"].ToString() : "";
@@ -2153,11 +2153,11 @@ namespace BLL.PL
                 info.GuidOrder = dt.Rows[i]["GuidOrder"] != DBNull.Value ? (Guid)dt.Rows[i]["GuidOrder"] : Guid.Empty;
                 info.GuidProducts = dt.Rows[i]["GuidProducts"] != DBNull.Value ? dt.Rows[i]["GuidProducts"].ToString() : "";
                 info.ItemContent = dt.Rows[i]["ItemContent"] != DBNull.Value ? dt.Rows[i]["ItemContent"].ToString() : "";
-                info.PaymentPrice = dt.Rows[i]["PaymentPrice"] != DBNull.Value ? Convert.ToDecimal(dt.Rows[i]["PaymentPrice"].ToString()) : (decimal)0;
+                info.PaymentPrice = dt.Rows[i]["PaymentPrice"] != DBNull.Value ? Convert.ToDecimal(dt.Rows[i]["PaymentPrice"].ToString()) : 0;
                 info.Status = dt.Rows[i]["Status"] != DBNull.Value ? (int)dt.Rows[i]["Status"] : 0;
                 info.OrderCode = dt.Rows[i]["OrderCode"] != DBNull.Value ? dt.Rows[i]["OrderCode"].ToString() : string.Empty;
                 info.Grade = dt.Rows[i]["Grade"] != DBNull.Value ? dt.Rows[i]["Grade"].ToString() : string.Empty;
-                info.OtherPrice = dt.Rows[i]["OtherPrice"] != DBNull.Value ? Convert.ToDecimal(dt.Rows[i]["OtherPrice"]) : (decimal)0;
+                info.OtherPrice = dt.Rows[i]["OtherPrice"] != DBNull.Value ? Convert.ToDecimal(dt.Rows[i]["OtherPrice"]) : 0;
                 list.Add(info);
             }
             dt.Dispose();
@@ -2374,7 +2374,7 @@ namespace BLL.PL
                     info.PlayerEndTime = dt.Rows[i]["PlayerEndTime"] != DBNull.Value ? (DateTime)dt.Rows[i]["PlayerEndTime"] : DateTime.MinValue;
                     info.PlayerFullname = dt.Rows[i]["PlayerFullname"] != DBNull.Value ? dt.Rows[i]["PlayerFullname"].ToString() : "";
                     info.Status = dt.Rows[i]["Status"] != DBNull.Value ? (int)dt.Rows[i]["Status"] : 0;
-                    info.TotalPrice = dt.Rows[i]["TotalPrice"] != DBNull.Value ? Convert.ToDecimal(dt.Rows[i]["TotalPrice"].ToString()) : (decimal)0;
+                    info.TotalPrice = dt.Rows[i]["TotalPrice"] != DBNull.Value ? Convert.ToDecimal(dt.Rows[i]["TotalPrice"].ToString()) : 0;
                     info.WebSiteMark = dt.Rows[i]["WebSiteMark"] != DBNull.Value ? dt.Rows[i]["WebSiteMark"].ToString() : "";
                     info.PhoneNumber = dt.Rows[i]["PhoneNumber"] != DBNull.Value ? dt.Rows[i]["PhoneNumber"].ToString() : string.Empty;
                     list.Add(info);

@@ -91,28 +91,28 @@ namespace BLL.Gold.Sale
                 m.Guid = dt.Rows[i]["Guid"] != System.DBNull.Value ? (Guid)dt.Rows[i]["Guid"] : Guid.Empty;
                 // A direct unboxing cast needs the column to hold exactly an Int32. A column of
                 // any other numeric type throws InvalidCastException.
-                m.OrderCheckStatus = dt.Rows[i]["OrderCheckStatus"] != System.DBNull.Value ? (int)dt.Rows[i]["OrderCheckStatus"] : (int)0;
+                m.OrderCheckStatus = dt.Rows[i]["OrderCheckStatus"] != System.DBNull.Value ? (int)dt.Rows[i]["OrderCheckStatus"] : 0;
                 m.OrderRate = dt.Rows[i]["OrderRate"] != System.DBNull.Value ? Convert.ToDecimal(dt.Rows[i]["OrderRate"].ToString()) : 0;
                 m.OrderRateName = dt.Rows[i]["OrderRateName"] != System.DBNull.Value ? dt.Rows[i]["OrderRateName"].ToString() : "";
-                m.OrderType = dt.Rows[i]["OrderType"] != System.DBNull.Value ? (int)dt.Rows[i]["OrderType"] : (int)0;
+                m.OrderType = dt.Rows[i]["OrderType"] != System.DBNull.Value ? (int)dt.Rows[i]["OrderType"] : 0;
                 m.PayMethod = dt.Rows[i]["PayMethod"] != System.DBNull.Value ? dt.Rows[i]["PayMethod"].ToString() : "";
                 m.PhoneOne = dt.Rows[i]["PhoneOne"] != System.DBNull.Value ? dt.Rows[i]["PhoneOne"].ToString() : "";
                 m.PhoneTwo = dt.Rows[i]["PhoneTwo"] != System.DBNull.Value ? dt.Rows[i]["PhoneTwo"].ToString() : "";
 
                 m.ResendNumber = dt.Rows[i]["ResendNumber"] != System.DBNull.Value ? Convert.ToDecimal(dt.Rows[i]["ResendNumber"].ToString()) : 0;
                 m.ResendGivenValue = dt.Rows[i]["ResendGivenValue"] != System.DBNull.Value ? Convert.ToDecimal(dt.Rows[i]["ResendGivenValue"].ToString()) : 0;
-                m.ResendStatus = dt.Rows[i]["ResendStatus"] != System.DBNull.Value ? (int)dt.Rows[i]["ResendStatus"] : (int)0;
+                m.ResendStatus = dt.Rows[i]["ResendStatus"] != System.DBNull.Value ? (int)dt.Rows[i]["ResendStatus"] : 0;
 
                 m.SaleTotalPrice = dt.Rows[i]["SaleTotalPrice"] != System.DBNull.Value ? Convert.ToDecimal(dt.Rows[i]["SaleTotalPrice"].ToString()) : 0;
                 m.SaleTotalValue = dt.Rows[i]["SaleTotalValue"] != System.DBNull.Value ? Convert.ToDecimal(dt.Rows[i]["SaleTotalValue"].ToString()) : 0;
-                m.Status = dt.Rows[i]["Status"] != System.DBNull.Value ? (int)dt.Rows[i]["Status"] : (int)0;
+                m.Status = dt.Rows[i]["Status"] != System.DBNull.Value ? (int)dt.Rows[i]["Status"] : 0;
                 m.WebSiteMark = dt.Rows[i]["WebSiteMark"] != System.DBNull.Value ? dt.Rows[i]["WebSiteMark"].ToString() : "";
-                m.LockStatus = dt.Rows[i]["LockStatus"] != System.DBNull.Value ? (int)dt.Rows[i]["LockStatus"] : (int)0;
+                m.LockStatus = dt.Rows[i]["LockStatus"] != System.DBNull.Value ? (int)dt.Rows[i]["LockStatus"] : 0;
                 m.LockUserCode = dt.Rows[i]["LockUserCode"] != System.DBNull.Value ? dt.Rows[i]["LockUserCode"].ToString() : "";
                 m.LockUserName = dt.Rows[i]["LockUserName"] != System.DBNull.Value ? dt.Rows[i]["LockUserName"].ToString() : "";
                 m.LocalPriceTime = dt.Rows[i]["LocalPriceTime"] != System.DBNull.Value ? (DateTime)dt.Rows[i]["LocalPriceTime"] : DateTime.MinValue;
-                m.TranStates = dt.Rows[i]["TranStates"] != System.DBNull.Value ? (int)dt.Rows[i]["TranStates"] : (int)0;
-                m.Flag = dt.Rows[i]["Flag"] != System.DBNull.Value ? (int)dt.Rows[i]["Flag"] : (int)0;
+                m.TranStates = dt.Rows[i]["TranStates"] != System.DBNull.Value ? (int)dt.Rows[i]["TranStates"] : 0;
+                m.Flag = dt.Rows[i]["Flag"] != System.DBNull.Value ? (int)dt.Rows[i]["Flag"] : 0;
 
                 // Prefixing "0" turns DBNull and empty into 0, and "5" into 05. A negative value
                 // such as "-3" becomes "0-3", and int.Parse throws on it.
@@ -160,7 +160,7 @@ namespace BLL.Gold.Sale
                 // InvalidCastException here, after the order has already been updated.
                 log.CreateUserCode = ((Model.UserSystemInfo)operater).UserCode;
                 log.CreateUsername = ((Model.UserSystemInfo)operater).Username;
-                log.State = (int)0;
+                log.State = 0;
                 // The log is written only when an operator is given. A null operator still updates
                 // the order.
                 Order.Value.LogAdd(log, operater);
@@ -194,7 +194,7 @@ namespace BLL.Gold.Sale
                 log.LogConetent = "修改订单。[取消自动收货。]";
                 log.CreateUserCode = ((Model.UserSystemInfo)operater).UserCode;
                 log.CreateUsername = ((Model.UserSystemInfo)operater).Username;
-                log.State = (int)0;
+                log.State = 0;
                 Order.Value.LogAdd(log, operater);
             }
             return true;
@@ -248,8 +248,8 @@ namespace BLL.Gold.Sale
                     m.SaleOrderValueNoSended = 0;
                     m.SaveValue = dt.Rows[i]["StorageSaveValue"] != System.DBNull.Value ? Convert.ToDecimal(dt.Rows[i]["StorageSaveValue"].ToString()) : 0;
                     m.StockPrice = dt.Rows[i]["StockPrice"] != System.DBNull.Value ? Convert.ToDecimal(dt.Rows[i]["StockPrice"].ToString()) : 0;
-                    m.StockStatus = dt.Rows[i]["StockStatus"] != System.DBNull.Value ? (int)dt.Rows[i]["StockStatus"] : (int)0;
-                    m.StockType = dt.Rows[i]["StockType"] != System.DBNull.Value ? (int)dt.Rows[i]["StockType"] : (int)0;
+                    m.StockStatus = dt.Rows[i]["StockStatus"] != System.DBNull.Value ? (int)dt.Rows[i]["StockStatus"] : 0;
+                    m.StockType = dt.Rows[i]["StockType"] != System.DBNull.Value ? (int)dt.Rows[i]["StockType"] : 0;
                     // This runs a separate query for every row. For automatic servers, both stock
                     // value fields come from TotalValue instead of the stock columns.
                     if (IsAutoShpt(m.GameServerCode))
@@ -305,28 +305,28 @@ namespace BLL.Gold.Sale
                 m.GameServerCode = dt.Rows[i]["GameServerCode"] != System.DBNull.Value ? dt.Rows[i]["GameServerCode"].ToString() : "";
                 m.GivenValue = dt.Rows[i]["GivenValue"] != System.DBNull.Value ? Convert.ToDecimal(dt.Rows[i]["GivenValue"].ToString()) : 0;
                 m.Guid = dt.Rows[i]["Guid"] != System.DBNull.Value ? (Guid)dt.Rows[i]["Guid"] : Guid.Empty;
-                m.OrderCheckStatus = dt.Rows[i]["OrderCheckStatus"] != System.DBNull.Value ? (int)dt.Rows[i]["OrderCheckStatus"] : (int)0;
+                m.OrderCheckStatus = dt.Rows[i]["OrderCheckStatus"] != System.DBNull.Value ? (int)dt.Rows[i]["OrderCheckStatus"] : 0;
                 m.OrderRate = dt.Rows[i]["OrderRate"] != System.DBNull.Value ? Convert.ToDecimal(dt.Rows[i]["OrderRate"].ToString()) : 0;
                 m.OrderRateName = dt.Rows[i]["OrderRateName"] != System.DBNull.Value ? dt.Rows[i]["OrderRateName"].ToString() : "";
-                m.OrderType = dt.Rows[i]["OrderType"] != System.DBNull.Value ? (int)dt.Rows[i]["OrderType"] : (int)0;
+                m.OrderType = dt.Rows[i]["OrderType"] != System.DBNull.Value ? (int)dt.Rows[i]["OrderType"] : 0;
                 m.PayMethod = dt.Rows[i]["PayMethod"] != System.DBNull.Value ? dt.Rows[i]["PayMethod"].ToString() : "";
                 m.PhoneOne = dt.Rows[i]["PhoneOne"] != System.DBNull.Value ? dt.Rows[i]["PhoneOne"].ToString() : "";
                 m.PhoneTwo = dt.Rows[i]["PhoneTwo"] != System.DBNull.Value ? dt.Rows[i]["PhoneTwo"].ToString() : "";
 
                 m.ResendNumber = dt.Rows[i]["ResendNumber"] != System.DBNull.Value ? Convert.ToDecimal(dt.Rows[i]["ResendNumber"].ToString()) : 0;
                 m.ResendGivenValue = dt.Rows[i]["ResendGivenValue"] != System.DBNull.Value ? Convert.ToDecimal(dt.Rows[i]["ResendGivenValue"].ToString()) : 0;
-                m.ResendStatus = dt.Rows[i]["ResendStatus"] != System.DBNull.Value ? (int)dt.Rows[i]["ResendStatus"] : (int)0;
+                m.ResendStatus = dt.Rows[i]["ResendStatus"] != System.DBNull.Value ? (int)dt.Rows[i]["ResendStatus"] : 0;
 
                 m.SaleTotalPrice = dt.Rows[i]["SaleTotalPrice"] != System.DBNull.Value ? Convert.ToDecimal(dt.Rows[i]["SaleTotalPrice"].ToString()) : 0;
                 m.SaleTotalValue = dt.Rows[i]["SaleTotalValue"] != System.DBNull.Value ? Convert.ToDecimal(dt.Rows[i]["SaleTotalValue"].ToString()) : 0;
-                m.Status = dt.Rows[i]["Status"] != System.DBNull.Value ? (int)dt.Rows[i]["Status"] : (int)0;
+                m.Status = dt.Rows[i]["Status"] != System.DBNull.Value ? (int)dt.Rows[i]["Status"] : 0;
                 m.WebSiteMark = dt.Rows[i]["WebSiteMark"] != System.DBNull.Value ? dt.Rows[i]["WebSiteMark"].ToString() : "";
-                m.LockStatus = dt.Rows[i]["LockStatus"] != System.DBNull.Value ? (int)dt.Rows[i]["LockStatus"] : (int)0;
+                m.LockStatus = dt.Rows[i]["LockStatus"] != System.DBNull.Value ? (int)dt.Rows[i]["LockStatus"] : 0;
                 m.LockUserCode = dt.Rows[i]["LockUserCode"] != System.DBNull.Value ? dt.Rows[i]["LockUserCode"].ToString() : "";
                 m.LockUserName = dt.Rows[i]["LockUserName"] != System.DBNull.Value ? dt.Rows[i]["LockUserName"].ToString() : "";
                 m.LocalPriceTime = dt.Rows[i]["LocalPriceTime"] != System.DBNull.Value ? (DateTime)dt.Rows[i]["LocalPriceTime"] : DateTime.MinValue;
-                m.TranStates = dt.Rows[i]["TranStates"] != System.DBNull.Value ? (int)dt.Rows[i]["TranStates"] : (int)0;
-                m.Flag = dt.Rows[i]["Flag"] != System.DBNull.Value ? (int)dt.Rows[i]["Flag"] : (int)0;
+                m.TranStates = dt.Rows[i]["TranStates"] != System.DBNull.Value ? (int)dt.Rows[i]["TranStates"] : 0;
+                m.Flag = dt.Rows[i]["Flag"] != System.DBNull.Value ? (int)dt.Rows[i]["Flag"] : 0;
 
                 // This uses the same "0" prefix parse as in Search: null and empty become 0, and a
                 // negative value throws.
@@ -396,7 +396,7 @@ namespace BLL.Gold.Sale
                                 log.OrderTime = orderinfo[i].CreateTime;
                                 log.OrderStatus = orderinfo[i].Status;
                                 log.LogConetent = "网站自动发货：" + sendvalue;
-                                log.State = (int)0;
+                                log.State = 0;
                                 Order.Value.LogAdd(log, operater);
                             }
                             // Only the owed amount is taken from the stock, so whatever is left
@@ -424,7 +424,7 @@ namespace BLL.Gold.Sale
                                 log.OrderTime = orderinfo[i].CreateTime;
                                 log.OrderStatus = orderinfo[i].Status;
                                 log.LogConetent = "网站自动发货：" + outQuantity;
-                                log.State = (int)0;
+                                log.State = 0;
                                 Order.Value.LogAdd(log, operater);
                             }
                             stockorderinfo.StockTotalValue = outQuantity;
@@ -635,7 +635,7 @@ namespace BLL.Gold.Sale
                             log.OrderTime = salorderinfo.CreateTime;
                             log.OrderStatus = salorderinfo.Status;
                             log.LogConetent = "网站自动发货：" + sendvalue;
-                            log.State = (int)0;
+                            log.State = 0;
                             Order.Value.LogAdd(log, operater);
                         }
                         // The stock order's value and price are cut to the owed amount. For
@@ -658,7 +658,7 @@ namespace BLL.Gold.Sale
                             log.OrderTime = salorderinfo.CreateTime;
                             log.OrderStatus = salorderinfo.Status;
                             log.LogConetent = "网站自动发货：" + stock.StockTotalValue;
-                            log.State = (int)0;
+                            log.State = 0;
                             Order.Value.LogAdd(log, operater);
                         }
                     }
@@ -713,7 +713,7 @@ namespace BLL.Gold.Sale
                         // Remark is filled from the playCharacterName column, not from a Remark
                         // column.
                         m.Remark = dt.Rows[i]["playCharacterName"] != System.DBNull.Value ? dt.Rows[i]["playCharacterName"].ToString() : ""; ;
-                        m.Status = dt.Rows[i]["Status"] != System.DBNull.Value ? (int)dt.Rows[i]["Status"] : (int)0;
+                        m.Status = dt.Rows[i]["Status"] != System.DBNull.Value ? (int)dt.Rows[i]["Status"] : 0;
                         m.StockTotalPrice = dt.Rows[i]["StockTotalPrice"] != System.DBNull.Value ? Convert.ToDecimal(dt.Rows[i]["StockTotalPrice"].ToString()) : 0;
                         m.StockTotalValue = dt.Rows[i]["StockTotalValue"] != System.DBNull.Value ? Convert.ToDecimal(dt.Rows[i]["StockTotalValue"].ToString()) : 0;
                         m.WebSiteMark = dt.Rows[i]["WebSiteMark"] != System.DBNull.Value ? dt.Rows[i]["WebSiteMark"].ToString() : "";
@@ -725,7 +725,7 @@ namespace BLL.Gold.Sale
                         m.GoodsTime = dt.Rows[i]["GoodsTime"] != System.DBNull.Value ? (DateTime)dt.Rows[i]["GoodsTime"] : DateTime.MinValue;
                         m.PayID = dt.Rows[i]["PayID"] != System.DBNull.Value ? dt.Rows[i]["PayID"].ToString() : "";
                         m.CreateIP = dt.Rows[i]["CreateIP"] != System.DBNull.Value ? dt.Rows[i]["CreateIP"].ToString() : "";
-                        m.BuyType = dt.Rows[i]["BuyType"] != System.DBNull.Value ? (int)dt.Rows[i]["BuyType"] : (int)0;
+                        m.BuyType = dt.Rows[i]["BuyType"] != System.DBNull.Value ? (int)dt.Rows[i]["BuyType"] : 0;
                         m.SaleOrderCode = dt.Rows[i]["SaleOrderCode"] != System.DBNull.Value ? dt.Rows[i]["SaleOrderCode"].ToString() : "";
                         li.Add(m);
                     }
@@ -780,7 +780,7 @@ namespace BLL.Gold.Sale
                         m.ReadValue = dt.Rows[i]["ReadValue"] != System.DBNull.Value ? Convert.ToDecimal(dt.Rows[i]["ReadValue"].ToString()) : 0;
                         // Here Remark comes from the Remark column itself.
                         m.Remark = dt.Rows[i]["Remark"] != System.DBNull.Value ? dt.Rows[i]["Remark"].ToString() : "";
-                        m.Status = dt.Rows[i]["Status"] != System.DBNull.Value ? (int)dt.Rows[i]["Status"] : (int)0;
+                        m.Status = dt.Rows[i]["Status"] != System.DBNull.Value ? (int)dt.Rows[i]["Status"] : 0;
                         m.StockTotalPrice = dt.Rows[i]["StockTotalPrice"] != System.DBNull.Value ? Convert.ToDecimal(dt.Rows[i]["StockTotalPrice"].ToString()) : 0;
                         m.StockTotalValue = dt.Rows[i]["StockTotalValue"] != System.DBNull.Value ? Convert.ToDecimal(dt.Rows[i]["StockTotalValue"].ToString()) : 0;
                         m.WebSiteMark = dt.Rows[i]["WebSiteMark"] != System.DBNull.Value ? dt.Rows[i]["WebSiteMark"].ToString() : "";
@@ -792,7 +792,7 @@ namespace BLL.Gold.Sale
                         m.GoodsTime = dt.Rows[i]["GoodsTime"] != System.DBNull.Value ? (DateTime)dt.Rows[i]["GoodsTime"] : DateTime.MinValue;
                         m.PayID = dt.Rows[i]["PayID"] != System.DBNull.Value ? dt.Rows[i]["PayID"].ToString() : "";
                         m.CreateIP = dt.Rows[i]["CreateIP"] != System.DBNull.Value ? dt.Rows[i]["CreateIP"].ToString() : "";
-                        m.BuyType = dt.Rows[i]["BuyType"] != System.DBNull.Value ? (int)dt.Rows[i]["BuyType"] : (int)0;
+                        m.BuyType = dt.Rows[i]["BuyType"] != System.DBNull.Value ? (int)dt.Rows[i]["BuyType"] : 0;
                         m.SaleOrderCode = dt.Rows[i]["SaleOrderCode"] != System.DBNull.Value ? dt.Rows[i]["SaleOrderCode"].ToString() : "";
 
                         li.Add(m);
@@ -872,7 +872,7 @@ namespace BLL.Gold.Sale
                             log.OrderStatus = orderstatus;
                             // The log names the operator, or "System" when no operator is given.
                             log.LogConetent = ((operater == null) ? "System" : ((UserSystemInfo)operater).Username) + ":撤销自动收货。";
-                            log.State = (int)0;
+                            log.State = 0;
                             Order.Value.LogAdd(log, operater);
                         }
 
