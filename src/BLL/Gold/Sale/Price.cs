@@ -610,7 +610,7 @@ namespace BLL.Gold.Sale
 
             // The thread data marker is set only when the database save reported changed rows.
             if (rv > 0)
-                Common.SetThreadData("{6F69F3EC-4310-49c9-ADEB-22459DBC93E9}", "{6F69F3EC-4310-49c9-ADEB-22459DBC93E9}");
+                Common.SetThreadData(Common.KEY_RPC_THREAD_DATA, Common.KEY_RPC_THREAD_DATA);
 
             return rv;
         }
