@@ -30,9 +30,8 @@ namespace BLL
                 WeakReference wr = null;
                 foreach (WeakReference item in _ThreadData.Keys)
                 {
-                    WeakReference wr2 = item;
-                    if (!wr2.IsAlive) continue;
-                    wr = wr2;
+                    if (!item.IsAlive) continue;
+                    wr = item;
                     Thread thread2 = wr.Target as Thread;
                     if (thread2 == thread)
                     {
@@ -50,14 +49,12 @@ namespace BLL
                 List<WeakReference> removelist = new List<WeakReference>();
                 foreach (WeakReference item in _ThreadData.Keys)
                 {
-                    WeakReference wr2 = item;
-                    if (!wr2.IsAlive)
-                        removelist.Add(wr2);
+                    if (!item.IsAlive)
+                        removelist.Add(item);
                 }
                 foreach (WeakReference item in removelist)
                 {
-                    WeakReference wr2 = item;
-                    _ThreadData.Remove(wr2);
+                    _ThreadData.Remove(item);
                 }
             }
             return value;
@@ -75,9 +72,8 @@ namespace BLL
                 WeakReference wr = null;
                 foreach (WeakReference item in _ThreadData.Keys)
                 {
-                    WeakReference wr2 = item;
-                    if (!wr2.IsAlive) continue;
-                    wr = wr2;
+                    if (!item.IsAlive) continue;
+                    wr = item;
                     Thread thread2 = wr.Target as Thread;
                     if (thread2 == thread)
                     {
@@ -93,14 +89,12 @@ namespace BLL
                 List<WeakReference> removelist = new List<WeakReference>();
                 foreach (WeakReference item in _ThreadData.Keys)
                 {
-                    WeakReference wr2 = item;
-                    if (!wr2.IsAlive)
-                        removelist.Add(wr2);
+                    if (!item.IsAlive)
+                        removelist.Add(item);
                 }
                 foreach (WeakReference item in removelist)
                 {
-                    WeakReference wr2 = item;
-                    _ThreadData.Remove(wr2);
+                    _ThreadData.Remove(item);
                 }
             }
             return key;
