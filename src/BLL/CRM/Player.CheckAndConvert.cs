@@ -644,7 +644,6 @@ namespace BLL.CRM
         }
         
         /// <summary>
-        /// 3.6.2
         /// 客户转换归属审核未通过
         /// </summary>
         public static bool SetPlayerConvertFailed(VisitCheckHandleArgs args, Entity.SysUser user)
@@ -673,7 +672,6 @@ namespace BLL.CRM
         }
         
         /// <summary>
-        /// 3.6.3
         /// 客户转换归属审核通过
         /// </summary>
         public static bool SetPlayerConvertSuccess(VisitCheckHandleArgs args,Entity.SysUser user)
