@@ -458,10 +458,10 @@ namespace BLL.CRM
 
             // This path uses PlayerInfoAdd, the add call that is also used outside the CRM form,
             // rather than PlayerAdd.
-            bool flag2 = DAL.CRMManager.PlayerInfoAdd(player);
+            bool added = DAL.CRMManager.PlayerInfoAdd(player);
 
             //如果添加成功。写日志
-            if (flag2)
+            if (added)
             {
                 Model.PlayerLog log = new Model.PlayerLog();
                 log.Guid = Guid.NewGuid();
@@ -473,7 +473,7 @@ namespace BLL.CRM
                 log.Status = 1;
                 PlayerLog.Add(log, ((UserSystemInfo)user).Username);
             }
-                return flag2;
+                return added;
             }
             return false;
         }
