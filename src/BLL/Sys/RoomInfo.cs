@@ -44,10 +44,10 @@ namespace BLL.Sys
 
             // UserValidate returns "0" when no field clashes; otherwise the returned text is put
             // into the "already exists" message.
-            string str1 = DealerInfoManage.UserValidate(ht);
+            string clash = DealerInfoManage.UserValidate(ht);
 
             // args is saved only when validation returns exactly "0".
-            if (str1.Equals("0"))
+            if (clash.Equals("0"))
             {
                 // The whole args object is saved, not just the fields that were checked.
                 if (DealerInfoManage.Add(args))
@@ -58,7 +58,7 @@ namespace BLL.Sys
                     return "保存失败！！";
             }
             else
-                return "保存失败,'" + str1 + "'已经存在！";
+                return "保存失败,'" + clash + "'已经存在！";
         }
 
         // 删除
