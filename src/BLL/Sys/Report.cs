@@ -1428,9 +1428,9 @@ namespace BLL.Sys
             DataTable dt = DAL.Report.GetSitePromotionList(websitmark);
             if (dt != null)
             {
-                List<string> l1 = new List<string>();
-                List<string> l2 = new List<string>();
-                List<string> l3 = new List<string>();
+                List<string> bonusServers = new List<string>();
+                List<string> specialServers = new List<string>();
+                List<string> couponServers = new List<string>();
                 for (int i = 0; i < dt.Rows.Count; i++)
                 {
                     string Bonus = dt.Rows[i]["BonusServer"] != DBNull.Value ? dt.Rows[i]["BonusServer"].ToString() : string.Empty;
@@ -1438,12 +1438,12 @@ namespace BLL.Sys
                     string Coupon = dt.Rows[i]["CouponServer"] != DBNull.Value ? dt.Rows[i]["CouponServer"].ToString() : string.Empty;
                     // Each list keeps distinct, non-empty server values in first-seen order.
                     // DBNull and empty entries are dropped.
-                    if (Bonus != string.Empty && !l1.Contains(Bonus)) l1.Add(Bonus);
-                    if (Special != string.Empty && !l2.Contains(Special)) l2.Add(Special);
-                    if (Coupon != string.Empty && !l3.Contains(Coupon)) l3.Add(Coupon);
+                    if (Bonus != string.Empty && !bonusServers.Contains(Bonus)) bonusServers.Add(Bonus);
+                    if (Special != string.Empty && !specialServers.Contains(Special)) specialServers.Add(Special);
+                    if (Coupon != string.Empty && !couponServers.Contains(Coupon)) couponServers.Add(Coupon);
                 }
 
-                return new SitePromotion(l1, l2, l3);
+                return new SitePromotion(bonusServers, specialServers, couponServers);
             }
             return null;
         }
