@@ -453,6 +453,17 @@ namespace GatherBLL
         }
 
         /// <summary>
+        /// SQL for the age from birth to at: full years if above 0, else full months, else days,
+        /// followed by the given year, month or day mark.
+        /// </summary>
+        internal static string AgeSql(string birth, string at, string yearMark, string monthMark, string dayMark)
+        {
+            string years = "datediff(yy," + birth + "," + at + ")-case when dateadd(yy,datediff(yy," + birth + "," + at + ")," + birth + ")>" + at + " then 1 else 0 end";
+            string months = "datediff(mm," + birth + "," + at + ")-case when dateadd(mm,datediff(mm," + birth + "," + at + ")," + birth + ")>" + at + " then 1 else 0 end";
+            return "case when " + years + ">0 then cast(" + years + " as varchar)+'" + yearMark + "' when " + years + "=0 then (case when " + months + ">0 then cast(" + months + " as varchar)+'" + monthMark + "' else cast(datediff(dd," + birth + "," + at + ") as varchar)+'" + dayMark + "' end ) end";
+        }
+
+        /// <summary>
         /// XML文本及属性值转义
         /// </summary>
         private static string XmlValue(string value)
