@@ -33,6 +33,19 @@ namespace TelecomSvc.Tests
         }
 
         [Fact]
+        public void SaveClosesTheConnectionWhenTheProcedureFails()
+        {
+            csRequest request = new csRequest();
+            Websharp.Base.QueryParameterCollection param = new Websharp.Base.QueryParameterCollection();
+            param.Add("@trantype", "ONE");
+            param.Add("@reqno", "none");
+            Assert.Throws<NullReferenceException>(() => request.Save_Scalar("csrequestmainsel_sp", param));
+            Assert.True(request.DBConn.IsClosed);
+            Assert.ThrowsAny<DataException>(() => request.Save("nosuch_sp", new Websharp.Base.QueryParameterCollection()));
+            Assert.True(request.DBConn.IsClosed);
+        }
+
+        [Fact]
         public void ModuleShowHidesSectionsByStatus()
         {
             db.Exec("insert into csrequestmain (reqno, reqtype) values ('M1', 'PBX'), ('M2', 'PBX')");

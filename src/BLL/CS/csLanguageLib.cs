@@ -3,6 +3,7 @@ using System.Configuration;
 using System.Web;
 using System.Data;
 using System.Collections.Generic;
+using System.Collections.Concurrent;
 using System.Threading;
 using Websharp.Base;
 
@@ -56,7 +57,8 @@ namespace BLL.CS
                 // "a" + "bc-X" give the same cache key.
                 string key = stringKey + stringLanguage;
                 // The check outside the lock lets cached hits skip locking. Writers add only under
-                // obj1, but readers here run without the lock while another thread may be adding.
+                // obj1; the dictionary is a ConcurrentDictionary, so readers here may run without
+                // the lock while another thread is adding.
                 if (!cache.ContainsKey(key))
                 {
                     lock (obj1)
@@ -65,11 +67,10 @@ namespace BLL.CS
                         {
                             string val = InnerGetLanguageString(stringKey, stringLanguage);
                             // This repeats the check just above under the same lock; with it in
-                            // place, cache.Add, which throws on a duplicate key, is never called
-                            // for a key already present.
+                            // place, cache.TryAdd is never called for a key already present.
                             if (!cache.ContainsKey(key))
                             {
-                                cache.Add(key, val);
+                                cache.TryAdd(key, val);
                             }
                             return val;
                         }
@@ -104,7 +105,7 @@ namespace BLL.CS
                             string val = InnerGetImageUrl(stringKey, stringLanguage);
                             if (!cache.ContainsKey(key))
                             {
-                                cache.Add(key, val);
+                                cache.TryAdd(key, val);
                             }
                             return val;
                         }
@@ -132,7 +133,7 @@ namespace BLL.CS
                             string val = InnerGetMessageString(stringKey, stringLanguage);
                             if (!cache.ContainsKey(key))
                             {
-                                cache.Add(key, val);
+                                cache.TryAdd(key, val);
                             }
                             return val;
                         }
@@ -164,7 +165,7 @@ namespace BLL.CS
                             string val = InnerGetLinkUrl(stringKey, stringLanguage);
                             if (!cache.ContainsKey(key))
                             {
-                                cache.Add(key, val);
+                                cache.TryAdd(key, val);
                             }
                             return val;
                         }
@@ -195,7 +196,7 @@ namespace BLL.CS
                             string val = InnerGetLinkText(stringKey, stringLanguage);
                             if (!cache.ContainsKey(key))
                             {
-                                cache.Add(key, val);
+                                cache.TryAdd(key, val);
                             }
                             return val;
                         }
@@ -389,7 +390,7 @@ namespace BLL.CS
         /// minutes and no sliding window. NotRemovable keeps memory pressure from evicting it, but
         /// it still expires. This needs HttpContext.Current, so it fails outside a request.
         /// </summary>
-        private static Dictionary<string, string> GetCache(string cacheName)
+        private static ConcurrentDictionary<string, string> GetCache(string cacheName)
         {
             if (HttpContext.Current.Cache[cacheName] == null)
             {
@@ -397,13 +398,13 @@ namespace BLL.CS
                 {
                     if (HttpContext.Current.Cache[cacheName] == null)
                     {
-                        HttpContext.Current.Cache.Add(cacheName, new Dictionary<string, string>(), null, DateTime.Now.AddMinutes(minutesToCache), TimeSpan.Zero, System.Web.Caching.CacheItemPriority.NotRemovable, null);
+                        HttpContext.Current.Cache.Add(cacheName, new ConcurrentDictionary<string, string>(), null, DateTime.Now.AddMinutes(minutesToCache), TimeSpan.Zero, System.Web.Caching.CacheItemPriority.NotRemovable, null);
                     }
                 }
             }
 
             // The item can expire between the Add above and this read, so this can return null.
-            return HttpContext.Current.Cache[cacheName] as Dictionary<string, string>;
+            return HttpContext.Current.Cache[cacheName] as ConcurrentDictionary<string, string>;
         }
 
         /// <summary>

@@ -27,8 +27,14 @@ namespace BLL.CS
             // The connection is opened and closed around each call, so these save methods do not
             // share a transaction across calls.
             DBConn.Open();
-            DBConn.ExecuteNonQuery(CommandType.StoredProcedure, p_strSp, p_colParam);
-            DBConn.Close();
+            try
+            {
+                DBConn.ExecuteNonQuery(CommandType.StoredProcedure, p_strSp, p_colParam);
+            }
+            finally
+            {
+                DBConn.Close();
+            }
         }
 
         /// <summary>
@@ -41,9 +47,14 @@ namespace BLL.CS
         public DataSet Save_DS(string p_strSp, QueryParameterCollection p_colParam)
         {
             DBConn.Open();
-            DataSet result = DBConn.ExecuteDataset(CommandType.StoredProcedure, p_strSp, p_colParam);
-            DBConn.Close();
-            return result;
+            try
+            {
+                return DBConn.ExecuteDataset(CommandType.StoredProcedure, p_strSp, p_colParam);
+            }
+            finally
+            {
+                DBConn.Close();
+            }
         }
 
         /// <summary>
@@ -55,11 +66,16 @@ namespace BLL.CS
         public string Save_Scalar(string p_strSp, QueryParameterCollection p_colParam)
         {
             DBConn.Open();
-            // The scalar is converted with ToString, so the procedure is expected to return a
-            // value.
-            string result = DBConn.ExecuteScalar(CommandType.StoredProcedure, p_strSp, p_colParam).ToString();
-            DBConn.Close();
-            return result;
+            try
+            {
+                // The scalar is converted with ToString, so the procedure is expected to return a
+                // value.
+                return DBConn.ExecuteScalar(CommandType.StoredProcedure, p_strSp, p_colParam).ToString();
+            }
+            finally
+            {
+                DBConn.Close();
+            }
         }
         /// <summary>
         /// Behaves exactly like Save_Scalar. Send_FinishedEmail uses it to fetch the value placed
@@ -68,9 +84,14 @@ namespace BLL.CS
         public string Save_ReturnSSNo(string p_strSp, QueryParameterCollection p_colParam)
         { 
             DBConn.Open();
-            string result = DBConn.ExecuteScalar(CommandType.StoredProcedure, p_strSp, p_colParam).ToString();
-            DBConn.Close();
-            return result;
+            try
+            {
+                return DBConn.ExecuteScalar(CommandType.StoredProcedure, p_strSp, p_colParam).ToString();
+            }
+            finally
+            {
+                DBConn.Close();
+            }
         }
 
         /// <summary>
