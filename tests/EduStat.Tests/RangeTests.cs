@@ -75,6 +75,15 @@ namespace EduStat.Tests
             z5.SetupRD(rd);
             Assert.Equal(3m, rd.GetExtraValues(0)[0, 0]);
             Assert.True(z5.IsYunSuan());
+            // grouped one level below Shandong: a column for 37, 3701 and 3702 (only Jinan has figures)
+            foreach (ISuperRangeCalc grouped in new ISuperRangeCalc[] {
+                new clsSuperRangeCalc_Z5("Z5", "2010", "37", enumListType.ShouRuLeiBie_Main, 1, enumQSLX.HeJi, null, new[] { "表" }),
+                new clsSuperRangeCalc_Z6("Z6", "2010", "37", enumListType.ShouRuLeiBie_Main, 1, enumQSLX.HeJi, null, null) })
+            {
+                clsReportData byRegion = new clsReportData("Z5", "2010", "37", 1, enumQSLX.HeJi, 10, "");
+                Assert.Equal(0, MessageBoxes.Closed(() => grouped.SetupRD(byRegion)));
+                Assert.Equal(new object[] { null, 3m, null }, new[] { byRegion.GetExtraValues(0)[0, 0], byRegion.GetExtraValues(0)[1, 0], byRegion.GetExtraValues(0)[2, 0] });
+            }
 
             clsReportData a = Block(1m, true), b = Block(2m, false);
             clsReportData merged = new clsSuperRangeCalc_Z6("Z6", "2010", "37", enumListType.ShouRuLeiBie_Main, 0, enumQSLX.HeJi, null, null).Calc(new[] { a, b });

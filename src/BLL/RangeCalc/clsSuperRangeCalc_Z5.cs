@@ -33,6 +33,19 @@ namespace BLL.RangeCalc
 			_listType = aListType;
 			_rds = rds;
 			_repNames = repNames;
+
+			if(_dqdm == "00")
+			{
+				StringBuilder sb2 = new StringBuilder();
+				sb2.Append('0', 8 - (_gljc - 1) * 2);
+				_dqdmFilter = " (LEN(RTRIM(PDQDM))<=" + (_gljc * 2).ToString() + " OR PDQDM LIKE '%" + sb2.ToString() + "') ";
+			}
+			else
+			{
+				StringBuilder sb = new StringBuilder();
+				sb.Append('0', 8 - (_dqdm.Length + (_gljc - 1) * 2));
+				_dqdmFilter = " PDQDM LIKE '" + _dqdm.Replace("'", "''") + "%' AND (LEN(RTRIM(PDQDM))<=" + (_dqdm.Length + _gljc * 2).ToString() + " OR PDQDM LIKE '%" + sb.ToString() + "') ";
+			}
 		}
 
 		

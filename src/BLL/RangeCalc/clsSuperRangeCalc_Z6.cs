@@ -182,6 +182,19 @@ namespace BLL.RangeCalc
 			this._listType = aListType;
 			this._rds = rds;
 			this._repNames = repname;
+
+			if(this._dqdm == "00")
+			{
+				System.Text.StringBuilder sb2 = new System.Text.StringBuilder();
+				sb2.Append('0', 8 - (this._gljc - 1) * 2);
+				this._dqdmFilter = " (LEN(RTRIM(PDQDM))<=" + (this._gljc * 2).ToString() + " OR PDQDM LIKE '%" + sb2.ToString() + "') ";
+			}
+			else
+			{
+				System.Text.StringBuilder sb = new System.Text.StringBuilder();
+				sb.Append('0', 8 - (this._dqdm.Length + (this._gljc - 1) * 2));
+				this._dqdmFilter = " PDQDM LIKE '" + this._dqdm.Replace("'", "''") + "%' AND (LEN(RTRIM(PDQDM))<=" + (this._dqdm.Length + this._gljc * 2).ToString() + " OR PDQDM LIKE '%" + sb.ToString() + "') ";
+			}
 		}
 
 		/// <summary>
