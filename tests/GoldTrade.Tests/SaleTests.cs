@@ -214,6 +214,25 @@ namespace GoldTrade.Tests
         }
 
         [Fact]
+        public void RiskOrdersAreInTheWaitCheckListUntilEditedToAnotherStatus()
+        {
+            AtForm(() =>
+            {
+                CacheManager.Init_Stock();
+                GoldSaleOrder order = NewOrder("risk", "013,014", 100, 5);
+                order.Status = (int)SaleOrderStatus.风险订单;
+                Assert.True(Order.Value.Add(order, null));
+                Assert.Contains(Order.GetWaitCheckList(null), o => o.Guid == order.Guid);
+                order.Status = (int)SaleOrderStatus.待处理;
+                Assert.True(Order.Value.Edit(order, User()));
+                Assert.DoesNotContain(Order.GetWaitCheckList(null), o => o.Guid == order.Guid);
+                order.Status = (int)SaleOrderStatus.风险订单;
+                Assert.True(Order.Value.Edit(order, User()));
+                Assert.Contains(Order.GetWaitCheckList(null), o => o.Guid == order.Guid);
+            });
+        }
+
+        [Fact]
         public void SearchFindsOrdersByBuyerAndCountsThemByStatus()
         {
             GoldSaleOrder paid = NewOrder("find", "013,005", 100, 5), open = NewOrder("find", "013,005", 100, 5);
@@ -313,6 +332,12 @@ namespace GoldTrade.Tests
             GoldSaleOrder order = OldOrder.GetOldOrder(guid);
             Assert.Equal(15m, order.Product.Single().ProductPrice);
             Assert.Equal("shipped", order.LogList.Single().LogConetent);
+
+            Db.Exec(db.File, "INSERT INTO OldSaleOrderInfo (Guid, Code, GameServerCode, Email, SaleValue, Status, CreateTime) VALUES (@p0, 'OLD-2', '013,001', 'old@example.com', 200, 4, @p1)", Guid.NewGuid(), new DateTime(2008, 6, 1));
+            Hashtable paging = new Hashtable { { Model.ARule.OldSaleOrderInfo.PageSize, 1 }, { Model.ARule.OldSaleOrderInfo.PageCount, 0 } };
+            Assert.Equal("OLD-2", OldOrder.OldOrderDataList(paging, User(), out records, out pages).Single().Code);
+            Assert.Equal(2, records);
+            Assert.Equal(2, pages);
         }
 
         [Fact]

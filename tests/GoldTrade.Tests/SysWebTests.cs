@@ -124,6 +124,17 @@ namespace GoldTrade.Tests
         }
 
         [Fact]
+        public void GiftsWithoutAnImageReportTheirAddUpdateAndDelete()
+        {
+            UserGiftsInfo gift = new UserGiftsInfo { Guid = Guid.NewGuid(), GiftsName = "mount", GiftsDescription = "a horse", GiftsImageName = "", GiftsType = 1 };
+            Assert.True(Info.GiftsAdd(gift));
+            gift.GiftsName = "flying mount";
+            Assert.True(Info.GiftsUpdate(gift));
+            Assert.Equal("flying mount", Db.Scalar(db.File, "SELECT GiftsName FROM UserGiftsInfo WHERE Guid = @p0", gift.Guid));
+            Assert.True(Info.GiftsDelete(gift));
+        }
+
+        [Fact]
         public void FeedbackIsAnsweredAndFoundByTimeWithTheUsersName()
         {
             UserWebLogin login = AddWebUser("gina", "web8");

@@ -649,7 +649,7 @@ namespace BLL.Web
                 return false;
             }
             else
-                return false;
+                return sucss;
         }
 
 
@@ -696,7 +696,7 @@ namespace BLL.Web
                 return false;
             }
             else
-                return false;
+                return sucss;
         }
 
 
@@ -714,14 +714,12 @@ namespace BLL.Web
             string imagename = info.GiftsImageName;
 
             bool sucss = DAL.WorkRoom.DeleteUserGiftsInfo(info.Guid);
-            // True is returned only when the row was deleted and the gift had a non-empty image
-            // name, so deleting a gift without an image reports false.
             if (imagename != string.Empty && sucss)
             {
                 return true;
             }
             else
-                return false;
+                return sucss;
         }
 
 

@@ -45,13 +45,13 @@ namespace BLL.Gold.Sale
                 switch (key)
                 {
                     case Model.ARule.OldSaleOrderInfo.PageSize:
-                        // The value under the PageSize key is read into pageindex.
-                        pageindex = int.Parse(parameter[key].ToString());
+                        // The value under the PageSize key is read into pagesize.
+                        pagesize = int.Parse(parameter[key].ToString());
                         break;
                     case Model.ARule.OldSaleOrderInfo.PageCount:
-                        // The value under the PageCount key is read into pagesize. int.Parse
+                        // The value under the PageCount key is the page index (from 0). int.Parse
                         // throws if either value is not numeric.
-                        pagesize = int.Parse(parameter[key].ToString());
+                        pageindex = int.Parse(parameter[key].ToString());
                         break;
                 }
             }

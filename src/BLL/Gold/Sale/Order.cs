@@ -324,6 +324,9 @@ namespace BLL.Gold.Sale
                 case Named.SaleOrderStatus.问题:
                     CacheManager.GoldSaleOrderProblemInsert(order);
                     break;
+                case Named.SaleOrderStatus.风险订单:
+                    CacheManager.GoldSaleOrderWaitCheckInsert(order);
+                    break;
             }
 
             #region 发布订单日志
@@ -577,6 +580,9 @@ namespace BLL.Gold.Sale
                     case Named.SaleOrderStatus.问题:
                         CacheManager.GoldSaleOrderProblemRemove(order.Guid);
                         break;
+                    case Named.SaleOrderStatus.风险订单:
+                        CacheManager.GoldSaleOrderWaitCheckRemove(order.Guid);
+                        break;
                     case Named.SaleOrderStatus.滞留:
                         Trigger.SaleOrderCall(Event.EventType.Remove, "stranded", order.Guid);
                         break;
@@ -617,6 +623,9 @@ namespace BLL.Gold.Sale
                     case Named.SaleOrderStatus.问题:
                         CacheManager.GoldSaleOrderProblemInsert(order);
                         logconetent = "[设置成问题单]";
+                        break;
+                    case Named.SaleOrderStatus.风险订单:
+                        CacheManager.GoldSaleOrderWaitCheckInsert(order);
                         break;
                     case Named.SaleOrderStatus.滞留:
                         Trigger.SaleOrderCall(Event.EventType.Add, "stranded", order);
