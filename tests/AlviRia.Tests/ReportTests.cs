@@ -141,6 +141,21 @@ namespace AlviRia.Tests
         }
 
         [Fact]
+        public void ParentDepartmentRateComesFromTheSummedAmounts()
+        {
+            const string day = "2023-03-06";
+            db.Record(cust, "210", 10, 30, 11, "003", null, day);
+            db.Record(cust, "101", 10, 31, 11, "003", null, day);
+            db.Record(cust, "210", 30, 32, 21, "002", null, day);
+            db.Record(cust, "101", 10, 33, 21, "002", null, day);
+            DepartmentReport dep = new DepartmentReport();
+            dep.AddDPTData("000", day, day, "E02");
+            DataRow canteen = dep.RptDS.Tables[0].Select("DPTCODE='002'")[0];
+            Assert.Equal(60m, canteen["TotalMN"]);
+            Assert.Equal(0.6667m, canteen["ConsumRate"]); // 40 / 60, not 0.5 + 0.75
+        }
+
+        [Fact]
         public void CashierReports()
         {
             DataTable day = new RptEmpDay().Rpt_DptData("004", D, D, "E02");

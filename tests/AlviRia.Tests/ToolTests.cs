@@ -43,6 +43,7 @@ namespace AlviRia.Tests
             gt.GetAllCheckedNodes(tree);
             Assert.Equal("003", gt.TreeList[0].ToString());
             Assert.Equal("002", gt.TreeList[1].ToString());
+            Assert.IsType<string>(gt.TreeList[1]); // the checked parent is recorded by its ID, like a leaf
         }
 
         [Fact]

@@ -274,8 +274,8 @@ namespace AlviRia.BLL
 						throw new Exception(Err.Message);
 					}
 
-					// ConsumRate is summed like the amounts, so a child's rate is the sum of its
-					// subtree's rates, e.g. 0.5 and 0.25 give 0.75.
+					// ConsumRate is worked out again from the summed amounts, as ST_REPORTDS does:
+					// consumption over the total, 0 when the total is 0.
 					for(int j=0;j<ds.Tables[0].Rows.Count;j++)
 					{
 						drow["PAYNO"] = int.Parse(drow["PAYNO"].ToString()) + int.Parse(ds.Tables[0].Rows[j]["PAYNO"].ToString());					
@@ -291,7 +291,7 @@ namespace AlviRia.BLL
 						// The decimal count is converted back to Int32 when stored in the column.
 						drow["CORRECTNO"] = int.Parse(drow["CORRECTNO"].ToString()) + decimal.Parse(ds.Tables[0].Rows[j]["CORRECTNO"].ToString());					
 						drow["CORRECTMN"] = decimal.Parse(drow["CORRECTMN"].ToString())+decimal.Parse(ds.Tables[0].Rows[j]["CORRECTMN"].ToString());
-						drow["ConsumRate"] = decimal.Parse(drow["ConsumRate"].ToString())+decimal.Parse(ds.Tables[0].Rows[j]["ConsumRate"].ToString());
+						drow["ConsumRate"] = decimal.Parse(drow["TotalMN"].ToString()) > 0 ? Math.Round(decimal.Parse(drow["PAYMN"].ToString()) / decimal.Parse(drow["TotalMN"].ToString()),4,MidpointRounding.AwayFromZero) : 0;
 					}
 
 					// Clears the data in the shared Tempds so the next child's sum starts empty.

@@ -600,7 +600,7 @@ namespace AlviRia.BLL
                 }
                 if (tn.ID != "---")
                 {
-                    TreeList.Add(tn);
+                    TreeList.Add(tn.ID.ToString());
                 }
             }
         }
