@@ -92,6 +92,17 @@ namespace Hospital.Tests
         }
 
         [Fact]
+        public void NurseOrderPrintDescribesEachDrugWithItsOwnDosage()
+        {
+            Db.Exec(db, "insert into G_S_Administration values ('静滴',''); insert into Clinic_Item values ('A','G1','葡萄糖','11'),('A','Q1','青霉素','11'),('A','V1','维生素C','11')");
+            Db.Exec(db, "insert into Pat_Order (PatientID,AdmissionID,OrderNo,OrderSubNo,OrderClass,OrderCode,Dosage,DosageUnit,Administration,Schedule,StartDate,HospitalID) values"
+                + " ('P11',1,1,1,'A','G1',250,'ml','静滴','08','2009-01-20 08:00:00','11'),('P11',1,1,2,'A','Q1',2,'g','静滴','08','2009-01-20 08:00:00','11'),('P11',1,2,1,'A','V1',1,'片','静滴','08','2009-01-20 08:00:00','11')");
+            string xml = PrintModel.GetXmlInurseOrderss("");
+            Assert.Contains("<医嘱描述>葡萄糖   250   ml   \\r\\n青霉素   2   g   \\r\\n</医嘱描述>", xml);
+            Assert.Contains("<医嘱描述>维生素C   1   片   \\r\\n</医嘱描述>", xml);
+        }
+
+        [Fact]
         public void PrintSampleXmlIsFilledFromTheHospitalsConfiguration()
         {
             Db.Exec(db, "insert into G_B_obill_invoice_class values ('01','西药费','1'),('02','检查费','2')");

@@ -153,20 +153,20 @@ namespace BLL.PrintModel
                 {
                     Tempclinic = dtbDetail.Rows[j]["OrderNo"].ToString().Trim();
                     // The first row starts the first group and seeds the accumulated name, dosage
-                    // and unit text.
+                    // and unit text. The description holds one line per drug: its name, its own
+                    // dosage and its unit.
                     if (j == 0)
                     {
                         clinic = dtbDetail.Rows[j]["OrderNo"].ToString().Trim();
-                        clinics = clinics + dtbDetail.Rows[j]["ClinicName"].ToString().Trim() + "   ";
+                        clinics = clinics + dtbDetail.Rows[j]["ClinicName"].ToString().Trim() + "   " + dtbDetail.Rows[j]["Dosage"] + "   " + dtbDetail.Rows[j]["DosageUnit"] + "   \\r\\n";
                         dosage = dosage + dtbDetail.Rows[j]["Dosage"] + "   ";
                         dosageunit = dosageunit + dtbDetail.Rows[j]["DosageUnit"] + "   ";
                     }
                     else if (Tempclinic == clinic)
                     {
-                        // clinics takes the dosage and unit text as it stood before this row's
-                        // values are appended below, so the description trails the dosage fields
-                        // by one row.
-                        clinics = clinics + dtbDetail.Rows[j]["ClinicName"].ToString().Trim() + "   " + dosage + "   " + dosageunit + "   \\r\\n";
+                        // clinics adds this drug's line with this row's own dosage and unit, so
+                        // each drug in the description sits beside its own dosage.
+                        clinics = clinics + dtbDetail.Rows[j]["ClinicName"].ToString().Trim() + "   " + dtbDetail.Rows[j]["Dosage"] + "   " + dtbDetail.Rows[j]["DosageUnit"] + "   \\r\\n";
                         // Each row adds its dosage followed by three spaces. Dosages 2 and 5 in
                         // one order give "2   5   ".
                         dosage = dosage + dtbDetail.Rows[j]["Dosage"] + "   ";
@@ -176,10 +176,9 @@ namespace BLL.PrintModel
                     }
                     else
                     {
-                        // A new order resets dosage and unit to this row's values. clinics is
-                        // built before that reset, so it still carries the previous order's dosage
-                        // and unit text.
-                        clinics = dtbDetail.Rows[j]["ClinicName"].ToString().Trim() + "   " + dosage + "   " + dosageunit + "   \\r\\n";
+                        // A new order resets the description, dosage and unit to this row's
+                        // values, so nothing of the previous order is carried over.
+                        clinics = dtbDetail.Rows[j]["ClinicName"].ToString().Trim() + "   " + dtbDetail.Rows[j]["Dosage"] + "   " + dtbDetail.Rows[j]["DosageUnit"] + "   \\r\\n";
                         dosage = dtbDetail.Rows[j]["Dosage"] + "   ";
                         dosageunit = dtbDetail.Rows[j]["DosageUnit"] + "   ";
                     }
