@@ -287,6 +287,7 @@ namespace TelecomSvc.Tests
             db.Exec("insert into csrequestmain (reqno, reqtype) values ('X2', 'Trans')");
             db.Exec("insert into csrectrans (reqno, doctype) values ('X2', 'WWW')");
             Assert.Equal("WWW", remote.GetRequestDetail("X2").Tables["Work1"].Rows[0]["doctype"]);
+            Assert.Empty(remote.GetRequestDetail("none").Tables["Basic"].Rows);
         }
     }
 }

@@ -109,6 +109,11 @@ namespace TelecomSvc.Tests
             new Operator("kim").Append(node, new EForm(req.ReqNo));
             new Operator("kim").Append("admin decides", new EForm(req.ReqNo));
             Assert.Equal("admin", new BasicInfo(req.ReqNo).Signer);
+            BasicInfo basic = new BasicInfo(req.ReqNo);
+            basic.Signer = "lee";
+            basic.NextStationID = "S2";
+            Assert.Equal("lee", basic.Signer);
+            Assert.Equal("S2", basic.NextStationID);
         }
 
         [Fact]

@@ -122,7 +122,7 @@ namespace BLL.CS
 			}
 
 			// 组织Sort表
-			if (null != dtTableBasic)
+			if (dtTableBasic.Rows.Count > 0)
 			{
 				// The request type string chooses which category procedure fills the Sort table;
 				// an unknown type leaves dstTemp as the basic data set.

@@ -626,10 +626,9 @@ namespace BLL.TalneDor
 			//没有从数据库中取数据，在此为NextStationID加载数据
 			get
 			{
-				// Whenever a request number is set, this re-reads stationidTo from the database on
-				// every get. A value assigned through the setter is lost before Update can send it
-				// unless Update reads the field directly, which it does.
-				if (_ReqNo != null)
+				// Reads stationidTo from the database only while the field is still unset, so a value
+				// loaded or assigned through the setter is kept.
+				if (_ReqNo != null && _stationidTo == null)
 				{
 					_stationidTo = Load("stationidTo");
 				}
@@ -649,9 +648,8 @@ namespace BLL.TalneDor
 			//没有从数据库中取数据，在此为Signer加载数据
 			get
 			{
-				// Same as NextStationID: while _ReqNo is set, each get overwrites _Signer with the
-				// stored value.
-				if (null != _ReqNo)
+				// Same as NextStationID: the stored value is read only while _Signer is unset.
+				if (null != _ReqNo && null == _Signer)
 				{
 					_Signer = Load("Signer");
 				}
@@ -866,8 +864,7 @@ namespace BLL.TalneDor
             switch (Status)
             {
                 case EStatus.WaitAssignSignFlow:
-                    // Clears the signer so the sign flow can assign a new one. NextStationID and
-                    // Signer re-read from the database while ReqNo is set.
+                    // Clears the signer so the sign flow can assign a new one.
                     Signer = "";    //set signer "";                  
                     BLL.TalneDor.SignFLow signflow = new BLL.TalneDor.SignFLow(this.ReqNo);//根据申请单号读出簽核流程对象							
                     BLL.TalneDor.BasicInfo basicInfo = this;
