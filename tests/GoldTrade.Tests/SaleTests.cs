@@ -375,6 +375,37 @@ namespace GoldTrade.Tests
         }
 
         [Fact]
+        public void AutomaticStockOutOfExactlyTheOwedGoldSetsTheSaleOrderWaitSend()
+        {
+            GoldSaleOrder order = NewOrder("ship4", "013,020", 100, 5);
+            Order.Value.Add(order, null);
+            List<StockOrderInfo> stocks = new List<StockOrderInfo> { new StockOrderInfo { WebSiteMark = "ship4", GameServerCode = "013,020", StockTotalValue = 100 } };
+            Assert.True(AutoShpt.OutStorage(ref stocks, User()));
+            Assert.Equal((int)SaleOrderStatus.WaitSend, Status(order.Guid));
+
+            GoldSaleOrder other = NewOrder("ship4", "013,021", 100, 5);
+            Order.Value.Add(other, null);
+            Hashtable data = new Hashtable { { "modelStockOrderInfo", new StockOrderInfo() }, { "gamecode", "013,021" } };
+            Assert.True(new AutoShpt().OutStorage(new GoldSaleOrderHandleArgs { TradeValue = 100, OtherData = data }, User()));
+            Assert.Equal((int)SaleOrderStatus.WaitSend, Status(other.Guid));
+        }
+
+        [Fact]
+        public void SysStockOutStoresTheTrimmedStockOrderAndAddsNoneForAMissingSaleOrder()
+        {
+            GoldSaleOrder order = NewOrder("ship5", "013,022", 100, 5);
+            Order.Value.Add(order, null);
+            StockOrderInfo stock = new StockOrderInfo { Guid = Guid.NewGuid(), WebSiteMark = "ship5", GameServerCode = "013,022", SaleOrderCode = order.Code, StockTotalValue = 150, StockTotalPrice = 750 };
+            Assert.True(AutoShpt.SysOutStorage(new List<StockOrderInfo> { stock }, User()));
+            Assert.Equal(100m, BLL.Gold.Stock.Order.GetInfo(stock.Guid).StockTotalValue);
+            Assert.Equal(500m, BLL.Gold.Stock.Order.GetInfo(stock.Guid).StockTotalPrice);
+
+            StockOrderInfo lost = new StockOrderInfo { Guid = Guid.NewGuid(), WebSiteMark = "ship5", GameServerCode = "013,022", SaleOrderCode = "NO-SUCH-ORDER", StockTotalValue = 10 };
+            Assert.False(AutoShpt.SysOutStorage(new List<StockOrderInfo> { lost }, User()));
+            Assert.Null(BLL.Gold.Stock.Order.GetInfo(lost.Guid));
+        }
+
+        [Fact]
         public void PricesFollowProductsRelationsAndPriceSets()
         {
             SaleProductInfo product = new SaleProductInfo { Guid = Guid.NewGuid(), WebSiteMark = "father", GameCode = "021", ProductName = "500 gold", ProductValue = 500, ProductRatio = 1, ProductStatus = 1 };

@@ -374,10 +374,9 @@ namespace BLL.Gold.Sale
 
                         Hashtable httemp = new Hashtable();
 
-                        // The comparison is strict. When the stock left equals the amount owed,
-                        // the else branch runs, so only GivenValue is written and Status is not
-                        // set to WaitSend.
-                        if (outQuantity > sendvalue)
+                        // When the stock left covers the amount owed (equal counts too), the
+                        // order is fully given and Status is set to WaitSend.
+                        if (outQuantity >= sendvalue)
                         {
                             httemp.Add(Model.ARule.SaleOrderInfo.Status, (int)Arguments.Named.SaleOrderStatus.WaitSend);
                             httemp.Add(Model.ARule.SaleOrderInfo.GivenValue, orderinfo[i].GivenValue + sendvalue);
@@ -520,7 +519,7 @@ namespace BLL.Gold.Sale
 
                         Hashtable httemp = new Hashtable();
 
-                        if (outQuantity > sendvalue)
+                        if (outQuantity >= sendvalue)
                         {
                             httemp.Add(Model.ARule.SaleOrderInfo.Status, (int)Arguments.Named.SaleOrderStatus.WaitSend);
                             httemp.Add(Model.ARule.SaleOrderInfo.GivenValue, orderinfo[i].GivenValue + sendvalue);
@@ -590,7 +589,10 @@ namespace BLL.Gold.Sale
                 {
                     Model.StockOrderInfo stock = orderinfolist[i];
             
-                    // Each stock order is added before its sale order is looked up and updated.
+                    // A stock order whose sale order is not found is not added, and false is
+                    // returned. Otherwise it is added before its sale order is updated.
+                    if (Search(new Arguments.GoldSaleOrderQuery { OrderCode = stock.SaleOrderCode }, operater).Count == 0)
+                        return false;
                     BLL.Gold.Stock.Order.AutoShopOrderAdd(ref stock, null);
 
                     if (Common.RunAtForm == true)
@@ -609,18 +611,17 @@ namespace BLL.Gold.Sale
                     // The sale order is looked up by the SaleOrderCode stored on the stock order.
                     // Search also adds the default Flag filter.
                     IList<Model.SaleOrderInfo> orderList =Search(argsSale,operater);
-                    // The first match is used. An empty result throws here, after the stock order
-                    // was already added.
+                    // The first match is used.
                     Model.SaleOrderInfo salorderinfo = orderList[0];
 
                     decimal sendvalue = salorderinfo.SaleTotalValue + salorderinfo.BonusValue + salorderinfo.ResendNumber - (salorderinfo.GivenValue + salorderinfo.ResendGivenValue);
 
                     Hashtable httemp = new Hashtable();
 
-                    // If the stock order carries more than is owed, the sale order gets only the
-                    // owed amount and moves to WaitSend. Otherwise, the full stock value is added
-                    // to GivenValue.
-                    if (stock.StockTotalValue > sendvalue)
+                    // If the stock order carries at least what is owed, the sale order gets only
+                    // the owed amount and moves to WaitSend. Otherwise, the full stock value is
+                    // added to GivenValue.
+                    if (stock.StockTotalValue >= sendvalue)
                     {
                         httemp.Add(Model.ARule.SaleOrderInfo.Status, (int)Arguments.Named.SaleOrderStatus.WaitSend);
                         httemp.Add(Model.ARule.SaleOrderInfo.GivenValue, salorderinfo.GivenValue + sendvalue);
@@ -638,11 +639,13 @@ namespace BLL.Gold.Sale
                             log.State = 0;
                             Order.Value.LogAdd(log, operater);
                         }
-                        // The stock order's value and price are cut to the owed amount. For
-                        // example, a stock of 900 against 750 owed becomes 750, priced at
-                        // SaleTotalPrice × 750.
+                        // The stock order's value and price are cut to the owed amount, and the
+                        // stored stock order is updated. For example, a stock of 900 against 750
+                        // owed becomes 750, priced at SaleTotalPrice × 750.
                         stock.StockTotalValue = sendvalue;
                         stock.StockTotalPrice = salorderinfo.SaleTotalPrice * sendvalue;
+                        if (!BLL.Gold.Stock.Order.Edit(stock, null))
+                            return false;
                     }
                     else
                     {
