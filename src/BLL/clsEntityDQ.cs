@@ -485,10 +485,14 @@ namespace BLL
             bool isupdate = false;
 
             string oldDM = GetOldDQDM(this.P_OID, year);
+            // A POID not found in the year's table has no old code, and nothing is updated.
+            if (oldDM.Length == 0)
+            {
+                return false;
+            }
 
             // A code change has to be carried into every dependent table. If only other fields
-            // change, the single row update is enough. When the POID is not found, oldDM is empty
-            // and is always treated as a change.
+            // change, the single row update is enough.
             if (!oldDM.Equals(this.P_DQDM))
             {
                 isupdate = true;
@@ -1108,10 +1112,7 @@ namespace BLL
                         sTableNames = sJB2008.Split(new char[] { ',' });
                         break;
                     default:
-                        // The default list differs from the 2011 list used for deletion: it lacks
-                        // the F4_11 to F4_14 tables, so codes in those tables are not renamed for
-                        // other years.
-                        string sJB = "T_JB1_1,T_JB1_2,T_JB1_3,T_JB1_4,T_JB2_1,T_JB2_2,T_JB2_3,T_JB2_4,T_JB3_1,T_JB3_2,T_JB3_3,T_JB3_4,T_JB4,T_JB5,T_JBBC1,T_JBBC2,T_JBBC3,T_F1,T_F2_1,T_F2_1F,T_F2_2,T_F2_2F,T_F3,T_F3F,T_F4_1,T_F4_1F,T_F4_2,T_F4_2F,T_F4_3,T_F4_3F,T_F4_4,T_F4_4F,T_F4_5,T_F4_5F,T_F4_6,T_F4_6F,T_F4_7,T_F4_7F,T_F4_8,T_F4_8F,T_F4_9,T_F4_9F,T_F4_10,T_F4_10F,T_F5_1,T_F5_1F,T_F5_2,T_F5_2F";
+                        string sJB = "T_JB1_1,T_JB1_2,T_JB1_3,T_JB1_4,T_JB2_1,T_JB2_2,T_JB2_3,T_JB2_4,T_JB3_1,T_JB3_2,T_JB3_3,T_JB3_4,T_JB4,T_JB5,T_JBBC1,T_JBBC2,T_JBBC3,T_F1,T_F2_1,T_F2_1F,T_F2_2,T_F2_2F,T_F3,T_F3F,T_F4_1,T_F4_1F,T_F4_2,T_F4_2F,T_F4_3,T_F4_3F,T_F4_4,T_F4_4F,T_F4_5,T_F4_5F,T_F4_6,T_F4_6F,T_F4_7,T_F4_7F,T_F4_8,T_F4_8F,T_F4_9,T_F4_9F,T_F4_10,T_F4_10F,T_F4_11,T_F4_11F,T_F4_12,T_F4_12F,T_F4_13,T_F4_13F,T_F4_14,T_F4_14F,T_F5_1,T_F5_1F,T_F5_2,T_F5_2F";
                         sTableNames = sJB.Split(new char[] { ',' });
                         break;
                 }

@@ -115,6 +115,17 @@ namespace EduStat.Tests
             Assert.Equal("基补3", jb.GetTableNameStr("T_JBBC3"));
             Assert.Equal("县级", new clsLSGXExplain().GetExplainByCode("23"));
             Assert.Equal("城市高中", new clsXXLBExplain("2010").GetExplainByCode("4131"));
+            // the shared cache freed through another instance is loaded again by the next lookup
+            clsLSGXExplain lsgx = new clsLSGXExplain();
+            clsXXLBExplain xxlb = new clsXXLBExplain("2010");
+            new clsLSGXExplain().FreeMem();
+            new clsXXLBExplain("2010").FreeMem();
+            Assert.Equal("县级", lsgx.GetExplainByCode("23"));
+            Assert.Equal("城市高中", xxlb.GetExplainByCode("4131"));
+            // no field definitions for 2008 or 2009: nothing is found
+            Assert.Equal("", clsJBExplain2008.GetFieldNameByIntroName("T_JB1_2", "X1"));
+            Assert.Equal("", clsJBExplain2009.GetFieldNameByIntroName("T_JB1_2", "X1"));
+            Assert.Equal("", new clsJBExplain("2008").GetFieldNameByIntroName("T_JB1_2", "X1"));
             // a year without tables: the failure is shown to the user and nothing is explained
             clsDQExplain none = null;
             Assert.Equal(1, MessageBoxes.Closed(() => none = new clsDQExplain("1999")));

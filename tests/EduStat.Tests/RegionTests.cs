@@ -52,6 +52,32 @@ namespace EduStat.Tests
         }
 
         [Fact]
+        public void UpdateOfAnAbsentRegionChangesNothing()
+        {
+            Assert.False(Region("DQ99", "99", "无此地区").Update(2010));
+            Assert.Equal("1101", clsEntityDQ.Get_DQbyOID(2010, "DQ1101").P_DQDM);
+        }
+
+        [Fact]
+        public void NewCodeReachesTheLaterReportTablesOfLaterYears()
+        {
+            // a year after 2011 takes the default table list; its tables are made here
+            _db.Exec("CREATE TABLE T_DQ_2012 AS SELECT * FROM T_DQ_2010 WHERE 0");
+            _db.Exec("CREATE TABLE T_XX_2012 AS SELECT * FROM T_XX_2010 WHERE 0");
+            foreach (string t in "JB1_1 JB1_2 JB1_3 JB1_4 JB2_1 JB2_2 JB2_3 JB2_4 JB3_1 JB3_2 JB3_3 JB3_4 JB4 JB5 JBBC1 JBBC2 JBBC3 F1 F2_1 F2_1F F2_2 F2_2F F3 F3F F5_1 F5_1F F5_2 F5_2F".Split(' '))
+                _db.Exec("CREATE TABLE T_" + t + "_2012 (PDQDM CHAR(8), P_KEY VARCHAR(8))");
+            for (int i = 1; i <= 14; i++)
+                foreach (string f in new[] { "", "F" })
+                    _db.Exec("CREATE TABLE T_F4_" + i + f + "_2012 (PDQDM CHAR(8), P_KEY VARCHAR(8))");
+            Assert.True(Region("DQ45", "45", "广西").Create(2012));
+            _db.Exec("INSERT INTO T_F4_11_2012 VALUES ('45', '45')");
+            clsEntityDQ gx = clsEntityDQ.Get_DQbyOID(2012, "DQ45");
+            gx.P_DQDM = "46";
+            Assert.True(gx.Update(2012));
+            Assert.Equal("46", _db.Scalar("SELECT PDQDM FROM T_F4_11_2012"));
+        }
+
+        [Fact]
         public void RegionListsAndNames()
         {
             Assert.Equal("1101", clsEntityDQ.GetNextStage("11", 2010).Rows[0]["PDQDM"]);

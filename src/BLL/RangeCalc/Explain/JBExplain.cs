@@ -108,7 +108,7 @@ namespace BLL.RangeCalc.Explain
                int startValuePosition=0;
                dataAcc=new OleDataAcc(ConstString.GetConnectString());
                // If the count comes back null, _info stays null. Every lookup then retries the
-               // load and indexes a null array.
+               // load, and the table lookups find nothing.
                countValue=dataAcc.GetOnlyOneValue("SELECT COUNT(0) FROM T_JBZDDY_"+year+" WHERE P_JBMC LIKE 'J%'");
                if(countValue==null)
                {
@@ -218,7 +218,7 @@ namespace BLL.RangeCalc.Explain
            
            LoadInfo();
            int index=GetTableIndex(aJBName);
-           if(index==-1)
+           if(index==-1 || _info==null)
            {
                return "";
            }
@@ -245,7 +245,7 @@ namespace BLL.RangeCalc.Explain
            
            LoadInfo();
            int index=GetTableIndex(aJBName);
-           if(index==-1)
+           if(index==-1 || _info==null)
            {
                return "";
            }
@@ -269,7 +269,7 @@ namespace BLL.RangeCalc.Explain
        {
            LoadInfo();
            int index=GetTableIndex(aJBName);
-           if(index==-1)
+           if(index==-1 || _info==null)
            {
                return "";
            }
@@ -293,7 +293,7 @@ namespace BLL.RangeCalc.Explain
        {
            LoadInfo();
            int index=GetTableIndex(aJBName);
-           if(index==-1)
+           if(index==-1 || _info==null)
            {
                return -1;
            }
@@ -339,7 +339,7 @@ namespace BLL.RangeCalc.Explain
        {
            LoadInfo();
            int index=GetTableIndex(aJBName);
-           if(index==-1)
+           if(index==-1 || _info==null)
            {
                return null;
            }
@@ -543,7 +543,7 @@ namespace BLL.RangeCalc.Explain
            
            LoadInfo();
            int index=GetTableIndex(aJBName);
-           if(index==-1)
+           if(index==-1 || _info==null)
            {
                return "";
            }
@@ -568,7 +568,7 @@ namespace BLL.RangeCalc.Explain
            
            LoadInfo();
            int index=GetTableIndex(aJBName);
-           if(index==-1)
+           if(index==-1 || _info==null)
            {
                return "";
            }
@@ -592,7 +592,7 @@ namespace BLL.RangeCalc.Explain
        {
            LoadInfo();
            int index=GetTableIndex(aJBName);
-           if(index==-1)
+           if(index==-1 || _info==null)
            {
                return "";
            }
@@ -612,7 +612,7 @@ namespace BLL.RangeCalc.Explain
        {
            LoadInfo();
            int index=GetTableIndex(aJBName);
-           if(index==-1)
+           if(index==-1 || _info==null)
            {
                return -1;
            }
@@ -659,7 +659,7 @@ namespace BLL.RangeCalc.Explain
        {
            LoadInfo();
            int index=GetTableIndex(aJBName);
-           if(index==-1)
+           if(index==-1 || _info==null)
            {
                return null;
            }

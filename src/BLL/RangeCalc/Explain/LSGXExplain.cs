@@ -12,7 +12,7 @@ namespace BLL.RangeCalc.Explain
 	{
       /// <summary>
       /// Static, so the cache is shared by all instances. FreeMem on one instance clears it for
-      /// every instance.
+      /// every instance, and the next lookup loads it again.
       /// </summary>
       private static string [,] _info=null;
 
@@ -86,6 +86,7 @@ namespace BLL.RangeCalc.Explain
         /// <returns></returns>
         public string GetExplainByCode(string aCode)
         {
+            LoadInfo();
             int i = 0;
             for (i = 0; i < _info.GetLength(0); ++i)
             {
@@ -362,6 +363,7 @@ namespace BLL.RangeCalc.Explain
         /// <returns></returns>
         public string GetExplainByCode(string aCode)
         {
+            LoadInfo();
             int i=0;
             for(i=0;i<_info.GetLength(0);++i)
             {

@@ -96,7 +96,7 @@ namespace BLL.RangeCalc.Explain
 				
 				o = oda.GetOnlyOneValue("SELECT COUNT(0) FROM T_JBZDDY_" + aYear + " WHERE P_JBMC LIKE 'J%'");
 
-				// A null count leaves _info allocated as null, and every lookup then fails.
+				// A null count leaves _info allocated as null, and the table lookups then find nothing.
 				if (o==null)
 				{
 					return;
@@ -227,7 +227,7 @@ namespace BLL.RangeCalc.Explain
 		{
 			int t = GetTableIndex(aJBName);
 
-			if (t==-1)
+			if (t==-1 || _info==null)
 			{
 				return "";
 			}
@@ -255,7 +255,7 @@ namespace BLL.RangeCalc.Explain
 		{
 			int t = GetTableIndex(aJBName);
 
-			if (t==-1)
+			if (t==-1 || _info==null)
 			{
 				return "";
 			}
@@ -285,7 +285,7 @@ namespace BLL.RangeCalc.Explain
 		{
 			int t = GetTableIndex(aJBName);
 
-			if (t==-1)
+			if (t==-1 || _info==null)
 			{
 				return "";
 			}
@@ -312,7 +312,7 @@ namespace BLL.RangeCalc.Explain
 		{
 			int t = GetTableIndex(aJBName);
 
-			if (t==-1)
+			if (t==-1 || _info==null)
 			{
 				return -1;
 			}
@@ -363,7 +363,7 @@ namespace BLL.RangeCalc.Explain
 		{
 			int t = GetTableIndex(aJBName);
 
-			if (t==-1)
+			if (t==-1 || _info==null)
 			{
 				return null;
 			}

@@ -210,7 +210,7 @@ namespace BLL.RangeCalc.Explain
 
 			int t = GetTableIndex(aJBName);
 
-			if (t==-1)
+			if (t==-1 || _info==null)
 			{
 				return "";
 			}
@@ -240,7 +240,7 @@ namespace BLL.RangeCalc.Explain
 
 			int t = GetTableIndex(aJBName);
 
-			if (t==-1)
+			if (t==-1 || _info==null)
 			{
 				return "";
 			}
@@ -271,7 +271,7 @@ namespace BLL.RangeCalc.Explain
 
 			int t = GetTableIndex(aJBName);
 
-			if (t==-1)
+			if (t==-1 || _info==null)
 			{
 				return "";
 			}
@@ -299,7 +299,7 @@ namespace BLL.RangeCalc.Explain
 
 			int t = GetTableIndex(aJBName);
 
-			if (t==-1)
+			if (t==-1 || _info==null)
 			{
 				return -1;
 			}
@@ -355,7 +355,7 @@ namespace BLL.RangeCalc.Explain
 
 			int t = GetTableIndex(aJBName);
 
-			if (t==-1)
+			if (t==-1 || _info==null)
 			{
 				return null;
 			}
