@@ -152,13 +152,15 @@ namespace BLL.PrintModel
                 for (int j = 0; j < dtbDetail.Rows.Count; j++)
                 {
                     Tempclinic = dtbDetail.Rows[j]["OrderNo"].ToString().Trim();
+                    // The description holds one line per drug: its name, its own dosage and its
+                    // unit.
+                    string drugLine = dtbDetail.Rows[j]["ClinicName"].ToString().Trim() + "   " + dtbDetail.Rows[j]["Dosage"] + "   " + dtbDetail.Rows[j]["DosageUnit"] + "   \\r\\n";
                     // The first row starts the first group and seeds the accumulated name, dosage
-                    // and unit text. The description holds one line per drug: its name, its own
-                    // dosage and its unit.
+                    // and unit text.
                     if (j == 0)
                     {
                         clinic = dtbDetail.Rows[j]["OrderNo"].ToString().Trim();
-                        clinics = clinics + dtbDetail.Rows[j]["ClinicName"].ToString().Trim() + "   " + dtbDetail.Rows[j]["Dosage"] + "   " + dtbDetail.Rows[j]["DosageUnit"] + "   \\r\\n";
+                        clinics = clinics + drugLine;
                         dosage = dosage + dtbDetail.Rows[j]["Dosage"] + "   ";
                         dosageunit = dosageunit + dtbDetail.Rows[j]["DosageUnit"] + "   ";
                     }
@@ -166,7 +168,7 @@ namespace BLL.PrintModel
                     {
                         // clinics adds this drug's line with this row's own dosage and unit, so
                         // each drug in the description sits beside its own dosage.
-                        clinics = clinics + dtbDetail.Rows[j]["ClinicName"].ToString().Trim() + "   " + dtbDetail.Rows[j]["Dosage"] + "   " + dtbDetail.Rows[j]["DosageUnit"] + "   \\r\\n";
+                        clinics = clinics + drugLine;
                         // Each row adds its dosage followed by three spaces. Dosages 2 and 5 in
                         // one order give "2   5   ".
                         dosage = dosage + dtbDetail.Rows[j]["Dosage"] + "   ";
@@ -178,7 +180,7 @@ namespace BLL.PrintModel
                     {
                         // A new order resets the description, dosage and unit to this row's
                         // values, so nothing of the previous order is carried over.
-                        clinics = dtbDetail.Rows[j]["ClinicName"].ToString().Trim() + "   " + dtbDetail.Rows[j]["Dosage"] + "   " + dtbDetail.Rows[j]["DosageUnit"] + "   \\r\\n";
+                        clinics = drugLine;
                         dosage = dtbDetail.Rows[j]["Dosage"] + "   ";
                         dosageunit = dtbDetail.Rows[j]["DosageUnit"] + "   ";
                     }
